@@ -1,0 +1,9 @@
+using MySql.Data.MySqlClient;
+
+namespace AcessoBD
+{
+    class caixaInfoDAO
+    {
+        
+    }
+}
