@@ -1,15 +1,7 @@
-using System.Collections.Generic;
-using RTC_DataService;
-using RTC_DTO.RTC;
-using RTC_DTO;
-using RestSharp;
-using DTO.Models.Roster_Admin.DTO;
 using Newtonsoft.Json;
-using System.Web.Security;
-using System.Web.Hosting;
-using RTC_DTO.Admin;
-using System.Web;
-using System.Net.Mail;
+using System;
+using System.Collections.Generic;
+using System.IO;
 
 namespace BLL
 {
@@ -20,5 +12,15 @@ namespace BLL
         /// assigned.
         /// </summary>
         private static List<RTC_CST> RTC_CSTs { get; set; }
+
+        /// <summary>
+        /// Loads the CST table from RTC.json beside the program on first use.
+        /// </summary>
+        private static List<RTC_CST> getRTC_CSTs()
+        {
+            if (RTC_CSTs == null)
+                RTC_CSTs = JsonConvert.DeserializeObject<List<RTC_CST>>(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RTC.json")));
+            return RTC_CSTs;
+        }
     }
 }

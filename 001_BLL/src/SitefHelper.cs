@@ -1,6 +1,4 @@
-using DAL;
 using System;
-using DE_A;
 
 namespace BLL
 {

@@ -1,4 +1,3 @@
-using BLL.Properties;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -1408,8 +1407,7 @@ namespace BLL
               string.Empty,
               string.Empty,
               string.Empty,
-              string.Empty,
-              null
+              string.Empty
             )
         {
         }

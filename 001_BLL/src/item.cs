@@ -1,10 +1,3 @@
-using BLL.conta;
-using BLL.funcionario;
-using BLL.itemPedido;
-using BLL.nfe;
-using BLL.nfe.nfce;
-using BLL.produto;
-using BLL.util;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -693,8 +686,8 @@ namespace BLL
 			{
 				adicional = true;
 			}
-			deletado = util.util.Boolean(deleta_it);
-			this.paga_servico_it = util.util.Boolean(paga_servico_it);
+			deletado = util.Boolean(deleta_it);
+			this.paga_servico_it = util.Boolean(paga_servico_it);
 			int.TryParse(tabela_it, out this.tabela_it);
 			long.TryParse(cod_prod, out this.cod_prod);
 			int.TryParse(vendedor_cod, out this.vendedor_cod);
@@ -756,11 +749,11 @@ namespace BLL
 
 		public string getEAN()
 		{
-			if (util.util.isEAN(cod_prod.ToString(), verify: true))
+			if (util.isEAN(cod_prod.ToString(), verify: true))
 			{
 				return cod_prod.ToString();
 			}
-			if (util.util.isEAN(Cod_aux, verify: true))
+			if (util.isEAN(Cod_aux, verify: true))
 			{
 				return Cod_aux;
 			}
@@ -826,9 +819,9 @@ namespace BLL
 		{
 			// The gross and altered totals are both reset to price × quantity, rounded to 2
 			// places, for example 3 × 4.335 = 13.005 → 13.01 (the exact result depends on the
-			// rounding util.util.Arredondar applies). Any discount previously in total_alt_it is
+			// rounding util.Arredondar applies). Any discount previously in total_alt_it is
 			// lost.
-			total_alt_it = (total_bruto_it = util.util.Arredondar(Valor_venda_it * qtd_it, 2));
+			total_alt_it = (total_bruto_it = util.Arredondar(Valor_venda_it * qtd_it, 2));
 		}
 
 		public void setAcrescimoValorUnitario(decimal valor)
@@ -850,21 +843,21 @@ namespace BLL
 		/// <summary>
 		/// Tax estimate is the altered total times the NCM national and state rates in percent, for
 		/// example 50.00 × (13.45 + 18) / 100 = 15.725 → 15.73 (the exact result depends on the
-		/// rounding util.util.Arredondar applies). objFisco and its NCM must be set.
+		/// rounding util.Arredondar applies). objFisco and its NCM must be set.
 		/// </summary>
 		public virtual decimal getTributosTotais()
 		{
-			return util.util.Arredondar(getValorTotalAlterado() * (objFisco.ObjNCM.Nacional + objFisco.ObjNCM.Estadual) / new decimal(100), 2);
+			return util.Arredondar(getValorTotalAlterado() * (objFisco.ObjNCM.Nacional + objFisco.ObjNCM.Estadual) / new decimal(100), 2);
 		}
 
 		public decimal getTributosNacional()
 		{
-			return util.util.Arredondar(getValorTotalAlterado() * objFisco.ObjNCM.Nacional / new decimal(100), 2);
+			return util.Arredondar(getValorTotalAlterado() * objFisco.ObjNCM.Nacional / new decimal(100), 2);
 		}
 
 		public decimal getTributosEstadual()
 		{
-			return util.util.Arredondar(getValorTotalAlterado() * objFisco.ObjNCM.Estadual / new decimal(100), 2);
+			return util.Arredondar(getValorTotalAlterado() * objFisco.ObjNCM.Estadual / new decimal(100), 2);
 		}
 
 		public int getNumeroAdicionais()
@@ -1411,7 +1404,7 @@ namespace BLL
 				// rate falls back to the seller's. For example, a final total of 40.00 at 10%
 				// gives 4.00.
 				decimal num = ((objProduto == null || !(objProduto.Comissao_prod >= 0m)) ? objVendedor.Comissao_func : objProduto.Comissao_prod);
-				return util.util.Arredondar(total_final_it * num / new decimal(100), 2);
+				return util.Arredondar(total_final_it * num / new decimal(100), 2);
 			}
 		}
 	}

@@ -19,7 +19,7 @@ namespace BLL
 
         public itemNFe(item i) : base(i) 
         {
-            this.ObjFisco.setVBC(total_alt_it, this);
+            this.ObjFisco.setVBC(total_alt_it, this, null);
         }
 
         /// <summary>

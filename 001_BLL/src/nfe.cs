@@ -17,7 +17,12 @@ namespace BLL
         Cancelando,
         Cancelada,
         Rejeitada,
-        InutilizadoParcial
+        InutilizadoParcial,
+        Arquivado,
+        Offline,
+        Timeout,
+        Excluida,
+        Inutilizada
     };
 
     public class nfe

@@ -274,9 +274,9 @@ namespace iFood
 
                 // Any code not found in the product list maps to 0 and flags the order as having
                 // an unlinked product.
-                p.codigoPallas = CodigoPallas(p.externalCode, codigosProdutos);
+                p.codigoWeltalor = CodigoPallas(p.externalCode, codigosProdutos);
 
-                if (p.codigoPallas == 0)
+                if (p.codigoWeltalor == 0)
                     ProdutoNaoVinculado = true;
 
                 foreach (var i in p.subItems)
@@ -286,9 +286,9 @@ namespace iFood
                     i.quantity *= p.quantity;
                     UIProdutos.Add(i);
 
-                    i.codigoPallas = CodigoPallas(i.externalCode, codigosProdutos);
+                    i.codigoWeltalor = CodigoPallas(i.externalCode, codigosProdutos);
 
-                    if (i.codigoPallas == 0)
+                    if (i.codigoWeltalor == 0)
                         ProdutoNaoVinculado = true;
                 }
             }
@@ -363,7 +363,7 @@ namespace iFood
             {
                 //item
                 mBuilder.Append('(');
-                mBuilder.Append(p.codigoPallas);
+                mBuilder.Append(p.codigoWeltalor);
                 mBuilder.Append(',');
                 mBuilder.Append(0);
                 mBuilder.Append(',');
@@ -386,7 +386,7 @@ namespace iFood
                 {
                     //subItem
                     mBuilder.Append('(');
-                    mBuilder.Append(i.codigoPallas);
+                    mBuilder.Append(i.codigoWeltalor);
                     mBuilder.Append(',');
                     mBuilder.Append(0);
                     mBuilder.Append(',');

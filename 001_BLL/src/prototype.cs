@@ -1,0 +1,7 @@
+namespace BLL
+{
+    public interface prototype
+    {
+        prototype Clone();
+    }
+}
