@@ -180,7 +180,7 @@ namespace Perifericos
             return Encoding.Default.GetString(new byte[] { (byte)num });
         }
 
-        public string intToString(int[] data)
+        public string intToString(params int[] data)
         {
             byte[] aux = new byte[data.Length];
             for (int i = 0; i < data.Length; i++)
