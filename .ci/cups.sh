@@ -3,7 +3,25 @@
 # missing. Safe to run again. Needs the Debian packages cups and printer-driver-cups-pdf.
 # cups-pdf writes each job as a PDF into Out of /etc/cups/cups-pdf.conf: ${HOME}/PDF of the
 # job's user (root: /root/PDF), anonymous jobs into /var/spool/cups-pdf/ANONYMOUS.
+# The receipts are laid out in "Lucida Console" (a Windows font); fontconfig would stand a
+# proportional font in for it and the columns would not line up, so it is aliased to DejaVu Sans
+# Mono (fonts-dejavu-core).
 set -e
+
+conf=/etc/fonts/conf.d/60-lucida-console.conf
+if [ ! -f $conf ]; then
+  cat > $conf <<'XML'
+<?xml version="1.0"?>
+<!DOCTYPE fontconfig SYSTEM "fonts.dtd">
+<fontconfig>
+  <alias binding="same">
+    <family>Lucida Console</family>
+    <prefer><family>DejaVu Sans Mono</family></prefer>
+  </alias>
+</fontconfig>
+XML
+  fc-cache -f >/dev/null 2>&1 || true
+fi
 
 if ! lpstat -r 2>/dev/null | grep -q "is running"; then
   mkdir -p /run/cups

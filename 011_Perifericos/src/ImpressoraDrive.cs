@@ -72,6 +72,13 @@ namespace Perifericos
         protected void PrintPage(Object sender, Object printPageEventArgs)
         {
             PrintPageEventArgs ev = (PrintPageEventArgs)printPageEventArgs;
+            // Mono's print surface draws one page unit as 1/72 inch instead of 1/100 inch, so the
+            // drawing is scaled back to the page size; it keeps the same Graphics between pages.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                ev.Graphics.ResetTransform();
+                ev.Graphics.ScaleTransform(0.72F, 0.72F);
+            }
             float y = ev.PageSettings.PrintableArea.Y;
             // i carries over between PrintPage calls, so each page continues from where the last
             // one stopped.
