@@ -6,6 +6,27 @@ namespace BLL
 {
     public class tipo_movimento
     {
+        /// <summary>
+        /// The codes of the tipo_movimento table.
+        /// </summary>
+        public enum tipos
+        {
+            SaidaVenda = 1,
+            SaidaOutrasOp = 2,
+            RecebimentoCorrentista = 3,
+            Consumo = 4,
+            Perda = 5,
+            ValeCorrentista = 6,
+            Sangria = 7,
+            PagamentoFornecedor = 8,
+            Devolucao = 9,
+            CrediarioAguardandoAprovacao = 10,
+            SuprimentoCaixa = 11,
+            RecebimentoCrediario = 12,
+            DevolucaoCorrentista = 13,
+            Orcamento = 14,
+            Extravio = 15
+        }
 
         private int cod_tipo_mov;
 

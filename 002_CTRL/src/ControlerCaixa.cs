@@ -1,8 +1,7 @@
 using AcessoBD;
 using BLL;
-using BLL.privilegios;
+using static BLL.privilegios;
 using CustomControls;
-using NFe_Util_2G;
 using Perifericos;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,6 @@
 using BLL;
-using BLL.SAT;
+using AcessoBD;
+using API;
 using CustomControls;
 using RenviTia;
 using Perifericos;

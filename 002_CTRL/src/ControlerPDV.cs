@@ -1145,7 +1145,7 @@ namespace CTRL
         public List<item> getItensSelecionados()
         {
             if(objComanda is not null && objComanda.ObjPedido is not null)
-                return objComanda.ObjPedido.getItensAll().Where(i => i.iItemPdv_Consulta).ToList();
+                return objComanda.ObjPedido.getItensAll().Where(i => i.get_iItemPdv_Consulta()).ToList();
             
             return new List<item>();
         }
@@ -2655,7 +2655,7 @@ namespace CTRL
         public decimal getTotalSelecionado()
         {
             if (objComanda is not null && objComanda.ObjPedido is not null)
-                return objComanda.ObjPedido.getItensAll().Where(i => i.iItemPdv_Consulta).Sum(i => i.getValorTotalAlterado()) + this.objComanda.ObjPedido.getServicoTotalItens(true);
+                return objComanda.ObjPedido.getItensAll().Where(i => i.get_iItemPdv_Consulta()).Sum(i => i.getValorTotalAlterado()) + this.objComanda.ObjPedido.getServicoTotalItens(true);
             return 0;
         }
 
@@ -2703,7 +2703,7 @@ namespace CTRL
                                 break;
                             case Transferencia.Levar: TransferirTodosF8(this.objComanda, cmd); break;
                             case Transferencia.LevarSelecionados: 
-                                var itensI = this.objComanda.ObjPedido.getItensAll().Where(i => i.iItemPdv_Consulta).ToList();
+                                var itensI = this.objComanda.ObjPedido.getItensAll().Where(i => i.get_iItemPdv_Consulta()).ToList();
                                 if (itensI.Count == 0)
                                 {
                                     this.setMensagemObservador("Nenhum item foi selecionado\r\n\r\nUse a tecla TAB para selecionar");

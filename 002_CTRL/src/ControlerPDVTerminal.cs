@@ -111,9 +111,9 @@ namespace CTRL
             // Only the first sold item is read; an add-on shows its unit value instead of a total.
             BLL.iItemPdv i = getItemVendido()[0];
             if (i is itemAdicional)
-                return i.iItemPdv_ValorUnitario;
+                return i.get_iItemPdv_ValorUnitario();
             else
-                return i.iItemPdv_ValorTotal;
+                return i.get_iItemPdv_ValorTotal();
         }
 
         public override bool possuiImpressora()

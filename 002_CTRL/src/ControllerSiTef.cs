@@ -286,13 +286,13 @@ namespace CTRL
                 produtos.Append("[");
                 // Each product goes out as [description up to 14;code up to 8;quantity up to
                 // 4;total], with entries separated by ";".
-                produtos.Append(objItem.iItemPdv_Descricao.SubstringWeltalor(0, 14));
+                produtos.Append(objItem.get_iItemPdv_Descricao().SubstringWeltalor(0, 14));
                 produtos.Append(";");
                 produtos.Append(objItem.Cod_prod.ToString().SubstringWeltalor(0, 8));
                 produtos.Append(";");
-                produtos.Append(objItem.iItemPdv_Quantidade.SubstringWeltalor(0, 4));
+                produtos.Append(objItem.get_iItemPdv_Quantidade().SubstringWeltalor(0, 4));
                 produtos.Append(";");
-                produtos.Append(objItem.iItemPdv_ValorTotal);
+                produtos.Append(objItem.get_iItemPdv_ValorTotal());
                 produtos.Append("]");
             }
             return produtos.ToString();

@@ -1,15 +1,12 @@
 using Perifericos;
 using System;
 using System.Collections.Generic;
-using NFe_Util_2G.Classes;
 using BLL;
 using AcessoBD;
-using BLL.privilegios;
+using static BLL.privilegios;
 using CustomControls;
-using NFe_Util_2G;
-using BLL.SAT;
 using System.Diagnostics;
-using CTRL.API;
+using API;
 
 namespace CTRL
 {

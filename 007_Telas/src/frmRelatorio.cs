@@ -505,7 +505,7 @@ namespace Telas
                 foreach (movimento_moeda moeda in objMov.ObjListMovimentoMoeda)
                 {
                     dadosRelat1 d = new dadosRelat1();
-                    d.str1 = moeda.iItemPdv_Descricao;
+                    d.str1 = moeda.get_iItemPdv_Descricao();
                     d.flt1 = moeda.Valor;
                     lstPag.Add(d);
                 }

@@ -1,6 +1,6 @@
 using AcessoBD;
 using BLL;
-using BLL.privilegios;
+using static BLL.privilegios;
 using CTRL;
 using CustomControls;
 using System;

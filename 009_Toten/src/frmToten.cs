@@ -5,7 +5,7 @@ using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
 using BLL;
-using BLL.privilegios;
+using static BLL.privilegios;
 using CTRL;
 using CustomControls;
 using BrightIdeasSoftware;
@@ -275,9 +275,9 @@ namespace Toten
             var lstUnificado = objController.getItensUnificados();
             for (int i = 0; i < lstUnificado.Count; i++)
             {
-                if (lstUnificado[i] is item && comanda_num != lstUnificado[i].iItemPdv_ComandaOriginal)
+                if (lstUnificado[i] is item && comanda_num != lstUnificado[i].get_iItemPdv_ComandaOriginal())
                 {
-                    comanda_num = lstUnificado[i].iItemPdv_ComandaOriginal;
+                    comanda_num = lstUnificado[i].get_iItemPdv_ComandaOriginal();
                     if (i > 0)
                     {
                         addItem(new textoLivre($"{objController.getTituloComanda()}: {comanda_num}"));

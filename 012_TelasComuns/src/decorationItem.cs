@@ -31,9 +31,9 @@ namespace TelasComuns
             : base(e.RowIndex, e.ColumnIndex, e.CellValue, fontSize)
         {
             var item = (BLL.item)e.Model;
-            idxCor = item.iItemPdv_Index;
+            idxCor = item.get_iItemPdv_Index();
 
-            consulta = item.iItemPdv_Consulta;
+            consulta = item.get_iItemPdv_Consulta();
 
             // The salesperson line appears only for the full layout and when a salesperson code is
             // set; add-on items get leading spaces to look indented.

@@ -58,7 +58,7 @@ namespace TelasComuns
             idxCor = e.RowIndex;
 
             var item = (BLL.iItemPdv)e.Model;
-            consulta = item.iItemPdv_Consulta;
+            consulta = item.get_iItemPdv_Consulta();
         }
 
         public decorationPagamento(FormatCellEventArgs e)
