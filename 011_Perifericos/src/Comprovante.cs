@@ -902,7 +902,7 @@ namespace Perifericos
                 // addLinha_7_X_9.
                 if (texto.Length > colunas - 16)
                     texto = texto.Substring(0, colunas - 16);
-                addLinha_7_X_9(objItem.iItemPdv_Quantidade, texto, objItem.getValorTotalAlterado().ToString("N2"));
+                addLinha_7_X_9(objItem.get_iItemPdv_Quantidade(), texto, objItem.getValorTotalAlterado().ToString("N2"));
             }
         }
         protected void montaTotalTraco()
