@@ -72,10 +72,12 @@ namespace Perifericos
         protected void PrintPage(Object sender, Object printPageEventArgs)
         {
             PrintPageEventArgs ev = (PrintPageEventArgs)printPageEventArgs;
-            // Mono's print surface draws one page unit as 1/72 inch instead of 1/100 inch, so the
-            // drawing is scaled back to the page size; it keeps the same Graphics between pages.
+            // Mono's print surface draws text as if a page unit were a point (1/72 inch), while
+            // shapes and images use 1/100 inch; in points scaled by 0.72 both come out in 1/100
+            // inch, the unit of the paper size. It keeps the same Graphics between pages.
             if (Type.GetType("Mono.Runtime") != null)
             {
+                ev.Graphics.PageUnit = GraphicsUnit.Point;
                 ev.Graphics.ResetTransform();
                 ev.Graphics.ScaleTransform(0.72F, 0.72F);
             }
