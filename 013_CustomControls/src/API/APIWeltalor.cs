@@ -36,7 +36,7 @@ namespace API
             {
                 objMov.lojaId = d.Loja.id;
                 return nuvemAPI.envia<Id>("POST", "Movimentos/mudaPagamentos", objMov, d.Token);
-            });
+            }).ConfigureAwait(false);
         }
 
         #region NFC-e

@@ -25,7 +25,7 @@ namespace API
         /// </summary>
         public async Task<List<Event>> IFood_Eventos(Token token, Loja loja)
         {
-            return await get<List<Event>>($"ifood/eventos?loja={loja.id}", token) ?? new List<Event>();
+            return await get<List<Event>>($"ifood/eventos?loja={loja.id}", token).ConfigureAwait(false) ?? new List<Event>();
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace API
 
         public async Task IFood_StatusAck(Token token, Loja loja, List<Event> events)
         {
-            await envia<object>("POST", "ifood/eventos/ack", events, token);
+            await envia<object>("POST", "ifood/eventos/ack", events, token).ConfigureAwait(false);
         }
 
         public Task IFood_StatusCancellation(Token token, Loja loja, string reference)
@@ -76,7 +76,7 @@ namespace API
         /// </summary>
         public async Task<List<Event>> AppEventos(Token token, Loja loja)
         {
-            return await get<List<Event>>($"app/eventos?loja={loja.id}", token) ?? new List<Event>();
+            return await get<List<Event>>($"app/eventos?loja={loja.id}", token).ConfigureAwait(false) ?? new List<Event>();
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace API
         /// </summary>
         public async Task<List<AppLojaEvento>> ListaLojaEventos(Token token, Loja loja, int appLojaEventoId)
         {
-            return await get<List<AppLojaEvento>>($"app/lojaEventos?loja={loja.id}&desde={appLojaEventoId}", token) ?? new List<AppLojaEvento>();
+            return await get<List<AppLojaEvento>>($"app/lojaEventos?loja={loja.id}&desde={appLojaEventoId}", token).ConfigureAwait(false) ?? new List<AppLojaEvento>();
         }
 
         public Task<Order> Pedido(Token token, string id)
@@ -94,7 +94,7 @@ namespace API
 
         public async Task StatusAck(Token token, List<Event> eventos)
         {
-            await envia<object>("POST", "app/eventos/ack", eventos, token);
+            await envia<object>("POST", "app/eventos/ack", eventos, token).ConfigureAwait(false);
         }
 
         public Task StatusIntegration(Token token, string reference)
@@ -124,7 +124,7 @@ namespace API
 
         internal static async Task<Order> pedido(string plataforma, string id, Token token)
         {
-            string texto = await requisicao("GET", url($"{plataforma}/pedidos/{q(id)}"), null, token);
+            string texto = await requisicao("GET", url($"{plataforma}/pedidos/{q(id)}"), null, token).ConfigureAwait(false);
             Order order = JsonConvert.DeserializeObject<Order>(texto);
             order.json = texto;
             return order;
@@ -132,7 +132,7 @@ namespace API
 
         private static async Task acao(string plataforma, string reference, string acao, Token token)
         {
-            await envia<object>("POST", $"{plataforma}/pedidos/{q(reference)}/{acao}", new { }, token);
+            await envia<object>("POST", $"{plataforma}/pedidos/{q(reference)}/{acao}", new { }, token).ConfigureAwait(false);
         }
 
         #endregion
@@ -141,7 +141,7 @@ namespace API
 
         public async Task<List<Loja_dark_kitchen>> ListaDarkKitchens(Token token, Loja loja)
         {
-            return await get<List<Loja_dark_kitchen>>($"lojas/{loja.id}/darkKitchens", token) ?? new List<Loja_dark_kitchen>();
+            return await get<List<Loja_dark_kitchen>>($"lojas/{loja.id}/darkKitchens", token).ConfigureAwait(false) ?? new List<Loja_dark_kitchen>();
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace API
 
         public async Task MudaStatus(Token token, Loja loja, bool aberto)
         {
-            await envia<Status>("PUT", $"lojas/{loja.id}/status", new { aberto = aberto }, token);
+            await envia<Status>("PUT", $"lojas/{loja.id}/status", new { aberto = aberto }, token).ConfigureAwait(false);
         }
 
         #endregion
@@ -166,7 +166,7 @@ namespace API
         /// </summary>
         public async Task SendMessageStatusPedido(Token token, Loja loja, string appPedidoId, string shortReference, string to, string status)
         {
-            await envia<Id>("POST", "mensagens", new { lojaId = loja.id, tipo = "STATUS_PEDIDO", appPedidoId = appPedidoId, shortReference = shortReference, para = to, status = status }, token);
+            await envia<Id>("POST", "mensagens", new { lojaId = loja.id, tipo = "STATUS_PEDIDO", appPedidoId = appPedidoId, shortReference = shortReference, para = to, status = status }, token).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace API
         /// </summary>
         public async Task SendMessageTest(Token token, Loja loja)
         {
-            await envia<Id>("POST", "mensagens", new { lojaId = loja.id, tipo = "TESTE" }, token);
+            await envia<Id>("POST", "mensagens", new { lojaId = loja.id, tipo = "TESTE" }, token).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace API
         /// </summary>
         public async Task sendEmailWeltalorLocal(string para, DateTime referencia, string identificacao, string nome, string razaoSocial, string url)
         {
-            await comSessao(d => envia<Id>("POST", "emails", new { lojaId = d.Loja.id, para = para, referencia = referencia, identificacao = identificacao, nome = nome, razao_social = razaoSocial, url = url }, d.Token));
+            await comSessao(d => envia<Id>("POST", "emails", new { lojaId = d.Loja.id, para = para, referencia = referencia, identificacao = identificacao, nome = nome, razao_social = razaoSocial, url = url }, d.Token)).ConfigureAwait(false);
         }
 
         /// <summary>

@@ -179,7 +179,7 @@ namespace API
         /// </summary>
         public async Task setEventoCompleto(Token token, Loja loja, Evento evento)
         {
-            await envia<Evento>("POST", $"eventos/{evento.id}/completo", new { lojaId = loja.id }, token);
+            await envia<Evento>("POST", $"eventos/{evento.id}/completo", new { lojaId = loja.id }, token).ConfigureAwait(false);
         }
 
         /// <summary>

@@ -93,22 +93,22 @@ namespace API
                     byte[] bytes = Encoding.UTF8.GetBytes(corpo);
                     req.ContentType = "application/json; charset=utf-8";
                     req.ContentLength = bytes.Length;
-                    using (Stream s = await req.GetRequestStreamAsync())
-                        await s.WriteAsync(bytes, 0, bytes.Length);
+                    using (Stream s = await req.GetRequestStreamAsync().ConfigureAwait(false))
+                        await s.WriteAsync(bytes, 0, bytes.Length).ConfigureAwait(false);
                 }
                 Task<WebResponse> resposta = req.GetResponseAsync();
-                if (await Task.WhenAny(resposta, Task.Delay(TIMEOUT_MS)) != resposta)
+                if (await Task.WhenAny(resposta, Task.Delay(TIMEOUT_MS)).ConfigureAwait(false) != resposta)
                 {
                     req.Abort();
                     resposta.ContinueWith(t => t.Exception, TaskContinuationOptions.OnlyOnFaulted);
                     throw new WebException($"A nuvem não respondeu em {TIMEOUT_MS / 1000} s ({metodo} {endereco}).", WebExceptionStatus.Timeout);
                 }
-                using (HttpWebResponse res = (HttpWebResponse)await resposta)
+                using (HttpWebResponse res = (HttpWebResponse)await resposta.ConfigureAwait(false))
                 {
                     if (res.StatusCode == HttpStatusCode.NoContent)
                         return null;
                     using (StreamReader leitor = new StreamReader(res.GetResponseStream(), Encoding.UTF8))
-                        return await leitor.ReadToEndAsync();
+                        return await leitor.ReadToEndAsync().ConfigureAwait(false);
                 }
             }
             catch (WebException ex) when (ex.Response is HttpWebResponse res)
@@ -141,19 +141,19 @@ namespace API
 
         internal static async Task<T> get<T>(string caminho, Token token)
         {
-            string texto = await requisicao("GET", url(caminho), null, token);
+            string texto = await requisicao("GET", url(caminho), null, token).ConfigureAwait(false);
             return texto == null ? default(T) : JsonConvert.DeserializeObject<T>(texto);
         }
 
         internal static async Task<T> envia<T>(string metodo, string caminho, object corpo, Token token)
         {
-            string texto = await requisicao(metodo, url(caminho), corpo is string s ? s : json(corpo), token);
+            string texto = await requisicao(metodo, url(caminho), corpo is string s ? s : json(corpo), token).ConfigureAwait(false);
             return texto == null ? default(T) : JsonConvert.DeserializeObject<T>(texto);
         }
 
         private static async Task<DataTable> getTabela(string caminho, Token token)
         {
-            return tabela(await requisicao("GET", url(caminho), null, token));
+            return tabela(await requisicao("GET", url(caminho), null, token).ConfigureAwait(false));
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace API
         /// </summary>
         public async Task<string> post(string url, string json, Token token)
         {
-            return await requisicao("POST", url, json, token) ?? string.Empty;
+            return await requisicao("POST", url, json, token).ConfigureAwait(false) ?? string.Empty;
         }
 
         #endregion
@@ -277,7 +277,7 @@ namespace API
         /// </summary>
         public async Task<Token> Login(string email, string senha)
         {
-            return await envia<Token>("POST", "login", new { email = email, senha = senha }, null);
+            return await envia<Token>("POST", "login", new { email = email, senha = senha }, null).ConfigureAwait(false);
         }
 
         private static Task<Loja> getLoja(Token token)
@@ -302,7 +302,7 @@ namespace API
         /// </summary>
         public async Task<nuvemDados> VerificaDadosCache()
         {
-            await travaSessao.WaitAsync();
+            await travaSessao.WaitAsync().ConfigureAwait(false);
             try
             {
                 nuvemDados dados = Configuracao.nuvemDados;
@@ -310,7 +310,7 @@ namespace API
                 {
                     try
                     {
-                        dados.Loja = await getLoja(dados.Token);
+                        dados.Loja = await getLoja(dados.Token).ConfigureAwait(false);
                         return dados;
                     }
                     catch (WebException ex) when (status(ex) == HttpStatusCode.Unauthorized)
@@ -319,9 +319,9 @@ namespace API
                     }
                 }
 
-                Token token = await Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
-                Loja loja = await getLoja(token);
-                Equipamento equipamento = await getEquipamento(token);
+                Token token = await Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha).ConfigureAwait(false);
+                Loja loja = await getLoja(token).ConfigureAwait(false);
+                Equipamento equipamento = await getEquipamento(token).ConfigureAwait(false);
 
                 if (Configuracao.nuvemDados == null)
                     Configuracao.nuvemDados = new nuvemDados();
@@ -353,15 +353,15 @@ namespace API
         {
             nuvemDados dados = Configuracao.nuvemDados;
             if (dados == null || dados.Token == null || string.IsNullOrEmpty(dados.Token.id) || dados.Loja == null || dados.Equipamento == null)
-                dados = await new nuvemAPI().VerificaDadosCache();
+                dados = await new nuvemAPI().VerificaDadosCache().ConfigureAwait(false);
             try
             {
-                return await acao(dados);
+                return await acao(dados).ConfigureAwait(false);
             }
             catch (WebException ex) when (status(ex) == HttpStatusCode.Unauthorized)
             {
-                dados = await new nuvemAPI().VerificaDadosCache();
-                return await acao(dados);
+                dados = await new nuvemAPI().VerificaDadosCache().ConfigureAwait(false);
+                return await acao(dados).ConfigureAwait(false);
             }
         }
 
