@@ -1,6 +1,7 @@
 -- NCM table (same columns as ncmDAO's own DDL) with a few real codes. The tax-burden rates
 -- (nacional, importado, estadual, municipal, in %) are sample values; the program reloads the
 -- whole table from the official file through ncmDAO.atualizaTabela.
+USE `sispallas`;
 SET NAMES utf8mb4;
 
 DROP TABLE IF EXISTS `ncm`;

@@ -1,7 +1,9 @@
 -- Weltalor point of sale: the whole database (tables, triggers, stored routines, seed rows).
--- Loaded by mysqlRestore.bat into an empty database; no database name is written here.
+-- Loaded by mysqlRestore.bat; the code replaces the name sispallas by the database it creates.
 -- Flags are TINYINT(4) (never TINYINT(1)/BOOLEAN: the code reads them as "1"/"0" text).
 
+CREATE DATABASE IF NOT EXISTS `sispallas` CHARACTER SET utf8mb4;
+USE `sispallas`;
 SET NAMES utf8mb4;
 -- Routines keep the sql_mode in force when they are created: the code relies on the legacy,
 -- non-strict mode (quoted numbers, '' into numbers, zero dates).
