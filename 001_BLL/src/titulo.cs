@@ -601,22 +601,22 @@ namespace BLL
         /// <summary>
         /// Contém as especificações de situações de um título no ponto de venda.
         /// </summary>
-        public enum situacaoFinanceira { Baixado, Pago, A_Receber, Vencido }
+        public enum situacaoFinanceira { Baixado, Pago, A_Receber, Vencido, Emitido }
 
         /// <summary>
         /// Contém as especificações de situações de um título no contas a receber.
         /// </summary>
-        public enum situacaoTitulo { Nenhum, PDF, Remessa, Entrada_confirmada, Entrada_rejeitada, Liquidado }
+        public enum situacaoTitulo { Nenhum, PDF, Remessa, Entrada_confirmada, Entrada_rejeitada, Liquidado, PENDENTE, BOLETO_GERADO, EM_ANALISE, Aguardando_Pagamento }
 
         /// <summary>
         /// Contém as especificações de tipos de documentos que um título pode ter.
         /// </summary>
-        public enum tipoDocumento { FichaFinanceira, Crediario, NFe, NFeCorrentista, CobrancaCorrentista }
+        public enum tipoDocumento { FichaFinanceira, Crediario, NFe, NFeCorrentista, CobrancaCorrentista, itens }
 
         /// <summary>
         /// Contém as especificações de tipos de pagamentos que um título pode ter.
         /// </summary>
-        public enum tipoPagamento { FichaFinanceira, RetornoBancario, Crediario }
+        public enum tipoPagamento { FichaFinanceira, RetornoBancario, Crediario, Dinheiro }
 
         #endregion
 
