@@ -159,7 +159,7 @@ namespace AcessoBD
             comanda com = pdvDAO.retornaComanda(cmd, false);
             var ped = com.ObjPedido;
             
-            movimento mov = new movimento(ObjTipoMov.iCancelarItem, String.Empty);
+            movimento mov = new movimento(Convert.ToInt32(abt), String.Empty);
             pedido objPed = com.ObjPedido;
             objPed.Servico_ped = (servico == "1");
             objPed.setAlteracaoTotal("D$", Convert.ToDecimal(desconto));

@@ -438,6 +438,39 @@ namespace AcessoBD
         }
 
         /// <summary>
+        /// Query with MySQL parameters (cmd.Parameters.AddWithValue("?Nome", valor)), run on connQuery
+        /// under the same lock and reconnect rules as executar(comando).
+        /// </summary>
+        public static DataTable executar(MySqlCommand cmd)
+        {
+            try
+            {
+                return executar(cmd, connQuery);
+            }
+            catch (Exception ex)
+            {
+                verificaConexao(ex, connQuery);
+                return executar(cmd);
+            }
+        }
+
+        private static DataTable executar(MySqlCommand cmd, MySqlConnection conn)
+        {
+            DataTable table = new DataTable();
+            cmd.Connection = conn;
+            cmd.CommandTimeout = 32767;
+            using (MySqlDataAdapter adpt = new MySqlDataAdapter(cmd))
+            {
+                lock (monitor)
+                {
+                    adpt.Fill(table);
+                    reconnect = 0;
+                    return table;
+                }
+            }
+        }
+
+        /// <summary>
         /// Callers that pass their own connection get the exception directly. Only the shared
         /// connStoreProc is retried after a reconnect.
         /// </summary>
