@@ -124,7 +124,7 @@ namespace AcessoBD
         /// </summary>
         public static DataTable NSPPendentes(int serie, bool timeout)
         {
-            string status = timeout ? ("in ('" + NFeStatus.TimeOut.ToString() + "') ") : ("not in (" +
+            string status = timeout ? ("in ('" + NFeStatus.Timeout.ToString() + "') ") : ("not in (" +
                 "'" + NFeStatus.Autorizada.ToString() + "'," +
                 "'" + NFeStatus.Cancelada.ToString() + "'," +
                 "'" + NFeStatus.Inutilizada.ToString() + "') ");

@@ -66,7 +66,7 @@ namespace AcessoBD
 
             if (objNFe.ObjDest != null)
             {
-                objNFe.ObjDest.ObjTitulos = tituloDAO.titulosDocumento(titulo.tipoDocumento.NFE, objNFe.ObjIdent.NNF);
+                objNFe.ObjDest.ObjTitulos = tituloDAO.titulosDocumento(titulo.tipoDocumento.NFe, objNFe.ObjIdent.NNF);
             }
             return objNFe;
         }

@@ -144,7 +144,7 @@ namespace AcessoBD
             DateTime agora = DateTime.Now;
             DateTime segundEspec = agora.AddHours(-6);
 
-            List<pedidoIntegrador> lista = pedidoIntegrador.retornaPedidoIntegrador(clsAcessoDados.executar("select * from pedido_integrador where integrador = " + ((int)parceiro).ToString() + " and (data between '" + segundEspec.FormtaDataHoraBD() + "' and '" + agora.FormtaDataHoraBD() + "' or agendamento > '" + segundEspec.FormtaDataHoraBD() + "')"));
+            List<pedidoIntegrador> lista = pedidoIntegrador.retornaPedidoIntegrador(clsAcessoDados.executar("select * from pedido_integrador where integrador = " + ((int)parceiro).ToString() + " and (data between '" + FormataBD.DataHora(segundEspec) + "' and '" + FormataBD.DataHora(agora) + "' or agendamento > '" + FormataBD.DataHora(segundEspec) + "')"));
             return lista.Select(pi => pi.Order).ToList();
         }
 
