@@ -23,6 +23,22 @@ CREATE TABLE `parametros` (
   KEY `ix_cod_param` (`cod_param`, `numero`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+-- Extra delivery addresses of a customer (the first address stays on the cliente row).
+CREATE TABLE `cliente_endereco` (
+  `id` INT NOT NULL AUTO_INCREMENT,
+  `cod_cli` INT NOT NULL,
+  `cep_cli` VARCHAR(9) NULL DEFAULT '',
+  `endereco_cli` VARCHAR(100) NULL DEFAULT '',
+  `num_end_cli` VARCHAR(10) NULL DEFAULT '',
+  `comp_cli` VARCHAR(60) NULL DEFAULT '',
+  `bairro_cli` VARCHAR(60) NULL DEFAULT '',
+  `cidade_cli` VARCHAR(60) NULL DEFAULT '',
+  `estado_cli` VARCHAR(2) NULL DEFAULT '',
+  `cod_municipio_cli` VARCHAR(7) NULL DEFAULT '',
+  PRIMARY KEY (`id`),
+  KEY `ix_cod_cli` (`cod_cli`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
 CREATE TABLE `maquinas` (
   `id_maq` INT NOT NULL AUTO_INCREMENT,
   `numero` INT NULL DEFAULT 0,
