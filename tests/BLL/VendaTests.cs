@@ -63,7 +63,7 @@ namespace Tests.BLL
         [Fact]
         public void Impostos_destacados_sobre_a_base()
         {
-            var f = new fisco(new ncm(), "0", "00", "18", "0", "0", "", "99", "0", "01", "1.65", "01", "7.6", "5102", "6102", "", "", "", "");
+            var f = new fisco(new ncm(), "0", "00", "18", "0", "0", "", "99", "0", "01", "1,65", "01", "7,6", "5102", "6102", "", "", "", "");
             f.setVBC(1000m, Item(1000m, 1), null);
             Assert.Equal(16.50m, f.ObjPIS.VPIS);
             Assert.Equal(76.00m, f.ObjCOFINS.VCOFINS);
