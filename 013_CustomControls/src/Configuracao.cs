@@ -74,9 +74,9 @@ namespace CustomControls
         public static bool servidor = true;
         public static string pathData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Dados");
         /// <summary>
-        /// Base URLs of the cloud service and of the licence server, ending with "/".
+        /// Base URL of the licence server, ending with "/" (the cloud's goes to
+        /// API.nuvemAPI.URL_NUVEM).
         /// </summary>
-        public static string urlNuvem = "http://127.0.0.1:5080/";
         public static string urlLicenca = "http://127.0.0.1:5081/";
 
         #endregion
@@ -472,7 +472,7 @@ namespace CustomControls
             string host = servidorBD.Split(':')[0];
             servidor = simArquivo(valorArquivo(valores, "SERVIDOR",
                 host == "localhost" || host == "127.0.0.1" ? "1" : "0"));
-            urlNuvem = barraFinal(valorArquivo(valores, "URL_NUVEM", "http://127.0.0.1:5080/"));
+            API.nuvemAPI.URL_NUVEM = barraFinal(valorArquivo(valores, "URL_NUVEM", "http://127.0.0.1:5080/"));
             urlLicenca = barraFinal(valorArquivo(valores, "URL_LICENCA", "http://127.0.0.1:5081/"));
         }
 
