@@ -7,7 +7,7 @@ namespace Tests
 {
     /// <summary>
     /// The store's database, created once per run by the code's own CreateDbIfNotExist from
-    /// script.sql and ncm.sql (MariaDB is started by .ci/run).
+    /// script.sql and ncm.sql when the settings are loaded (MariaDB is started by .ci/run).
     /// </summary>
     public class Banco
     {
@@ -21,9 +21,9 @@ namespace Tests
                 conn.Open();
                 new MySqlCommand("drop database if exists sispallas", conn).ExecuteNonQuery();
             }
-            clsAcessoDados.CreateDbIfNotExist("", null);
-            clsAcessoDados.ObjBD = new BancoDados("localhost", "root", SENHA, "sispallas");
-            clsAcessoDados.AbreConexao();
+            // The settings load creates the database, opens the connections and reads the
+            // parameters, as every program does at its start.
+            CustomControls.Configuracao.Carregar();
         }
 
         public static object Valor(string sql)
