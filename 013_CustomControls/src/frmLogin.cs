@@ -1,0 +1,215 @@
+using AcessoBD;
+using BLL;
+using MySql.Data.MySqlClient;
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using static BLL.privilegios;
+
+namespace CustomControls
+{
+    /// <summary>
+    /// Employee login and privilege checks. An employee is a row of the cliente table with
+    /// funcionario = 1 and ativo_cli = 1; the user is usuario_cli and the password senha_cli, kept
+    /// and compared as plain text exactly as typed (as BLL.cliente stores and checks senha). The
+    /// privileges are that employee's privilegio_cli string (BLL.privilegios); BLL.cliente gives
+    /// the Suporte user/password the full profile.
+    /// ObjCliente is the logged-in employee (the session), ObjUltimoCliente the last one who
+    /// authenticated, which is the one an operation runs for when another employee typed an
+    /// authorization.
+    /// </summary>
+    public class frmLogin : Form
+    {
+        #region Sessao
+
+        public static cliente ObjCliente { get; private set; }
+
+        public static cliente ObjUltimoCliente { get; private set; }
+
+        public static bool isLoged
+        {
+            get { return ObjCliente != null; }
+        }
+
+        /// <summary>
+        /// Ends the session and asks for a login of an employee holding privilegio, who becomes
+        /// the session. False (and nobody logged in) when the user gives up.
+        /// </summary>
+        public static bool logout(privilegiosIndex privilegio)
+        {
+            ObjCliente = ObjUltimoCliente = null;
+            cliente objFunc = pedeLogin("Login", privilegio, true);
+            if (objFunc == null)
+                return false;
+            ObjCliente = ObjUltimoCliente = objFunc;
+            return true;
+        }
+
+        /// <summary>
+        /// True when the logged-in employee holds privilegio. Otherwise asks the credentials of
+        /// an employee who holds it (an authorization, which does not change the session unless
+        /// nobody was logged in); the operation then runs for that employee (ObjUltimoCliente).
+        /// False when the user gives up.
+        /// </summary>
+        public static bool verificarPrivilegio(privilegiosIndex privilegio)
+        {
+            if (ObjCliente != null && ObjCliente.getPrivilegio(privilegio))
+            {
+                ObjUltimoCliente = ObjCliente;
+                return true;
+            }
+
+            cliente objFunc = pedeLogin(ObjCliente == null ? "Login" : "Autorização", privilegio, true);
+            if (objFunc == null)
+            {
+                ObjUltimoCliente = ObjCliente;
+                return false;
+            }
+            if (ObjCliente == null)
+                ObjCliente = objFunc;
+            ObjUltimoCliente = objFunc;
+            return true;
+        }
+
+        /// <summary>
+        /// Always asks for typed credentials (the kiosk has no session): ObjUltimoCliente becomes
+        /// the employee who typed them, whatever his privileges, so a caller may check another
+        /// privilege on him; the result tells whether he holds privilegio. When the user gives up,
+        /// ObjUltimoCliente goes back to the session's employee (null on the kiosk).
+        /// </summary>
+        public static bool verificarPrivilegioDigitado(privilegiosIndex privilegio)
+        {
+            cliente objFunc = pedeLogin("Autorização", privilegio, false);
+            if (objFunc == null)
+            {
+                ObjUltimoCliente = ObjCliente;
+                return false;
+            }
+            ObjUltimoCliente = objFunc;
+            return objFunc.getPrivilegio(privilegio);
+        }
+
+        /// <summary>
+        /// Shows the login window until valid credentials are typed (and, with exigePrivilegio,
+        /// those of an employee holding privilegio) or the user cancels (null).
+        /// </summary>
+        private static cliente pedeLogin(string titulo, privilegiosIndex privilegio, bool exigePrivilegio)
+        {
+            using (frmLogin frm = new frmLogin(titulo, privilegio, exigePrivilegio))
+            {
+                return frm.ShowDialog() == DialogResult.OK ? frm.objFuncionario : null;
+            }
+        }
+
+        /// <summary>
+        /// The active employee with this user and password, or null.
+        /// </summary>
+        private static cliente autentica(string usuario, string senha)
+        {
+            MySqlCommand cmd = new MySqlCommand();
+            cmd.CommandText = "select * from cliente where usuario_cli = ?Usuario and funcionario = 1 and ativo_cli = 1 order by cod_cli";
+            cmd.Parameters.AddWithValue("?Usuario", usuario);
+            DataTable dt = clsAcessoDados.executar(cmd);
+            foreach (DataRow dr in dt.Rows)
+            {
+                if (dr["senha_cli"].ToString() == senha)
+                    return cliente.retornaCliente(dr);
+            }
+            return null;
+        }
+
+        #endregion
+
+        #region Tela
+
+        private readonly privilegiosIndex privilegio;
+        private readonly bool exigePrivilegio;
+        private cliente objFuncionario;
+
+        private readonly TextBox txtUsuario;
+        private readonly TextBox txtSenha;
+        private readonly Label lblMensagem;
+
+        private frmLogin(string titulo, privilegiosIndex privilegio, bool exigePrivilegio)
+        {
+            this.privilegio = privilegio;
+            this.exigePrivilegio = exigePrivilegio;
+
+            Text = titulo;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = MinimizeBox = false;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterScreen;
+            TopMost = true;
+            Font = new Font(FontFamily.GenericSansSerif, 10F);
+            ClientSize = new Size(340, 215);
+
+            Label lblPrivilegio = new Label
+            {
+                Location = new Point(15, 12),
+                Size = new Size(310, 22),
+                Font = new Font(FontFamily.GenericSansSerif, 10F, FontStyle.Bold),
+                Text = privilegio == privilegiosIndex.Existe ? "Funcionário" : "Permissão: " + privilegio.ToString().Replace('_', ' ')
+            };
+            Label lblUsuario = new Label { Location = new Point(15, 48), Size = new Size(80, 22), Text = "Usuário" };
+            txtUsuario = new TextBox { Location = new Point(100, 45), Size = new Size(225, 24) };
+            Label lblSenha = new Label { Location = new Point(15, 84), Size = new Size(80, 22), Text = "Senha" };
+            txtSenha = new TextBox { Location = new Point(100, 81), Size = new Size(225, 24), PasswordChar = '*' };
+            lblMensagem = new Label { Location = new Point(15, 116), Size = new Size(310, 40), ForeColor = Color.Firebrick };
+            Button btnEntrar = new Button { Location = new Point(134, 165), Size = new Size(92, 32), Text = "Entrar" };
+            Button btnCancelar = new Button { Location = new Point(233, 165), Size = new Size(92, 32), Text = "Cancelar", DialogResult = DialogResult.Cancel };
+
+            btnEntrar.Click += btnEntrar_Click;
+
+            Controls.AddRange(new Control[] { lblPrivilegio, lblUsuario, txtUsuario, lblSenha, txtSenha, lblMensagem, btnEntrar, btnCancelar });
+            AcceptButton = btnEntrar;
+            CancelButton = btnCancelar;
+        }
+
+        private void btnEntrar_Click(object sender, EventArgs e)
+        {
+            // Enter in the user field moves to the password while it is empty.
+            if (txtUsuario.Focused && txtSenha.Text.Length == 0)
+            {
+                txtSenha.Focus();
+                return;
+            }
+
+            cliente objFunc;
+            try
+            {
+                objFunc = autentica(txtUsuario.Text.Trim(), txtSenha.Text);
+            }
+            catch (Exception ex)
+            {
+                MessageBoxHelper.Show(ex);
+                return;
+            }
+
+            if (objFunc == null)
+            {
+                recusa("Usuário ou senha inválidos!");
+                return;
+            }
+            if (exigePrivilegio && !objFunc.getPrivilegio(privilegio))
+            {
+                recusa(objFunc.Nome_cli + " não tem permissão para esta operação!");
+                return;
+            }
+
+            objFuncionario = objFunc;
+            DialogResult = DialogResult.OK;
+        }
+
+        private void recusa(string mensagem)
+        {
+            lblMensagem.Text = mensagem;
+            txtSenha.Clear();
+            txtUsuario.SelectAll();
+            txtUsuario.Focus();
+        }
+
+        #endregion
+    }
+}
