@@ -102,8 +102,14 @@ namespace CustomControls
             BarcodeWriter writer = new BarcodeWriter
             {
                 Format = formato,
-                Options = new EncodingOptions { Height = altura, Width = largura, Margin = 2, PureBarcode = apenasBarras }
+                Options = new EncodingOptions { Height = altura, Width = largura, PureBarcode = apenasBarras }
             };
+            // Bars only keep a narrow quiet zone; with the digits the default margins hold the
+            // EAN's first digit, which is drawn left of the bars.
+            if (apenasBarras)
+                writer.Options.Margin = 2;
+            else
+                writer.Renderer = new ZXing.Rendering.BitmapRenderer { TextFont = new Font(FontFamily.GenericSansSerif, 7F) };
             return writer.Write(texto);
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace CustomControls
@@ -23,6 +24,9 @@ namespace CustomControls
             atual.timer.Interval = Math.Max(1, segundos) * 1000;
             atual.timer.Start();
             atual.Show();
+            // Lets the window map and paint now: the caller is usually a constructor that keeps
+            // the thread busy before the message loop starts.
+            Application.DoEvents();
             atual.Refresh();
         }
 
@@ -43,14 +47,14 @@ namespace CustomControls
                 Height = 50,
                 TextAlign = ContentAlignment.MiddleCenter,
                 Font = new Font(FontFamily.GenericSansSerif, 16F, FontStyle.Bold),
-                Text = Application.ProductName
+                Text = nomePrograma()
             };
             Label lblCarregando = new Label
             {
                 Dock = DockStyle.Fill,
                 TextAlign = ContentAlignment.MiddleCenter,
                 Font = new Font(FontFamily.GenericSansSerif, 9F),
-                Text = "Carregando... v" + Application.ProductVersion
+                Text = "Carregando..."
             };
             Controls.Add(lblCarregando);
             Controls.Add(lblNome);
@@ -62,6 +66,16 @@ namespace CustomControls
                 timer.Stop();
                 Close();
             };
+        }
+
+        /// <summary>
+        /// The program's product name when its assembly declares one, else the assembly's name.
+        /// </summary>
+        private static string nomePrograma()
+        {
+            Assembly programa = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
+            AssemblyProductAttribute produto = programa.GetCustomAttribute<AssemblyProductAttribute>();
+            return produto != null && !string.IsNullOrEmpty(produto.Product) ? produto.Product : programa.GetName().Name;
         }
 
         protected override void Dispose(bool disposing)
