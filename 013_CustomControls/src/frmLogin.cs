@@ -127,8 +127,8 @@ namespace CustomControls
         private readonly bool exigePrivilegio;
         private cliente objFuncionario;
 
-        private readonly TextBox txtUsuario;
-        private readonly TextBox txtSenha;
+        private readonly TextBoxCustom txtUsuario;
+        private readonly TextBoxCustom txtSenha;
         private readonly Label lblMensagem;
 
         private frmLogin(string titulo, privilegiosIndex privilegio, bool exigePrivilegio)
@@ -143,7 +143,9 @@ namespace CustomControls
             StartPosition = FormStartPosition.CenterScreen;
             TopMost = true;
             Font = new Font(FontFamily.GenericSansSerif, 10F);
-            ClientSize = new Size(340, 215);
+            // On a touch screen the keypad opens to the right of the boxes, so the window makes
+            // room for it.
+            ClientSize = Configuracao.touchScreen ? new Size(630, 300) : new Size(340, 215);
 
             Label lblPrivilegio = new Label
             {
@@ -153,29 +155,36 @@ namespace CustomControls
                 Text = privilegio == privilegiosIndex.Existe ? "Funcionário" : "Permissão: " + privilegio.ToString().Replace('_', ' ')
             };
             Label lblUsuario = new Label { Location = new Point(15, 48), Size = new Size(80, 22), Text = "Usuário" };
-            txtUsuario = new TextBox { Location = new Point(100, 45), Size = new Size(225, 24) };
+            txtUsuario = new TextBoxCustom { Location = new Point(100, 45), Size = new Size(225, 24) };
             Label lblSenha = new Label { Location = new Point(15, 84), Size = new Size(80, 22), Text = "Senha" };
-            txtSenha = new TextBox { Location = new Point(100, 81), Size = new Size(225, 24), PasswordChar = '*' };
+            txtSenha = new TextBoxCustom { Location = new Point(100, 81), Size = new Size(225, 24), PasswordChar = '*', TabSend = false };
             lblMensagem = new Label { Location = new Point(15, 116), Size = new Size(310, 40), ForeColor = Color.Firebrick };
             Button btnEntrar = new Button { Location = new Point(134, 165), Size = new Size(92, 32), Text = "Entrar" };
             Button btnCancelar = new Button { Location = new Point(233, 165), Size = new Size(92, 32), Text = "Cancelar", DialogResult = DialogResult.Cancel };
 
             btnEntrar.Click += btnEntrar_Click;
+            // Enter (or the keypad's OK) in the user box goes to the password (TabSend) and in the
+            // password box logs in. There is no AcceptButton: Mono would run it besides KeyDown.
+            txtSenha.KeyDown += (s, e) =>
+            {
+                if (e.KeyCode == Keys.Enter)
+                {
+                    e.Handled = e.SuppressKeyPress = true;
+                    btnEntrar.PerformClick();
+                }
+            };
+            foreach (TextBoxCustom txt in new TextBoxCustom[] { txtUsuario, txtSenha })
+            {
+                txt.setTecladoNumerico();
+                txt.setTecladoDireita();
+            }
 
             Controls.AddRange(new Control[] { lblPrivilegio, lblUsuario, txtUsuario, lblSenha, txtSenha, lblMensagem, btnEntrar, btnCancelar });
-            AcceptButton = btnEntrar;
             CancelButton = btnCancelar;
         }
 
         private void btnEntrar_Click(object sender, EventArgs e)
         {
-            // Enter in the user field moves to the password while it is empty.
-            if (txtUsuario.Focused && txtSenha.Text.Length == 0)
-            {
-                txtSenha.Focus();
-                return;
-            }
-
             cliente objFunc;
             try
             {
