@@ -23,7 +23,7 @@ namespace Tests
             }
             // The settings load creates the database, opens the connections and reads the
             // parameters, as every program does at its start.
-            CustomControls.Configuracao.Carregar();
+            global::CustomControls.Configuracao.Carregar();
         }
 
         public static object Valor(string sql)
