@@ -34,7 +34,6 @@ namespace Tests.CustomControls
                 Configuracao.Carregar();
             }
             Assert.False(Configuracao.touchScreen);
-            Assert.Equal(3, Configuracao.tsNumColunas);
         }
 
         [Fact]

@@ -1,0 +1,48 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Tests
+{
+    /// <summary>
+    /// Answers the modal window of type T that the code under test opens: each step runs on the
+    /// window's message loop once the window is shown.
+    /// </summary>
+    public static class Janela
+    {
+        public static void Responder<T>(params Action<T>[] passos) where T : Form
+        {
+            int i = 0;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+                if (f == null)
+                    return;
+                if (i < passos.Length)
+                    passos[i++](f);
+                if (i >= passos.Length)
+                    timer.Stop();
+            };
+            timer.Start();
+        }
+
+        public static C Controle<C>(Control pai, Func<C, bool> filtro = null) where C : Control
+        {
+            foreach (Control c in pai.Controls)
+            {
+                if (c is C achado && (filtro == null || filtro(achado)))
+                    return achado;
+                var filho = Controle(c, filtro);
+                if (filho != null)
+                    return filho;
+            }
+            return null;
+        }
+
+        public static void Clicar(Control pai, string texto)
+        {
+            Controle<Button>(pai, b => b.Text == texto).PerformClick();
+        }
+    }
+}
