@@ -7,6 +7,7 @@
 # proportional font in for it and the columns would not line up, so it is aliased to DejaVu Sans
 # Mono (fonts-dejavu-core).
 set -e
+export LC_ALL=C
 
 conf=/etc/fonts/conf.d/60-lucida-console.conf
 if [ ! -f $conf ]; then
