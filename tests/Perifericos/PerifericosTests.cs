@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using BLL;
+using CustomControls;
+using global::Perifericos;
+using Xunit;
+
+namespace Tests.Perifericos
+{
+    [Collection("Banco")]
+    public class PerifericosTests
+    {
+        /// <summary>
+        /// The text of the next PDF that the CUPS queue "PDF" (cups-pdf, .ci/cups.sh) writes.
+        /// </summary>
+        public static string ProximoPdf(DateTime desde)
+        {
+            string pasta = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            for (int i = 0; i < 100; i++)
+            {
+                var pdf = Directory.Exists(pasta) ? new DirectoryInfo(pasta).GetFiles("*.pdf").Where(f => f.LastWriteTime >= desde).OrderByDescending(f => f.LastWriteTime).FirstOrDefault() : null;
+                if (pdf != null && pdf.Length > 0)
+                {
+                    Thread.Sleep(300);
+                    var p = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf.FullName + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+                    string texto = p.StandardOutput.ReadToEnd();
+                    p.WaitForExit();
+                    return texto;
+                }
+                Thread.Sleep(200);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The printer number 1 as the settings load it: a system-driver printer on the CUPS queue.
+        /// </summary>
+        public static void ConfiguraImpressora()
+        {
+            ((Dictionary<int, object>)Configuracao.dicImpressoras)[1] = Configuracao.getParamsImpressora("PDF 1 PDF  48 0 Lucida_Console 8,25  1 0 64 0 0");
+            Configuracao.caixa_impressora_cupom = true;
+            Configuracao.caixa_num_impressora = 1;
+            Configuracao.pdvNumeroViasCControle = 1;
+        }
+
+        static item Item(string cod, string desc, string qtd, string total)
+        {
+            return new item("1", "1", "0", "0", "0", "1", cod, "3", "ANA", qtd, total, "", "0", total, total, "0", "0", DateTime.Now.ToString(), "0", desc, "0", total, "0", "0", "", "UN", null, "0", "0", "0");
+        }
+
+        [Fact]
+        public void Comprovante_impresso_na_fila_PDF()
+        {
+            ConfiguraImpressora();
+            var p = new pedido { Cmd_ped = 42 };
+            p.setAddItem(Item("101", "X-BURGUER ESPECIAL", "2", "39,80"));
+            p.setAddItem(Item("205", "REFRIGERANTE LATA", "1", "6,50"));
+            var m = new movimento(7, "CAIXA 1");
+            m.ObjListMovimentoMoeda.Add(new movimento_moeda(new moeda("1", "DINHEIRO", "01"), 30m));
+            m.ObjListMovimentoMoeda.Add(new movimento_moeda(new moeda("3", "CARTAO DEBITO", "04"), 16.30m));
+
+            DateTime inicio = DateTime.Now.AddSeconds(-1);
+            Impressora.getImpressora().caixaImprimeComprovantes(p, m, false, false);
+
+            string texto = ProximoPdf(inicio);
+            Assert.NotNull(texto);
+            Assert.Contains("X-BURGUER ESPECIAL", texto);
+            Assert.Contains("46,30", texto);
+            Assert.Contains("DINHEIRO", texto);
+        }
+
+        [Fact]
+        public void Sem_impressora_configurada_a_impressao_recusa()
+        {
+            bool antes = Configuracao.caixa_impressora_cupom;
+            Configuracao.caixa_impressora_cupom = false;
+            try
+            {
+                var ex = Assert.Throws<Exception>(() => Impressora.getImpressora());
+                Assert.StartsWith("Impressora não configurada no PDV!", ex.Message);
+                ex = Assert.Throws<Exception>(() => Impressora.getImpressora(99));
+                Assert.StartsWith("Impressora Nº 99 não existe!", ex.Message);
+            }
+            finally
+            {
+                Configuracao.caixa_impressora_cupom = antes;
+            }
+        }
+
+        [Fact]
+        public void Peso_lido_da_balanca_na_serial()
+        {
+            // the scale: a pseudo-terminal COM9 here whose far end answers as a Toledo does
+            string script = Path.GetFullPath(Path.Combine("..", "..", "stubs", "Balanca", "balanca.sh"));
+            var sh = Process.Start(new ProcessStartInfo("bash", $"\"{script}\" \"{Directory.GetCurrentDirectory()}\" 9 Toledo-PRT2 1250") { UseShellExecute = false, RedirectStandardOutput = true });
+            string pid = sh.StandardOutput.ReadLine();
+            sh.WaitForExit();
+            try
+            {
+                var balanca = Balanca.getBalanca(new serialPC("9", 9600, 0), "Toledo-PRT2");
+                Assert.Equal(1.25m, balanca.getPeso());
+            }
+            finally
+            {
+                Process.Start("kill", pid).WaitForExit();
+            }
+        }
+    }
+}
