@@ -27,7 +27,7 @@ namespace CTRL
         {
             switch (estado)
             {
-                case NFeTags.Estado.Paraíba: return 500;
+                case NFeTags.Estado.Paraiba: return 500;
                 case NFeTags.Estado.Pernambuco: return 1000;
                 case NFeTags.Estado.Tocantins: return 3000;
                 case NFeTags.Estado.Sergipe: return 5000;
@@ -82,11 +82,11 @@ namespace CTRL
         {
             switch (estado)
             {
-                case NFeTags.Estado.Maranhão:
+                case NFeTags.Estado.Maranhao:
                     urlQRCode = "http://nfce.sefaz.ma.gov.br/portal/consultarNFCe.jsp?p=";
                     urlChave = "www.sefaz.ma.gov.br/nfce/consulta";
                     break;
-                case NFeTags.Estado.Paraíba:
+                case NFeTags.Estado.Paraiba:
                     urlQRCode = "http://www.sefaz.pb.gov.br/nfce?p=";
                     urlChave = "www.sefaz.pb.gov.br/nfce/consulta";
                     break;
@@ -95,7 +95,7 @@ namespace CTRL
                     urlChave = "www.sefaz.es.gov.br/nfce/consulta";
                     break;
                 case NFeTags.Estado.RioGrandeDoNorte:
-                    urlQRCode = ambiente == NFeTags.Ambiente.Homolocagacao ? "http://hom.nfce.set.rn.gov.br/consultarNFCe.aspx?p=" : "http://nfce.set.rn.gov.br/consultarNFCe.aspx?p=";
+                    urlQRCode = ambiente == NFeTags.Ambiente.Homologacao ? "http://hom.nfce.set.rn.gov.br/consultarNFCe.aspx?p=" : "http://nfce.set.rn.gov.br/consultarNFCe.aspx?p=";
                     urlChave = "www.set.rn.gov.br/nfce/consulta";
                     break;
                 case NFeTags.Estado.RioGrandeDoSul:
@@ -103,12 +103,12 @@ namespace CTRL
                     urlChave = "www.sefaz.rs.gov.br/nfce/consulta";
                     break;
                 case NFeTags.Estado.Bahia:
-                    urlQRCode = ambiente == NFeTags.Ambiente.Homolocagacao ? "http://hnfe.sefaz.ba.gov.br/servicos/nfce/qrcode.aspx?p=" : "http://nfe.sefaz.ba.gov.br/servicos/nfce/qrcode.aspx?p=";
-                    urlChave = ambiente == NFeTags.Ambiente.Homolocagacao ? "http://hinternet.sefaz.ba.gov.br/nfce/consulta" : "http://www.sefaz.ba.gov.br/nfce/consulta";
+                    urlQRCode = ambiente == NFeTags.Ambiente.Homologacao ? "http://hnfe.sefaz.ba.gov.br/servicos/nfce/qrcode.aspx?p=" : "http://nfe.sefaz.ba.gov.br/servicos/nfce/qrcode.aspx?p=";
+                    urlChave = ambiente == NFeTags.Ambiente.Homologacao ? "http://hinternet.sefaz.ba.gov.br/nfce/consulta" : "http://www.sefaz.ba.gov.br/nfce/consulta";
                     break;
                 case NFeTags.Estado.Tocantins:
-                    urlQRCode = ambiente == NFeTags.Ambiente.Homolocagacao ? "http://homologacao.sefaz.to.gov.br/nfce/qrcode?p=" : "http://www.sefaz.to.gov.br/nfce/qrcode?p=";
-                    urlChave = ambiente == NFeTags.Ambiente.Homolocagacao ? "http://homologacao.sefaz.to.gov.br/nfce/consulta" : "http://www.sefaz.to.gov.br/nfce/consulta";
+                    urlQRCode = ambiente == NFeTags.Ambiente.Homologacao ? "http://homologacao.sefaz.to.gov.br/nfce/qrcode?p=" : "http://www.sefaz.to.gov.br/nfce/qrcode?p=";
+                    urlChave = ambiente == NFeTags.Ambiente.Homologacao ? "http://homologacao.sefaz.to.gov.br/nfce/consulta" : "http://www.sefaz.to.gov.br/nfce/consulta";
                     break;
                 case NFeTags.Estado.RioDeJaneiro:
                     urlQRCode = "http://www4.fazenda.rj.gov.br/consultaNFCe/QRCode?p=";
@@ -120,35 +120,35 @@ namespace CTRL
                     break;
                 case NFeTags.Estado.Pernambuco:
                     urlChave = "nfce.sefaz.pe.gov.br/nfce/consulta";
-                    urlQRCode = ambiente == NFeTags.Ambiente.Homolocagacao ? "http://nfcehomolog.sefaz.pe.gov.br/nfce/consulta?p=" : "http://nfce.sefaz.pe.gov.br/nfce/consulta?p=";
+                    urlQRCode = ambiente == NFeTags.Ambiente.Homologacao ? "http://nfcehomolog.sefaz.pe.gov.br/nfce/consulta?p=" : "http://nfce.sefaz.pe.gov.br/nfce/consulta?p=";
                     break;
-                case NFeTags.Estado.Ceará:
-                    urlQRCode = ambiente == NFeTags.Ambiente.Homolocagacao ? "http://nfceh.sefaz.ce.gov.br/pages/ShowNFCe.html?p=" : "http://nfce.sefaz.ce.gov.br/pages/ShowNFCe.html?p=";
+                case NFeTags.Estado.Ceara:
+                    urlQRCode = ambiente == NFeTags.Ambiente.Homologacao ? "http://nfceh.sefaz.ce.gov.br/pages/ShowNFCe.html?p=" : "http://nfce.sefaz.ce.gov.br/pages/ShowNFCe.html?p=";
                     urlChave = "www.sefaz.ce.gov.br/nfce/consulta";
                     break;
-                case NFeTags.Estado.Goiás:
-                    urlQRCode = ambiente == NFeTags.Ambiente.Homolocagacao ? "https://nfewebhomolog.sefaz.go.gov.br/nfeweb/sites/nfce/danfeNFCe?p=" : "https://nfeweb.sefaz.go.gov.br/nfeweb/sites/nfce/danfeNFCe?p=";
+                case NFeTags.Estado.Goias:
+                    urlQRCode = ambiente == NFeTags.Ambiente.Homologacao ? "https://nfewebhomolog.sefaz.go.gov.br/nfeweb/sites/nfce/danfeNFCe?p=" : "https://nfeweb.sefaz.go.gov.br/nfeweb/sites/nfce/danfeNFCe?p=";
                     urlChave = "www.sefaz.go.gov.br/nfce/consulta";
                     break;
                 case NFeTags.Estado.MinasGerais:
-                    urlQRCode = ambiente == NFeTags.Ambiente.Homolocagacao ? "https://portalsped.fazenda.mg.gov.br/portalnfce/sistema/qrcode.xhtml?p=" : "https://portalsped.fazenda.mg.gov.br/portalnfce/sistema/qrcode.xhtml?p=";
-                    urlChave = ambiente == NFeTags.Ambiente.Homolocagacao ? "https://hportalsped.fazenda.mg.gov.br/portalnfce" : "https://portalsped.fazenda.mg.gov.br/portalnfce";
+                    urlQRCode = ambiente == NFeTags.Ambiente.Homologacao ? "https://portalsped.fazenda.mg.gov.br/portalnfce/sistema/qrcode.xhtml?p=" : "https://portalsped.fazenda.mg.gov.br/portalnfce/sistema/qrcode.xhtml?p=";
+                    urlChave = ambiente == NFeTags.Ambiente.Homologacao ? "https://hportalsped.fazenda.mg.gov.br/portalnfce" : "https://portalsped.fazenda.mg.gov.br/portalnfce";
                     break;
                 case NFeTags.Estado.Amazonas:
                     urlQRCode = "https://sistemas.sefaz.am.gov.br/nfceweb/consultarNFCe.jsp?p=";
                     urlChave = "www.sefaz.am.gov.br/nfce/consulta";
                     break;
-                case NFeTags.Estado.Paraná:
+                case NFeTags.Estado.Parana:
                     urlQRCode = "http://www.fazenda.pr.gov.br/nfce/qrcode?p=";
                     urlChave = "http://www.fazenda.pr.gov.br/nfce/consulta";
                     break;
-                case NFeTags.Estado.Piauí:
+                case NFeTags.Estado.Piaui:
                     urlQRCode = "http://www.sefaz.pi.gov.br/nfce/qrcode?p=";
                     urlChave = "www.sefaz.pi.gov.br/nfce/consulta";
                     break;
                 case NFeTags.Estado.SaoPaulo:
-                    urlQRCode = ambiente == NFeTags.Ambiente.Homolocagacao ? "https://www.homologacao.nfce.fazenda.sp.gov.br/qrcode?p=" : "https://www.nfce.fazenda.sp.gov.br/qrcode?p=";
-                    urlChave = ambiente == NFeTags.Ambiente.Homolocagacao ? "https://www.homologacao.nfce.fazenda.sp.gov.br/consulta" : "https://www.nfce.fazenda.sp.gov.br/consulta";
+                    urlQRCode = ambiente == NFeTags.Ambiente.Homologacao ? "https://www.homologacao.nfce.fazenda.sp.gov.br/qrcode?p=" : "https://www.nfce.fazenda.sp.gov.br/qrcode?p=";
+                    urlChave = ambiente == NFeTags.Ambiente.Homologacao ? "https://www.homologacao.nfce.fazenda.sp.gov.br/consulta" : "https://www.nfce.fazenda.sp.gov.br/consulta";
                     break;
                 default:
                     throw new Exception(string.Format("Estado {0} não homologado para NFCe.", estado));
@@ -231,7 +231,7 @@ namespace CTRL
         public override void updateStatus(nfe objNFe)
         {
             nfceDAO.UpdateStatus(objNFe);
-            if (objNFe.Status == NFeStatus.Arquivado || objNFe.Status == NFeStatus.OFFLINE)
+            if (objNFe.Status == NFeStatus.Arquivado || objNFe.Status == NFeStatus.Offline)
             {
                 objNFe.ObjXml = objXML;
                 objNFe.ObjMov.ObjPedido.ListNFCe.Add(objNFe);
@@ -324,7 +324,7 @@ namespace CTRL
                 }
                 else
                 {
-                    objNFCe.Status = NFeStatus.OFFLINE;
+                    objNFCe.Status = NFeStatus.Offline;
                     updateStatus(objNFCe);
                     nnf = newNFCe;
                     return;
@@ -352,7 +352,7 @@ namespace CTRL
                     objNFCe.ObjXml.Load(objNFCe.getPathProcNFe(pathProc));
                     break;
 
-                case NFeStatus.OFFLINE:
+                case NFeStatus.Offline:
                     objNFCe.ObjXml.Load(pathAssinados + objNFCe.ObjIdent.ChaveAcesso + "-assinado.xml");
                     break;
 
@@ -405,7 +405,7 @@ namespace CTRL
                 switch (objNFe.Status)
                 {
                     case NFeStatus.Digitacao: EnviaDigitacao(objNFe); break;
-                    case NFeStatus.OFFLINE: EnviaOffline(objNFe); break;
+                    case NFeStatus.Offline: EnviaOffline(objNFe); break;
                     case NFeStatus.Timeout: EnviaTimeout(objNFe); break;
                     case NFeStatus.Arquivado: GeraXML(objNFe); break;
                 }
@@ -552,11 +552,11 @@ namespace CTRL
         {
             string sd;
             if (objNFe.Online)
-                sd = objNFe.ObjIdent.ChaveAcesso + "|2|" + (ambiente == NFeTags.Ambiente.Homolocagacao ? "2|" : "1|") + cscId.TrimStart('0');
+                sd = objNFe.ObjIdent.ChaveAcesso + "|2|" + (ambiente == NFeTags.Ambiente.Homologacao ? "2|" : "1|") + cscId.TrimStart('0');
             else
             {
                 sd = objNFe.ObjIdent.ChaveAcesso + "|2|"
-                    + (ambiente == NFeTags.Ambiente.Homolocagacao ? "2|" : "1|")
+                    + (ambiente == NFeTags.Ambiente.Homologacao ? "2|" : "1|")
                     + objNFe.ObjIdent.DhEmi.Day.ToString("00") + "|"
                     + FormataBD.Decimal(objNFe.getTotalNFe()) + "|"
                     + getDigVal() + "|"
@@ -570,13 +570,13 @@ namespace CTRL
         private string getQRCodeV3(nfe objNFe)
         {
             if (objNFe.Online)
-                return urlQRCode + objNFe.ObjIdent.ChaveAcesso + "|3|" + (ambiente == NFeTags.Ambiente.Homolocagacao ? "2" : "1");
+                return urlQRCode + objNFe.ObjIdent.ChaveAcesso + "|3|" + (ambiente == NFeTags.Ambiente.Homologacao ? "2" : "1");
             var cpf = (objNFe.ObjDest == null) ? "" : objNFe.ObjDest.Cpf_cli;
             // An identifier of 14 characters is marked type 1 and any other non-empty one type 2;
             // with no recipient both fields are empty.
             var tp = string.IsNullOrEmpty(cpf) ? "" : cpf.Length == 14 ? "1" : "2";
             var sd = objNFe.ObjIdent.ChaveAcesso + "|3|"
-                + (ambiente == NFeTags.Ambiente.Homolocagacao ? "2|" : "1|")
+                + (ambiente == NFeTags.Ambiente.Homologacao ? "2|" : "1|")
                 + objNFe.ObjIdent.DhEmi.Day.ToString("00") + "|"
                 + FormataBD.Decimal(objNFe.getTotalNFe()) + "|"
                 + tp + "|"

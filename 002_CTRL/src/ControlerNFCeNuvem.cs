@@ -65,7 +65,7 @@ namespace CTRL
                 xMotivo = "Cancelamento de NFCe homologado";
                 mensagemStatus = cStat + " - " + xMotivo;
                 objNFe.Msg = mensagemStatus;
-                objNFe.Status = NFeStatus.CANCELADA;
+                objNFe.Status = NFeStatus.Cancelada;
             }
             else if (!string.IsNullOrEmpty(obj.xmlUrl) && obj.xmlUrl.EndsWith("-inutilizacao.xml"))
             {
@@ -77,7 +77,7 @@ namespace CTRL
                 xMotivo = "Inutilização de número da NFCe homologado";
                 mensagemStatus = cStat + " - " + xMotivo;
                 objNFe.Msg = mensagemStatus;
-                objNFe.Status = NFeStatus.INUTILIZADA;
+                objNFe.Status = NFeStatus.Inutilizada;
             }
             else if (!string.IsNullOrEmpty(obj.xmlUrl))
             {
@@ -95,7 +95,7 @@ namespace CTRL
                 xMotivo = "Autorizado o uso da NFCe";
                 mensagemStatus = cStat + " - " + xMotivo;
                 objNFe.Msg = mensagemStatus;
-                objNFe.Status = NFeStatus.AUTORIZADA;
+                objNFe.Status = NFeStatus.Autorizada;
             }
             else
             {
@@ -173,7 +173,7 @@ namespace CTRL
             {
                 throw new Exception("Rejeição NFCe: " + objNFe.Msg);
             }
-            objNFe.Status = NFeStatus.CANCELADA;
+            objNFe.Status = NFeStatus.Cancelada;
             objNFe.Cancelamento_nfe = xJust;
             // The status is persisted before the XML is written, so a disk failure afterwards
             // still leaves the invoice marked cancelled.
@@ -198,7 +198,7 @@ namespace CTRL
             {
                 throw new Exception("Rejeição NFCe: " + objNFe.Msg);
             }
-            objNFe.Status = NFeStatus.INUTILIZADA;
+            objNFe.Status = NFeStatus.Inutilizada;
             // The local void record always uses model 65 and a one-number range, start and end
             // both NNF.
             NFCeInut.Inserir("65", ident.Serie, ident.NNF, ident.NNF, xJust);

@@ -103,7 +103,7 @@ namespace CTRL
                 fisco.CClassTrib = RTC.getCClassTrib(CustomControls.Configuracao.RTC_CST, CustomControls.Configuracao.RTC_cClassTrib);
 
             if (CustomControls.Configuracao.DESENVOLVIMENTO)
-                ambiente = NFeTags.Ambiente.Homolocagacao;
+                ambiente = NFeTags.Ambiente.Homologacao;
             estado = NFeTags.getEstado(objEmitente.Estado_cli);
             eventHandler = new ValidationEventHandler(ValidationEventHandler);
         }
@@ -233,7 +233,8 @@ namespace CTRL
             KeyInfo.AddClause(x509Data);
 
 
-            Reference reference = new Reference();
+            // NF-e 4.00 requires SHA-1 digests and RSA-SHA1; net48 would otherwise default to SHA-256.
+            Reference reference = new Reference() { DigestMethod = SignedXml.XmlDsigSHA1Url };
             reference.Uri = "#" + listSign[0].Attributes["Id"].InnerText;
 
             // The enveloped transform keeps the Signature element, once appended, out of its own
@@ -244,7 +245,7 @@ namespace CTRL
             XmlDsigC14NTransform c14 = new XmlDsigC14NTransform();
             reference.AddTransform(c14);
 
-            SignedXml signedXml = new SignedXml(xmlDoc) { KeyInfo = KeyInfo, SigningKey = Certificado.PrivateKey };
+            SignedXml signedXml = new SignedXml(xmlDoc) { KeyInfo = KeyInfo, SigningKey = Certificado.GetRSAPrivateKey(), SignedInfo = { SignatureMethod = SignedXml.XmlDsigRSASHA1Url } };
             signedXml.AddReference(reference);
 
 

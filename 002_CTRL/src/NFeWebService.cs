@@ -73,7 +73,7 @@ namespace CTRL
                 // For MA in homologation every address is an empty string, and in production the
                 // taxpayer lookup is empty as well. WebRequest.Create fails on an empty URL, so
                 // those calls throw instead of reaching a server.
-                case BLL.NFeTags.Estado.MA:
+                case BLL.NFeTags.Estado.Maranhao:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "";
@@ -97,20 +97,20 @@ namespace CTRL
                         break;
                 // These states share one set of hosts. The homologation taxpayer lookup path ends
                 // in cadconsultacadastro2, while production ends in cadconsultacadastro4.
-                case BLL.NFeTags.Estado.RO:
-                case BLL.NFeTags.Estado.AC:
-                case BLL.NFeTags.Estado.RR:
-                case BLL.NFeTags.Estado.AP:
-                case BLL.NFeTags.Estado.TO:
-                case BLL.NFeTags.Estado.PI:
-                case BLL.NFeTags.Estado.RN:
-                case BLL.NFeTags.Estado.PB:
-                case BLL.NFeTags.Estado.AL:
-                case BLL.NFeTags.Estado.SE:
-                case BLL.NFeTags.Estado.ES:
-                case BLL.NFeTags.Estado.RJ:
-                case BLL.NFeTags.Estado.SC:
-                case BLL.NFeTags.Estado.DF:
+                case BLL.NFeTags.Estado.Rondônia:
+                case BLL.NFeTags.Estado.Acre:
+                case BLL.NFeTags.Estado.Roraima:
+                case BLL.NFeTags.Estado.Amapá:
+                case BLL.NFeTags.Estado.Tocantins:
+                case BLL.NFeTags.Estado.Piaui:
+                case BLL.NFeTags.Estado.RioGrandeDoNorte:
+                case BLL.NFeTags.Estado.Paraiba:
+                case BLL.NFeTags.Estado.Alagoas:
+                case BLL.NFeTags.Estado.Sergipe:
+                case BLL.NFeTags.Estado.EspiritoSanto:
+                case BLL.NFeTags.Estado.RioDeJaneiro:
+                case BLL.NFeTags.Estado.SantaCatarina:
+                case BLL.NFeTags.Estado.DistritoFederal:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://nfe-homologacao.svrs.rs.gov.br/ws/nfeinutilizacao/nfeinutilizacao4.asmx";
@@ -133,7 +133,7 @@ namespace CTRL
                         }
                         break;
                 // For AM the taxpayer lookup path is cadconsultacadastro2 in both environments.
-                case BLL.NFeTags.Estado.AM:
+                case BLL.NFeTags.Estado.Amazonas:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://homnfe.sefaz.am.gov.br/services2/services/NfeInutilizacao4";
@@ -155,7 +155,7 @@ namespace CTRL
                             this.ws_NfeRetAutorizacao = "https://nfe.sefaz.am.gov.br/services2/services/NfeRetAutorizacao4";
                         }
                         break;
-                case BLL.NFeTags.Estado.BA:
+                case BLL.NFeTags.Estado.Bahia:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://hnfe.sefaz.ba.gov.br/webservices/NFeInutilizacao4/NFeInutilizacao4.asmx";
@@ -177,7 +177,7 @@ namespace CTRL
                             this.ws_NfeRetAutorizacao = "https://nfe.sefaz.ba.gov.br/webservices/NFeRetAutorizacao4/NFeRetAutorizacao4.asmx";
                         }
                         break;
-                case BLL.NFeTags.Estado.CE:
+                case BLL.NFeTags.Estado.Ceara:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             // CE and GO addresses end in "?wsdl". The POST goes to that full URL,
@@ -201,7 +201,7 @@ namespace CTRL
                             this.ws_NfeRetAutorizacao = "https://nfe.sefaz.ce.gov.br/nfe4/services/NFeRetAutorizacao4?wsdl";
                         }
                         break;
-                case BLL.NFeTags.Estado.GO:
+                case BLL.NFeTags.Estado.Goias:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://homolog.sefaz.go.gov.br/nfe/services/NFeInutilizacao4?wsdl";
@@ -223,7 +223,7 @@ namespace CTRL
                             this.ws_NfeRetAutorizacao = "https://nfe.sefaz.go.gov.br/nfe/services/NFeRetAutorizacao4?wsdl";
                         }
                         break;
-                case BLL.NFeTags.Estado.MG:
+                case BLL.NFeTags.Estado.MinasGerais:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://hnfe.fazenda.mg.gov.br/nfe2/services/NFeInutilizacao4";
@@ -245,7 +245,7 @@ namespace CTRL
                             this.ws_NfeRetAutorizacao = "https://nfe.fazenda.mg.gov.br/nfe2/services/NFeRetAutorizacao4";
                         }
                         break;
-                case BLL.NFeTags.Estado.PE:
+                case BLL.NFeTags.Estado.Pernambuco:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://nfehomolog.sefaz.pe.gov.br/nfe-service/services/NFeInutilizacao4";
@@ -267,7 +267,7 @@ namespace CTRL
                             this.ws_NfeRetAutorizacao = "https://nfe.sefaz.pe.gov.br/nfe-service/services/NFeRetAutorizacao4";
                         }
                         break;
-                case BLL.NFeTags.Estado.PR:
+                case BLL.NFeTags.Estado.Parana:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://homologacao.nfe.sefa.pr.gov.br/nfe/NFeInutilizacao4";
@@ -291,7 +291,7 @@ namespace CTRL
                         break;
                 // For RS the production taxpayer lookup points to the shared svrs host, while the
                 // homologation lookup uses the sefazrs host.
-                case BLL.NFeTags.Estado.RS:
+                case BLL.NFeTags.Estado.RioGrandeDoSul:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://nfe-homologacao.sefazrs.rs.gov.br/ws/nfeinutilizacao/nfeinutilizacao4.asmx";
@@ -313,7 +313,7 @@ namespace CTRL
                             this.ws_NfeRetAutorizacao = "https://nfe.sefazrs.rs.gov.br/ws/NfeRetAutorizacao/NFeRetAutorizacao4.asmx";
                         }
                         break;
-                case BLL.NFeTags.Estado.SP:
+                case BLL.NFeTags.Estado.SaoPaulo:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = @"https://homologacao.nfe.fazenda.sp.gov.br/ws/nfeinutilizacao4.asmx";
@@ -346,26 +346,26 @@ namespace CTRL
         {                  
             switch (this.ControlerNF.Estado)
             {
-                case BLL.NFeTags.Estado.RO:
-                case BLL.NFeTags.Estado.AC:
-                case BLL.NFeTags.Estado.RR:
-                case BLL.NFeTags.Estado.AP:
-                case BLL.NFeTags.Estado.TO:
+                case BLL.NFeTags.Estado.Rondônia:
+                case BLL.NFeTags.Estado.Acre:
+                case BLL.NFeTags.Estado.Roraima:
+                case BLL.NFeTags.Estado.Amapá:
+                case BLL.NFeTags.Estado.Tocantins:
                 // MA, CE, PE and BA send consumer receipts to the shared svrs hosts, although
                 // their invoices use their own hosts.
-                case BLL.NFeTags.Estado.MA:
-                case BLL.NFeTags.Estado.PI:
-                case BLL.NFeTags.Estado.CE:
-                case BLL.NFeTags.Estado.RN:
-                case BLL.NFeTags.Estado.PB:
-                case BLL.NFeTags.Estado.PE:
-                case BLL.NFeTags.Estado.AL:
-                case BLL.NFeTags.Estado.SE:
-                case BLL.NFeTags.Estado.BA:
-                case BLL.NFeTags.Estado.ES:
-                case BLL.NFeTags.Estado.RJ:
-                case BLL.NFeTags.Estado.SC:
-                case BLL.NFeTags.Estado.DF:
+                case BLL.NFeTags.Estado.Maranhao:
+                case BLL.NFeTags.Estado.Piaui:
+                case BLL.NFeTags.Estado.Ceara:
+                case BLL.NFeTags.Estado.RioGrandeDoNorte:
+                case BLL.NFeTags.Estado.Paraiba:
+                case BLL.NFeTags.Estado.Pernambuco:
+                case BLL.NFeTags.Estado.Alagoas:
+                case BLL.NFeTags.Estado.Sergipe:
+                case BLL.NFeTags.Estado.Bahia:
+                case BLL.NFeTags.Estado.EspiritoSanto:
+                case BLL.NFeTags.Estado.RioDeJaneiro:
+                case BLL.NFeTags.Estado.SantaCatarina:
+                case BLL.NFeTags.Estado.DistritoFederal:
                     if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://nfce-homologacao.svrs.rs.gov.br/ws/nfeinutilizacao/nfeinutilizacao4.asmx";
@@ -385,7 +385,7 @@ namespace CTRL
                             this.ws_NfeConsultaProtocolo = "https://nfce.svrs.rs.gov.br/ws/NfeConsulta/NfeConsulta4.asmx";
                         }
                     break;
-                    case BLL.NFeTags.Estado.AM:
+                    case BLL.NFeTags.Estado.Amazonas:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://homnfce.sefaz.am.gov.br/nfce-services/services/NfeInutilizacao4";
@@ -406,7 +406,7 @@ namespace CTRL
                         }
                         break;
                     // For GO, receipts use the same hosts as invoices.
-                    case BLL.NFeTags.Estado.GO:
+                    case BLL.NFeTags.Estado.Goias:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://homolog.sefaz.go.gov.br/nfe/services/NFeInutilizacao4?wsdl";
@@ -426,7 +426,7 @@ namespace CTRL
                             this.ws_NfeConsultaProtocolo = "https://nfe.sefaz.go.gov.br/nfe/services/NFeConsultaProtocolo4?wsdl";
                         }
                         break;
-                    case BLL.NFeTags.Estado.MG:
+                    case BLL.NFeTags.Estado.MinasGerais:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://hnfce.fazenda.mg.gov.br/nfce/services/NFeInutilizacao4";
@@ -448,7 +448,7 @@ namespace CTRL
                         break;
                     // PR and RS receipt tables set no protocol lookup address, so
                     // NFeConsultaProtocolo gets a null URL for those states.
-                    case BLL.NFeTags.Estado.PR:
+                    case BLL.NFeTags.Estado.Parana:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = "https://homologacao.nfce.sefa.pr.gov.br/nfce/NFeInutilizacao4";
@@ -468,7 +468,7 @@ namespace CTRL
                             this.ws_NfeRetAutorizacao = "https://nfce.sefa.pr.gov.br/nfce/NFeRetAutorizacao4";
                         }
                         break;
-                    case BLL.NFeTags.Estado.RS:
+                    case BLL.NFeTags.Estado.RioGrandeDoSul:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                             {
                             this.ws_NfeInutilizacao = "https://nfce-homologacao.sefazrs.rs.gov.br/ws/nfeinutilizacao/nfeinutilizacao4.asmx";
@@ -488,7 +488,7 @@ namespace CTRL
                             this.ws_NfeRetAutorizacao = "https://nfce.sefazrs.rs.gov.br/ws/NfeRetAutorizacao/NFeRetAutorizacao4.asmx";
                         }
                         break;
-                    case BLL.NFeTags.Estado.SP:
+                    case BLL.NFeTags.Estado.SaoPaulo:
                         if (this.ControlerNF.Ambiente == BLL.NFeTags.Ambiente.Homologacao)
                         {
                             this.ws_NfeInutilizacao = @"https://homologacao.nfce.fazenda.sp.gov.br/ws/NFeInutilizacao4.asmx";
@@ -693,7 +693,7 @@ namespace CTRL
             // Events addressed to the national environment (AN) always go to the production
             // national endpoint constant, whatever the configured environment; every other state
             // uses the endpoint chosen in the constructor.
-            XmlDocument XmlDoc = RequestWebService(estado == BLL.NFeTags.Estado.AN ? ws_an_pro_RecepcaoEvento : ws_RecepcaoEvento, xmlString, action);
+            XmlDocument XmlDoc = RequestWebService(estado == BLL.NFeTags.Estado.AmbienteNacional ? ws_an_pro_RecepcaoEvento : ws_RecepcaoEvento, xmlString, action);
 
             return CTRL.ControlerNF.getXmlFromXml(XmlDoc, "retEnvEvento");
         }

@@ -1627,7 +1627,7 @@ namespace CTRL
                             writer.WriteAttributeString( "versao", objIdent.VerProc );
                             switch(objIdent.Evento)
                             {
-                                case BLL.NFeTags.TipoEvento.CCE:
+                                case BLL.NFeTags.TipoEvento.CCe:
                                     writer.WriteElementString( "descEvento", "Carta de Correcao" );
                                     writer.WriteElementString( "xCorrecao", xJustxCorrecao );
                                     // This fixed legal text is sent exactly as it stands. It is
@@ -1635,12 +1635,12 @@ namespace CTRL
                                     // not be reworded.
                                     writer.WriteElementString( "xCondUso", "A Carta de Correcao e disciplinada pelo paragrafo 1o-A do art. 7o do Convenio S/N, de 15 de dezembro de 1970 e pode ser utilizada para regularizacao de erro ocorrido na emissao de documento fiscal, desde que o erro nao esteja relacionado com: I - as variaveis que determinam o valor do imposto tais como: base de calculo, aliquota, diferenca de preco, quantidade, valor da operacao ou da prestacao; II - a correcao de dados cadastrais que implique mudanca do remetente ou do destinatario; III - a data de emissao ou de saida.");
                                     break;
-                                case BLL.NFeTags.TipoEvento.CANCELAMENTO:
+                                case BLL.NFeTags.TipoEvento.Cancelamento:
                                     writer.WriteElementString( "descEvento", "Cancelamento" );
                                     writer.WriteElementString("nProt", objIdent.NProt);
                                     writer.WriteElementString("xJust", xJustxCorrecao);
                                     break;
-                                case BLL.NFeTags.TipoEvento.CANCELAMENTO_POR_SUBSTITUICAO:
+                                case BLL.NFeTags.TipoEvento.CancelamentoPorSubstituicao:
                                     writer.WriteElementString( "descEvento", "Cancelamento por substituicao" );
                                     writer.WriteElementString( "cOrgaoAutor", objIdent.CUF);
                                     writer.WriteElementString( "tpAutor" , "1"); // elementor 1 por enqunato, é o emitente
@@ -1652,7 +1652,7 @@ namespace CTRL
                                     // '|'.
                                     writer.WriteElementString( "chNFeRef", objIdent.RefNFe);
                                     break;
-                                case BLL.NFeTags.TipoEvento.MANIFESTACAO_CIENCIA:
+                                case BLL.NFeTags.TipoEvento.Manifestacao:
                                     writer.WriteElementString( "descEvento", "Confirmacao da Operacao" );
                                     break;
                             }

@@ -40,17 +40,17 @@ namespace CTRL.Boleto
             }
             switch (cedenteWeltalor.Banco)
             {
-                case BLL.cedente.Bancos.BRADESCO:
+                case BLL.cedente.Bancos.Bradesco:
                     return new BoletoNetBradesco(cedenteWeltalor);
-                case BLL.cedente.Bancos.CAIXA:
+                case BLL.cedente.Bancos.Caixa:
                     return new BoletoNetCaixa(cedenteWeltalor);
-                case BLL.cedente.Bancos.ITAU:
+                case BLL.cedente.Bancos.Itau:
                     return new BoletoNetItau(cedenteWeltalor);
-                case BLL.cedente.Bancos.SANTANDER:
+                case BLL.cedente.Bancos.Santander:
                     return new BoletoNetSantander(cedenteWeltalor);
-                case BLL.cedente.Bancos.SICOOB:
+                case BLL.cedente.Bancos.Sicoob:
                     return new BoletoNetSicoob(cedenteWeltalor);
-                case BLL.cedente.Bancos.SICREDI:
+                case BLL.cedente.Bancos.Sicred:
                     return new BoletoNetSicredi(cedenteWeltalor);
                 default:
                     throw new Exception(string.Format("Banco não suportado {0}", cedenteWeltalor.Banco));
