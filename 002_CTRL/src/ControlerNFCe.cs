@@ -558,7 +558,7 @@ namespace CTRL
                 sd = objNFe.ObjIdent.ChaveAcesso + "|2|"
                     + (ambiente == NFeTags.Ambiente.Homologacao ? "2|" : "1|")
                     + objNFe.ObjIdent.DhEmi.Day.ToString("00") + "|"
-                    + FormataBD.Decimal(objNFe.getTotalNFe()) + "|"
+                    + BLL.FormataBD.Decimal(objNFe.getTotalNFe()) + "|"
                     + getDigVal() + "|"
                     + cscId.TrimStart('0');
             }
@@ -578,7 +578,7 @@ namespace CTRL
             var sd = objNFe.ObjIdent.ChaveAcesso + "|3|"
                 + (ambiente == NFeTags.Ambiente.Homologacao ? "2|" : "1|")
                 + objNFe.ObjIdent.DhEmi.Day.ToString("00") + "|"
-                + FormataBD.Decimal(objNFe.getTotalNFe()) + "|"
+                + BLL.FormataBD.Decimal(objNFe.getTotalNFe()) + "|"
                 + tp + "|"
                 + cpf;
 

@@ -150,7 +150,7 @@ namespace CTRL
         private static X509Certificate2Collection getCertificados()
         {
             X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
-            store.Open(OpenFlags.OpenExistingOnly);
+            store.Open(OpenFlags.ReadOnly);
             X509Certificate2Collection col = new X509Certificate2Collection();
             foreach (X509Certificate2 c in store.Certificates)
             {
