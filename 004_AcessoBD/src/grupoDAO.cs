@@ -88,6 +88,18 @@ namespace AcessoBD
             clsAcessoDados.executaStoredProcedure(cmd);
         }
 
+        /// <summary>
+        /// Moves the subgroups with a group whose parent changed: the start of their paths (the
+        /// group's old path followed by its id) becomes its new path followed by its id.
+        /// </summary>
+        public static void AlteraPathSubgrupos(grupo objGrupo, string pathAntigo)
+        {
+            MySqlCommand cmd = new MySqlCommand("update grupo set path = CONCAT(?novo, SUBSTRING(path, CHAR_LENGTH(?antigo) + 1)) where path like CONCAT(?antigo, '%')");
+            cmd.Parameters.AddWithValue("?antigo", pathAntigo + objGrupo.Id.ToString() + "/");
+            cmd.Parameters.AddWithValue("?novo", objGrupo.Path + objGrupo.Id.ToString() + "/");
+            clsAcessoDados.executar(cmd);
+        }
+
         public static List<grupo> retornaFromIds(string ids)
         {
             return retornaGrupos(clsAcessoDados.executar("select * from grupo where id in " + ids));
