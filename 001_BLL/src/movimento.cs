@@ -11,6 +11,7 @@ namespace BLL
     [JsonObject(MemberSerialization.OptIn)]
     public class movimento : iItemPdv, iCodigo
     {
+        public enum TipoDoc { NFCe = 4 } //tipo de busca de caixaDAO.getMovimento(int, object): 4 = pelo id da nfce
         [JsonProperty(PropertyName = "lojaId")]
         public int lojaId { get; set; }
 

@@ -68,7 +68,8 @@ namespace BLL
             /*48*/CX_Desconto_Total = 48,
             /*49*/CX_App = 49,
             /*57*/ProdutoEtiqueta = 57,
-            /*58*/CX_Servico_Garcom = 58
+            /*58*/CX_Servico_Garcom = 58,
+            /*59*/CrediarioFimISG = 59 //autoriza crediario com titulos vencidos
         }
 
         /*01 02 03 04 05 06 07 08 09 10 11 12 13 14 15 16 17 18 19 20 21 22 23 24 25 26 27

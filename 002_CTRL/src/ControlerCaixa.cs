@@ -385,7 +385,7 @@ namespace CTRL
                                 return;
                             }
 
-                            if (!autorizaFuncionario(privilegiosIndex.CancelaMovimento))
+                            if (!autorizaFuncionario(privilegiosIndex.CX_cancelar_compra))
                             {
                                 return;
                             }
@@ -840,8 +840,8 @@ namespace CTRL
                 l.Add(new textoLivre("Saldo Disponível: " + objMovimento.ObjCliente.getSaldoDisponivel().ToString()));
                 if (creditoBloqueado)
                 {
-                    l.Add(new textoLivre(mensagem));
-                    l.AddRange(objMovimento.ObjCliente.ObjTitulos.Where(i => i.Situacao == titulo.situacaoFinanceira.Vencida).ToList().Cast<titulo>().ToList());
+                    l.Add(new textoLivre(mensagem.ToString()));
+                    l.AddRange(objMovimento.ObjCliente.ObjTitulos.Where(i => i.Situacao == titulo.situacaoFinanceira.Vencido).ToList().Cast<titulo>().ToList());
                 }
             }
             else if (objMovimento.Cod_tipo_mov == (int)tipo_movimento.tipos.RecebimentoCrediario)
@@ -1407,7 +1407,7 @@ namespace CTRL
 
         public void setCancelaMovimento()
         {
-            if (pedidosPagos && objMovimentoPago != null && autorizaFuncionario(privilegiosIndex.CancelaMovimento))
+            if (pedidosPagos && objMovimentoPago != null && autorizaFuncionario(privilegiosIndex.CX_cancelar_compra))
             {
                 try
                 {
@@ -1638,7 +1638,7 @@ namespace CTRL
                     setErro("Limite de crédito ultrapassado!\r\nOperação cancelada!");
                     return;
                 }
-                else if (!objFunc.getPrivilegio(privilegiosIndex.AutorizaCreditoLimite))
+                else if (!objFunc.getPrivilegio(privilegiosIndex.CX_limite_ultrapassado))
                 {
                     setErro("Limite de crédito ultrapassado!\r\nFuncionário não autorizado!");
                     return;
@@ -2014,7 +2014,7 @@ namespace CTRL
 
         public void setServico()
         {
-            if (autorizaFuncionario(privilegiosIndex.ServicoAlterar))
+            if (autorizaFuncionario(privilegiosIndex.CX_Servico_Garcom))
             {
                 objComanda.setServicoAltera();
             }
@@ -2125,7 +2125,7 @@ namespace CTRL
                     }
                     else
                     {
-                        if (t.Situacao == titulo.situacaoFinanceira.Vencida)
+                        if (t.Situacao == titulo.situacaoFinanceira.Vencido)
                         {
                             if (!objObservador.confirma("Cobrar Multa e Juros?", ""))
                             {
@@ -2468,7 +2468,7 @@ namespace CTRL
                     }
                     else
                     {
-                        if (t.Situacao == titulo.situacaoFinanceira.Vencida)
+                        if (t.Situacao == titulo.situacaoFinanceira.Vencido)
                         {
                             objCliente.TitulosVencidos++;
                         }

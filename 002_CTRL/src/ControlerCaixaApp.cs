@@ -439,7 +439,7 @@ namespace CTRL
             throw new Exception(String.Format("Abertura de Caixa {0} já foi fechada!", pedido.caixa));
          if (objCaixa.ObjFunc == null)
             throw new Exception(String.Format("Vendedor {0} não existe", pedido.vendedor));
-         if (!pedido.servico && !objCaixa.ObjFunc.getPrivilegio(BLL.privilegios.privilegiosIndex.PDV_REMOVE_SERVICO))
+         if (!pedido.servico && !objCaixa.ObjFunc.getPrivilegio(BLL.privilegios.privilegiosIndex.CX_Servico_Garcom))
             throw new Exception("Vendedor " + objCaixa.ObjFunc.Nome_cli + " não tem permissao para remover o serviço do garçom.");
          if (pedido.pagamentos.Count == 0)
             throw new Exception("Nenhum pagamento informado!");

@@ -660,7 +660,7 @@ namespace CTRL
         {
             if (objComanda.ObjPedido.Num_seq_ped > 0)
             { 
-                if (autorizaFuncionario(BLL.privilegios.privilegiosIndex.Pdv_deletar))
+                if (autorizaFuncionario(BLL.privilegios.privilegiosIndex.PDV_Deletar))
                 { 
                     string motivo = Configuracao.pdvExigeMotivoDeletar ? objObservador.texto("Motivo", false) : string.Empty;
                      
@@ -691,7 +691,7 @@ namespace CTRL
             try
             {
                 iItemControler toDel = (iItemControler)objItemManipulado;
-                if ((toDel.NaoSaiuComanda() && deletaSemSairComanda) || autorizaFuncionario(BLL.privilegios.privilegiosIndex.Pdv_deletar))
+                if ((toDel.NaoSaiuComanda() && deletaSemSairComanda) || autorizaFuncionario(BLL.privilegios.privilegiosIndex.PDV_Deletar))
                 {
                     string motivo = Configuracao.pdvExigeMotivoDeletar ? objObservador.texto("Motivo", false) : string.Empty;
 
@@ -2123,7 +2123,7 @@ namespace CTRL
 
         public void setTabelaPrecoManual(int tabela)
         {
-            if (this.autorizaFuncionario(BLL.privilegios.privilegiosIndex.Pdv_manipula_tabela_preco))
+            if (this.autorizaFuncionario(BLL.privilegios.privilegiosIndex.PDV_Mudar_Tabela))
             {
                 tabelaPrecoAnterior = this.tabelaPreco;
                 this.setTabelaPreco(tabela, true);
@@ -2578,7 +2578,7 @@ namespace CTRL
                 return;
             }
 
-            if (autorizaFuncionario(BLL.privilegios.privilegiosIndex.Pdv_dar_desconto))
+            if (autorizaFuncionario(BLL.privilegios.privilegiosIndex.PDV_Desconto_Item))
             {
                 if (porcentagem > objFuncAutorizado.Desconto_max)
                 {
@@ -2628,7 +2628,7 @@ namespace CTRL
                     this.setMensagemObservador("Item selecionado com valor iagual a ZERO!");
                     return;
                 }
-                if (autorizaFuncionario(BLL.privilegios.privilegiosIndex.Pdv_dar_desconto))
+                if (autorizaFuncionario(BLL.privilegios.privilegiosIndex.PDV_Desconto_Item))
                     notificarSemMudar(Fase.DescontoItem);
             }
         }
@@ -2637,7 +2637,7 @@ namespace CTRL
         { 
             if(this.verificaItemControler(obj))
             { 
-                if(autorizaFuncionario(BLL.privilegios.privilegiosIndex.Pdv_manipula_preco))
+                if(autorizaFuncionario(BLL.privilegios.privilegiosIndex.PDV_AlterarPreco))
                     notificarSemMudar(Fase.AlteraValorUnitario);
             }
         }

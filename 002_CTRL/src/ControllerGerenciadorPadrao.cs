@@ -152,7 +152,7 @@ namespace CTRL
                 Log.Append("LOG", "Totem.txt", ex, null);
                 // If the totem fails to print, a reversal is confirmed, and any other operation is
                 // reversed and the error thrown.
-                if (getOperacao() == sitef.operacoes.Estorno)
+                if (getOperacao() == sitef.operacoes.Cancelamento)
                 {
                     setConfirma(true);
                 }
@@ -178,7 +178,7 @@ namespace CTRL
             if (avisa)
             {
                 objObservador.mensagem("Aviso", MSG_CONFIRMA + getNSU(), false);
-                if (getOperacao() == sitef.operacoes.Venda)
+                if (getOperacao() == sitef.operacoes.Pagamento)
                 {
                     objCaixa.SiTef_FinalizaConta(objComanda, objMov.ObjListMovimentoMoeda);
                 }
@@ -283,7 +283,7 @@ namespace CTRL
             {
                 if (objMov != null)
                 {
-                    return sitef.operacoes.Venda;
+                    return sitef.operacoes.Pagamento;
                 }
                 return sitef.operacoes.Cancelamento;
             }

@@ -70,9 +70,9 @@ namespace CTRL
                 // decides the kind of operation.
                 sequencia = l[0].Sequencia;
                 objListTransacao = l;
-                if (l[0].Operacao == sitef.operacoes.PAGAMENTO)
+                if (l[0].Operacao == sitef.operacoes.Pagamento)
                     this.pendenciaPagamento(l);
-                else if (l[0].Operacao == sitef.operacoes.ADMINISTRATIVA)
+                else if (l[0].Operacao == sitef.operacoes.Cancelamento)
                     this.setConfirma(true);
             }
         }
@@ -167,7 +167,7 @@ namespace CTRL
                 Log.Append("LOG", "Totem.txt", ex);
                 // A print failure still confirms admin operations but reverses payments and throws
                 // the reversal message to the caller.
-                if (this.getOperacao() == sitef.operacoes.ADMINISTRATIVA)
+                if (this.getOperacao() == sitef.operacoes.Cancelamento)
                     setConfirma(true);
                 else
                     setEstorna(true, true);
@@ -185,7 +185,7 @@ namespace CTRL
                 // The NSU list tells the operator which slips to reprint for transactions
                 // recovered after a restart.
                 objObservador.mensagem("Aviso", MSG_CONFIRMA + this.getNSU(), false);
-                if (this.getOperacao() == sitef.operacoes.PAGAMENTO)
+                if (this.getOperacao() == sitef.operacoes.Pagamento)
                     this.objCaixa.SiTef_FinalizaConta(objComanda, objMov.ObjListMovimentoMoeda);
             }
             this.setInicializa();
@@ -252,8 +252,8 @@ namespace CTRL
             if (objListTransacao == null || objListTransacao.Count == 0)
             {
                 if (this.objMov != null)
-                    return sitef.operacoes.PAGAMENTO;
-                return sitef.operacoes.GERENCIAL;
+                    return sitef.operacoes.Pagamento;
+                return sitef.operacoes.Gerencial;
             }
             return objListTransacao[0].Operacao;
         }
@@ -377,9 +377,9 @@ namespace CTRL
             // caller to confirm or reverse.
             switch (getOperacao())
             {
-                case sitef.operacoes.ADMINISTRATIVA:
+                case sitef.operacoes.Cancelamento:
                     this.setConfirma(false); this.setImprimir(); break;
-                case sitef.operacoes.GERENCIAL:
+                case sitef.operacoes.Gerencial:
                     this.setAddTransacao(); this.setConfirma(false); this.setImprimir(); break;
             }
         }

@@ -40,7 +40,7 @@ namespace CTRL
             if (c.Stt_cmd > 0)
                 throw new Exception(string.Format("{0} {1} aberta na máquina {2}", Titulo, cmd, c.Stt_cmd));
 
-            movimento m = new movimento();
+            movimento m = new movimento(0, string.Empty);
             m.ObjPedido = c.ObjPedido;
             m.ObjCliente = c.ObjCliente;
             if (Configuracao.caixaPagamentoParcial || c.Prepaga) {
@@ -331,7 +331,7 @@ namespace CTRL
 
             List<int> idsItem = ids.ToList();
 
-            AcessoBD.celularDAO.deletaItens(func, c, idsItem);
+            AcessoBD.celularDAO.deletaItens(func, c, idsItem, 0, string.Empty);
 
             //Remove da produção
             if (Configuracao.KDS)

@@ -40,7 +40,7 @@ namespace CTRL
 
         public SiTefEventArgs(bool gerencial)
         {
-            this.operacao = gerencial ? sitef.operacoes.GERENCIAL : sitef.operacoes.PAGAMENTO;
+            this.operacao = gerencial ? sitef.operacoes.Gerencial : sitef.operacoes.Pagamento;
             this.comando = this.tipoCampo = this.continua = this.tamMinimo = this.tamMaxixmo = 0;
             // 20000 bytes is the buffer size given to the service, and a new buffer is allocated
             // after every decode.
@@ -80,7 +80,7 @@ namespace CTRL
             // Field type 110 switches the operation to administrative, which changes how the
             // controller finishes it.
             if (this.tipoCampo == 110)
-                this.operacao = sitef.operacoes.ADMINISTRATIVA;
+                this.operacao = sitef.operacoes.Cancelamento;
         }
 
         private int getLengthMessage()
