@@ -31,7 +31,8 @@ namespace CTRL
             ContaFinalizada, PedidosPagos, 
             VisualizaMovimento, 
             LicencaMensagem,
-            PixPendente, PixDeletado, PixPago
+            PixPendente, PixDeletado, PixPago,
+            aguardaEscolhaPagamento, Pagamentos, promoBro, aguardaCartao, totemFinaliza, exibeImagemPaginaCaixa, aguardaConfirmacaoPix
         };
 
         public enum EstadoComanda { Liberada = 0, Bloqueada = 1 }

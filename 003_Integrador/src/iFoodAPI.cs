@@ -19,7 +19,7 @@ namespace Integrador
         private Token token;
         protected Encoding encoding = Encoding.UTF8;
         private Loja loja = new Loja();
-        private Parceiro parceiro = Parceiro.iFood;
+        private Parceiro parceiro = Parceiro.IFOOD;
 
         public Parceiro Parceiro 
         {

@@ -8,6 +8,7 @@ namespace AcessoBD
 {
     public class configDAO
     {
+        public static class ChaveConfig { public const int UltimoEventoEnviadoNuvem = 26; } //cod_param em parametros
         /// <summary>
         /// grava config para todas as máquinas
         /// </summary>

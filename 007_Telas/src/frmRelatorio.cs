@@ -1027,10 +1027,10 @@ namespace Telas
                     setRelat("Telas.relatInventario.rdlc", Extension.DataTableToList<dadosRelat1>(grupoDAO.Inventario(dtInicial.Value, clsParametros.Condicao_selecionados)).Where(d => d.flt1 - d.flt2 + d.flt3 > 0), "nome", "Inventário em " + dtInicial.Value.ToString("dd/MM/yyyy HH:mm:ss"));
                     break;
                 case 44:
-                    setRelat("Telas.relatExtratoIntegrador.rdlc", pedidoIntegradorDAO.ExtratoComissaoIntegrador(pedidoIntegrador.Parceiro.Outros, dtInicial.Value, dtFinal.Value), "nome", pedidoIntegrador.Parceiro.Outros + " Comissão de " + dtInicial.Value.ToString("dd/MM/yyyy HH:mm:ss") + " até " + dtFinal.Value.ToString("dd/MM/yyyy HH:mm:ss"));
+                    setRelat("Telas.relatExtratoIntegrador.rdlc", pedidoIntegradorDAO.ExtratoComissaoIntegrador(pedidoIntegrador.Parceiro.IFOOD, dtInicial.Value, dtFinal.Value), "nome", pedidoIntegrador.Parceiro.IFOOD + " Comissão de " + dtInicial.Value.ToString("dd/MM/yyyy HH:mm:ss") + " até " + dtFinal.Value.ToString("dd/MM/yyyy HH:mm:ss"));
                     break;
                 case 46:
-                    setRelat("Telas.relatExtratoWeltalor.rdlc", pedidoIntegradorDAO.ExtratoWeltalor(pedidoIntegrador.Parceiro.Weltalor, dtInicial.Value, dtFinal.Value), "nome", pedidoIntegrador.Parceiro.Weltalor + "\r\nExtrato de " + dtInicial.Value.ToString("dd/MM/yyyy HH:mm:ss") + " até " + dtFinal.Value.ToString("dd/MM/yyyy HH:mm:ss"));
+                    setRelat("Telas.relatExtratoWeltalor.rdlc", pedidoIntegradorDAO.ExtratoWeltalor(pedidoIntegrador.Parceiro.WELTALOR, dtInicial.Value, dtFinal.Value), "nome", pedidoIntegrador.Parceiro.WELTALOR + "\r\nExtrato de " + dtInicial.Value.ToString("dd/MM/yyyy HH:mm:ss") + " até " + dtFinal.Value.ToString("dd/MM/yyyy HH:mm:ss"));
                     break;
                 default:
                     break;

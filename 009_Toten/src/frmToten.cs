@@ -474,7 +474,7 @@ namespace Toten
                         }
                         else
                         {
-                            objController.setJuntaComandaF8(barras, ControlerTotem.Transferencia.PorBarras);
+                            objController.setJuntaComandaF8(barras, ControlerTotem.Transferencia.Trazer);
                         }
                     }
                     else lblSair.PerformClick();
