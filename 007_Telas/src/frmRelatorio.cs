@@ -1157,7 +1157,7 @@ namespace Telas
                 // file path it produces. For example, "(12,13)" becomes filter "(12,13)" and file
                 // "Aberturas12,13.pdf", while "5" becomes "Abertura5.pdf".
                 iCommand ctrlRel = getCommand(9, "(" + aberturas + ")", (aberturas.Contains(",") ? "Aberturas" : "Abertura") + aberturas);
-                iCommand ctrlEmail = new ControlerEmail(aberturas, ctrlRel.iCommand_FilePath);
+                iCommand ctrlEmail = new ControlerEmail(aberturas, ctrlRel.get_iCommand_FilePath());
 
                 ltsCommands.Add(ctrlRel);
                 ltsCommands.Add(ctrlEmail);

@@ -113,8 +113,8 @@ namespace Toten
                     // Runs only after pending invoices are sent, so the file covers notes already
                     // resolved. The start date is one month before now.
                     Retaguarda.EnviaArquivoContador.Envia(
-                        resolveNota: true, enviaEmailContador: false, naoExportaSaidaEstoque: false,
-                        enviaContador: true, CustomControls.Configuracao.contadorEmail, string.Empty, DateTime.Now.AddMonths(-1)
+                        true, false, false,
+                        true, CustomControls.Configuracao.contadorEmail, string.Empty, DateTime.Now.AddMonths(-1)
                         );
                 }
                 catch (Exception errp)

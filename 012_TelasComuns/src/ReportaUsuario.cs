@@ -208,13 +208,13 @@ namespace TelasComuns
         {
             if (e.ProgressPercentage == 0)
             {
-                this.setTituloMensagem(string.Empty, objCommand.iCommand_Mensagem);
+                this.setTituloMensagem(string.Empty, objCommand.get_iCommand_Mensagem());
                 this.setPictureBox(false);
-                this.setWait(objCommand.iCommand_Wait);
+                this.setWait(objCommand.get_iCommand_Wait());
             }
             else if (e.ProgressPercentage == 1)
             {
-                this.setTituloMensagem(string.Empty, objCommand.iCommand_Resultado);
+                this.setTituloMensagem(string.Empty, objCommand.get_iCommand_Resultado());
                 this.setPictureBox(true);
             }
 
@@ -230,7 +230,7 @@ namespace TelasComuns
             lblTitulo.Text = string.Empty;
             if (e.Error == null)
             {
-                this.lblMensagem.Text = objCommand.iCommand_Resultado;
+                this.lblMensagem.Text = objCommand.get_iCommand_Resultado();
                 this.pbImage.Image = this.imageList1.Images[1];
             }
             else
@@ -480,7 +480,7 @@ namespace TelasComuns
 
             // Buttons stay hidden while a command marked as waiting is running, so the user cannot
             // close it early.
-            if ((this.objCommand == null) || (!this.objCommand.iCommand_Wait))
+            if ((this.objCommand == null) || (!this.objCommand.get_iCommand_Wait()))
                 this.setWait(false);
 
             this.CenterToScreen();

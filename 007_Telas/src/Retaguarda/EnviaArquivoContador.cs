@@ -59,7 +59,7 @@ namespace Retaguarda
             if (sendEmail)
             {
                 // The package path is read here, before any queued command has run.
-                UploadS3 s3Upload = new UploadS3(zipCommand.iCommand_FilePath);
+                UploadS3 s3Upload = new UploadS3(zipCommand.get_iCommand_FilePath());
                 commands.Add(s3Upload);
                 // The e-mail gets the upload command so it comes after it in the list.
                 EmailCloud email2 = new EmailCloud(email, s3Upload, endDate);
