@@ -125,9 +125,9 @@ namespace BLL
             {
                 sb.Append(System.Convert.ToInt16((sbyte)cell));
             }
-            else if (column.DataType.Name == "MySqlDateTime")
+            else if (column.DataType.Name == "MySqlDateTime" || column.DataType == typeof(DateTime))
             {
-                DateTime t = (System.DateTime)cell.GetType().GetProperty("Value").GetValue(cell, null);
+                DateTime t = cell is DateTime ? (DateTime)cell : (System.DateTime)cell.GetType().GetProperty("Value").GetValue(cell, null);
                 sb.Append(util.JSONString(t.ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss")));
             }
             else if (column.DataType == Type.GetType("System.Byte[]"))

@@ -33,7 +33,7 @@ namespace AcessoBD
 
         public string getConnection(string port = null)
         {
-            return String.Format("server={0}; port={1};  userid={2}; password={3}; database={4}; pooling=false; Allow Zero Datetime=True; SslMode=none; CharSet=utf8mb4",
+            return String.Format("server={0}; port={1};  userid={2}; password={3}; database={4}; pooling=false; Convert Zero Datetime=True; SslMode=none; CharSet=utf8mb4",
                 server, port == null ? PORT : port, userid, password, database);
         }
 

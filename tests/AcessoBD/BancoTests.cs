@@ -58,6 +58,8 @@ namespace Tests.AcessoBD
             Assert.True(mov.Cod_mov > 0);
             var gravado = caixaDAO.getMovimento(2, mov.Cod_mov);
             Assert.Equal(40m, gravado.Valor_movimento);
+            // dates come back readable in the culture the code parses them in
+            Assert.Equal(DateTime.Today, gravado.Dt_hr_rec.Date);
             Assert.Equal(40m, Convert.ToDecimal(Banco.Valor("select sum(valor) from movimento_moeda where cod_mov = " + mov.Cod_mov)));
         }
 
