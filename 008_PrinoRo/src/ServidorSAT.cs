@@ -92,8 +92,9 @@ namespace PrinoRo
                     catch (Exception ex)
                     {
                         // Any failure becomes an error event for that order, so one bad item does
-                        // not stop the loop.
-                        this.updateError(objSat.ObjMovimento, ex.Message);
+                        // not stop the loop. The order comes from the queue entry: a failure before
+                        // the tab or movement is loaded leaves the movement without one.
+                        this.updateError(objSat.Num_seq_ped, ex.Message);
                     }
                 }
 
@@ -134,11 +135,11 @@ namespace PrinoRo
             }
         }
 
-        private void updateError(movimento objMov, string erro)
+        private void updateError(int num_seq_ped, string erro)
         {
             if (this.eventUpdateError != null)
             {
-                this.eventUpdateError(this, new SATErrorEventArgs(objMov.ObjPedido.Num_seq_ped, erro));
+                this.eventUpdateError(this, new SATErrorEventArgs(num_seq_ped, erro));
             }
         }
     }

@@ -183,6 +183,9 @@ namespace PrinoRo
             Socket socket = (Socket)ar.AsyncState;
 
             socket.EndSend(ar);
+            // Mono's Disconnect swaps the descriptor without a shutdown, so the device would wait
+            // for the end of the reply; the shutdown ends the connection on every runtime.
+            socket.Shutdown(SocketShutdown.Both);
             socket.BeginDisconnect(true, DisconnectCallback, socket);
         }
 

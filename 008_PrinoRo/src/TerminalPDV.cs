@@ -463,15 +463,15 @@ namespace PrinoRo
                 case CTRL.ControlerPDV.Fase.Mesa:
                     this.faseMesa();
                     break;
-                case CTRL.ControlerPDV.Fase.ComSem:
+                case CTRL.ControlerPDV.Fase.TerminalComSem:
                     this.faseComSem();
                     break;
                 case CTRL.ControlerPDV.Fase.Adicional:
                     this.faseAdicional();
                     break;
-                case CTRL.ControlerPDV.Fase.VendaEfetuada:
+                case CTRL.ControlerPDV.Fase.ItemVendido:
                 // Both phases show the same sale summary.
-                case CTRL.ControlerPDV.Fase.CadastroClienteBancoHoras:
+                case CTRL.ControlerPDV.Fase.AdicionalVendido:
                     this.faseVendaEfetuada();
                     break;
                 default:
