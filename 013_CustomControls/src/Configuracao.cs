@@ -632,6 +632,8 @@ namespace CustomControls
             altera_descricao = config.getBool(9);
             cobra_porcentagem = config.getBool(10);
             porcentagem = config.getInt(11);
+            // the orders compute the service charge with this fraction
+            pedido.ServicoPorcentagem = porcentagem / 100m;
             pdvDelivery = config.getBool(12);
             pdvCodigoEntrega = config.getInt(13);
             venda_automatica_passa_comanda = config.getBool(14);

@@ -15,6 +15,12 @@ namespace Tests.BLL
         [Fact]
         public void Pedido_com_desconto_e_servico()
         {
+            decimal antes = pedido.ServicoPorcentagem;
+            try { PedidoComDescontoEServico(); } finally { pedido.ServicoPorcentagem = antes; }
+        }
+
+        static void PedidoComDescontoEServico()
+        {
             pedido.ServicoPorcentagem = 0.10m;
             var ped = new pedido { Servico_ped = true };
             ped.setAddItem(Item(12.50m, 2));

@@ -18,6 +18,8 @@ namespace Tests.CustomControls
             // machine parameter 12 of this PC: touch screen and its number of columns
             configDAO.gravaMaquina(7, Configuracao.macAdress, "CAIXA TESTE");
             configDAO.gravaConfigMaquina(7, 12, config.getParamToSave(true, "", "5"));
+            // machine parameter 6 (PDV): token 10 charges the service, token 11 its percentage
+            configDAO.gravaConfigMaquina(7, 6, config.getParamToSave(true, false, "", "", 0, false, false, false, "", false, true, 10));
             try
             {
                 Configuracao.Carregar();
@@ -26,6 +28,8 @@ namespace Tests.CustomControls
                 Assert.Equal("ATACADO", Configuracao.tabela2);
                 Assert.True(Configuracao.touchScreen);
                 Assert.Equal(5, Configuracao.tsNumColunas);
+                Assert.Equal(10, Configuracao.porcentagem);
+                Assert.Equal(0.10m, pedido.ServicoPorcentagem);
             }
             finally
             {

@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using AcessoBD;
+using BLL;
+using CTRL;
+using CustomControls;
+using Tests.CTRL;
+using Xunit;
+
+namespace Tests.PrinoRo
+{
+    [Collection("Banco")]
+    public class ServicoTests
+    {
+        const string ID = "ANDIDtst01";
+
+        [Fact]
+        public void Pedido_e_pagamento_do_aparelho_do_garcom()
+        {
+            CaixaTests.Produto(100, "REFRIGERANTE", 12.50m);
+            pdvDAO.retornaComanda(130, true);
+
+            // without a licence for devices the handheld is refused, as the code says
+            var semLicenca = new ControlerCaixaApp();
+            Assert.Contains("Número máximo de conexões!", semLicenca.Comando(new APIConexao("10.0.0.5", "CXSTATUS|3|" + ID)));
+
+            // the tests begin behind that check: a licence for one device
+            Configuracao.adminUser = new AdminUser { smartphone_number = 1 };
+            try
+            {
+                var app = new ControlerCaixaApp();
+                string r = app.Comando(new APIConexao("10.0.0.5", "CXABRIR|3|50|" + ID));
+                Assert.StartsWith("{\"retorno\": \"ok\"", r);
+                int abertura = Convert.ToInt32(Banco.Valor("select max(num_abt_cx) from caixas where cod_func = 3 and num_cx is null and stt_cx = 0"));
+
+                r = app.Comando(new APIConexao("10.0.0.5", "PEDIDO_V5|{\"uuid\":\"t-0001\",\"comanda\":130,\"identificador\":\"Mesa 7\",\"vendedor\":3,\"caixa\":0,\"viagem\":false,\"items\":[{\"cadeira\":0,\"descricao\":\"\",\"produto\":100,\"produtoCombo\":0,\"quantidade\":3,\"tabela\":0,\"valor_unitario\":4,\"vinculados\":[],\"adicionais\":[],\"comandasDividir\":[]}]}|" + ID));
+                Assert.StartsWith("{\"retorno\": \"ok\"", r);
+                int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 130"));
+                Assert.Equal(3m, Convert.ToDecimal(Banco.Valor("select sum(qtd_it) from itens where cod_prod = 100 and num_seq_ped = " + nsp)));
+                Assert.Equal(12m, Convert.ToDecimal(Banco.Valor("select sum(total_final_it) from itens where num_seq_ped = " + nsp)));
+
+                r = app.Comando(new APIConexao("10.0.0.5", "PAGAMENTO|" + abertura + "|130|0|0|1!12,00|1||0|" + ID));
+                Assert.StartsWith("{\"retorno\": \"ok\"", r);
+                Assert.Equal(12m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where cod_tipo_mov = 1 and num_seq_ped = " + nsp)));
+                Assert.Equal(DBNull.Value, Banco.Valor("select num_seq_ped from comanda where cod_cmd = 130"));
+            }
+            finally
+            {
+                Configuracao.Carregar();
+            }
+        }
+
+        [Fact]
+        public void Outro_PC_pergunta_o_id_deste()
+        {
+            var tipo = typeof(global::PrinoRo.frmWeltalorServico).Assembly.GetType("PrinoRo.Servidor");
+            object servidor = Activator.CreateInstance(tipo, "ABC123");
+            tipo.GetMethod("Start").Invoke(servidor, null);
+            try
+            {
+                string resposta = null;
+                for (int i = 0; i < 50 && resposta == null; i++)
+                {
+                    try
+                    {
+                        using (var c = new TcpClient("127.0.0.1", 32771))
+                        using (var s = new StreamReader(c.GetStream(), Encoding.ASCII))
+                            resposta = s.ReadToEnd();
+                    }
+                    catch (SocketException) { Thread.Sleep(100); }
+                }
+                Assert.Equal("ABC123", resposta);
+            }
+            finally
+            {
+                tipo.GetMethod("Close").Invoke(servidor, null);
+            }
+        }
+    }
+}
