@@ -1,3 +1,4 @@
+using BLL;
 using CustomControls;
 
 namespace CTRL
@@ -53,6 +54,34 @@ namespace CTRL
         public override string ToString()
         {
             return "NFe";
+        }
+
+        /// <summary>
+        /// Issues a typed invoice: builds and signs it (kept in pathAssinados, where
+        /// ConsultaProtocolo finds it again), validates it and sends it as a one-invoice batch. On
+        /// authorization the key and protocol are saved (Autorizada); on any failure the key and
+        /// the answer are saved with the invoice still in typing, and the exception goes on.
+        /// </summary>
+        public void EmiteNFe(BLL.nfe objNFe)
+        {
+            try
+            {
+                GeraNFe(objNFe);
+                pathNFeAssinada = pathAssinados + objNFe.ObjIdent.ChaveAcesso + "-assinado.xml";
+                Assinar(objXML, "infNFe");
+                objXML.SaveFormattingNone(pathNFeAssinada);
+                objXMLAss = objXML;
+                ValidaNFe();
+                GeraLote(objNFe);
+                EnviaLote(objNFe);
+                updateStatus(objNFe);
+            }
+            catch (System.Exception ex)
+            {
+                objNFe.Msg = BLL.util.ExceptionString(ex);
+                updateStatus(objNFe);
+                throw;
+            }
         }
     }
 }
