@@ -120,7 +120,16 @@ namespace Caixa
 
             Location = canto ?? txtBusca.Parent.PointToScreen(new Point(txtBusca.Left, txtBusca.Bottom));
             if (!Visible)
+            {
                 Show();
+                // A window manager may still hand the focus to the popup: the box takes it back.
+                if (!txtBusca.Focused)
+                {
+                    txtBusca.FindForm().Activate();
+                    txtBusca.Focus();
+                    txtBusca.Select(txtBusca.TextLength, 0);
+                }
+            }
             seleciona(0);
         }
 

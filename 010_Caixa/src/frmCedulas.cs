@@ -13,7 +13,7 @@ namespace Caixa
     /// TotalCedulas their sum. Opening the register takes only the count (the opening float).
     /// Closing it also asks the amount of every other currency of the register and the float left
     /// for the next opening (Troco); Valores then holds each currency's informed amount, the cash
-    /// currency with the counted total, as ControlerCaixa.setCaixaFecha takes them.
+    /// currency with the count less the float, as ControlerCaixa.setCaixaFecha takes them.
     /// </summary>
     public class frmCedulas : FormCustom
     {
@@ -47,8 +47,9 @@ namespace Caixa
             get
             {
                 var l = new List<Tuple<int, decimal>>();
+                // The float stays in the drawer: the cash taken out is the count less it.
                 if (objDinheiro != null)
-                    l.Add(new Tuple<int, decimal>(objDinheiro.Cod_moeda, TotalCedulas));
+                    l.Add(new Tuple<int, decimal>(objDinheiro.Cod_moeda, TotalCedulas - Troco));
                 foreach (TextBoxCustom t in txtMoedas)
                     l.Add(new Tuple<int, decimal>(((moeda)t.Tag).Cod_moeda, t.DecimalValue));
                 return l;
@@ -174,18 +175,18 @@ namespace Caixa
             lblTitulo.BackColor = Color.Transparent;
             lblTitulo.Font = new Font("Microsoft Sans Serif", 20.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
             lblTitulo.Location = new Point(10, 10);
-            lblTitulo.Size = new Size(640, 40);
+            lblTitulo.Size = new Size(680, 40);
             lblTitulo.TextAlign = ContentAlignment.MiddleCenter;
 
             panelValores.AutoScroll = true;
             panelValores.BackColor = Color.Transparent;
             panelValores.Location = new Point(10, 55);
-            panelValores.Size = new Size(640, 520);
+            panelValores.Size = new Size(420, 520);
 
             lblTotal.BackColor = Color.Transparent;
             lblTotal.Font = new Font("Microsoft Sans Serif", 20.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
             lblTotal.Location = new Point(10, 580);
-            lblTotal.Size = new Size(640, 40);
+            lblTotal.Size = new Size(680, 40);
             lblTotal.TextAlign = ContentAlignment.MiddleCenter;
 
             btnCancelar.BackColor = btnOk.BackColor = Color.FromArgb(51, 51, 51);
@@ -193,8 +194,8 @@ namespace Caixa
             btnCancelar.FlatStyle = btnOk.FlatStyle = FlatStyle.Flat;
             btnCancelar.Font = new Font("Microsoft Sans Serif", 14.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
             btnOk.Font = new Font("Microsoft Sans Serif", 14.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
-            btnCancelar.Location = new Point(150, 630);
-            btnOk.Location = new Point(340, 630);
+            btnCancelar.Location = new Point(170, 630);
+            btnOk.Location = new Point(360, 630);
             btnCancelar.Size = btnOk.Size = new Size(170, 60);
             btnCancelar.Text = "Cancelar";
             btnCancelar.Atalho = "ESC";
@@ -203,7 +204,7 @@ namespace Caixa
             btnCancelar.Click += new EventHandler(btnCancelar_Click);
             btnOk.Click += new EventHandler(btnOk_Click);
 
-            ClientSize = new Size(660, 705);
+            ClientSize = new Size(700, 705);
             Controls.Add(lblTitulo);
             Controls.Add(panelValores);
             Controls.Add(lblTotal);

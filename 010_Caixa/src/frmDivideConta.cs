@@ -32,6 +32,12 @@ namespace Caixa
             lblTitulo.Text = titulo;
             txtNumero.setTecladoNumerico();
             objControlFocus = txtNumero;
+            if (Configuracao.touchScreen)
+            {
+                // Room under the box for the on-screen keypad.
+                btnOk.Top = btnCancelar.Top = 400;
+                ClientSize = new Size(ClientSize.Width, 480);
+            }
         }
 
         private void btnOk_Click(object sender, EventArgs e)

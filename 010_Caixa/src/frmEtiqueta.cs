@@ -57,7 +57,7 @@ namespace Caixa
         {
             // Without the label privilege the form closes as soon as it is shown, before any
             // printer or product lookup is created.
-            if (frmLogin.verificarPrivilegio(privilegios.privilegiosIndex.ETIQUETA_MANUTENCAO))
+            if (frmLogin.verificarPrivilegio(privilegios.privilegiosIndex.ProdutoEtiqueta))
             {
                 // Works on a clone of the logged-in user, so later changes to the shared login
                 // object do not reach labels printed here.

@@ -177,7 +177,7 @@ namespace Caixa
             exibePanelPadrao();
             objPDV.setInicializa();
             objTimer.Start();
-            txtDigitacao.Focus();
+            focaDigitacao();
         }
 
         protected bool isCaixa()
@@ -191,7 +191,7 @@ namespace Caixa
         protected void exibeTecladoSuperior(Control panel)
         {
             substituiTecladoSuperior(panel);
-            txtDigitacao.Focus();
+            focaDigitacao();
         }
 
         /// <summary>
@@ -221,6 +221,25 @@ namespace Caixa
             btn.ForeColor = Color.White;
             btn.Font = btnFont;
             btn.TabStop = false;
+            // A tapped key must not keep the focus: the entry box takes what is typed next.
+            btn.Click -= btnDevolveFoco_Click;
+            btn.Click += btnDevolveFoco_Click;
+        }
+
+        private void btnDevolveFoco_Click(object sender, EventArgs e)
+        {
+            focaDigitacao();
+        }
+
+        /// <summary>
+        /// The entry box takes the focus with the caret after what was typed, which stays.
+        /// </summary>
+        private void focaDigitacao()
+        {
+            if (txtDigitacao.Focused)
+                return;
+            txtDigitacao.Focus();
+            txtDigitacao.Select(txtDigitacao.TextLength, 0);
         }
 
         protected void setBtnImage(ButtonPDV btn, Image imagem)
@@ -260,7 +279,7 @@ namespace Caixa
         private void btnSendKeys_Click(object sender, EventArgs e)
         {
             string keys = (string)((ButtonPDV)sender).Valor;
-            txtDigitacao.Focus();
+            focaDigitacao();
             switch (keys)
             {
                 case "{BS}":
@@ -328,11 +347,11 @@ namespace Caixa
             liga(btnImprimeTotal, (s, e) => objPDV.setIdentificaF7(ControlerPDV.Impressao.Conferencia));
             liga(btnDelivry, btnDelivry_Click);
             liga(btnTabelasPreco, (s, e) => exibeTecladoSuperior(panelTabelasPreco));
-            liga(btnMudaPrecoUnitario, (s, e) => objPDV.setMudaPrecoUnitarioItem(lstObjItens.SelectedObject));
-            liga(btnEtiqueta, (s, e) => { using (frmEtiqueta f = new frmEtiqueta(objPDV.ObjBalanca)) f.ShowDialog(); });
+            liga(btnMudaPrecoUnitario, (s, e) => { exibePanelPadrao(); objPDV.setMudaPrecoUnitarioItem(lstObjItens.SelectedObject); });
+            liga(btnEtiqueta, (s, e) => { exibePanelPadrao(); using (frmEtiqueta f = new frmEtiqueta(objPDV.ObjBalanca)) f.ShowDialog(); });
             liga(btnViagem, btnViagem_Click);
             liga(btnOrcamentoResgatar, btnOrcamentoResgatar_Click);
-            liga(btnOrcamento, (s, e) => objPDV.setOrcamento());
+            liga(btnOrcamento, (s, e) => { exibePanelPadrao(); objPDV.setOrcamento(); });
             liga(btnDivideConta, btnDivideConta_Click);
             liga(btnMudaTabelasQtd, btnMudaTabelasQtd_Click);
             liga(btnLugar, btnLugar_Click);
@@ -350,7 +369,7 @@ namespace Caixa
                 liga(btnPedidosPagos, btnPedidosPagos_Click);
                 liga(btnDescontoTotal, btnDescontoTotal_Click);
                 liga(btnAbreGaveta, btnAbreGaveta_Click);
-                liga(btnTEFGerencial, (s, e) => objCaixa.setSiTEF_Gerencial());
+                liga(btnTEFGerencial, (s, e) => { exibePanelPadrao(); objCaixa.setSiTEF_Gerencial(); });
                 liga(btnServicoGarcon, btnServico_Click);
                 liga(btnServicoReinicia, btnServico_Click);
                 liga(btnMovimentos, (s, e) => exibeTecladoSuperior(objPDV.possuiItens() ? panelMovimentosComPedido : panelMovimentosSemPedido));
@@ -376,6 +395,19 @@ namespace Caixa
                 btnPesquisa.Text = "Pesquisa";
             if (btnIntegrador != null && btnIntegrador.Text.Length == 0)
                 btnIntegrador.Text = "Pedidos";
+        }
+
+        /// <summary>
+        /// Comandas and Funções share the top of the right-hand column: Comandas while the
+        /// functions pad is shown, Funções otherwise.
+        /// </summary>
+        private void splitContainer4_Panel2_ControlAdded(object sender, ControlEventArgs e)
+        {
+            if (btnComandasAbertas2 != null && btnFuncoes != null)
+            {
+                btnComandasAbertas2.Visible = e.Control == panelTecladoFuncoes2;
+                btnFuncoes.Visible = e.Control != panelTecladoFuncoes2;
+            }
         }
 
         private static void liga(ButtonPDV btn, EventHandler handler)
@@ -408,6 +440,7 @@ namespace Caixa
                         exibeFechamento(false);
                     exibePanelPadrao();
                     carregaItens();
+                    limpaDigitacao();
                     lblProduto.Text = pdvHelper.getTituloComanda(null) + ":";
                     break;
                 case ControlerPDV.Fase.Funcionario:
@@ -495,6 +528,7 @@ namespace Caixa
                     exibeTecladoSuperior(panelTecladoPagamentos);
                     break;
                 case ControlerPDV.Fase.PedidosPagos:
+                    exibeFechamento(false);
                     carregaItens();
                     lblProduto.Text = "Nº do movimento:";
                     break;
@@ -504,6 +538,11 @@ namespace Caixa
                     exibeFechamento(true);
                     break;
                 case ControlerPDV.Fase.ComandaExibeDados:
+                    if (isCaixa())
+                        exibeFechamento(false);
+                    carregaItens();
+                    limpaDigitacao();
+                    break;
                 case ControlerPDV.Fase.ItemDeletado:
                 case ControlerPDV.Fase.ItemAlterado:
                 case ControlerPDV.Fase.Crediario:
@@ -535,6 +574,7 @@ namespace Caixa
 
             atualizaCabecalho();
             mostraPendencias();
+            focaDigitacao();
         }
 
         public bool confirma(string titulo, string mensagem)
@@ -619,12 +659,6 @@ namespace Caixa
             else
                 lblTotal.Text = string.Empty;
 
-            // Comandas and Funções share the top of the column: the tabs while none is open.
-            if (btnComandasAbertas2 != null && btnFuncoes != null)
-            {
-                btnComandasAbertas2.Visible = objComanda == null;
-                btnFuncoes.Visible = objComanda != null;
-            }
             // Muda Pagamentos takes Imprime Total's place while paid sales are viewed.
             if (btnMudaPagamentos != null && btnImprimeTotal != null)
             {
@@ -854,7 +888,7 @@ namespace Caixa
             objPDV.setDigitacao(txtDigitacao.Text.Trim());
             if (objPDV.getLimpaDigitacao())
                 limpaDigitacao();
-            txtDigitacao.Focus();
+            focaDigitacao();
         }
 
         private void txtDigitacao_TextChanged(object sender, EventArgs e)
@@ -921,6 +955,8 @@ namespace Caixa
         {
             base.OnActivated(e);
             objPDV.setAtivo(true);
+            // Back from a dialog, typing goes to the entry box again.
+            focaDigitacao();
         }
 
         /// <summary>
@@ -1070,8 +1106,8 @@ namespace Caixa
 
         private void btnTabelaPreco_Click(object sender, EventArgs e)
         {
-            exibePanelPadrao();
             objPDV.setTabelaPrecoManual(Convert.ToInt32(((ButtonPDV)sender).Valor));
+            exibePanelPadrao();
         }
 
         protected void btnEfetuaPagamento_Click(object sender, EventArgs e)
@@ -1107,7 +1143,11 @@ namespace Caixa
             else if (!objCaixa.getPedidosPagos())
                 objCaixa.setPedidosPagos(0, 0);
             else
+            {
+                // Leaving them starts over without a notification, so the screen is redrawn here.
                 objCaixa.setPedidosPagos();
+                atualizar();
+            }
             limpaDigitacao();
         }
 
@@ -1312,6 +1352,7 @@ namespace Caixa
             splitContainer4.Orientation = Orientation.Vertical;
             splitContainer5.Panel1.Controls.Add(splitContainer1);
             splitContainer1.Panel1.Controls.Add(splitContainer4);
+            splitContainer4.Panel2.ControlAdded += new ControlEventHandler(splitContainer4_Panel2_ControlAdded);
 
             // Tab and customer on top, the list, then the product, the total and the entry box.
             lblComanda.Dock = DockStyle.Top;
@@ -1374,7 +1415,7 @@ namespace Caixa
             lstObjItens.FormatCell += lstObjItens_FormatCell;
             lstObjItens.Resize += new EventHandler(lstObjItens_Resize);
             lstObjItens.DoubleClick += new EventHandler(lstObjItens_DoubleClick);
-            lstObjItens.MouseUp += (s, e) => txtDigitacao.Focus();
+            lstObjItens.MouseUp += (s, e) => focaDigitacao();
 
             splitContainer4.Panel1.Controls.Add(lstObjItens);
             splitContainer4.Panel1.Controls.Add(lblCliente);
@@ -1465,7 +1506,8 @@ namespace Caixa
                     else if (Configuracao.touchScreen)
                         Shown += (s, e) => { objTeclado = new frmTeclado(txtTexto); objTeclado.Show(); };
                     objControlFocus = txtTexto;
-                    y += 60;
+                    // Room under the box for the on-screen keypad.
+                    y += numerico && Configuracao.touchScreen ? 340 : 60;
                     btnOk = botao("Ok", 250, y, 230);
                     btnOk.Atalho = "F5";
                     btnOk.Click += (s, e) => confirma();

@@ -506,7 +506,7 @@ namespace Caixa
                 // A product with no color of its own falls back to btnColorProduto. The text color
                 // is then picked black or white against whatever background results.
                 listBtnProdutos[i].BackColor = BLL.util.getColor(objList[i].getCor(), btnColorProduto);
-                listBtnProdutos[i].ForeColor = listBtnProdutos[i].BackColor.getPretoOuBranco() ? Color.Black : Color.White;
+                listBtnProdutos[i].ForeColor = Util.getPretoOuBranco(listBtnProdutos[i].BackColor) ? Color.Black : Color.White;
                 listBtnProdutos[i].Valor = objList[i];
                 listBtnProdutos[i].Text = objList[i].getDescricao();
                 listBtnProdutos[i].Visible = true;
@@ -521,7 +521,7 @@ namespace Caixa
         {
             GrupoTouch objList = (GrupoTouch)btn.Valor;
             btn.BackColor = BLL.util.getColor(objList.ObjGrupo.Cor, btnColorImutavel);
-            btn.ForeColor = btn.BackColor.getPretoOuBranco() ? Color.Black : Color.White;
+            btn.ForeColor = Util.getPretoOuBranco(btn.BackColor) ? Color.Black : Color.White;
         }
 
         /// <summary>
