@@ -2,7 +2,7 @@ using iFood;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using BLL.pedidoIntegrador;
+using static BLL.pedidoIntegrador;
 
 namespace Integrador
 {

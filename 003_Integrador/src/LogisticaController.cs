@@ -42,7 +42,12 @@ namespace Integrador
         {
             // Only orders that have events, a positive sequence number and UIDespachar set are
             // candidates.
-            var ipsDespacha = ips.Where(i=> i.order.events.Count > 0 && i.order.pedidoIntegrador.Num_seq_ped > 0 && i.order.UIDespachar).ToList();
+            // The list is refilled by the orders window: it is read under the same lock.
+            List<IntegradorPedido> ipsDespacha;
+            lock (ips)
+            {
+                ipsDespacha = ips.Where(i=> i.order.events.Count > 0 && i.order.pedidoIntegrador.Num_seq_ped > 0 && i.order.UIDespachar).ToList();
+            }
             var nspCollected = weltalorController.LogisticaDespachaNSPs();
             // A candidate is dispatched only when the controller also reports its sequence number.
             var ipsNspDespacha = ipsDespacha.Where(i => nspCollected.Contains(i.order.pedidoIntegrador.Num_seq_ped)).ToList();

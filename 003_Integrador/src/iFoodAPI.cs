@@ -6,7 +6,7 @@ using System.Text;
 using System.Threading.Tasks;
 using API;
 using BLL;
-using BLL.pedidoIntegrador;
+using static BLL.pedidoIntegrador;
 
 namespace Integrador
 {

@@ -3,11 +3,8 @@ using BLL;
 using TelasComuns;
 using System.Windows.Forms;
 using System.Drawing;
-using NumBRLabel;
 using Integrador.Properties;
-using Telas;
 using System.Timers;
-using Pedido;
 using CustomControls;
 
 namespace Integrador

@@ -2,6 +2,7 @@ using AcessoBD;
 using BLL;
 using CTRL;
 using CustomControls;
+using Perifericos;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -740,7 +741,7 @@ namespace Integrador
         }
         protected void addOrder(iFood.Order o)
         {
-            o.AjustaDadosWeltalor(CustomControls.Configuracao.pdvCodigoEntrega, Configuracao.mesa_igual_comanda, codigosProdutos);
+            o.AjustaDadosPallas(CustomControls.Configuracao.pdvCodigoEntrega, Configuracao.mesa_igual_comanda, codigosProdutos);
             IntegradorPedido ip = new IntegradorPedido()
             {
                 order = o,
@@ -812,7 +813,7 @@ namespace Integrador
             // orders.
             o.reference = rnd.Next(999, 999999999).ToString();
             o.events = new List<iFood.Event>();
-            o.AjustaDadosWeltalor(CustomControls.Configuracao.pdvCodigoEntrega, Configuracao.mesa_igual_comanda, codigosProdutos);
+            o.AjustaDadosPallas(CustomControls.Configuracao.pdvCodigoEntrega, Configuracao.mesa_igual_comanda, codigosProdutos);
             pedidoIntegrador pi = GetPedidoIntegrador(o);
             pedidoIntegradorDAO.Cria(pi);
             o.pedidoIntegrador = pi;
@@ -1077,18 +1078,18 @@ namespace Integrador
                 {
                     // changeFor is the cash the customer will hand over, recorded as the payment
                     // amount.
-                    pagamentoSqlB.Append($"(null,idMov,{m.Cod_moeda},{FormataBD.Decimal(p.changeFor)}),"); //dinheiro
+                    pagamentoSqlB.Append($"(null,idMov,{m.Cod_moeda},{BLL.FormataBD.Decimal(p.changeFor)}),"); //dinheiro
                     // When the comanda is closed right away, a negative line for the change
                     // balances the total. For example, value 42 and changeFor 50 give lines of 50
                     // and -8, netting 42.
                     if(comandaFecha && p.changeFor > p.value) 
                     {
-                        pagamentoSqlB.Append($"(null,idMov,{m.Cod_moeda},{FormataBD.Decimal(p.value - p.changeFor)}),");//coloca troco negativo para finalizar a comanda.
+                        pagamentoSqlB.Append($"(null,idMov,{m.Cod_moeda},{BLL.FormataBD.Decimal(p.value - p.changeFor)}),");//coloca troco negativo para finalizar a comanda.
                     }
                 }
                 else
                 {
-                    pagamentoSqlB.Append($"(null,idMov,{m.Cod_moeda},{FormataBD.Decimal(p.value)}),");
+                    pagamentoSqlB.Append($"(null,idMov,{m.Cod_moeda},{BLL.FormataBD.Decimal(p.value)}),");
                 }
             }
             // Drops the trailing comma. At least one line always exists here because the empty

@@ -6,7 +6,7 @@ using System.Text;
 using System.Threading.Tasks;
 using API;
 using BLL;
-using BLL.pedidoIntegrador;
+using static BLL.pedidoIntegrador;
 
 namespace Integrador
 {
@@ -64,7 +64,7 @@ namespace Integrador
             return new Merchant
             {
                 name = l.nome_fantasia,
-                status = new List<Status> { new Status () { 
+                status = new List<MerchantStatus> { new MerchantStatus () { 
                     operation = "delivery", 
                     message = new Message() 
                             { 

@@ -6,11 +6,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
-using NumBRLabel;
 using Integrador.Properties;
-using Telas;
 using System.Timers;
-using Pedido;
 using CustomControls;
 
 namespace Integrador
@@ -34,8 +31,9 @@ namespace Integrador
             LojaStatus novoStatus = lojaStatus == LojaStatus.OK ? LojaStatus.ERROR : LojaStatus.OK;
             try
             {
-                // No merchant id is passed for this channel.
-                api.MudaStatus(novoStatus, null);
+                // No merchant id is passed for this channel. OK asks the cloud to open the store,
+                // ERROR to close it; the call runs off the window's thread and is waited for.
+                System.Threading.Tasks.Task.Run(() => api.MudaStatus(novoStatus == LojaStatus.OK ? LojaStatus.aberta : LojaStatus.fechada, null)).GetAwaiter().GetResult();
                 // Set only after the API call returns, so a failed call leaves the local status
                 // unchanged.
                 lojaStatus = novoStatus;
