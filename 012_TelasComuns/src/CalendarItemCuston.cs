@@ -18,7 +18,11 @@ namespace TelasComuns
         {
             Receita = 0,
             Despesa,
-            Saldo
+            Saldo,
+            // Income entries are customers' bills (tipo 0 of inicioDAO.getEventos) and expense
+            // entries are installments of accounts (tipo 1), which is what the callers open them as.
+            Cliente = Receita,
+            Conta = Despesa
         }
 
         public static int Count

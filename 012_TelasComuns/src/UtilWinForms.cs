@@ -30,12 +30,15 @@ namespace TelasComuns
         /// </summary>
         public static void SuspendDrawing(Control parent)
         {
-            SendMessage(parent.Handle, WM_SETREDRAW, false, 0);
+            // user32 exists only on Windows; elsewhere the control keeps repainting meanwhile.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                SendMessage(parent.Handle, WM_SETREDRAW, false, 0);
         }
 
         public static void ResumeDrawing(Control parent)
         {
-            SendMessage(parent.Handle, WM_SETREDRAW, true, 0);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                SendMessage(parent.Handle, WM_SETREDRAW, true, 0);
             // Re-enabling redraw does not repaint by itself, so the control and its children are
             // invalidated.
             parent.Invalidate(true);
