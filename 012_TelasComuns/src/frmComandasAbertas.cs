@@ -134,6 +134,9 @@ namespace TelasComuns
             // Coloring runs after the Cliente rewrite and before the helper columns are hidden. It
             // reads bloqueada, conferencia_mesa_ped, Entregador and max_dt_hr.
             DtgColori();
+            // Mono does not apply ColumnHeadersHeightSizeMode.AutoSize by itself and leaves out
+            // header text taller than the row.
+            dtgrdCmd.AutoResizeColumnHeadersHeight();
 
             lblTotal.Visible = exibeTotal;
             lblTotal.Text = totalAbertas.ToString("#,##0.00");
@@ -540,7 +543,9 @@ namespace TelasComuns
         }
         private void btnImprimir_Click(object sender, EventArgs e)
         {
-            frmConsultaCmd_KeyDown(null, new KeyEventArgs(Keys.T));
+            // Same as its shortcut Alt+T in ProcessCmdKey.
+            cmd = "imp";
+            this.Close();
         }
         #endregion
 

@@ -36,6 +36,7 @@ namespace TelasComuns
         private string msgCliente = string.Empty;
         private string titulo = string.Empty;
         private string cabecalho = string.Empty;
+        private string pergunta = string.Empty;
         private bool processando;
         private bool aguardando;
         private bool respondido;
@@ -301,8 +302,7 @@ namespace TelasComuns
         private void preparaPergunta(string pergunta)
         {
             escondeEntrada();
-            if (!string.IsNullOrEmpty(pergunta))
-                titulo = pergunta;
+            this.pergunta = pergunta;
             atualizaTexto();
             if (!Visible)
                 Show();
@@ -347,6 +347,7 @@ namespace TelasComuns
             // window a failed transaction left open.
             btnCancelar.Visible = true;
             pnlMenu.Controls.Clear();
+            pergunta = string.Empty;
         }
 
         private void atualizaTexto()
@@ -356,6 +357,8 @@ namespace TelasComuns
             List<string> linhas = new List<string>();
             if (!string.IsNullOrEmpty(titulo))
                 linhas.Add(titulo);
+            if (!string.IsNullOrEmpty(pergunta))
+                linhas.Add(pergunta);
             if (!string.IsNullOrEmpty(msgOperador))
                 linhas.Add(msgOperador);
             if (!string.IsNullOrEmpty(msgCliente) && msgCliente != msgOperador)
@@ -404,7 +407,7 @@ namespace TelasComuns
                 int tamMinimo = txtResposta.Tag is int ? (int)txtResposta.Tag : 0;
                 if (txtResposta.Text.Length < tamMinimo)
                 {
-                    lblMensagem.Text = titulo + "\r\n\r\nMínimo de " + tamMinimo + " caracteres";
+                    lblMensagem.Text = pergunta + "\r\n\r\nMínimo de " + tamMinimo + " caracteres";
                     txtResposta.Focus();
                     return;
                 }
