@@ -33,7 +33,6 @@ namespace Telas
         #endregion
 
         #region Controles
-        private System.ComponentModel.IContainer components;
         private ToolStrip tlsMenu;
         private ToolStripButton btnSair;
         private ToolStripSeparator toolStripSeparator1;

@@ -6,10 +6,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using Telas.AcessoSistema.Main;
-using CustonLab;
-using PallasRetaguarda.Telas.PDV.Series;
-using NuGet;
 
 namespace Telas
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using Telas.CustomControls;
+using CustomControls;
 using AcessoBD;
 using BrightIdeasSoftware;
 
@@ -418,9 +418,6 @@ namespace Telas
             txtEmbalagem.TextChanged += descricaoFinal_Changed;
             numTam.ValueChanged += descricaoFinal_Changed;
             cbUnidadeEmb.SelectedIndexChanged += descricaoFinal_Changed;
-            // txtEmbalagem.TextChanged is subscribed twice here, so the final description is
-            // recomputed twice per edit; the result is the same but the handler runs two times.
-            txtEmbalagem.TextChanged += descricaoFinal_Changed;
 
             #region Gerenciamento das Telas
             // The grade tab is never shown from start; it stays out of the tab control unless
