@@ -261,9 +261,9 @@ namespace Telas
 
         private void tituloReceber()
         {
-            // Receiving needs the logged-in user's receberParcelaCliente privilege. Without it,
+            // Receiving needs the logged-in user's CX_rec_crediario privilege. Without it,
             // the button and the double click do nothing, with no message.
-            if (frmLogin.ObjCliente.getPrivilegio(BLL.privilegios.privilegiosIndex.receberParcelaCliente) && lstTitulos.SelectedItems.Count > 0)
+            if (frmLogin.ObjCliente.getPrivilegio(BLL.privilegios.privilegiosIndex.CX_rec_crediario) && lstTitulos.SelectedItems.Count > 0)
             {
                 frmTituloReceber titulo = new frmTituloReceber(tituloSelecionado(), objCliente.Nome_cli);
                 titulo.ShowDialog();
@@ -557,11 +557,12 @@ namespace Telas
             if (objCliente.Enderecos.Count == idxTabEndereco)
                 objCliente.Enderecos.Add(new BLL.endereco());
 
-            txtCep.Text = objCliente.Enderecos[idxTabEndereco].Cep_cli;
+            // A new address has null fields; Mono's MaskedTextBox fails on a null Text.
+            txtCep.Text = objCliente.Enderecos[idxTabEndereco].Cep_cli ?? string.Empty;
             txtEnde.Text = objCliente.Enderecos[idxTabEndereco].Endereco_cli;
             txtBairro.Text = objCliente.Enderecos[idxTabEndereco].Bairro_cli;
             txtComplemento.Text = objCliente.Enderecos[idxTabEndereco].Comp_cli;
-            txtNumero.Text = objCliente.Enderecos[idxTabEndereco].Num_end_cli;
+            txtNumero.Text = objCliente.Enderecos[idxTabEndereco].Num_end_cli ?? string.Empty;
             txtCid.Text = objCliente.Enderecos[idxTabEndereco].Cidade_cli;
             txtUf.Text = objCliente.Enderecos[idxTabEndereco].Estado_cli;
             txtCodMunicipio.Text = objCliente.Enderecos[idxTabEndereco].Cod_municipio_cli;

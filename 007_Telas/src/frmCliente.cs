@@ -553,28 +553,28 @@ namespace Telas
         {
             cliente UserLogado = frmLogin.ObjUltimoCliente;
 
-            showTabPage(tabPageFuncionario, ckbFuncionario.Checked && frmLogin.ObjUltimoCliente.getPrivilegio(privilegios.privilegiosIndex.AVANÇADO_FUNCIONÁRIOS));
-            showTabPage(tabPageNFe, !Configuracao.PALLAS_FACIL && ckbFornecedor.Checked && frmLogin.ObjUltimoCliente.getPrivilegio(privilegios.privilegiosIndex.AVANÇADO_FORNECEDORES));
-            showTabPage(tabPageFinanceiro, !Configuracao.PALLAS_FACIL && UserLogado.getPrivilegio(privilegios.privilegiosIndex.REFERENTE_ABA_FINANCEIRO));
+            showTabPage(tabPageFuncionario, ckbFuncionario.Checked && frmLogin.ObjUltimoCliente.getPrivilegio(privilegios.privilegiosIndex.Funcionario));
+            showTabPage(tabPageNFe, !Configuracao.PALLAS_FACIL && ckbFornecedor.Checked && frmLogin.ObjUltimoCliente.getPrivilegio(privilegios.privilegiosIndex.Fornecedor));
+            showTabPage(tabPageFinanceiro, !Configuracao.PALLAS_FACIL && UserLogado.getPrivilegio(privilegios.privilegiosIndex.FINANCEIRO_ver));
             
-            splitContainer3.Panel2.Enabled = UserLogado.getPrivilegio(privilegios.privilegiosIndex.AVANÇADO_FINANCEIRO);
+            splitContainer3.Panel2.Enabled = UserLogado.getPrivilegio(privilegios.privilegiosIndex.FINANCEIRO_editar);
             
-            ckbCliente.Enabled = (UserLogado.getPrivilegio(privilegios.privilegiosIndex.AVANÇADO_CLIENTES));
-            ckbFuncionario.Enabled = (UserLogado.getPrivilegio(privilegios.privilegiosIndex.AVANÇADO_FUNCIONÁRIOS));
-            ckbFornecedor.Enabled = (UserLogado.getPrivilegio(privilegios.privilegiosIndex.AVANÇADO_FORNECEDORES));
+            ckbCliente.Enabled = (UserLogado.getPrivilegio(privilegios.privilegiosIndex.CLIENTE_editar));
+            ckbFuncionario.Enabled = (UserLogado.getPrivilegio(privilegios.privilegiosIndex.Funcionario));
+            ckbFornecedor.Enabled = (UserLogado.getPrivilegio(privilegios.privilegiosIndex.Fornecedor));
 
             // Saving is allowed only if every checked role (cliente, funcionário, fornecedor) is
             // covered by the matching privilege. An unchecked role never blocks the save.
-            btnGravar.Enabled = (((ckbCliente.Checked && UserLogado.getPrivilegio(privilegios.privilegiosIndex.AVANÇADO_CLIENTES)) ||
+            btnGravar.Enabled = (((ckbCliente.Checked && UserLogado.getPrivilegio(privilegios.privilegiosIndex.CLIENTE_editar)) ||
                                  !ckbCliente.Checked) &&
-                                ((ckbFuncionario.Checked && UserLogado.getPrivilegio(privilegios.privilegiosIndex.AVANÇADO_FUNCIONÁRIOS)) ||
+                                ((ckbFuncionario.Checked && UserLogado.getPrivilegio(privilegios.privilegiosIndex.Funcionario)) ||
                                  !ckbFuncionario.Checked) &&
-                                ((ckbFornecedor.Checked && UserLogado.getPrivilegio(privilegios.privilegiosIndex.AVANÇADO_FORNECEDORES)) ||
+                                ((ckbFornecedor.Checked && UserLogado.getPrivilegio(privilegios.privilegiosIndex.Fornecedor)) ||
                                  !ckbFornecedor.Checked));
 
             // When opened from the PDV without the clients privilege, the role and credit controls
             // are hidden. Saving is forced on so the cashier can still register the customer.
-            if (abertoPDV && !UserLogado.getPrivilegio(privilegios.privilegiosIndex.AVANÇADO_CLIENTES))
+            if (abertoPDV && !UserLogado.getPrivilegio(privilegios.privilegiosIndex.CLIENTE_editar))
             {
                 ckbCadastroAtivo.Visible = lblCodigo.Visible = txtCod.Visible =
                 gbCredito.Visible = ckbCliente.Visible =
@@ -592,7 +592,13 @@ namespace Telas
             if (show && !tabControl1.TabPages.Contains(tab))
                 tabControl1.TabPages.Add(tab);
             else if (!show && tabControl1.TabPages.Contains(tab))
+            {
+                // The focus leaves the page first: Mono moves it on while the page is being
+                // removed, and fails when that page is the selected last one.
+                if (tab.Contains(ActiveControl))
+                    ActiveControl = tabControl1;
                 tabControl1.TabPages.Remove(tab);
+            }
         }
 
         #region KeyDown
