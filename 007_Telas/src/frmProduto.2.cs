@@ -157,7 +157,7 @@ namespace Telas
             // The stock tab is added or removed on every load according to the current user's
             // privilege. The combo/question and history tabs are added back because case 2 of the
             // Shown handler removes them.
-            if (frmLogin.ObjCliente.getPrivilegio(privilegios.privilegiosIndex.Pode_visualizar_estoque_qtd))
+            if (frmLogin.ObjCliente.getPrivilegio(privilegios.privilegiosIndex.Estoque))
             {
                 if (!tabControl1.TabPages.Contains(tabEstoque))
                     tabControl1.TabPages.Add(tabEstoque);

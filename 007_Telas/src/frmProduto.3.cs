@@ -445,7 +445,7 @@ namespace Telas
         {
             // The form closes and signals through the shared search flag that a question search is
             // wanted.
-            CTRL.clsParametros.Efetuando_psq = CTRL.clsParametros.Pesquisando.Pergunta;
+            clsParametros.Efetuando_psq = clsParametros.Pesquisando.Pergunta;
 
             this.Close();
         }
@@ -518,7 +518,7 @@ namespace Telas
         private void btnPsqProd_Click(object sender, EventArgs e)
         {
             // The form closes and signals that a product search is wanted for the combo.
-            CTRL.clsParametros.Efetuando_psq = CTRL.clsParametros.Pesquisando.ProdutoEspecifico;
+            clsParametros.Efetuando_psq = clsParametros.Pesquisando.ProdutoEspecifico;
 
             this.Close();
         }
