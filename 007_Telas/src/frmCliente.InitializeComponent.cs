@@ -833,8 +833,7 @@ namespace Telas
             this.txtDataNascimento.Name = "txtDataNascimento";
             this.txtDataNascimento.Size = new System.Drawing.Size(80, 20);
             this.txtDataNascimento.TabIndex = 13;
-            this.txtDataNascimento.Mask = "00/00/0000";
-            this.txtDataNascimento.ValidatingType = typeof(System.DateTime);
+            this.txtDataNascimento.Mask = "00/00/00";
             // 
             // lblEstadoCivil
             // 
