@@ -1,6 +1,10 @@
 // InitializeComponent of frmCliente, whose designer code was missing: it creates the controls
 // declared in frmCliente.cs, lays them out on tabs (Dados, Funcionário with the privileges,
 // Ficha Financeira, NFe, Mais Informações, Observações) and wires the handlers of frmCliente*.cs.
+// The plain CheckBoxes on tabPagePrivilegios (and only they) carry as TabIndex their position in
+// the privilege string, BLL.privilegios.privilegiosIndex 1 to 58: getCheckboxList orders them by
+// it. gbSubdivisao holds ckbBool0..3 in that order, addressed by index from
+// Configuracao.clienteSubdivisao. The address boxes start on tabEnd.TabPages[0].
 namespace Telas
 {
     partial class frmCliente
