@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace BLL
 {
-	[JsonObject(MemberSerialization.OptOut)]
+	[JsonObject(MemberSerialization.OptIn)]
 	public class item : iItemPdv, iItemControler, iCodigo
 	{
 		public const string SEMGTIN = "SEM GTIN";

@@ -84,8 +84,9 @@ namespace ZalviDor
                 // A 14-digit cnpj marks a company (1); anything else, including an 11-digit cpf,
                 // is a person (0).
                 row["fisica_juridica_cli"] = !BLL.util.CellIsNull(row["cnpj"], false) && row["cnpj"].ToString().Length == 14 ? 1 : 0;
-                // The local flag is stored inverted: an active cloud credit becomes "0".
-                row["credito_ativo"] = BLL.util.Boolean(row["credito_ativo"]) ? "0" : "1";
+                // The local flag is stored inverted: an active cloud credit becomes 0 (a number,
+                // which fits the column whatever type the cloud gave it).
+                row["credito_ativo"] = BLL.util.Boolean(row["credito_ativo"]) ? 0 : 1;
                 // Any type other than DESCONTO maps to "A%".
                 row["credito_tipo_alt"] = row["credito_tipo_alt"].ToString() == "DESCONTO" ? "D%" : "A%";
                 row["createdAt"] = Convert.ToDateTime(row["createdAt"]).ToLocalTime();

@@ -46,34 +46,32 @@ namespace ZalviDor
                     else if (cliente.Privilegio_cli.Length < BLL.privilegios.NOVO.Length)
                         cliente.Privilegio_cli += BLL.privilegios.NOVO.Substring(cliente.Privilegio_cli.Length);
 
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.PDV_DELETAR, util.Boolean(row["pdv_deletar"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.PDV_TRANSFERIR, util.Boolean(row["pdv_transferir"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.PDV_ALTERAR_PRECO, util.Boolean(row["pdv_alterar_preco"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.PDV_DESCONTO, util.Boolean(row["pdv_desconto"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.PDV_MUDAR_TABELA, util.Boolean(row["pdv_mudar_tabela"]));
-                    // One cloud flag drives both PDV_ABRIR_FECHAR and ABRIR_CAIXA.
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.PDV_ABRIR_FECHAR, util.Boolean(row["caixa_operar"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABRIR_CAIXA, util.Boolean(row["caixa_operar"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.PDV_DESCONTO_TOTAL, util.Boolean(row["caixa_desconto_total"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ALTERAR_LIMITE_CREDITO, util.Boolean(row["caixa_cliente_limite"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_SANGRIA, util.Boolean(row["caixa_sangria"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_SUPRIMENTO, util.Boolean(row["caixa_suprimento"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_PAGAMENTO, util.Boolean(row["caixa_pagamento"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_CORRENTISTA, util.Boolean(row["caixa_correntista"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_RECEBIMENTO, util.Boolean(row["caixa_correntista_recebimento"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_VALE, util.Boolean(row["caixa_correntista_vale"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_DEVOLUCAO, util.Boolean(row["caixa_correntista_devolucao"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_CREDIARIO, util.Boolean(row["caixa_crediario"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_CREDIARIO_RECEBIMENTO, util.Boolean(row["caixa_crediario_recebimento"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_CONSUMO, util.Boolean(row["caixa_consumo"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_PERDA, util.Boolean(row["caixa_perda"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_EXTRAVIO, util.Boolean(row["caixa_extravio"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABRIR_GAVETA, util.Boolean(row["caixa_abrir_gaveta"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.ABERTURA_TROCA, util.Boolean(row["caixa_devolucao"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CANCELAR_VENDA, util.Boolean(row["caixa_cancelar_venda"]));
-                    // Inverted: allowing paid orders clears NAO_DEVOLVER_CREDITO.
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.NAO_DEVOLVER_CREDITO, !util.Boolean(row["caixa_pedidos_pagos"]));
-                    changePriv(cliente, BLL.privilegios.privilegiosIndex.REMOVE_APLICACAO_SERVICO, util.Boolean(row["caixa_remove_servico"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.PDV_Deletar, util.Boolean(row["pdv_deletar"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.PDV_Transferir, util.Boolean(row["pdv_transferir"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.PDV_AlterarPreco, util.Boolean(row["pdv_alterar_preco"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.PDV_Desconto_Item, util.Boolean(row["pdv_desconto"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.PDV_Mudar_Tabela, util.Boolean(row["pdv_mudar_tabela"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.OperaCaixa, util.Boolean(row["caixa_operar"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_Desconto_Total, util.Boolean(row["caixa_desconto_total"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_limite_ultrapassado, util.Boolean(row["caixa_cliente_limite"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_sangria, util.Boolean(row["caixa_sangria"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_suprimento, util.Boolean(row["caixa_suprimento"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_pagamento, util.Boolean(row["caixa_pagamento"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_correntista, util.Boolean(row["caixa_correntista"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_rec_correntista, util.Boolean(row["caixa_correntista_recebimento"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_vale, util.Boolean(row["caixa_correntista_vale"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_dev_correntista, util.Boolean(row["caixa_correntista_devolucao"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_crediario, util.Boolean(row["caixa_crediario"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_rec_crediario, util.Boolean(row["caixa_crediario_recebimento"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_consumo, util.Boolean(row["caixa_consumo"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_perda, util.Boolean(row["caixa_perda"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_extravio, util.Boolean(row["caixa_extravio"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_abre_gaveta, util.Boolean(row["caixa_abrir_gaveta"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_devolucao, util.Boolean(row["caixa_devolucao"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_cancelar_compra, util.Boolean(row["caixa_cancelar_venda"]));
+                    // Inverted: allowing paid orders clears CX_bloq_pedidos_pagos.
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_bloq_pedidos_pagos, !util.Boolean(row["caixa_pedidos_pagos"]));
+                    changePriv(cliente, BLL.privilegios.privilegiosIndex.CX_Servico_Garcom, util.Boolean(row["caixa_remove_servico"]));
                 }
                 row["privilegio_cli"] = cliente.Privilegio_cli;
             }

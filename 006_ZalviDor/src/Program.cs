@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using CustomControls;
 
 namespace ZalviDor
 {
@@ -18,6 +19,7 @@ namespace ZalviDor
             {
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
+                Configuracao.Carregar();
                 Application.Run(new frmNuvem(false));
                 // Released after the message loop ends so a later launch can become the first
                 // instance again.

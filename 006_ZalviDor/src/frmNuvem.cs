@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using API;
 using CustomControls;
-using static BLL.tef;
 using static BLL.util;
 using TelasComuns;
 
@@ -288,7 +287,7 @@ namespace ZalviDor
 
             txtStatus.Text = $"CNPJ: {(adminUser == null ? "null" : adminUser.cnpj)}\r\n" +
                 $"Nome: {(adminUser == null ? "null" : adminUser.name)}\r\n" +
-                $"Código weltalor: {(adminUser == null ? "null" : adminUser.weltalor_code.ToString())}\r\n" +
+                $"Código weltalor: {(adminUser == null ? "null" : adminUser.pallas_code.ToString())}\r\n" +
                 $"Código loja:{(loja == null ? "null" : loja.id.ToString())}\r\n" +
                 $"Equipamento: {(equipamento == null ? "null" : equipamento.id + " " + equipamento.nome)}\r\n" +
                 $"Status Thread: {(taskLoop == null ? "null" : taskLoop.Status.ToString())}\r\n" +

@@ -111,7 +111,7 @@ namespace ZalviDor
                 cmds.Append(",");
                 cmds.Append(util.CellIsNull(comanda["num_seq_ped"]) ? "null" : comanda["num_seq_ped"]);
                 cmds.Append(",");
-                cmds.Append(util.CellIsNull(comanda["total_alt_ped"]) ? "null" : FormataBD.Decimal(Convert.ToDecimal(comanda["total_alt_ped"])));
+                cmds.Append(util.CellIsNull(comanda["total_alt_ped"]) ? "null" : BLL.FormataBD.Decimal(Convert.ToDecimal(comanda["total_alt_ped"])));
                 cmds.Append("),");
             }
 

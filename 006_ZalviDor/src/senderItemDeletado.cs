@@ -19,7 +19,7 @@ namespace ZalviDor {
         protected override Query Next() {
             // Resumes after the highest item already holding a nuvemId; before any exists, starts
             // after the last item before Data.
-            System.Data.DataTable rs = clsAcessoDados.executar("select i.*, i.cod_func as vendedor_cod, '' as vendedor_nome, d.motivo from itens i left join itens_deletados d on i.id = d.id_item where i.nuvemId is null and i.deleta_it = 1 and i.id > (SELECT IFNULL(MAX(id), (SELECT IFNULL(MAX(id), 0) from itens where dt_hr_it < '" + FormataBD.DataHora(Data) + "')) as last from itens where nuvemId > 0) limit 1");
+            System.Data.DataTable rs = clsAcessoDados.executar("select i.*, i.cod_func as vendedor_cod, '' as vendedor_nome, d.motivo from itens i left join itens_deletados d on i.id = d.id_item where i.nuvemId is null and i.deleta_it = 1 and i.id > (SELECT IFNULL(MAX(id), (SELECT IFNULL(MAX(id), 0) from itens where dt_hr_it < '" + BLL.FormataBD.DataHora(Data) + "')) as last from itens where nuvemId > 0) limit 1");
             if( rs.Rows.Count == 0 ) {
                 return new Query();
             }

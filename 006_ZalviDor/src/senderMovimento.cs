@@ -40,7 +40,7 @@ namespace ZalviDor {
             }
             // With nothing recorded, starts after the last sale received before Data; an empty
             // table gives 0.
-            return Convert.ToInt32(clsAcessoDados.executar("SELECT IFNULL(MAX(cod_mov), 0) from movimento where dt_hr_rec < '" + FormataBD.DataHora(Data) + "'" ).Rows[0][0]);
+            return Convert.ToInt32(clsAcessoDados.executar("SELECT IFNULL(MAX(cod_mov), 0) from movimento where dt_hr_rec < '" + BLL.FormataBD.DataHora(Data) + "'" ).Rows[0][0]);
         }
 
         protected override async Task<iCodigo> getLastApi() {

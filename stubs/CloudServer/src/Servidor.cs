@@ -31,6 +31,10 @@ namespace CloudServer
         public int Status = 200;
         public string Tipo = "application/json; charset=utf-8";
         public string Corpo = string.Empty;
+        /// <summary>
+        /// A binary body (a file); when set it is sent instead of Corpo.
+        /// </summary>
+        public byte[] Bytes;
 
         public static Resposta Json(object obj)
         {
@@ -48,6 +52,11 @@ namespace CloudServer
         public static Resposta Texto(string texto, string tipo)
         {
             return new Resposta { Corpo = texto ?? string.Empty, Tipo = tipo };
+        }
+
+        public static Resposta Binario(byte[] dados, string tipo)
+        {
+            return new Resposta { Bytes = dados, Tipo = tipo };
         }
     }
 
@@ -172,6 +181,7 @@ namespace CloudServer
             RotasNFCe.Registra(this);
             RotasDiversos.Registra(this);
             RotasAdmin.Registra(this);
+            RotasArquivos.Registra(this);
             // The senders' generic POST /{recurso}/{metodo} goes last, after every fixed path.
             RotasDados.RegistraSenders(this);
         }
@@ -242,7 +252,7 @@ namespace CloudServer
                 Console.WriteLine($"{DateTime.Now:HH:mm:ss} {ctx.Request.HttpMethod} {ctx.Request.Url.PathAndQuery} -> {resposta.Status}");
                 ctx.Response.StatusCode = resposta.Status;
                 ctx.Response.ContentType = resposta.Tipo;
-                byte[] dados = Encoding.UTF8.GetBytes(resposta.Corpo ?? string.Empty);
+                byte[] dados = resposta.Bytes ?? Encoding.UTF8.GetBytes(resposta.Corpo ?? string.Empty);
                 if (resposta.Status != 204)
                 {
                     ctx.Response.ContentLength64 = dados.Length;
