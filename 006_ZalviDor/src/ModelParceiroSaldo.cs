@@ -25,7 +25,7 @@ namespace ZalviDor
                 foreach (DataRow row in dtUltimoSaldo.Rows)
                 {
                     // A null cod_mov lets the database assign the movement key.
-                    row["mov"] = null;
+                    row["mov"] = DBNull.Value;
                     row["valor_movimento"] = row["saldo_outros"];
                     row["observacao"] = "Saldo da nuvem";
                     row["recebido_em"] = Convert.ToDateTime(row["recebido_em"]).ToLocalTime();

@@ -91,12 +91,22 @@ namespace ZalviDor
             base.WndProc(ref m);
         }
 
-        protected override void OnClosing(CancelEventArgs e)
+        protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            // Closing the window only hides it to the tray; exiting is done through btnSair.
-            e.Cancel = true;
-            base.OnClosing(e);
-            this.Hide();
+            // Closing the window only hides it to the tray; exiting is done through btnSair. The
+            // application's own exit (Application.Restart) is let through.
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                base.OnFormClosing(e);
+                this.Hide();
+                return;
+            }
+            // The tray icon goes with the application, as in exit(); left to its finalizer it
+            // keeps Mono from ending the process.
+            notifyIcon.Visible = false;
+            notifyIcon.Dispose();
+            base.OnFormClosing(e);
         }
 
         /// <summary>
