@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using API;
 using CustomControls;
-using static BLL.tef;
 using static BLL.util;
 using TelasComuns;
 
@@ -92,12 +91,22 @@ namespace ZalviDor
             base.WndProc(ref m);
         }
 
-        protected override void OnClosing(CancelEventArgs e)
+        protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            // Closing the window only hides it to the tray; exiting is done through btnSair.
-            e.Cancel = true;
-            base.OnClosing(e);
-            this.Hide();
+            // Closing the window only hides it to the tray; exiting is done through btnSair. The
+            // application's own exit (Application.Restart) is let through.
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                base.OnFormClosing(e);
+                this.Hide();
+                return;
+            }
+            // The tray icon goes with the application, as in exit(); left to its finalizer it
+            // keeps Mono from ending the process.
+            notifyIcon.Visible = false;
+            notifyIcon.Dispose();
+            base.OnFormClosing(e);
         }
 
         /// <summary>
@@ -288,7 +297,7 @@ namespace ZalviDor
 
             txtStatus.Text = $"CNPJ: {(adminUser == null ? "null" : adminUser.cnpj)}\r\n" +
                 $"Nome: {(adminUser == null ? "null" : adminUser.name)}\r\n" +
-                $"Código weltalor: {(adminUser == null ? "null" : adminUser.weltalor_code.ToString())}\r\n" +
+                $"Código weltalor: {(adminUser == null ? "null" : adminUser.pallas_code.ToString())}\r\n" +
                 $"Código loja:{(loja == null ? "null" : loja.id.ToString())}\r\n" +
                 $"Equipamento: {(equipamento == null ? "null" : equipamento.id + " " + equipamento.nome)}\r\n" +
                 $"Status Thread: {(taskLoop == null ? "null" : taskLoop.Status.ToString())}\r\n" +
