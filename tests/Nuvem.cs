@@ -22,6 +22,12 @@ namespace Tests
             }
         }
 
+        public static JToken Get(string caminho)
+        {
+            using (var wc = new WebClient { Encoding = Encoding.UTF8 })
+                return JToken.Parse(wc.DownloadString(URL + caminho));
+        }
+
         /// <summary>
         /// A new cloud account with its store; the settings point the program at it.
         /// </summary>
