@@ -29,8 +29,6 @@ namespace Integrador
             public Merchant merchant;
         }
 
-        private Integradores integradores;
-        private LogisticaController logistica;
         private List<itegradorController> controllers = new List<itegradorController>();
         private List<string> errosInicio = new List<string>();
 
@@ -86,23 +84,23 @@ namespace Integrador
             {
                 try
                 {
-                    logistica = new LogisticaController(pedidosLogistica, weltalor);
+                    new LogisticaController(pedidosLogistica, weltalor);
                 }
                 catch (Exception ex)
                 {
                     errosInicio.Add(ex.Message);
                 }
             }
-            integradores = new Integradores(controllers);
+            new Integradores(controllers);
         }
 
         private void InitializeComponent()
         {
-            txtFiltro = new TextBox { Width = 200, Left = 60, Top = 8 };
-            ckbConfirmaAutomatico = new CheckBox { Text = "Confirmar automaticamente", AutoSize = true, Left = 280, Top = 10 };
-            lblErro = new Label { ForeColor = Color.Red, AutoSize = false, Left = 480, Top = 10, Height = 20, Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top };
-            Panel panelTopo = new Panel { Dock = DockStyle.Top, Height = 36 };
-            panelTopo.Controls.Add(new Label { Text = "Filtro", AutoSize = true, Left = 12, Top = 12 });
+            txtFiltro = new TextBox { Width = 200 };
+            ckbConfirmaAutomatico = new CheckBox { Text = "Confirmar automaticamente", AutoSize = true, Margin = new Padding(20, 3, 20, 3) };
+            lblErro = new Label { ForeColor = Color.Red, AutoSize = true, Margin = new Padding(3, 6, 3, 3) };
+            FlowLayoutPanel panelTopo = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34, WrapContents = false, Padding = new Padding(6) };
+            panelTopo.Controls.Add(new Label { Text = "Filtro", AutoSize = true, Margin = new Padding(3, 6, 3, 3) });
             panelTopo.Controls.Add(txtFiltro);
             panelTopo.Controls.Add(ckbConfirmaAutomatico);
             panelTopo.Controls.Add(lblErro);
