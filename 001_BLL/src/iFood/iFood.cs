@@ -213,7 +213,7 @@ namespace iFood
             return 0;
         }
 
-        public void AjustaDadosPallas(int codigoEntrega, bool mesaIgualComanda, List<long> codigosProdutos)
+        public void AjustaDadosWeltalor(int codigoEntrega, bool mesaIgualComanda, List<long> codigosProdutos)
         {
             // Totem and indoor orders may come without a name, so a placeholder is set on both
             // customer and display name.
@@ -352,7 +352,7 @@ namespace iFood
 
         /// <summary>
         /// Builds one multi-row insert with positional columns in table order; items need subItems
-        /// set, as AjustaDadosPallas does.
+        /// set, as AjustaDadosWeltalor does.
         /// </summary>
         public string getInsert()
         {
