@@ -741,7 +741,7 @@ namespace Integrador
         }
         protected void addOrder(iFood.Order o)
         {
-            o.AjustaDadosPallas(CustomControls.Configuracao.pdvCodigoEntrega, Configuracao.mesa_igual_comanda, codigosProdutos);
+            o.AjustaDadosWeltalor(CustomControls.Configuracao.pdvCodigoEntrega, Configuracao.mesa_igual_comanda, codigosProdutos);
             IntegradorPedido ip = new IntegradorPedido()
             {
                 order = o,
@@ -813,7 +813,7 @@ namespace Integrador
             // orders.
             o.reference = rnd.Next(999, 999999999).ToString();
             o.events = new List<iFood.Event>();
-            o.AjustaDadosPallas(CustomControls.Configuracao.pdvCodigoEntrega, Configuracao.mesa_igual_comanda, codigosProdutos);
+            o.AjustaDadosWeltalor(CustomControls.Configuracao.pdvCodigoEntrega, Configuracao.mesa_igual_comanda, codigosProdutos);
             pedidoIntegrador pi = GetPedidoIntegrador(o);
             pedidoIntegradorDAO.Cria(pi);
             o.pedidoIntegrador = pi;
