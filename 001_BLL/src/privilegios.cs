@@ -69,7 +69,10 @@ namespace BLL
             /*49*/CX_App = 49,
             /*57*/ProdutoEtiqueta = 57,
             /*58*/CX_Servico_Garcom = 58,
-            /*59*/CrediarioFimISG = 59 //autoriza crediario com titulos vencidos
+            /*59*/CrediarioFimISG = 59, //autoriza crediario com titulos vencidos
+            /*60*/AcessarRetaguarda = 60, //entrar na retaguarda
+            /*61*/CentroCusto = 61, //cadastros de cedentes e distâncias na retaguarda
+            /*62*/X3Administracao_Fidelidade = 62 //abrir o cliente pelo calendário (fidelidade)
         }
 
         /*01 02 03 04 05 06 07 08 09 10 11 12 13 14 15 16 17 18 19 20 21 22 23 24 25 26 27

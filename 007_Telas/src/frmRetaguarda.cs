@@ -156,20 +156,20 @@ namespace Telas
 					" - ",
 					CustomControls.frmLogin.ObjCliente.Nome_cli
 				});
-				if (!CustomControls.frmLogin.ObjCliente.getPrivilegio(privilegiosIndex.Calendario))
+				if (!CustomControls.frmLogin.ObjCliente.getPrivilegio(privilegiosIndex.RelatCalendario))
 				{
 					this.treeMenu.Nodes.Remove(treeNode4);
 				}
-				if (!CustomControls.frmLogin.ObjCliente.getPrivilegio(privilegiosIndex.Estatisticas))
+				if (!CustomControls.frmLogin.ObjCliente.getPrivilegio(privilegiosIndex.RelatEstatisticas))
 				{
 					this.treeMenu.Nodes.Remove(treeNode3);
 				}
-				if (!CustomControls.frmLogin.ObjCliente.getPrivilegio(privilegiosIndex.PesquisaContas))
+				if (!CustomControls.frmLogin.ObjCliente.getPrivilegio(privilegiosIndex.RelatContas))
 				{
 					this.treeMenu.Nodes.Remove(treeNode);
 					this.treeMenu.Nodes.Remove(treeNode2);
 				}
-				if (!CustomControls.frmLogin.ObjCliente.getPrivilegio(privilegiosIndex.PesquisaEntradaNfe))
+				if (!CustomControls.frmLogin.ObjCliente.getPrivilegio(privilegiosIndex.EntradaNFe))
 				{
 					this.treeMenu.Nodes.Remove(treeNode7);
 					this.treeMenu.Nodes.Remove(treeNode5);
@@ -514,10 +514,10 @@ namespace Telas
 				frmFromExcel.Show(1);
 				break;
 			case "Analise de custo":
-				this.AbreCadastro(new frmAnaliseReceita(), privilegiosIndex.AnaliseReceita);
+				this.AbreCadastro(new frmAnaliseReceita(), privilegiosIndex.Receita);
 				break;
 			case "Baixa estoque":
-				if (!CustomControls.frmLogin.verificarPrivilegio(privilegiosIndex.AnaliseReceita)) break;
+				if (!CustomControls.frmLogin.verificarPrivilegio(privilegiosIndex.Receita)) break;
 				try
 				{
 					receitaDAO.baixaReceitaVendaCancelamento();
@@ -529,15 +529,15 @@ namespace Telas
 				}
 				break;
 			case "Comissões":
-				if (!Permisao(privilegiosIndex.ResultadosVendas)) break;
+				if (!Permisao(privilegiosIndex.RelatResultado)) break;
 				new frmRelatorio(26).ShowDialog();
 				break;
 			case "Serviço garçom":
-				if (!Permisao(privilegiosIndex.ResultadosVendas)) break;
+				if (!Permisao(privilegiosIndex.RelatResultado)) break;
 				new frmRelatorio(27).ShowDialog();
 				break;
 			case "Entradas por fornecedor":
-				if (!Permisao(privilegiosIndex.ResultadosVendas)) break;
+				if (!Permisao(privilegiosIndex.RelatResultado)) break;
 				new frmRelatorio(41).ShowDialog();
 				break;
 			case "Importar Arquivo Unimed":
@@ -573,10 +573,10 @@ namespace Telas
 					break;
 				}
 			case "Etiquetas Clientes":
-				this.AbreCadastro(new frmEtiquetaCliente(), privilegiosIndex.Cliente);
+				this.AbreCadastro(new frmEtiquetaCliente(), privilegiosIndex.CLIENTE_ver);
 				break;
 			case "Enviar email":
-				this.AbreCadastro(new frmMalaDireta(), privilegiosIndex.Cliente);
+				this.AbreCadastro(new frmMalaDireta(), privilegiosIndex.CLIENTE_ver);
 				break;
 			case "Valor entrega X bairro":
 				{
@@ -585,19 +585,19 @@ namespace Telas
 					break;
 				}
 			case "Histórico":
-				if (!Permisao(privilegiosIndex.RelatorioCorrentista)) break;
+				if (!Permisao(privilegiosIndex.RelatCorrentista)) break;
 				new frmRelatorio(0).ShowDialog();
 				break;
 			case "Extrato":
-				if (!Permisao(privilegiosIndex.RelatorioCorrentista)) break;
+				if (!Permisao(privilegiosIndex.RelatCorrentista)) break;
 				new frmRelatorio(8).ShowDialog();
 				break;
 			case "Produtos":
-				if (!Permisao(privilegiosIndex.RelatorioCorrentista)) break;
+				if (!Permisao(privilegiosIndex.RelatCorrentista)) break;
 				new frmRelatorio(1).ShowDialog();
 				break;
 			case "Produtos agrupados":
-				if (!Permisao(privilegiosIndex.RelatorioCorrentista)) break;
+				if (!Permisao(privilegiosIndex.RelatCorrentista)) break;
 				new frmRelatorio(4).ShowDialog();
 				break;
 			case "Reimprimir fechamentos":
@@ -641,7 +641,7 @@ namespace Telas
 				new frmRelatorio(43).ShowDialog();
 				break;
 			case "Alterações em massa":
-				this.AbreTela(0, new frmProdutoAltMassa(), privilegiosIndex.Produtos);
+				this.AbreTela(0, new frmProdutoAltMassa(), privilegiosIndex.Produto);
 				break;
 			case "Vendas por movimento":
 				new frmRelatorio(23).ShowDialog();
@@ -656,14 +656,14 @@ namespace Telas
 				this.AbreAlteracao(2);
 				break;
 			case "Etiquetas":
-				this.AbreCadastro(new frmEtiquetaUnidade(), privilegiosIndex.XAdministracao_AcessarFuncionarios);
+				this.AbreCadastro(new frmEtiquetaUnidade(), privilegiosIndex.Funcionario);
 				break;
 			case "NCM":
 				{
 					// The NCM, ST and Grupo bulk changes need a selection, the Produtos privilege
 					// and a confirmation before asking for the new value. An empty answer changes
 					// nothing.
-					if (!SelecionouLista() || !Permisao(privilegiosIndex.Produtos) || MessageBox.Show("Tem certeza que deseja alterar o NCM de todos os produtos selecionados?", "Aviso", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+					if (!SelecionouLista() || !Permisao(privilegiosIndex.Produto) || MessageBox.Show("Tem certeza que deseja alterar o NCM de todos os produtos selecionados?", "Aviso", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 						break;
 					frmCapturaInfo frmCapturaInfo = new frmCapturaInfo("NCM");
 					frmCapturaInfo.ShowDialog();
@@ -676,7 +676,7 @@ namespace Telas
 				}
 			case "ST ECF":
 				{
-					if (!SelecionouLista() || !Permisao(privilegiosIndex.Produtos) || MessageBox.Show("Tem certeza que deseja alterar a Situação Tributária de todos os produtos selecionados?", "Aviso", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+					if (!SelecionouLista() || !Permisao(privilegiosIndex.Produto) || MessageBox.Show("Tem certeza que deseja alterar a Situação Tributária de todos os produtos selecionados?", "Aviso", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 						break;
 					frmCapturaInfo frmCapturaInfo = new frmCapturaInfo("ST");
 					frmCapturaInfo.ShowDialog();
@@ -689,7 +689,7 @@ namespace Telas
 				}
 			case "Grupo":
 				{
-					if (!SelecionouLista() || !Permisao(privilegiosIndex.Produtos) || MessageBox.Show("Tem certeza que deseja alterar o Grupo de todos os produtos selecionados?", "Aviso", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+					if (!SelecionouLista() || !Permisao(privilegiosIndex.Produto) || MessageBox.Show("Tem certeza que deseja alterar o Grupo de todos os produtos selecionados?", "Aviso", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 						break;
 					frmCapturaInfo frmCapturaInfo = new frmCapturaInfo("Código Grupo");
 					frmCapturaInfo.ShowDialog();
@@ -701,7 +701,7 @@ namespace Telas
 					break;
 				}
 			case "Impostos itens lançados":
-				if (!SelecionouLista() || !Permisao(privilegiosIndex.Produtos) || MessageBox.Show("Tem certeza que deseja alterar os IMPOSTOS de todos os itens lançados?", "Aviso", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+				if (!SelecionouLista() || !Permisao(privilegiosIndex.Produto) || MessageBox.Show("Tem certeza que deseja alterar os IMPOSTOS de todos os itens lançados?", "Aviso", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 					break;
 				produtoDAO.AlteraImpostosItens(clsParametros.Condicao_selecionados);
 				SelectFiltro(null);
@@ -715,13 +715,13 @@ namespace Telas
 			case "Extrato ":
 				if (!SelecionouLista()) break;
 				clsParametros.Codigo_pesquisado = this.dtgrdLista.SelectedRows[0].Cells[0].Value.ToString();
-				// Code "1" needs AdicionarContas and every other code needs Reserva. Both open the
+				// Code "1" needs OperarContas and every other code needs OperaOutrasReservas. Both open the
 				// same report.
-				if (clsParametros.Codigo_pesquisado == "1" && Permisao(privilegiosIndex.AdicionarContas))
+				if (clsParametros.Codigo_pesquisado == "1" && Permisao(privilegiosIndex.OperarContas))
 				{
 					new frmRelatorio(2).ShowDialog();
 				}
-				else if (clsParametros.Codigo_pesquisado != "1" && Permisao(privilegiosIndex.Reserva))
+				else if (clsParametros.Codigo_pesquisado != "1" && Permisao(privilegiosIndex.OperaOutrasReservas))
 				{
 					new frmRelatorio(2).ShowDialog();
 				}
@@ -735,76 +735,76 @@ namespace Telas
 				SelectFiltro(null);
 				break;
 			case "NFe por data":
-				if (!Permisao(privilegiosIndex.EnviarContabilidade)) break;
+				if (!Permisao(privilegiosIndex.RelatFiscal)) break;
 				new frmRelatorio(34).Show();
 				break;
 			case "Pagas ":
-				if (!Permisao(privilegiosIndex.RelatorioContas)) break;
+				if (!Permisao(privilegiosIndex.RelatContas)) break;
 				new frmRelatorio(32).Show();
 				break;
 			case "Recebidos ":
-				if (!Permisao(privilegiosIndex.RelatorioTitulos)) break;
+				if (!Permisao(privilegiosIndex.RelatTitulos)) break;
 				new frmRelatorio(33).Show();
 				break;
 			case "Todos por vencimento ":
-				if (!Permisao(privilegiosIndex.RelatorioTitulos)) break;
+				if (!Permisao(privilegiosIndex.RelatTitulos)) break;
 				new frmRelatorio(45).Show();
 				break;
 			case "Contas pagas":
-				if (!Permisao(privilegiosIndex.RelatorioContas)) break;
+				if (!Permisao(privilegiosIndex.RelatContas)) break;
 				new frmRelatorio(28).Show();
 				break;
 			case "Todas por emissão":
-				if (!Permisao(privilegiosIndex.RelatorioContas)) break;
+				if (!Permisao(privilegiosIndex.RelatContas)) break;
 				new frmRelatorio(10).Show();
 				break;
 			case "Todas por vencimento":
-				if (!Permisao(privilegiosIndex.RelatorioContas)) break;
+				if (!Permisao(privilegiosIndex.RelatContas)) break;
 				new frmRelatorio(11).Show();
 				break;
 			case "Pagas":
-				if (!Permisao(privilegiosIndex.RelatorioContas)) break;
+				if (!Permisao(privilegiosIndex.RelatContas)) break;
 				new frmRelatorio(12).Show();
 				break;
 			case "Não pagas":
-				if (!Permisao(privilegiosIndex.RelatorioContas)) break;
+				if (!Permisao(privilegiosIndex.RelatContas)) break;
 				new frmRelatorio(13).Show();
 				break;
 			case "Vencidas":
-				if (!Permisao(privilegiosIndex.RelatorioContas)) break;
+				if (!Permisao(privilegiosIndex.RelatContas)) break;
 				new frmRelatorio(14).Show();
 				break;
 			case "Pagamento Rápido":
 				// Pays every selected installment through ListaSelecionados and then reloads so
 				// the list reflects the payment.
-				if (!SelecionouLista() || !Permisao(privilegiosIndex.AdicionarContas) || MessageBox.Show("Confirma o pagamento das parcelas selecionadas?", "Confirma", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) != DialogResult.Yes)
+				if (!SelecionouLista() || !Permisao(privilegiosIndex.OperarContas) || MessageBox.Show("Confirma o pagamento das parcelas selecionadas?", "Confirma", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) != DialogResult.Yes)
 					break;
 				contaDAO.baixaItens(clsParametros.ListaSelecionados);
 				MessageBox.Show("Contas pagas com sucesso!", "Aviso", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				SelectFiltro(null);
 				break;
 			case "Todos por emissão":
-				if (!Permisao(privilegiosIndex.RelatorioTitulos)) break;
+				if (!Permisao(privilegiosIndex.RelatTitulos)) break;
 				new frmRelatorio(15).ShowDialog();
 				break;
 			case "Todos por vencimento":
-				if (!Permisao(privilegiosIndex.RelatorioTitulos)) break;
+				if (!Permisao(privilegiosIndex.RelatTitulos)) break;
 				new frmRelatorio(16).ShowDialog();
 				break;
 			case "Recebidos":
-				if (!Permisao(privilegiosIndex.RelatorioTitulos)) break;
+				if (!Permisao(privilegiosIndex.RelatTitulos)) break;
 				new frmRelatorio(17).ShowDialog();
 				break;
 			case "Não recebidos":
-				if (!Permisao(privilegiosIndex.RelatorioTitulos)) break;
+				if (!Permisao(privilegiosIndex.RelatTitulos)) break;
 				new frmRelatorio(18).ShowDialog();
 				break;
 			case "Vencidos":
-				if (!Permisao(privilegiosIndex.RelatorioTitulos)) break;
+				if (!Permisao(privilegiosIndex.RelatTitulos)) break;
 				new frmRelatorio(19).ShowDialog();
 				break;
 			case "Créditos":
-				if (!Permisao(privilegiosIndex.RelatorioTitulos)) break;
+				if (!Permisao(privilegiosIndex.RelatTitulos)) break;
 				new frmRelatorio(24).ShowDialog();
 				break;
 			}
@@ -878,7 +878,7 @@ namespace Telas
 				{
 					"uf"
 				};
-				this.privilegio = privilegiosIndex.Produtos;
+				this.privilegio = privilegiosIndex.Produto;
 				break;
 			case "Grupo":
 				this.objFormFiltro = null;
@@ -893,7 +893,7 @@ namespace Telas
 				this.cbOpcoes.Items.Add("   Estoque <= Mínimo");
 				this.cbOpcoes.Items.Add("   Estoque entradas e saídas");
 				this.cbOpcoes.Items.Add("   Inventário");
-				this.privilegio = privilegiosIndex.Produtos;
+				this.privilegio = privilegiosIndex.Produto;
 				break;
 			case "Moedas":
 				this.objFormFiltro = null;
@@ -917,7 +917,7 @@ namespace Telas
 				{
 					"desc_emb"
 				};
-				this.privilegio = privilegiosIndex.Produtos;
+				this.privilegio = privilegiosIndex.Produto;
 				break;
 			case "Reserva":
 				this.objFormFiltro = null;
@@ -926,7 +926,7 @@ namespace Telas
 				this.cbOpcoes.Items.Add("Extrato ");
 				this.CADASTRA_DGV = true;
 				this.dtgrdLista.EditMode = DataGridViewEditMode.EditOnEnter;
-				this.privilegio = privilegiosIndex.AdicionarContas;
+				this.privilegio = privilegiosIndex.OperarContas;
 				break;
 			case "Embalagem Compra":
 				this.objFormFiltro = null;
@@ -937,7 +937,7 @@ namespace Telas
 					"e.ean_emb_comp",
 					"e.cod_prod"
 				};
-				this.privilegio = privilegiosIndex.Produtos;
+				this.privilegio = privilegiosIndex.Produto;
 				break;
 			case "Fornecedores":
 				this.menuFiltros = new string[]
@@ -982,7 +982,7 @@ namespace Telas
 				{
 					"descricao"
 				};
-				this.privilegio = privilegiosIndex.Produtos;
+				this.privilegio = privilegiosIndex.Produto;
 				break;
 			case "Receitas":
 				this.objFormFiltro = null;
@@ -993,7 +993,7 @@ namespace Telas
 				};
 				this.cbOpcoes.Items.Add("Analise de custo");
 				this.cbOpcoes.Items.Add("Baixa estoque");
-				this.privilegio = privilegiosIndex.AnaliseReceita;
+				this.privilegio = privilegiosIndex.Receita;
 				break;
 			case "Entrada NFe":
 				this.objFormFiltro = null;
@@ -1003,7 +1003,7 @@ namespace Telas
 					"f.nome_cli"
 				};
 				this.cbOpcoes.Items.Add("Notas por Data");
-				this.privilegio = privilegiosIndex.CadastrarEntradaNfe;
+				this.privilegio = privilegiosIndex.EntradaNFe;
 				break;
 			case "NFe":
 				this.objFormFiltro = null;
@@ -1014,12 +1014,12 @@ namespace Telas
 				{
 					"c.nome_cli"
 				};
-				this.privilegio = privilegiosIndex.CadastrarNfe;
+				this.privilegio = privilegiosIndex.GeraNFe;
 				break;
 			case "Inutilização NFe":
 				this.objFormFiltro = null;
 				this.Negocios = new NFeInut();
-				this.privilegio = privilegiosIndex.CadastrarNfe;
+				this.privilegio = privilegiosIndex.GeraNFe;
 				break;
 			case "NFCe":
 				this.objFormFiltro = null;
@@ -1029,7 +1029,7 @@ namespace Telas
 					"nf.numero"
 				};
 				this.filtro_menu_add = "nf.status in ('Autorizada', 'Cancelada', 'Inutilizada')";
-				this.privilegio = privilegiosIndex.CadastrarNfe;
+				this.privilegio = privilegiosIndex.GeraNFe;
 				break;
 			case "Pendentes":
 				this.objFormFiltro = null;
@@ -1039,12 +1039,12 @@ namespace Telas
 					"nf.numero"
 				};
 				this.filtro_menu_add = "nf.status not in ('Autorizada', 'Cancelada', 'Inutilizada')";
-				this.privilegio = privilegiosIndex.CadastrarNfe;
+				this.privilegio = privilegiosIndex.GeraNFe;
 				break;
 			case "Inutilização NFCe":
 				this.objFormFiltro = null;
 				this.Negocios = new NFCeInut();
-				this.privilegio = privilegiosIndex.CadastrarNfe;
+				this.privilegio = privilegiosIndex.GeraNFe;
 				break;
 			case "Movimentos":
 				this.objFormFiltro = null;
@@ -1060,7 +1060,7 @@ namespace Telas
 				this.cbOpcoes.Items.Add("Contas pagas");
 				this.CADASTRA_DGV = true;
 				this.dtgrdLista.EditMode = DataGridViewEditMode.EditOnEnter;
-				this.privilegio = privilegiosIndex.AdicionarContas;
+				this.privilegio = privilegiosIndex.OperarContas;
 				break;
 			case "Classificação":
 				this.objFormFiltro = null;
@@ -1072,7 +1072,7 @@ namespace Telas
 				this.cbOpcoes.Items.Add("   Recebidos ");
 				this.CADASTRA_DGV = true;
 				this.dtgrdLista.EditMode = DataGridViewEditMode.EditOnEnter;
-				this.privilegio = privilegiosIndex.AdicionarContas;
+				this.privilegio = privilegiosIndex.OperarContas;
 				break;
 			case "Caixas":
 				this.objFormFiltro = new frmFiltroCaixas();
@@ -1083,7 +1083,7 @@ namespace Telas
 				};
 				this.cbOpcoes.Items.Add("Reimprimir fechamentos");
 				this.cbOpcoes.Items.Add("Enviar email dos fechamentos");
-				this.privilegio = privilegiosIndex.Caixas;
+				this.privilegio = privilegiosIndex.RelatCaixa;
 				break;
 			case "Caixas não conferidos":
 				this.Negocios = new caixaDAO();
@@ -1094,7 +1094,7 @@ namespace Telas
 				this.filtro_menu_add = "c.stt_cx = 1";
 				this.cbOpcoes.Items.Add("Fechamento do Caixa");
 				this.cbOpcoes.Items.Add("Reimprimir Fechamento");
-				this.privilegio = privilegiosIndex.Caixas;
+				this.privilegio = privilegiosIndex.RelatCaixa;
 				break;
 			case "Contas":
 				this.Negocios = new contaDAO();
@@ -1119,14 +1119,14 @@ namespace Telas
 				this.Negocios = new unidadeVendaDAO();
 				this.CADASTRA_DGV = true;
 				this.dtgrdLista.EditMode = DataGridViewEditMode.EditOnEnter;
-				this.privilegio = privilegiosIndex.Produtos;
+				this.privilegio = privilegiosIndex.Produto;
 				break;
 			case "Unidade Embalagem":
 				this.objFormFiltro = null;
 				this.Negocios = new unidadeEmbalagemDAO();
 				this.CADASTRA_DGV = true;
 				this.dtgrdLista.EditMode = DataGridViewEditMode.EditOnEnter;
-				this.privilegio = privilegiosIndex.Produtos;
+				this.privilegio = privilegiosIndex.Produto;
 				break;
 			// An unknown parent node clears the list, the pending forms and the external filter so
 			// no stale data stays on screen.
@@ -1203,7 +1203,7 @@ namespace Telas
             this.cbOpcoes.Items.Add("   Vendas por movimento");
             this.cbOpcoes.Items.Add("   Vendas por grupo");
             this.cbOpcoes.Items.Add("   Vendas sem serviço");
-            this.privilegio = privilegiosIndex.Produtos;
+            this.privilegio = privilegiosIndex.Produto;
         }
 
 		private void treeMenuCliente()
@@ -1225,7 +1225,7 @@ namespace Telas
 				this.cbOpcoes.Items.Add("Importar Arquivo Unimed");
 			}
 			this.treeMenuCliFunc(false);
-			this.privilegio = privilegiosIndex.Cliente;
+			this.privilegio = privilegiosIndex.CLIENTE_ver;
 		}
 
 		private void treeMenuCliFunc(bool func)
@@ -1276,7 +1276,7 @@ namespace Telas
 			this.cbOpcoes.Items.Add("   Pagas");
 			this.cbOpcoes.Items.Add("   Não pagas");
 			this.cbOpcoes.Items.Add("   Vencidas");
-			this.privilegio = privilegiosIndex.AdicionarContas;
+			this.privilegio = privilegiosIndex.OperarContas;
 		}
 
 		private bool treeMenuSelectedSubdivision(bool instanciaForm)
@@ -1816,7 +1816,7 @@ namespace Telas
 
 		private void btnParametros_Click(object sender, EventArgs e)
 		{
-			this.AbreCadastro(new frmParametros(), privilegiosIndex.ParametrosGerais);
+			this.AbreCadastro(new frmParametros(), privilegiosIndex.Parametros);
 		}
 
 		private void cbOpcoes_Leave(object sender, EventArgs e)
@@ -1852,12 +1852,12 @@ namespace Telas
 
 		private void btnResultados_Click(object sender, EventArgs e)
 		{
-			this.AbreCadastro(new frmRelatorio(5), privilegiosIndex.Resultados);
+			this.AbreCadastro(new frmRelatorio(5), privilegiosIndex.RelatResultado);
 		}
 
 		private void btnEnviarContabilidade_Click(object sender, EventArgs e)
 		{
-			this.AbreCadastro(new frmEnviarContabilidade(), privilegiosIndex.EnviarContabilidade);
+			this.AbreCadastro(new frmEnviarContabilidade(), privilegiosIndex.RelatFiscal);
 		}
 
 		private void ckbCalculos_CheckedChanged(object sender, EventArgs e)
@@ -1990,7 +1990,7 @@ namespace Telas
 
 		private void btnGerarLoteCorrentista_Click(object sender, EventArgs e)
 		{
-			this.AbreTela(0, new frmEnviaCorrentistaCobranca(), privilegiosIndex.RelatorioCorrentista);
+			this.AbreTela(0, new frmEnviaCorrentistaCobranca(), privilegiosIndex.RelatCorrentista);
 		}
 
 		private void setChartConfig(System.Windows.Forms.DataVisualization.Charting.Chart chart, DataTable dt)
@@ -2003,17 +2003,17 @@ namespace Telas
 
 		private void btnFiscalICMS_Click(object sender, EventArgs e)
 		{
-			this.AbreCadastro(new frmRelatorio(29), privilegiosIndex.EnviarContabilidade);
+			this.AbreCadastro(new frmRelatorio(29), privilegiosIndex.RelatFiscal);
 		}
 
 		private void btnFiscalCFOP_Click(object sender, EventArgs e)
 		{
-			this.AbreCadastro(new frmRelatorio(30), privilegiosIndex.EnviarContabilidade);
+			this.AbreCadastro(new frmRelatorio(30), privilegiosIndex.RelatFiscal);
 		}
 
 		private void btnFiscalMoeda_Click(object sender, EventArgs e)
 		{
-			this.AbreCadastro(new frmRelatorio(31), privilegiosIndex.EnviarContabilidade);
+			this.AbreCadastro(new frmRelatorio(31), privilegiosIndex.RelatFiscal);
 		}
 
 		private void btnCarregarTabelaDeNCM_Click(object sender, EventArgs e)
@@ -2059,12 +2059,12 @@ namespace Telas
 
 		private void btnIntegradorWeltalor_Click(object sender, EventArgs e)
 		{
-			this.AbreCadastro(new frmRelatorio(46), privilegiosIndex.ResultadosVendas);
+			this.AbreCadastro(new frmRelatorio(46), privilegiosIndex.RelatResultado);
 		}
 
 		private void btnIntegradorIFood_Click(object sender, EventArgs e)
 		{
-			this.AbreCadastro(new frmRelatorio(44), privilegiosIndex.ResultadosVendas);
+			this.AbreCadastro(new frmRelatorio(44), privilegiosIndex.RelatResultado);
 		}
 
 		private void calendar_ItemDoubleClick(object sender, CalendarItemEventArgs e)
@@ -2083,7 +2083,7 @@ namespace Telas
 				{
 					if (tipo == CalendarItemCuston.TipoItem.Conta)
 					{
-						this.AbreTela(calendarItemCuston.Id, new frmConta(calendarItemCuston.Id, calendarItemCuston.SubId), privilegiosIndex.AdicionarContas);
+						this.AbreTela(calendarItemCuston.Id, new frmConta(calendarItemCuston.Id, calendarItemCuston.SubId), privilegiosIndex.OperarContas);
 					}
 				}
 				else
@@ -2129,12 +2129,12 @@ namespace Telas
 
 		private void btnBoletoEmitir_Click(object sender, EventArgs e)
 		{
-			this.AbreCadastro(new frmTituloEmitir(), privilegiosIndex.BoletosCobranca);
+			this.AbreCadastro(new frmTituloEmitir(), privilegiosIndex.OperarBoletos);
 		}
 
 		private void bntBoletoRetorno_Click(object sender, EventArgs e)
 		{
-			this.AbreCadastro(new frmTitulosRetorno(), privilegiosIndex.BoletosCobranca);
+			this.AbreCadastro(new frmTitulosRetorno(), privilegiosIndex.OperarBoletos);
 		}
 
 		private void btnOrcamento_Click(object sender, EventArgs e)
@@ -2144,7 +2144,7 @@ namespace Telas
 
 		private void btnListagem_Click(object sender, EventArgs e)
 		{
-			this.AbreCadastro(new frmListagem(), privilegiosIndex.ResultadosVendas);
+			this.AbreCadastro(new frmListagem(), privilegiosIndex.RelatResultado);
 		}
 
 		protected override void Dispose(bool disposing)
