@@ -6,10 +6,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using Telas.AcessoSistema.Main;
-using CustonLab;
-using PallasRetaguarda.Telas.PDV.Series;
-using NuGet;
 
 namespace Telas
 {
@@ -209,7 +205,7 @@ namespace Telas
             // SAT
             parametros = BLL.config.getParamToSave(txtPOSID.Text, "", txtSATInfo.Text, "", ckbSAT.Checked, ckbSATFila.Checked, txtSATCodigoAtivacao.Text, txtSATDiretorioMsg.Text, cbSATVersao.Text, 
                 ckbCaixaFechar.Checked, ckbCaixaNF.Checked, ckbCaixaCupomControle.Checked, ckbCaixaNFCC.Checked, ckbCaixaCCProducao.Checked, ckbNFCe.Checked, getCertificado(cbNFCeCert), txtNFCeSenha.Text,
-                txtNFCeCSCID.Text.Trim(), txtNFCeCSC.Text.Trim(), ckbNFCeDanfeCompleto.Checked, txtNFCeUltima.Text, ckbSATPallas.Checked);
+                txtNFCeCSCID.Text.Trim(), txtNFCeCSC.Text.Trim(), ckbNFCeDanfeCompleto.Checked, txtNFCeUltima.Text, ckbSATWeltalor.Checked);
             configDAO.gravaConfigMaquina(numeroMaquina, 4, parametros);
             // Group 18 holds only the trimmed signature text and does not go through
             // getParamToSave.
@@ -339,7 +335,7 @@ namespace Telas
                     if (cbNFeAmbiente.Text != Configuracao.nfeAmbiente.ToString())
                     {
                         MessageBoxHelper.ShowAviso($"O sistema vai reiniciar para entrar em modo {cbNFeAmbiente.Text}.");
-                        Squirrel.RestartAllPallas();
+                        Squirrel.RestartAllWeltalor();
                     }
                 }
                 else if (tabControl1.SelectedTab == tabTitulos)
@@ -368,7 +364,7 @@ namespace Telas
                 }
                 else if (tabControl1.SelectedTab == tabPDF)
                 {
-                    string param = config.getParamToSave(txtPDFLogo.Text, txtPDFRodape.Text, txtPDFEmail);
+                    string param = config.getParamToSave(txtPDFLogo.Text, txtPDFRodape.Text, txtPDFEmail.Text);
                     configDAO.gravaConfigSistema(91, param);
                 }
                 else if (tabControl1.SelectedTab == tabAcessoNuvem)

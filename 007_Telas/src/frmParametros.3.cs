@@ -13,13 +13,11 @@ using AForge.Video;
 using System.Net.Sockets;
 using System.Diagnostics;
 using AcessoBD;
-using Impressao;
 using CustomControls;
 using BrightIdeasSoftware;
 using BLL;
 using Integrador;
 using iFood;
-using PosWeb;
 using System.Xml.Linq;
 
 namespace Telas

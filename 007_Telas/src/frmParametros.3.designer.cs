@@ -283,7 +283,7 @@ namespace Telas
 			// 
 			// pictureBox4
 			// 
-			this.pictureBox4.Image = global::Telas.Properties.Resources.Pallas_de_Bolso;
+			this.pictureBox4.Image = global::Telas.Properties.Resources.Weltalor_de_Bolso;
 			this.pictureBox4.Location = new System.Drawing.Point(476, 15);
 			this.pictureBox4.Name = "pictureBox4";
 			this.pictureBox4.Size = new System.Drawing.Size(326, 325);

@@ -1116,6 +1116,7 @@ namespace Telas
             InitializeComponentPart2();
             InitializeComponentPart3();
             InitializeComponentPart4();
+            InitializeComponentPart6();
             InitializeComponentPart5();
         }
     }

@@ -1103,7 +1103,7 @@ namespace CustomControls
         /// <summary>
         /// Reverses GetConfigEncrypt; a value saved before it was encrypted is returned as is.
         /// </summary>
-        private static string getConfigDecrypt(string param)
+        public static string getConfigDecrypt(string param)
         {
             try
             {
