@@ -109,10 +109,10 @@ public class frmContaBaixar : FormCustom
       {
         this.saldo = this.objReservaMov.Saldo(Convert.ToInt32(this.cbOrigem.SelectedValue));
         int int32 = Convert.ToInt32(this.cbOrigem.SelectedValue);
-        // Reserve 1 needs senha_pagar_caixa_central and higher codes need
-        // senha_pagar_conta_reserva. Without the privilege the balance is hidden but still
+        // Reserve 1 needs OperaCofreInterno and higher codes need
+        // OperaOutrasReservas. Without the privilege the balance is hidden but still
         // computed.
-        if (int32 == 1 && frmLogin.ObjUltimoCliente.getPrivilegio(privilegios.privilegiosIndex.senha_pagar_caixa_central) || int32 > 1 && frmLogin.ObjUltimoCliente.getPrivilegio(privilegios.privilegiosIndex.senha_pagar_conta_reserva))
+        if (int32 == 1 && frmLogin.ObjUltimoCliente.getPrivilegio(privilegios.privilegiosIndex.OperaCofreInterno) || int32 > 1 && frmLogin.ObjUltimoCliente.getPrivilegio(privilegios.privilegiosIndex.OperaOutrasReservas))
         {
           this.lblSaldoA.Text = "Saldo Atual: R$ " + this.saldo.ToString("0.00");
           // The value is taken when the origin is picked, so a balance of 500.00 and a value of

@@ -77,8 +77,8 @@ namespace Telas
             }
             int cod = Convert.ToInt32(cbReserva.SelectedValue);
             cliente usuario = frmLogin.ObjUltimoCliente;
-            bool pode = usuario != null && (cod == 1 ? usuario.getPrivilegio(privilegios.privilegiosIndex.senha_pagar_caixa_central)
-                : usuario.getPrivilegio(privilegios.privilegiosIndex.senha_pagar_conta_reserva));
+            bool pode = usuario != null && (cod == 1 ? usuario.getPrivilegio(privilegios.privilegiosIndex.OperaCofreInterno)
+                : usuario.getPrivilegio(privilegios.privilegiosIndex.OperaOutrasReservas));
             lblSaldo.Text = pode ? "Saldo Atual: R$ " + objReservaMov.Saldo(cod).ToString("0.00") : "Saldo Atual Não Disponivel";
         }
 

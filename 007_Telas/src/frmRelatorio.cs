@@ -627,7 +627,7 @@ namespace Telas
                 case 5: // Balanco de Financeiro
                     if (Configuracao.isVELRANOR())
                     {
-                        List<dadosRelat1> entradas = pesquisaDAO.balancoEntradasVELRANOR(dtInicial.Value, dtFinal.Value);
+                        List<dadosRelat1> entradas = pesquisaDAO.balancoEntradasADMAP(dtInicial.Value, dtFinal.Value);
                         List<dadosRelat1> saidas = pesquisaDAO.balancoSaidas(dtInicial.Value, dtFinal.Value);
                         List<dadosRelat1> contasAReceber = pesquisaDAO.balancoContasAReceber(dtInicial.Value, dtFinal.Value);
                         List<dadosRelat1> contasAPagar = pesquisaDAO.balancoContasAPagar(dtInicial.Value, dtFinal.Value);
@@ -1030,7 +1030,7 @@ namespace Telas
                     setRelat("Telas.relatExtratoIntegrador.rdlc", pedidoIntegradorDAO.ExtratoComissaoIntegrador(pedidoIntegrador.Parceiro.IFOOD, dtInicial.Value, dtFinal.Value), "nome", pedidoIntegrador.Parceiro.IFOOD + " Comissão de " + dtInicial.Value.ToString("dd/MM/yyyy HH:mm:ss") + " até " + dtFinal.Value.ToString("dd/MM/yyyy HH:mm:ss"));
                     break;
                 case 46:
-                    setRelat("Telas.relatExtratoWeltalor.rdlc", pedidoIntegradorDAO.ExtratoWeltalor(pedidoIntegrador.Parceiro.WELTALOR, dtInicial.Value, dtFinal.Value), "nome", pedidoIntegrador.Parceiro.WELTALOR + "\r\nExtrato de " + dtInicial.Value.ToString("dd/MM/yyyy HH:mm:ss") + " até " + dtFinal.Value.ToString("dd/MM/yyyy HH:mm:ss"));
+                    setRelat("Telas.relatExtratoWeltalor.rdlc", pedidoIntegradorDAO.ExtratoPallas(pedidoIntegrador.Parceiro.WELTALOR, dtInicial.Value, dtFinal.Value), "nome", pedidoIntegrador.Parceiro.WELTALOR + "\r\nExtrato de " + dtInicial.Value.ToString("dd/MM/yyyy HH:mm:ss") + " até " + dtFinal.Value.ToString("dd/MM/yyyy HH:mm:ss"));
                     break;
                 default:
                     break;

@@ -549,9 +549,9 @@ namespace Telas
 						consultaUnimedDAO.import(openFileDialog.FileName, Configuracao.tituloFatorModerador);
 						DataTable consultasSemClientes = consultaUnimedDAO.getConsultasSemClientes();
 						if (consultasSemClientes.Rows.Count == 0)
-							ReportaUsuario.Show(string.Empty, "Importação realizada com sucesso!");
+							ReportaUsuario.ShowAviso(string.Empty, "Importação realizada com sucesso!");
 						else
-							ReportaUsuario.Show(string.Empty, "Importação realizada com sucesso!\r\n\r\nExistem " + consultasSemClientes.Rows.Count + " consultas sem vinculo aos clientes!");
+							ReportaUsuario.ShowAviso(string.Empty, "Importação realizada com sucesso!\r\n\r\nExistem " + consultasSemClientes.Rows.Count + " consultas sem vinculo aos clientes!");
 					}
 					catch (Exception ex)
 					{

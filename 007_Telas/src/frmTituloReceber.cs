@@ -78,10 +78,10 @@ namespace Telas
                 return;
             }
             // These states only warn; the user may still record the payment.
-            if (objTitulo.SitTitulo == titulo.situacaoTitulo.Com_PDF)
+            if (objTitulo.SitTitulo == titulo.situacaoTitulo.PDF)
                 MessageBox.Show("Já foi gerado o PDF desse título!", "Atenção", 
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
-            if (objTitulo.SitTitulo == titulo.situacaoTitulo.Com_Remessa)
+            if (objTitulo.SitTitulo == titulo.situacaoTitulo.Remessa)
                 MessageBox.Show("Já foi gerado o arquivo REMESSA desse título!", "Atenção",
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
             if (objTitulo.SitTitulo == titulo.situacaoTitulo.Aguardando_Pagamento)
