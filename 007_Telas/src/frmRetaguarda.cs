@@ -2661,7 +2661,7 @@ namespace Telas
 			this.btnParametros.Click += new EventHandler(this.btnParametros_Click);
 			this.sttMenu.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
 			this.sttMenu.AutoSize = false;
-			this.sttMenu.Dock = DockStyle.None;
+			this.sttMenu.Dock = DockStyle.Bottom;
 			this.sttMenu.Font = new Font("Arial", 9f, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.sttMenu.Items.AddRange(new ToolStripItem[]
 			{
