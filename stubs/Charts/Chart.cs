@@ -261,8 +261,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     maximo = Math.Max(maximo, p.Y);
                 }
             double passo = passoEscala(maximo - minimo);
+            double maiorValor = maximo;
             minimo = Math.Floor(minimo / passo) * passo;
             maximo = Math.Ceiling(maximo / passo) * passo;
+            // room above the tallest column for its value label
+            if (series.Any(s => s.IsValueShownAsLabel) && maiorValor > 0 && maiorValor > maximo - passo / 4)
+                maximo += passo;
             if (maximo <= minimo)
                 maximo = minimo + passo;
 
