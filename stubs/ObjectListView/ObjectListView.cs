@@ -194,8 +194,13 @@ namespace BrightIdeasSoftware
             get { return SelectedIndices.Count > 0 ? SelectedIndices[0] : -1; }
             set
             {
+                // The row that already is the only selection stays selected: nothing changes and
+                // SelectionChanged is not raised (a handler that selects its own row would loop).
+                bool linha = value >= 0 && value < numeroLinhas;
+                if (SelectedIndices.Count == (linha ? 1 : 0) && (!linha || SelectedIndices[0] == value))
+                    return;
                 SelectedIndices.Clear();
-                if (value >= 0 && value < numeroLinhas)
+                if (linha)
                 {
                     Items[value].Selected = true;
                     Items[value].Focused = true;
