@@ -2,6 +2,7 @@ using AcessoBD;
 using BLL;
 using CTRL;
 using CustomControls;
+using Perifericos;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -1077,18 +1078,18 @@ namespace Integrador
                 {
                     // changeFor is the cash the customer will hand over, recorded as the payment
                     // amount.
-                    pagamentoSqlB.Append($"(null,idMov,{m.Cod_moeda},{FormataBD.Decimal(p.changeFor)}),"); //dinheiro
+                    pagamentoSqlB.Append($"(null,idMov,{m.Cod_moeda},{BLL.FormataBD.Decimal(p.changeFor)}),"); //dinheiro
                     // When the comanda is closed right away, a negative line for the change
                     // balances the total. For example, value 42 and changeFor 50 give lines of 50
                     // and -8, netting 42.
                     if(comandaFecha && p.changeFor > p.value) 
                     {
-                        pagamentoSqlB.Append($"(null,idMov,{m.Cod_moeda},{FormataBD.Decimal(p.value - p.changeFor)}),");//coloca troco negativo para finalizar a comanda.
+                        pagamentoSqlB.Append($"(null,idMov,{m.Cod_moeda},{BLL.FormataBD.Decimal(p.value - p.changeFor)}),");//coloca troco negativo para finalizar a comanda.
                     }
                 }
                 else
                 {
-                    pagamentoSqlB.Append($"(null,idMov,{m.Cod_moeda},{FormataBD.Decimal(p.value)}),");
+                    pagamentoSqlB.Append($"(null,idMov,{m.Cod_moeda},{BLL.FormataBD.Decimal(p.value)}),");
                 }
             }
             // Drops the trailing comma. At least one line always exists here because the empty
