@@ -387,14 +387,12 @@ namespace Caixa
                         b.Visible = false;
             }
 
-            if (btnDelivry != null)
-                btnDelivry.Text = Configuracao.pdvDelivery ? "Delivery" : "Cliente";
-            if (btnBackspace != null && btnBackspace.Text.Length == 0)
-                btnBackspace.Text = "←";
-            if (btnPesquisa != null && btnPesquisa.Text.Length == 0)
-                btnPesquisa.Text = "Pesquisa";
-            if (btnIntegrador != null && btnIntegrador.Text.Length == 0)
-                btnIntegrador.Text = "Pedidos";
+            // Captions of the keys the subclass leaves blank.
+            btnDelivry.Text = Configuracao.pdvDelivery ? "Delivery" : "Cliente";
+            btnBackspace.Text = "←";
+            btnPesquisa.Text = "Pesquisa";
+            if (btnIntegrador != null)
+                btnIntegrador.Text = "Integrador";
         }
 
         /// <summary>
