@@ -27,6 +27,25 @@ namespace Tests
             timer.Start();
         }
 
+        /// <summary>
+        /// Closes the next n message boxes as they are shown; their texts are kept in textos.
+        /// </summary>
+        public static void FecharMensagens(int n, System.Collections.Generic.List<string> textos = null)
+        {
+            var timer = new Timer { Interval = 150 };
+            timer.Tick += (s, e) =>
+            {
+                var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().FullName.Contains("MessageBox"));
+                if (f == null)
+                    return;
+                textos?.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
+                f.Close();
+                if (--n <= 0)
+                    timer.Stop();
+            };
+            timer.Start();
+        }
+
         public static C Controle<C>(Control pai, Func<C, bool> filtro = null) where C : Control
         {
             foreach (Control c in pai.Controls)

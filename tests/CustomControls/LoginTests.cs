@@ -11,7 +11,7 @@ namespace Tests.CustomControls
     [Collection("Banco")]
     public class LoginTests
     {
-        static void Digitar(frmLogin f, string usuario, string senha)
+        public static void Digitar(frmLogin f, string usuario, string senha)
         {
             var caixas = f.Controls.OfType<TextBoxCustom>().ToList();
             caixas[0].Text = usuario;

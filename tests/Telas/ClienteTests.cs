@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using AcessoBD;
+using CustomControls;
+using Tests.CustomControls;
+using Xunit;
+using static BLL.privilegios;
+
+namespace Tests.Telas
+{
+    [Collection("Banco")]
+    public class ClienteTests
+    {
+        static Control Campo(Form f, string nome)
+        {
+            return (Control)f.GetType().GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(f);
+        }
+
+        static void Chama(Form f, string metodo)
+        {
+            f.GetType().GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(f, new object[] { null, EventArgs.Empty });
+        }
+
+        [Fact]
+        public void Cliente_gravado_pela_tela()
+        {
+            Janela.Responder<frmLogin>(f => LoginTests.Digitar(f, "admin", "admin"));
+            Assert.True(frmLogin.logout(privilegiosIndex.Existe));
+            typeof(global::Telas.frmCliente).Assembly.GetType("Telas.clsParametros").GetProperty("Stt").SetValue(null, 0);
+
+            string codigo = null;
+            var mensagens = new List<string>();
+            using (var f = new global::Telas.frmCliente())
+            {
+                Janela.Responder<global::Telas.frmCliente>(x =>
+                {
+                    codigo = Campo(x, "txtCod").Text;
+                    Campo(x, "txtNome").Text = "JOSE DA TELA";
+                    Chama(x, "txtNome_Leave");
+                    Campo(x, "txtTel1").Text = "11977776666";
+                    Campo(x, "txtCid").Text = "SAO PAULO";
+                    Campo(x, "txtUf").Text = "SP";
+                    Janela.FecharMensagens(1, mensagens);
+                    Chama(x, "btnGravar_Click");
+                    x.Close();
+                });
+                f.ShowDialog();
+            }
+            var c = clienteDAO.retornaCliente(codigo);
+            Assert.Equal("JOSE DA TELA", c.Nome_cli);
+            Assert.Equal("SAO PAULO", c.Cidade_cli);
+        }
+    }
+}
