@@ -31,8 +31,7 @@ namespace CTRL
             ContaFinalizada, PedidosPagos, 
             VisualizaMovimento, 
             LicencaMensagem,
-            PixPendente, PixDeletado, PixPago,
-            aguardaEscolhaPagamento, Pagamentos, promoBro, aguardaCartao, totemFinaliza, exibeImagemPaginaCaixa, aguardaConfirmacaoPix
+            PixPendente, PixDeletado, PixPago
         };
 
         public enum EstadoComanda { Liberada = 0, Bloqueada = 1 }

@@ -64,7 +64,7 @@ namespace Toten
             {
                 try
                 {
-                    // Sets up the shared PIX instance here; the exibeImagemPaginaCaixa phase later
+                    // Sets up the shared PIX instance here; the PixPendente phase later
                     // fetches it with null. A failure is only reported, and loading continues.
                     Caixa.frmPIX.getInstance(this.objController.GetControlerPix());
                 }
@@ -205,7 +205,7 @@ namespace Toten
         {
             switch (this.objController.getFaseAtual())
             {
-                case CTRL.ControlerPDV.Fase.aguardaEscolhaPagamento:
+                case CTRL.ControlerPDV.Fase.Comanda:
                     {
                         if (this.objFrmTotem.Visible)
                         {
@@ -215,8 +215,8 @@ namespace Toten
                         break;
                     }
 
-                case CTRL.ControlerPDV.Fase.Pagamentos:
-                case CTRL.ControlerPDV.Fase.promoBro:
+                case CTRL.ControlerPDV.Fase.Produto:
+                case CTRL.ControlerPDV.Fase.ItemVendido:
                     {
                         // In product mode a zero total with an open cash order means nothing
                         // remains to pay, so the item screen is closed instead of shown again.
@@ -238,25 +238,26 @@ namespace Toten
                         break;
                     }
 
-                case CTRL.ControlerPDV.Fase.aguardaCartao:
+                case CTRL.ControlerPDV.Fase.ComandaExibeDados:
+                case CTRL.ControlerPDV.Fase.PagamentoEfetuado:
                     {
                         this.objFrmTotem.AtualizaComanda();
                         break;
                     }
 
-                case CTRL.ControlerPDV.Fase.totemFinaliza:
+                case CTRL.ControlerPDV.Fase.PagamentoCompleto:
                     {
                         this.finaliza();
                         break;
                     }
 
-                case CTRL.ControlerPDV.Fase.exibeImagemPaginaCaixa:
+                case CTRL.ControlerPDV.Fase.PixPendente:
                     {
                         CustomControls.frmClareamento.Show(Caixa.frmPIX.getInstance(null));
                         break;
                     }
 
-                case CTRL.ControlerPDV.Fase.aguardaConfirmacaoPix:
+                case CTRL.ControlerPDV.Fase.PixPago:
                     {
                         break;
                     }

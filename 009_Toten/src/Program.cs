@@ -1,0 +1,19 @@
+using System;
+using System.Windows.Forms;
+
+namespace Toten
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            // The settings come first: frmInicio's constructor then turns touch mode on over the
+            // loaded value, before it builds its controls and frmToten.
+            CustomControls.Configuracao.Carregar();
+            Application.Run(new frmInicio());
+        }
+    }
+}
