@@ -68,6 +68,7 @@ namespace BLL
             /*48*/CX_Desconto_Total = 48,
             /*49*/CX_App = 49,
             /*57*/ProdutoEtiqueta = 57,
+            /*63*/totemFechamento = 63, //fechar e desbloquear o totem
             /*58*/CX_Servico_Garcom = 58,
             /*59*/CrediarioFimISG = 59 //autoriza crediario com titulos vencidos
         }

@@ -133,7 +133,7 @@ namespace Toten
 
             if (totemLancaProdutos) lblComanda.Visible = false;
 
-            podeTransferirItens = Configuracao.objUser.getPrivilegio(privilegiosIndex.TRANSFERIR_ENTRE_COMANDAS);
+            podeTransferirItens = Configuracao.objUser.getPrivilegio(privilegiosIndex.PDV_Transferir);
         }
 
         /// <summary>
@@ -483,9 +483,9 @@ namespace Toten
             }
             else if (e.KeyCode == Keys.Delete)
             {
-                // Deleting needs a typed login holding CANCELAR_ITENS, and it removes only the
+                // Deleting needs a typed login holding PDV_Deletar, and it removes only the
                 // last item from getItens.
-                if (objController.possuiItens() && CustomControls.frmLogin.verificarPrivilegioDigitado(privilegiosIndex.CANCELAR_ITENS))
+                if (objController.possuiItens() && CustomControls.frmLogin.verificarPrivilegioDigitado(privilegiosIndex.PDV_Deletar))
                 {
                     iItemPdv objItem = objController.getItens().Last();
                     objController.setDeletaItem(objItem);
