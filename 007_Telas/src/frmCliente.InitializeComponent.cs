@@ -2,7 +2,7 @@
 // declared in frmCliente.cs, lays them out on tabs (Dados, Funcionário with the privileges,
 // Ficha Financeira, NFe, Mais Informações, Observações) and wires the handlers of frmCliente*.cs.
 // The plain CheckBoxes on tabPagePrivilegios (and only they) carry as TabIndex their position in
-// the privilege string, BLL.privilegios.privilegiosIndex 1 to 58: getCheckboxList orders them by
+// the privilege string, BLL.privilegios.privilegiosIndex 1 to 63: getCheckboxList orders them by
 // it. gbSubdivisao holds ckbBool0..3 in that order, addressed by index from
 // Configuracao.clienteSubdivisao. The address boxes start on tabEnd.TabPages[0].
 namespace Telas
@@ -1483,6 +1483,12 @@ namespace Telas
             this.tabPagePrivilegios.Controls.Add(this.groupBox9);
             this.tabPagePrivilegios.Controls.Add(this.btnPrivMarcarTodos);
             this.tabPagePrivilegios.Controls.Add(this.btnPrivTeste);
+            // Privileges 59 to 63 of privilegiosIndex, after the 58 boxes above.
+            System.Windows.Forms.GroupBox gbPrivOutros = new System.Windows.Forms.GroupBox { Location = new System.Drawing.Point(430, 312), Size = new System.Drawing.Size(200, 130), Text = "Outros" };
+            string[] privOutros = { "Crediário c/ títulos vencidos", "Acessar a retaguarda", "Centros de custo", "Fidelidade (calendário)", "Fechar o totem" };
+            for (int i = 0; i < privOutros.Length; i++)
+                gbPrivOutros.Controls.Add(new System.Windows.Forms.CheckBox { AutoSize = true, Location = new System.Drawing.Point(10, 20 + i * 21), Text = privOutros[i], TabIndex = 59 + i, UseVisualStyleBackColor = true });
+            this.tabPagePrivilegios.Controls.Add(gbPrivOutros);
             this.tabPagePrivilegios.AutoScroll = true;
             this.tabPagePrivilegios.Location = new System.Drawing.Point(4, 22);
             this.tabPagePrivilegios.Name = "tabPagePrivilegios";

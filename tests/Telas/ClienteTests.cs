@@ -42,6 +42,12 @@ namespace Tests.Telas
                     Campo(x, "txtTel1").Text = "11977776666";
                     Campo(x, "txtCid").Text = "SAO PAULO";
                     Campo(x, "txtUf").Text = "SP";
+                    // an employee who may enter the back office (privilege 60)
+                    ((CheckBox)Campo(x, "ckbFuncionario")).Checked = true;
+                    Campo(x, "txtFuncUsuario").Text = "jose";
+                    Campo(x, "txtFuncSenha").Text = "123";
+                    Campo(x, "txtFuncConfSenha").Text = "123";
+                    Janela.Controle<CheckBox>(Campo(x, "tabPagePrivilegios"), c => c.TabIndex == (int)privilegiosIndex.AcessarRetaguarda).Checked = true;
                     Janela.FecharMensagens(1, mensagens);
                     Chama(x, "btnGravar_Click");
                     x.Close();
@@ -51,6 +57,8 @@ namespace Tests.Telas
             var c = clienteDAO.retornaCliente(codigo);
             Assert.Equal("JOSE DA TELA", c.Nome_cli);
             Assert.Equal("SAO PAULO", c.Cidade_cli);
+            Assert.True(c.getPrivilegio(privilegiosIndex.AcessarRetaguarda));
+            Assert.False(c.getPrivilegio(privilegiosIndex.totemFechamento));
         }
     }
 }
