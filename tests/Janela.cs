@@ -59,6 +59,12 @@ namespace Tests
             return null;
         }
 
+        /// <summary>A field of a form, private ones too, by its name.</summary>
+        public static object Campo(object dono, string nome)
+        {
+            return dono.GetType().GetField(nome, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(dono);
+        }
+
         public static void Clicar(Control pai, string texto)
         {
             Controle<Button>(pai, b => b.Text == texto).PerformClick();

@@ -21,8 +21,8 @@ namespace BLL
             string n = Digitos(cnpj);
             if (n.Length != 14 || n.Distinct().Count() == 1)
                 return false;
-            return n[12] - '0' == Digito(n.Substring(0, 12), new[] { 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 })
-                && n[13] - '0' == Digito(n.Substring(0, 13), new[] { 6, 5, 4, 3, 2, 9, 8, 7, 6, 5, 4, 3, 2 });
+            return n[12] - '0' == util.DigitoModulo11(n.Substring(0, 12))
+                && n[13] - '0' == util.DigitoModulo11(n.Substring(0, 13));
         }
 
         public static bool CPF_CNPJ(string documento)

@@ -1,8 +1,6 @@
 using AcessoBD;
 using BLL;
-using MySql.Data.MySqlClient;
 using System;
-using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using static BLL.privilegios;
@@ -107,16 +105,8 @@ namespace CustomControls
         /// </summary>
         private static cliente autentica(string usuario, string senha)
         {
-            MySqlCommand cmd = new MySqlCommand();
-            cmd.CommandText = "select * from cliente where usuario_cli = ?Usuario and funcionario = 1 and ativo_cli = 1 order by cod_cli";
-            cmd.Parameters.AddWithValue("?Usuario", usuario);
-            DataTable dt = clsAcessoDados.executar(cmd);
-            foreach (DataRow dr in dt.Rows)
-            {
-                if (dr["senha_cli"].ToString() == senha)
-                    return cliente.retornaCliente(dr);
-            }
-            return null;
+            cliente objFunc = pdvDAO.retornaVendedor(usuario);
+            return objFunc != null && objFunc.Senha_cli == senha ? objFunc : null;
         }
 
         #endregion

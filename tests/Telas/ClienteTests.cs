@@ -15,7 +15,7 @@ namespace Tests.Telas
     {
         static Control Campo(Form f, string nome)
         {
-            return (Control)f.GetType().GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(f);
+            return (Control)Janela.Campo(f, nome);
         }
 
         static void Chama(Form f, string metodo)

@@ -12,11 +12,6 @@ namespace Tests.Telas
     [Collection("Banco")]
     public class RetaguardaTests
     {
-        static object Membro(object o, string nome)
-        {
-            return o.GetType().GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
-        }
-
         static int Linhas(DataGridView g)
         {
             return g.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow);
@@ -40,15 +35,15 @@ namespace Tests.Telas
                     x => { },
                     x =>
                     {
-                        licenca = ((ToolStripItem)Membro(x, "lblDataLicenca")).Text;
-                        var menu = (TreeView)Membro(x, "treeMenu");
+                        licenca = ((ToolStripItem)Janela.Campo(x, "lblDataLicenca")).Text;
+                        var menu = (TreeView)Janela.Campo(x, "treeMenu");
                         menu.SelectedNode = menu.Nodes.Find("ndCliente", true)[0];
                     },
                     x =>
                     {
-                        var lista = (DataGridView)Membro(x, "dtgrdLista");
+                        var lista = (DataGridView)Janela.Campo(x, "dtgrdLista");
                         todos = Linhas(lista);
-                        var filtro = (TextBox)Membro(x, "txtFiltro");
+                        var filtro = (TextBox)Janela.Campo(x, "txtFiltro");
                         filtro.Text = "ZULMIRA";
                         x.GetType().GetMethod("txtFiltro_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(x, new object[] { filtro, new KeyEventArgs(Keys.Return) });
                         filtrados = Linhas(lista);
