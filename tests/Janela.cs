@@ -38,7 +38,9 @@ namespace Tests
                 var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().FullName.Contains("MessageBox"));
                 if (f == null)
                     return;
-                textos?.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
+                // Mono's message box draws its text itself, out of a field of the window
+                var texto = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f);
+                textos?.Add(texto as string ?? string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
                 f.Close();
                 if (--n <= 0)
                     timer.Stop();

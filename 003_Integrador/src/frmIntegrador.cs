@@ -322,7 +322,7 @@ namespace Integrador
             {
                 Image = ip == null ? null : ip.controller.Image,
                 Title = o.UIReferecnia,
-                Description = o.erroIntegra != null ? o.erroIntegra.Message : o.UISubtitulo()
+                Description = o.erroIntegra != null ? o.erroIntegra.Message : (o.ProdutoNaoVinculado ? "Produto não vinculado. " : string.Empty) + o.UISubtitulo()
             };
         }
 

@@ -248,7 +248,7 @@ namespace Telas
             Process.Start(directory);
         }
 
-        private void btnIntegrdorJson_Click(object sender, EventArgs e)
+        private async void btnIntegrdorJson_Click(object sender, EventArgs e)
         {
             try
             {
@@ -257,12 +257,12 @@ namespace Telas
                 // JSON.
                 if (txtIntegradorJson.Text.Length < 10)
                 {
-                    new weltalorController().TesteOrderById(txtIntegradorJson.Text);
+                    await new weltalorController().TesteOrderById(txtIntegradorJson.Text);
                     return;
                 }
                 else if (txtIntegradorJson.Text.Length < 50)
                 {
-                    new iFoodController().TesteOrderById(txtIntegradorJson.Text).GetAwaiter().GetResult();
+                    await new iFoodController().TesteOrderById(txtIntegradorJson.Text);
                     return;
                 }
                 Order m_order = new Order();

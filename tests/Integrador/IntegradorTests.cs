@@ -25,6 +25,82 @@ namespace Tests.Integrador
             }
         }
 
+        /// <summary>An iFood order of two items of the given code, paid online, put into the cloud.</summary>
+        static string PedidoIfood(int lojaId, global::BLL.moeda moeda, string referencia, string codigo)
+        {
+            return (string)Nuvem.Admin("admin/ifood/pedidos", new
+            {
+                lojaId,
+                shortReference = referencia,
+                customer = new { id = "cli-1", name = "Ana Maria Souza", phone = "11987654321", taxPayerIdentificationNumber = "" },
+                inLocoLocation = "",
+                deliveryMethod = new { mode = "DELIVERY", deliveredBy = "MERCHANT", id = "DEFAULT" },
+                deliveryAddress = new { streetName = "Rua das Flores", streetNumber = "10", neighborhood = "Centro", city = "São Paulo", state = "SP", postalCode = "01001-000", complement = "", reference = "" },
+                items = new[] { new { index = "1", name = "REFRIGERANTE", quantity = 2, price = 12.50m, externalCode = codigo, observations = "" } },
+                subTotal = 25m, deliveryFee = 0m, totalPrice = 25m,
+                total = new { subTotal = 25m, deliveryFee = 0m, orderAmount = 25m, additionalFees = 0m },
+                deliveryDateTime = DateTime.UtcNow.AddMinutes(40),
+                payments = new[] { new { name = moeda.Desc_moeda, value = 25m, prepaid = true, changeFor = 0m } },
+                benefits = new object[0]
+            })["id"];
+        }
+
+        [Fact]
+        public void Janela_confirma_e_despacha_pedido_e_mostra_produto_nao_vinculado()
+        {
+            int lojaId = Nuvem.NovaConta(Nuvem.Email("janela"), "segredo");
+            var moeda = moedaDAO.retornaMoedas()[0];
+            Configuracao.iFoodMoeda = moeda.Cod_moeda;
+            PerifericosTests.ConfiguraImpressora();
+            try
+            {
+                var caixa = CaixaTests.AbreCaixa(8, new Observador());
+                string id = PedidoIfood(lojaId, moeda, "7002", "99999");
+                var f = new frmIntegrador(caixa);
+                var lista = (BrightIdeasSoftware.ObjectListView)Janela.Campo(f, "lvPedidos");
+                Func<string> situacao = () => (string)((JArray)Nuvem.Get("admin/dados/Pedido_ifood?loja=" + lojaId))[0]["situacao"];
+                Func<string, bool> clica = botao =>
+                {
+                    var b = (System.Windows.Forms.Button)Janela.Campo(f, botao);
+                    if (!b.Enabled)
+                        return false;
+                    b.PerformClick();
+                    return true;
+                };
+                string descricao = null;
+                var passos = new Queue<Func<bool>>(new Func<bool>[]
+                {
+                    // no event is posted by hand: the order arrives integrated, and is shown unlinked
+                    () => { if (lista.Items.Count == 0) return false; lista.SelectedIndex = 0; return clica("btnConfirmar"); },
+                    () => { descricao = ((PedidoDecoration)((BrightIdeasSoftware.OLVListSubItem)lista.Items[0].SubItems[0]).Decoration).Description; return true; },
+                    () => clica("btnPronto"),
+                    () => situacao() == "READY_TO_DELIVER" && clica("btnDespachar"),
+                    () => { if (situacao() != "DISPATCHED") return false; f.Dispose(); return true; }
+                });
+                var timer = new System.Windows.Forms.Timer { Interval = 500 };
+                var fim = DateTime.Now.AddSeconds(120);
+                timer.Tick += (s, e) =>
+                {
+                    if (passos.Count > 0 && passos.Peek()())
+                        passos.Dequeue();
+                    if (passos.Count == 0 || DateTime.Now > fim)
+                    {
+                        timer.Stop();
+                        System.Windows.Forms.Application.ExitThread();
+                    }
+                };
+                timer.Start();
+                f.Show();
+                System.Windows.Forms.Application.Run();
+                Assert.Empty(passos);
+                Assert.StartsWith("Produto não vinculado.", descricao);
+            }
+            finally
+            {
+                Configuracao.Carregar();
+            }
+        }
+
         [Fact]
         public void Pedido_do_iFood_vira_comanda_e_cancelamento_cancela()
         {
@@ -42,26 +118,11 @@ namespace Tests.Integrador
                 ifood.OnAtualizaPedidos += l => { lock (pedidos) { pedidos.Clear(); pedidos.AddRange(l); } };
                 new Integradores(new List<itegradorController> { ifood });
 
-                string id = (string)Nuvem.Admin("admin/ifood/pedidos", new
-                {
-                    lojaId,
-                    shortReference = "7001",
-                    customer = new { id = "cli-1", name = "Ana Maria Souza", phone = "11987654321", taxPayerIdentificationNumber = "" },
-                    inLocoLocation = "",
-                    deliveryMethod = new { mode = "DELIVERY", deliveredBy = "MERCHANT", id = "DEFAULT" },
-                    deliveryAddress = new { streetName = "Rua das Flores", streetNumber = "10", neighborhood = "Centro", city = "São Paulo", state = "SP", postalCode = "01001-000", complement = "", reference = "" },
-                    items = new[] { new { index = "1", name = "REFRIGERANTE", quantity = 2, price = 12.50m, externalCode = "100", observations = "" } },
-                    subTotal = 25m, deliveryFee = 0m, totalPrice = 25m,
-                    total = new { subTotal = 25m, deliveryFee = 0m, orderAmount = 25m, additionalFees = 0m },
-                    deliveryDateTime = DateTime.UtcNow.AddMinutes(40),
-                    payments = new[] { new { name = moeda.Desc_moeda, value = 25m, prepaid = true, changeFor = 0m } },
-                    benefits = new object[0]
-                })["id"];
+                string id = PedidoIfood(lojaId, moeda, "7001", "100");
                 Func<IntegradorPedido> pedido = () => { lock (pedidos) return pedidos.FirstOrDefault(p => p.order.reference == id); };
 
-                // the platform's events are polled and acknowledged; the order becomes confirmable
+                // the platform's events are polled and acknowledged; the cloud integrates the order
                 Espera(() => ((JArray)Nuvem.Get("admin/dados/Evento_ifood?loja=" + lojaId)).All(e => (bool)e["ack"]), 70);
-                Nuvem.Admin("admin/ifood/eventos", new { correlationId = id, code = "INTEGRATED" });
                 Espera(() => pedido() != null && pedido().order.UIConfirmar, 70);
 
                 pedido().Confirma();
@@ -80,6 +141,23 @@ namespace Tests.Integrador
             finally
             {
                 Configuracao.Carregar();
+            }
+        }
+
+        [Fact]
+        public void Pedido_de_teste_com_id_desconhecido_mostra_o_erro()
+        {
+            Nuvem.NovaConta(Nuvem.Email("teste"), "segredo");
+            Configuracao.cdpMoeda = moedaDAO.retornaMoedas()[0].Cod_moeda;
+            using (var f = new global::Telas.frmParametros())
+            {
+                ((System.Windows.Forms.TextBox)Janela.Campo(f, "txtIntegradorJson")).Text = "X9";
+                var mensagens = new List<string>();
+                Janela.FecharMensagens(1, mensagens);
+                f.GetType().GetMethod("btnIntegrdorJson_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
+                for (var fim = DateTime.Now.AddSeconds(30); mensagens.Count == 0 && DateTime.Now < fim; Thread.Sleep(50))
+                    System.Windows.Forms.Application.DoEvents();
+                Assert.Contains("404", Assert.Single(mensagens));
             }
         }
     }

@@ -116,6 +116,14 @@ namespace CloudServer
                     continue;
                 ev["ack"] = true;
                 marcados++;
+                // iFood orders are integrated by the cloud itself: the PDV's acknowledgement of a
+                // placed order is the integration, and the platform answers with INTEGRATED.
+                if (plat == "ifood" && Banco.Texto(ev["code"]) == "PLACED")
+                {
+                    JObject pedido = Pedidos(req.Banco, plat).FirstOrDefault(p => Banco.MesmoId(p["id"], Banco.Texto(ev["correlationId"])));
+                    if (pedido != null && Banco.Texto(pedido["situacao"]) == "PLACED")
+                        NovoEvento(req.Banco, plat, pedido, "INTEGRATED");
+                }
             }
             return Resposta.Json(new JObject { ["ack"] = marcados });
         }
