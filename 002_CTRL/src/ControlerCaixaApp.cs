@@ -30,6 +30,7 @@ namespace CTRL
       }
 
       private int maxConexoes;
+      public int MaxConexoes { get { return maxConexoes; } }
 
       private string jsonConfig;
       private string jsonMoedas;
@@ -188,7 +189,7 @@ namespace CTRL
       {
          StringBuilder sb = new StringBuilder();
          sb.Append("{");
-         sb.Append("\"retorno\": \"Comando: " + comandoString + "\r\nNúmero máximo de conexões!\"");
+         sb.Append("\"retorno\": " + util.JSONString("Comando: " + comandoString + "\r\nNúmero máximo de conexões!"));
          sb.Append("}");
          return sb.ToString();
       }

@@ -2280,6 +2280,8 @@ namespace CTRL
             else
             {
                 this.setErro(erroDigitacao);
+                if (notificarTela)
+                    this.notificar();
             }
         }
 

@@ -177,7 +177,7 @@ namespace AcessoBD
 
         public static void caixaAbrir(string func, string troco)
         {
-            clsAcessoDados.executar("INSERT INTO caixas (num_abt_cx, cod_func, num_cx, stt_cx, vlr_ini_cx, dt_ini_cx, dt_fim_cx, vlr_proximo_cx, obs_cx) SELECT * FROM(SELECT null as a, '" + escapa(func) + "' as b, null as c, 0 as d, '" + escapa(troco) + "' as e, NOW() as f, NULL as g, 0 as h, NULL as i) AS tmp WHERE NOT EXISTS(SELECT num_abt_cx FROM caixas WHERE cod_func = '" + escapa(func) + "' AND num_cx IS NULL AND stt_cx = 0) LIMIT 1");
+            clsAcessoDados.executar("INSERT INTO caixas (num_abt_cx, cod_func, num_cx, stt_cx, vlr_ini_cx, dt_ini_cx, dt_fim_cx, vlr_proximo_cx, obs_cx) SELECT * FROM(SELECT null as a, '" + escapa(func) + "' as b, null as c, 0 as d, " + FormataBD.Decimal(util.ConvertToDecimal(troco)) + " as e, NOW() as f, NULL as g, 0 as h, NULL as i) AS tmp WHERE NOT EXISTS(SELECT num_abt_cx FROM caixas WHERE cod_func = '" + escapa(func) + "' AND num_cx IS NULL AND stt_cx = 0) LIMIT 1");
         }
 
         private static string escapa(string valor)

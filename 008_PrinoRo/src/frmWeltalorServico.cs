@@ -97,7 +97,11 @@ namespace PrinoRo
                     s.ObjCaixa.onAtualizaVenda += this.weltalorDeBolso_onAtualizaVenda;
                     s.Start();
                     this.servidorWeltalorDeBolso = s;
-                }) ? "porta 11000, licença para " + (Configuracao.adminUser == null ? 0 : Configuracao.adminUser.smartphone_number).ToString() + " aparelho(s)" : "erro ao iniciar";
+                }) ? "porta 11000, licença para " + this.servidorWeltalorDeBolso.ObjCaixa.MaxConexoes.ToString() + " aparelho(s)" : "erro ao iniciar";
+
+            CTRL.ControlerProducao producao = CTRL.ControlerProducao.getInstance();
+            producao.onNovosDocumentos += docs => this.adicionaEvento("Impressão", docs.Count.ToString() + " documento(s) na fila");
+            producao.onAtualizaDocumento += this.producao_onAtualizaDocumento;
 
             if (Configuracao.caixaSATFila)
                 this.statusSAT = this.inicia("SAT em fila", () =>
@@ -247,7 +251,23 @@ namespace PrinoRo
                 this.adicionaEvento("Weltalor de bolso", string.Format("Pedido da comanda {0}: {1}", comando.Comanda, comando.AppErroString()));
             else
                 this.adicionaEvento("Weltalor de bolso", string.Format("Pedido da comanda {0}: gravado{1}{2}", comando.Comanda,
-                    comando.Catraca ? ", catraca" : string.Empty, comando.Producao ? ", produção impressa" : string.Empty));
+                    comando.Catraca ? ", catraca" : string.Empty, comando.Producao ? ", produção na fila de impressão" : string.Empty));
+        }
+
+        #endregion
+
+        #region Impressão
+
+        /// <summary>
+        /// ControlerProducao reports each document before printing and again with its outcome;
+        /// the outcome is listed.
+        /// </summary>
+        private void producao_onAtualizaDocumento(CTRL.ImpressaoDoc doc)
+        {
+            if (doc.FinalizadoEm < doc.CriadoEm)
+                return;
+            this.adicionaEvento("Impressão", string.Format("Comanda {0} em {1}: {2}", doc.Comanda, doc.ImpressoraNome,
+                doc.Exception == null ? "impresso" : "erro: " + doc.Exception.Message));
         }
 
         #endregion

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -25,16 +26,17 @@ namespace Tests.PrinoRo
 
             // without a licence for devices the handheld is refused, as the code says
             var semLicenca = new ControlerCaixaApp();
-            Assert.Contains("Número máximo de conexões!", semLicenca.Comando(new APIConexao("10.0.0.5", "CXSTATUS|3|" + ID)));
+            Assert.EndsWith("Número máximo de conexões!", (string)Newtonsoft.Json.Linq.JObject.Parse(semLicenca.Comando(new APIConexao("10.0.0.5", "CXSTATUS|3|" + ID)))["retorno"]);
 
             // the tests begin behind that check: a licence for one device
             Configuracao.adminUser = new AdminUser { smartphone_number = 1 };
             try
             {
                 var app = new ControlerCaixaApp();
-                string r = app.Comando(new APIConexao("10.0.0.5", "CXABRIR|3|50|" + ID));
+                string r = app.Comando(new APIConexao("10.0.0.5", "CXABRIR|3|75,50|" + ID));
                 Assert.StartsWith("{\"retorno\": \"ok\"", r);
                 int abertura = Convert.ToInt32(Banco.Valor("select max(num_abt_cx) from caixas where cod_func = 3 and num_cx is null and stt_cx = 0"));
+                Assert.Equal(75.50m, Convert.ToDecimal(Banco.Valor("select vlr_ini_cx from caixas where num_abt_cx = " + abertura)));
 
                 r = app.Comando(new APIConexao("10.0.0.5", "PEDIDO_V5|{\"uuid\":\"t-0001\",\"comanda\":130,\"identificador\":\"Mesa 7\",\"vendedor\":3,\"caixa\":0,\"viagem\":false,\"items\":[{\"cadeira\":0,\"descricao\":\"\",\"produto\":100,\"produtoCombo\":0,\"quantidade\":3,\"tabela\":0,\"valor_unitario\":4,\"vinculados\":[],\"adicionais\":[],\"comandasDividir\":[]}]}|" + ID));
                 Assert.StartsWith("{\"retorno\": \"ok\"", r);
@@ -78,6 +80,32 @@ namespace Tests.PrinoRo
             {
                 tipo.GetMethod("Close").Invoke(servidor, null);
             }
+        }
+
+        [Fact]
+        public void Janela_lista_o_que_a_producao_imprime_e_o_que_falha()
+        {
+            using (var f = new global::PrinoRo.frmWeltalorServico())
+            {
+                f.Show();
+                var eventos = (System.Windows.Forms.ListView)Janela.Campo(f, "lvEventos");
+                ((System.Collections.Generic.Dictionary<int, object>)Configuracao.dicImpressoras)[2] = Configuracao.getParamsImpressora("COZINHA 2 USB  48 0 Lucida_Console 8,25  1 0 64 0 0");
+                Tests.Perifericos.PerifericosTests.ConfiguraImpressora();
+                var p = new pedido { Cmd_ped = 77 };
+                ControlerProducao.getInstance().AddRange(new System.Collections.Generic.List<ImpressaoDoc>
+                {
+                    ImpressaoDoc.getProducao(global::Perifericos.Impressora.getImpressora(1), null, p, new System.Collections.Generic.List<iItemControler>()),
+                    ImpressaoDoc.getProducao(global::Perifericos.Impressora.getImpressora(2), null, p, new System.Collections.Generic.List<iItemControler>())
+                });
+                Func<string, bool> listado = t => eventos.Items.Cast<System.Windows.Forms.ListViewItem>().Any(i => i.SubItems[2].Text.StartsWith(t));
+                for (var fim = DateTime.Now.AddSeconds(30); !(listado("Comanda 77 em PDF: impresso") && listado("Comanda 77 em COZINHA: erro")) && DateTime.Now < fim; Thread.Sleep(100))
+                    System.Windows.Forms.Application.DoEvents();
+                Assert.True(listado("2 documento(s) na fila"));
+                Assert.True(listado("Comanda 77 em PDF: impresso"));
+                Assert.True(listado("Comanda 77 em COZINHA: erro"));
+                f.Close();
+            }
+            Configuracao.Carregar();
         }
     }
 }
