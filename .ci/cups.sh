@@ -6,6 +6,9 @@
 # The receipts are laid out in "Lucida Console" (a Windows font); fontconfig would stand a
 # proportional font in for it and the columns would not line up, so it is aliased to DejaVu Sans
 # Mono (fonts-dejavu-core).
+# cups-pdf labels each job with its job id (Label 1), so each receipt is a file of its own.
+# The raw queue "Etiqueta" (label printer, RawPrinterHelper) writes each job's bytes unchanged to
+# /tmp/Etiqueta.prn (CUPS' file device, FileDevice Yes), which the tests read.
 set -e
 export LC_ALL=C
 
@@ -24,6 +27,9 @@ XML
   fc-cache -f >/dev/null 2>&1 || true
 fi
 
+grep -q '^FileDevice Yes' /etc/cups/cups-files.conf || echo 'FileDevice Yes' >> /etc/cups/cups-files.conf
+sed -i 's/^#\?Label .*/Label 1/' /etc/cups/cups-pdf.conf
+
 if ! lpstat -r 2>/dev/null | grep -q "is running"; then
   mkdir -p /run/cups
   cupsd
@@ -39,3 +45,11 @@ if ! lpstat -p PDF >/dev/null 2>&1; then
 fi
 cupsenable PDF
 cupsaccept PDF
+if ! lpstat -p Etiqueta >/dev/null 2>&1; then
+  # a queue without a driver runs no filter, and the file device then writes nothing: the
+  # driver hands each raw job to CUPS' gziptoany, which passes its bytes on unchanged
+  printf '%s\n' '*PPD-Adobe: "4.3"' '*NickName: "Raw"' '*cupsFilter: "application/vnd.cups-raw 0 gziptoany"' > /tmp/Etiqueta.ppd
+  lpadmin -p Etiqueta -v file:/tmp/Etiqueta.prn -E -P /tmp/Etiqueta.ppd 2>/dev/null
+fi
+cupsenable Etiqueta
+cupsaccept Etiqueta
