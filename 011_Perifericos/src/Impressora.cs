@@ -175,9 +175,9 @@ namespace Perifericos
         #region funcoes genericas
         protected string charToString(int num)
         {
-            // Maps one byte to a character through the system ANSI code page; values above 255 are
-            // truncated to their low byte.
-            return Encoding.Default.GetString(new byte[] { (byte)num });
+            // Maps one byte to the character of that value (ISO-8859-1, as RawPrinterHelper sends
+            // it back); values above 255 are truncated to their low byte.
+            return Encoding.GetEncoding("ISO-8859-1").GetString(new byte[] { (byte)num });
         }
 
         public string intToString(params int[] data)
@@ -187,7 +187,7 @@ namespace Perifericos
             {
                 aux[i] = (byte)data[i];
             }
-            return Encoding.Default.GetString(aux);
+            return Encoding.GetEncoding("ISO-8859-1").GetString(aux);
         }
 
         public void caixaImprimeViaTEF(string texto)

@@ -157,9 +157,10 @@ namespace Perifericos
 
         protected void throwException(string erro)
         {
-            // The port is closed before throwing so the next job can reopen it. Any error from the
-            // close itself is ignored.
-            portaFechaDLL();
+            // The library's port (none in RAW mode) is closed before throwing so the next job can
+            // reopen it. Any error from the close itself is ignored.
+            if (!RAW)
+                portaFechaDLL();
             throw new Exception("Erro com a impressora " + nome + ".\r\nVeririque se ela está ligada, com papel ou com algum LED vermelho.\r\n" + erro);
         }
 

@@ -173,13 +173,9 @@ namespace Perifericos
         // the function sends the string to the printer as raw bytes.
         public static void SendStringToPrinter(string szPrinterName, string szString)
         {
-            IntPtr pBytes = new IntPtr(0);
-            // The count is in characters; it equals the bytes written only when the ANSI code page
-            // uses one byte per character.
-            Int32 dwCount = szString.Length;
-
-            pBytes = Marshal.StringToCoTaskMemAnsi(szString);
-            SendBytesToPrinter(szPrinterName, pBytes, dwCount);
+            // One byte per character, in ISO-8859-1, the charset in which the printers build their
+            // commands (Impressora.intToString, ImpressoraDLL.ESCPOS).
+            SendBytesToPrinter(szPrinterName, System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(szString));
         }
 
 
