@@ -47,7 +47,7 @@ namespace Tests.Perifericos
             Configuracao.pdvNumeroViasCControle = 1;
         }
 
-        static item Item(string cod, string desc, string qtd, string total)
+        public static item Item(string cod, string desc, string qtd, string total)
         {
             return new item("1", "1", "0", "0", "0", "1", cod, "3", "ANA", qtd, total, "", "0", total, total, "0", "0", DateTime.Now.ToString(), "0", desc, "0", total, "0", "0", "", "UN", null, "0", "0", "0");
         }
@@ -91,14 +91,23 @@ namespace Tests.Perifericos
             }
         }
 
-        [Fact]
-        public void Peso_lido_da_balanca_na_serial()
+        /// <summary>
+        /// The scale: a pseudo-terminal COM9 here whose far end answers as a Toledo weighing 1,250
+        /// kg does. Returns the pid that takes it away.
+        /// </summary>
+        public static string LigaBalanca()
         {
-            // the scale: a pseudo-terminal COM9 here whose far end answers as a Toledo does
             string script = Path.GetFullPath(Path.Combine("..", "..", "stubs", "Balanca", "balanca.sh"));
             var sh = Process.Start(new ProcessStartInfo("bash", $"\"{script}\" \"{Directory.GetCurrentDirectory()}\" 9 Toledo-PRT2 1250") { UseShellExecute = false, RedirectStandardOutput = true });
             string pid = sh.StandardOutput.ReadLine();
             sh.WaitForExit();
+            return pid;
+        }
+
+        [Fact]
+        public void Peso_lido_da_balanca_na_serial()
+        {
+            string pid = LigaBalanca();
             try
             {
                 var balanca = Balanca.getBalanca(new serialPC("9", 9600, 0), "Toledo-PRT2");
