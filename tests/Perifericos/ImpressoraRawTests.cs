@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -27,10 +26,7 @@ namespace Tests.Perifericos
             for (int i = 0; i < 100; i++)
             {
                 Thread.Sleep(100);
-                var p = Process.Start(new ProcessStartInfo("lpstat", "-o Etiqueta") { UseShellExecute = false, RedirectStandardOutput = true });
-                string pendentes = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                if (pendentes.Trim().Length == 0 && File.Exists("/tmp/Etiqueta.prn"))
+                if (PerifericosTests.FilaVazia("Etiqueta") && File.Exists("/tmp/Etiqueta.prn"))
                     return File.ReadAllText("/tmp/Etiqueta.prn", Encoding.GetEncoding("ISO-8859-1"));
             }
             return null;

@@ -15,25 +15,37 @@ namespace Tests.Perifericos
     public class PerifericosTests
     {
         /// <summary>
-        /// The text of the next PDF that the CUPS queue "PDF" (cups-pdf, .ci/cups.sh) writes.
+        /// The text of the PDFs that the CUPS queue "PDF" (cups-pdf, .ci/cups.sh: a file a job) has
+        /// written since desde, oldest first, once the queue has no job left.
         /// </summary>
         public static string ProximoPdf(DateTime desde)
         {
             string pasta = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
             for (int i = 0; i < 100; i++)
             {
-                var pdf = Directory.Exists(pasta) ? new DirectoryInfo(pasta).GetFiles("*.pdf").Where(f => f.LastWriteTime >= desde).OrderByDescending(f => f.LastWriteTime).FirstOrDefault() : null;
-                if (pdf != null && pdf.Length > 0)
-                {
-                    Thread.Sleep(300);
-                    var p = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf.FullName + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
-                    string texto = p.StandardOutput.ReadToEnd();
-                    p.WaitForExit();
-                    return texto;
-                }
                 Thread.Sleep(200);
+                var pdfs = Directory.Exists(pasta) ? new DirectoryInfo(pasta).GetFiles("*.pdf").Where(f => f.LastWriteTime >= desde).OrderBy(f => f.LastWriteTime).ToList() : null;
+                if (pdfs != null && pdfs.Count > 0 && FilaVazia("PDF"))
+                    return string.Concat(pdfs.Select(pdf =>
+                    {
+                        var p = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf.FullName + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+                        string texto = p.StandardOutput.ReadToEnd();
+                        p.WaitForExit();
+                        return texto;
+                    }));
             }
             return null;
+        }
+
+        /// <summary>
+        /// Whether the CUPS queue has no job left to print.
+        /// </summary>
+        public static bool FilaVazia(string fila)
+        {
+            var p = Process.Start(new ProcessStartInfo("lpstat", "-o " + fila) { UseShellExecute = false, RedirectStandardOutput = true });
+            string pendentes = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return pendentes.Trim().Length == 0;
         }
 
         /// <summary>
