@@ -15,25 +15,37 @@ namespace Tests.Perifericos
     public class PerifericosTests
     {
         /// <summary>
-        /// The text of the next PDF that the CUPS queue "PDF" (cups-pdf, .ci/cups.sh) writes.
+        /// The text of the PDFs that the CUPS queue "PDF" (cups-pdf, .ci/cups.sh: a file a job) has
+        /// written since desde, oldest first, once the queue has no job left.
         /// </summary>
         public static string ProximoPdf(DateTime desde)
         {
             string pasta = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
             for (int i = 0; i < 100; i++)
             {
-                var pdf = Directory.Exists(pasta) ? new DirectoryInfo(pasta).GetFiles("*.pdf").Where(f => f.LastWriteTime >= desde).OrderByDescending(f => f.LastWriteTime).FirstOrDefault() : null;
-                if (pdf != null && pdf.Length > 0)
-                {
-                    Thread.Sleep(300);
-                    var p = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf.FullName + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
-                    string texto = p.StandardOutput.ReadToEnd();
-                    p.WaitForExit();
-                    return texto;
-                }
                 Thread.Sleep(200);
+                var pdfs = Directory.Exists(pasta) ? new DirectoryInfo(pasta).GetFiles("*.pdf").Where(f => f.LastWriteTime >= desde).OrderBy(f => f.LastWriteTime).ToList() : null;
+                if (pdfs != null && pdfs.Count > 0 && FilaVazia("PDF"))
+                    return string.Concat(pdfs.Select(pdf =>
+                    {
+                        var p = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf.FullName + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+                        string texto = p.StandardOutput.ReadToEnd();
+                        p.WaitForExit();
+                        return texto;
+                    }));
             }
             return null;
+        }
+
+        /// <summary>
+        /// Whether the CUPS queue has no job left to print.
+        /// </summary>
+        public static bool FilaVazia(string fila)
+        {
+            var p = Process.Start(new ProcessStartInfo("lpstat", "-o " + fila) { UseShellExecute = false, RedirectStandardOutput = true });
+            string pendentes = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return pendentes.Trim().Length == 0;
         }
 
         /// <summary>
@@ -47,7 +59,7 @@ namespace Tests.Perifericos
             Configuracao.pdvNumeroViasCControle = 1;
         }
 
-        static item Item(string cod, string desc, string qtd, string total)
+        public static item Item(string cod, string desc, string qtd, string total)
         {
             return new item("1", "1", "0", "0", "0", "1", cod, "3", "ANA", qtd, total, "", "0", total, total, "0", "0", DateTime.Now.ToString(), "0", desc, "0", total, "0", "0", "", "UN", null, "0", "0", "0");
         }
@@ -91,14 +103,23 @@ namespace Tests.Perifericos
             }
         }
 
-        [Fact]
-        public void Peso_lido_da_balanca_na_serial()
+        /// <summary>
+        /// The scale: a pseudo-terminal COM9 here whose far end answers as a Toledo weighing 1,250
+        /// kg does. Returns the pid that takes it away.
+        /// </summary>
+        public static string LigaBalanca()
         {
-            // the scale: a pseudo-terminal COM9 here whose far end answers as a Toledo does
             string script = Path.GetFullPath(Path.Combine("..", "..", "stubs", "Balanca", "balanca.sh"));
             var sh = Process.Start(new ProcessStartInfo("bash", $"\"{script}\" \"{Directory.GetCurrentDirectory()}\" 9 Toledo-PRT2 1250") { UseShellExecute = false, RedirectStandardOutput = true });
             string pid = sh.StandardOutput.ReadLine();
             sh.WaitForExit();
+            return pid;
+        }
+
+        [Fact]
+        public void Peso_lido_da_balanca_na_serial()
+        {
+            string pid = LigaBalanca();
             try
             {
                 var balanca = Balanca.getBalanca(new serialPC("9", 9600, 0), "Toledo-PRT2");
