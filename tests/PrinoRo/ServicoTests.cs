@@ -89,20 +89,21 @@ namespace Tests.PrinoRo
             {
                 f.Show();
                 var eventos = (System.Windows.Forms.ListView)Janela.Campo(f, "lvEventos");
-                ((System.Collections.Generic.Dictionary<int, object>)Configuracao.dicImpressoras)[2] = Configuracao.getParamsImpressora("COZINHA 2 USB  48 0 Lucida_Console 8,25  1 0 64 0 0");
+                ((System.Collections.Generic.Dictionary<int, object>)Configuracao.dicImpressoras)[2] = Configuracao.getParamsImpressora("COZINHA 11 FILA_QUE_NAO_EXISTE  48 0 Lucida_Console 8,25  1 1 64 0 1");
                 Tests.Perifericos.PerifericosTests.ConfiguraImpressora();
                 var p = new pedido { Cmd_ped = 77 };
-                ControlerProducao.getInstance().AddRange(new System.Collections.Generic.List<ImpressaoDoc>
-                {
-                    ImpressaoDoc.getProducao(global::Perifericos.Impressora.getImpressora(1), null, p, new System.Collections.Generic.List<iItemControler>()),
-                    ImpressaoDoc.getProducao(global::Perifericos.Impressora.getImpressora(2), null, p, new System.Collections.Generic.List<iItemControler>())
-                });
+                p.setAddItem(Tests.Perifericos.PerifericosTests.Item("101", "X-BURGUER", "1", "19,90"));
+                var m = new movimento(7, "CAIXA 1");
+                var docs = new[] { 1, 2 }.Select(n => ImpressaoDoc.getCaixaConferencia(global::Perifericos.Impressora.getImpressora(n), p, m)).ToList();
+                docs.ForEach(d => d.Comanda = 77);
+                ControlerProducao.getInstance().AddRange(docs);
                 Func<string, bool> listado = t => eventos.Items.Cast<System.Windows.Forms.ListViewItem>().Any(i => i.SubItems[2].Text.StartsWith(t));
                 for (var fim = DateTime.Now.AddSeconds(30); !(listado("Comanda 77 em PDF: impresso") && listado("Comanda 77 em COZINHA: erro")) && DateTime.Now < fim; Thread.Sleep(100))
                     System.Windows.Forms.Application.DoEvents();
-                Assert.True(listado("2 documento(s) na fila"));
-                Assert.True(listado("Comanda 77 em PDF: impresso"));
-                Assert.True(listado("Comanda 77 em COZINHA: erro"));
+                var textos = eventos.Items.Cast<System.Windows.Forms.ListViewItem>().Select(i => i.SubItems[1].Text + ": " + i.SubItems[2].Text).ToList();
+                Assert.Contains("Impressão: 2 documento(s) na fila", textos);
+                Assert.Contains("Impressão: Comanda 77 em PDF: impresso", textos);
+                Assert.Contains(textos, t => t.StartsWith("Impressão: Comanda 77 em COZINHA: erro"));
                 f.Close();
             }
             Configuracao.Carregar();
