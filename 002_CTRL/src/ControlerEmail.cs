@@ -146,6 +146,15 @@ namespace CTRL
             smtp = "smtp.sendgrid.net";
             porta = "2525";
             ssl = true;
+
+            // A relay set in Weltalor.ini (SERVIDOR_SMTP=host:porta) is reached plainly instead.
+            if (!string.IsNullOrEmpty(Configuracao.servidorSMTP))
+            {
+                string[] relay = Configuracao.servidorSMTP.Split(':');
+                smtp = relay[0];
+                porta = relay.Length > 1 ? relay[1] : "25";
+                ssl = false;
+            }
         }
 
         public void Enviar()
@@ -223,7 +232,9 @@ namespace CTRL
                 }
             }
 
+            // Mono's MailMessage leaves its attachments' files open: they are closed apart.
             using (MailMessage message = new MailMessage())
+            using (message.Attachments)
             {
                 message.From = this.objMailAddress;
                 message.Subject = assunto;

@@ -50,6 +50,18 @@ namespace CTRL {
                 string secretKey = "YOUR_SECRET_KEY";
                 // An S3-compatible endpoint is reached through ServiceURL, with the AWS SDK.
                 var config = new AmazonS3Config { ServiceURL = "https://nyc3.digitaloceanspaces.com/" };
+                // A storage set in Weltalor.ini (URL_S3=http://chave:segredo@host:porta/) is
+                // reached instead, with its own keys, the bucket in the path and the file sent
+                // whole (it keeps no aws-chunked body apart from its signatures).
+                bool local = !string.IsNullOrEmpty(Configuracao.urlS3);
+                if (local)
+                {
+                    Uri s3 = new Uri(Configuracao.urlS3);
+                    string[] chaves = s3.UserInfo.Split(':');
+                    accessKey = chaves[0];
+                    secretKey = chaves[1];
+                    config = new AmazonS3Config { ServiceURL = s3.Scheme + "://" + s3.Authority, ForcePathStyle = true };
+                }
 
                 var client = new AmazonS3Client(accessKey, secretKey, config);
                 var request = new PutObjectRequest {
@@ -57,7 +69,8 @@ namespace CTRL {
                     ContentType = "application/ZIP",
                     CannedACL = S3CannedACL.Private,
                     Key = key,
-                    FilePath = filePath
+                    FilePath = filePath,
+                    UseChunkEncoding = !local
                 };
 
                 // The file is uploaded private, so it can only be reached through the pre-signed
@@ -67,6 +80,8 @@ namespace CTRL {
                 var requestUrl = new Amazon.S3.Model.GetPreSignedUrlRequest();
                 requestUrl.BucketName = bucketName;
                 requestUrl.Key = key;
+                // The link takes the endpoint's scheme.
+                requestUrl.Protocol = config.ServiceURL.StartsWith("https") ? Protocol.HTTPS : Protocol.HTTP;
                 // The link is valid for 30 days from the local clock.
                 requestUrl.Expires = DateTime.Now.AddDays(30);
                 location = client.GetPreSignedURL(requestUrl);

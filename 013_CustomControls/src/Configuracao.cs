@@ -78,6 +78,12 @@ namespace CustomControls
         /// API.nuvemAPI.URL_NUVEM).
         /// </summary>
         public static string urlLicenca = "http://127.0.0.1:5081/";
+        /// <summary>
+        /// Mail relay ("host:porta") and S3 storage ("http://chave:segredo@host:porta/") that
+        /// replace the product's own; empty, the product's own are used.
+        /// </summary>
+        public static string servidorSMTP = string.Empty;
+        public static string urlS3 = string.Empty;
 
         #endregion
 
@@ -474,6 +480,8 @@ namespace CustomControls
                 host == "localhost" || host == "127.0.0.1" ? "1" : "0"));
             API.nuvemAPI.URL_NUVEM = barraFinal(valorArquivo(valores, "URL_NUVEM", "http://127.0.0.1:5080/"));
             urlLicenca = barraFinal(valorArquivo(valores, "URL_LICENCA", "http://127.0.0.1:5081/"));
+            servidorSMTP = valorArquivo(valores, "SERVIDOR_SMTP", string.Empty);
+            urlS3 = valorArquivo(valores, "URL_S3", string.Empty);
         }
 
         private static string valorArquivo(Dictionary<string, string> valores, string chave, string padrao)
