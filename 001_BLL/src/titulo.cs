@@ -604,9 +604,13 @@ namespace BLL
         public enum situacaoFinanceira { Baixado, Pago, A_Receber, Vencido, Emitido }
 
         /// <summary>
-        /// Contém as especificações de situações de um título no contas a receber.
+        /// Contém as especificações de situações de um título no contas a receber. The boleto
+        /// code's names are the same states: a title is created PENDENTE (no bank state yet), its
+        /// PDF makes it BOLETO_GERADO, the remittance EM_ANALISE, and the bank's confirmed entry
+        /// leaves it Aguardando_Pagamento.
         /// </summary>
-        public enum situacaoTitulo { Nenhum, PDF, Remessa, Entrada_confirmada, Entrada_rejeitada, Liquidado, PENDENTE, BOLETO_GERADO, EM_ANALISE, Aguardando_Pagamento }
+        public enum situacaoTitulo { Nenhum, PDF, Remessa, Entrada_confirmada, Entrada_rejeitada, Liquidado,
+            PENDENTE = Nenhum, BOLETO_GERADO = PDF, EM_ANALISE = Remessa, Aguardando_Pagamento = Entrada_confirmada }
 
         /// <summary>
         /// Contém as especificações de tipos de documentos que um título pode ter.

@@ -911,12 +911,12 @@ namespace CTRL
             switch (r.Ocorrencia)
             {
                 case "02":
-                    tituloDAO.UpdateRetorno(t, titulo.situacaoTitulo.Entrada_confirmada, t.NossoNumero ?? r.NossoNumero);
+                    tituloDAO.UpdateRetorno(t, titulo.situacaoTitulo.Entrada_confirmada, string.IsNullOrEmpty(t.NossoNumero) ? r.NossoNumero : t.NossoNumero);
                     t.SitTitulo = titulo.situacaoTitulo.Entrada_confirmada;
                     r.Resultado = "Entrada confirmada";
                     break;
                 case "03":
-                    tituloDAO.UpdateRetorno(t, titulo.situacaoTitulo.Entrada_rejeitada, t.NossoNumero ?? r.NossoNumero);
+                    tituloDAO.UpdateRetorno(t, titulo.situacaoTitulo.Entrada_rejeitada, string.IsNullOrEmpty(t.NossoNumero) ? r.NossoNumero : t.NossoNumero);
                     t.SitTitulo = titulo.situacaoTitulo.Entrada_rejeitada;
                     r.Resultado = "Entrada rejeitada";
                     break;

@@ -209,7 +209,8 @@ namespace Telas
 			cbClassificacao.DataSource = all;
 			cbClassificacao.DisplayMember = "desc_cc";
 			cbClassificacao.ValueMember = "cod_cc";
-			List<string> list = (from i in Enum.GetValues(typeof(situacaoTitulo)).Cast<situacaoTitulo>()
+			// One entry a state, so the entry's position is the state's value.
+			List<string> list = (from i in Enum.GetValues(typeof(situacaoTitulo)).Cast<situacaoTitulo>().Distinct()
 				select i.ToString()).ToList();
 			list.Insert(0, string.Empty);
 			cbStatus.DataSource = list;
