@@ -153,8 +153,11 @@ namespace Tests.Telas
             string zip = new global::CTRL.ControlerFechamentoFiscal(mes, string.Empty).get_iCommand_FilePath();
 
             // Enviar e-mail: the zip goes to the storage, the cloud e-mails its link
-            string fim = CaixaPostal.Executar(() => Retaguarda.EnviaArquivoContador.Envia(true, false, false, true, "contador@escritorio.teste", string.Empty, mes));
+            string fim = null;
+            var nuvem = CaixaPostal.Recebidas(() => fim = CaixaPostal.Executar(() => Retaguarda.EnviaArquivoContador.Envia(true, false, false, true, "contador@escritorio.teste", string.Empty, mes)));
             Assert.Contains("pela nuvem com o link", fim);
+            Assert.Single(nuvem);
+            Assert.Contains("To: contador@escritorio.teste", nuvem[0]);
             string texto = Nuvem.Get("admin/dados/Email").Last()["texto"].ToString();
             string link = texto.Substring(texto.IndexOf("Download: ") + 10);
             using (var wc = new WebClient())

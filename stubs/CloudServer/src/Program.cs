@@ -1,5 +1,6 @@
 // Stand-in for the vendor cloud REST service, which cannot be reached from here: this is not the
-// real server. Start: mono CloudServer.exe [port, default 5080] [state file .json]
+// real server. Start: mono CloudServer.exe [port, default 5080] [state file .json, "" for none]
+// [mail relay host:port, through which its e-mails are also sent]
 using System;
 using System.Threading;
 
@@ -15,7 +16,8 @@ namespace CloudServer
                 Console.Error.WriteLine("Uso: CloudServer.exe [porta] [arquivo-estado.json]");
                 return 2;
             }
-            string arquivo = args.Length > 1 ? args[1] : null;
+            string arquivo = args.Length > 1 && args[1].Length > 0 ? args[1] : null;
+            RotasDiversos.Relay = args.Length > 2 ? args[2] : null;
 
             var servidor = new Servidor(porta, new Banco(arquivo));
             servidor.Inicia();

@@ -1,7 +1,8 @@
 // Stand-in for the vendor cloud REST service, which cannot be reached from here: this is not the
 // real server. Look-ups and services the cloud offers the PDV: NCM table, postal codes (CEP) and
 // the distance between two addresses (from the coordinates kept for each CEP), local-auth codes
-// for the digital menu, and WhatsApp/e-mail sending (kept in an outbox; nothing leaves the machine).
+// for the digital menu, and WhatsApp/e-mail sending (kept in an outbox, the e-mails also sent through
+// the local mail relay given at the start; nothing leaves the machine).
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -12,6 +13,12 @@ namespace CloudServer
 {
     static class RotasDiversos
     {
+        /// <summary>
+        /// Mail relay ("host:port") the e-mails are sent through; null keeps them only in the
+        /// outbox.
+        /// </summary>
+        public static string Relay;
+
         public static void Registra(Servidor s)
         {
             s.Adiciona("GET", "/ncm", true, false, Ncms);
@@ -242,6 +249,12 @@ namespace CloudServer
                 ["assunto"] = assunto,
                 ["texto"] = texto
             });
+            if (Relay != null)
+            {
+                string[] relay = Relay.Split(':');
+                using (var smtp = new System.Net.Mail.SmtpClient(relay[0], int.Parse(relay[1])))
+                    smtp.Send("nuvem@weltalor.local", para.Replace(';', ','), assunto, texto);
+            }
             return Resposta.Json(new JObject { ["id"] = email["id"] });
         }
     }
