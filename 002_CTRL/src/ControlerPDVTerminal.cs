@@ -143,8 +143,9 @@ namespace CTRL
             {
                 objProduto = pdvDAO.retornaProduto(texto.Substring(indd + 1));
                 // The parsed number is stored in Qtd_min_prod, which getMenuCalculaPeso later
-                // reads.
-                objProduto.Qtd_min_prod = peso;
+                // reads; an unknown code leaves no product, shown as such.
+                if (objProduto != null)
+                    objProduto.Qtd_min_prod = peso;
             }
         }
 

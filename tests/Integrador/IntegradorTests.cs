@@ -77,21 +77,13 @@ namespace Tests.Integrador
                     () => situacao() == "READY_TO_DELIVER" && clica("btnDespachar"),
                     () => { if (situacao() != "DISPATCHED") return false; f.Dispose(); return true; }
                 });
-                var timer = new System.Windows.Forms.Timer { Interval = 500 };
-                var fim = DateTime.Now.AddSeconds(120);
-                timer.Tick += (s, e) =>
-                {
-                    if (passos.Count > 0 && passos.Peek()())
-                        passos.Dequeue();
-                    if (passos.Count == 0 || DateTime.Now > fim)
-                    {
-                        timer.Stop();
-                        System.Windows.Forms.Application.ExitThread();
-                    }
-                };
-                timer.Start();
                 f.Show();
-                System.Windows.Forms.Application.Run();
+                for (var fim = DateTime.Now.AddSeconds(120); passos.Count > 0 && DateTime.Now < fim; Thread.Sleep(500))
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    if (passos.Peek()())
+                        passos.Dequeue();
+                }
                 Assert.Empty(passos);
                 Assert.StartsWith("Produto não vinculado.", descricao);
             }
@@ -149,14 +141,18 @@ namespace Tests.Integrador
         {
             Nuvem.NovaConta(Nuvem.Email("teste"), "segredo");
             Configuracao.cdpMoeda = moedaDAO.retornaMoedas()[0].Cod_moeda;
+            var contexto = SynchronizationContext.Current;
             using (var f = new global::Telas.frmParametros())
             {
+                // the handler awaits on the window's thread, as in the program
+                SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
                 ((System.Windows.Forms.TextBox)Janela.Campo(f, "txtIntegradorJson")).Text = "X9";
                 var mensagens = new List<string>();
                 Janela.FecharMensagens(1, mensagens);
                 f.GetType().GetMethod("btnIntegrdorJson_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
                 for (var fim = DateTime.Now.AddSeconds(30); mensagens.Count == 0 && DateTime.Now < fim; Thread.Sleep(50))
                     System.Windows.Forms.Application.DoEvents();
+                SynchronizationContext.SetSynchronizationContext(contexto);
                 Assert.Contains("404", Assert.Single(mensagens));
             }
         }

@@ -110,6 +110,8 @@ namespace Tests.PrinoRo
                     // the menu's option 3: weight × code price
                     g.Digita("\b3");
                     Assert.Equal("Valor * Produto", g.Tela(0, "Valor * Produto"));
+                    g.Digita("10*888\r");
+                    Assert.Equal("PROD NAO EXISTE", g.Tela(0, "PROD NAO EXISTE"));
                     g.Digita("10*120\r");
                     Assert.Equal("QUEIJO", g.Tela(0, "QUEIJO"));
                     Assert.Equal(string.Format("Peso: {0:0.000}", 0.25m), g.Tela(1, "Peso"));
