@@ -28,7 +28,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// Closes the next n message boxes as they are shown; their texts are kept in textos.
+        /// Closes the next n message boxes as they are shown; their texts (Mono's message box
+        /// draws its text, kept in msgbox_text, and its buttons) are kept in textos.
         /// </summary>
         public static void FecharMensagens(int n, System.Collections.Generic.List<string> textos = null)
         {
@@ -38,7 +39,8 @@ namespace Tests
                 var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().FullName.Contains("MessageBox"));
                 if (f == null)
                     return;
-                textos?.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
+                object texto = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f);
+                textos?.Add(texto + " " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
                 f.Close();
                 if (--n <= 0)
                     timer.Stop();
