@@ -28,7 +28,7 @@ namespace Tests.PrinoRo
                 VendaCaixaTests.CaixaNaFilaPDF();
                 SATTests.Parametros(false, true, SATTests.ATIVACAO, pasta);
                 CaixaTests.Produto(320, "AGUA TONICA", 6.00m);
-                pdvDAO.retornaComanda(150, true);
+                pdvDAO.retornaComanda(173, true);
                 var servico = new global::PrinoRo.frmWeltalorServico();
                 try
                 {
@@ -37,16 +37,16 @@ namespace Tests.PrinoRo
                     var eventos = (ListView)Janela.Campo(servico, "lvEventos");
                     Assert.Contains(eventos.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "SAT em fila" && i.SubItems[2].Text == "Iniciado");
 
-                    // the handheld (licensed for one device) sells on tab 150 and closes it with
+                    // the handheld (licensed for one device) sells on tab 173 and closes it with
                     // notaFiscal=1: the sale is queued, emitted by the worker, and its answer file
                     // read back from the message folder
                     Configuracao.adminUser = new AdminUser { smartphone_number = 1 };
                     var app = new ControlerCaixaApp();
                     app.Comando(new APIConexao("10.0.0.6", "CXABRIR|3|50|" + ID));
                     int abertura = Convert.ToInt32(Banco.Valor("select max(num_abt_cx) from caixas where cod_func = 3 and num_cx is null and stt_cx = 0"));
-                    app.Comando(new APIConexao("10.0.0.6", "PEDIDO_V5|{\"uuid\":\"t-0002\",\"comanda\":150,\"identificador\":\"\",\"vendedor\":3,\"caixa\":0,\"viagem\":false,\"items\":[{\"cadeira\":0,\"descricao\":\"\",\"produto\":320,\"produtoCombo\":0,\"quantidade\":2,\"tabela\":0,\"valor_unitario\":6,\"vinculados\":[],\"adicionais\":[],\"comandasDividir\":[]}]}|" + ID));
-                    int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 150"));
-                    string r = app.Comando(new APIConexao("10.0.0.6", "FECHAR|" + abertura + "|150|0|0|1!12,00|1||1|" + ID));
+                    app.Comando(new APIConexao("10.0.0.6", "PEDIDO_V5|{\"uuid\":\"t-0002\",\"comanda\":173,\"identificador\":\"\",\"vendedor\":3,\"caixa\":0,\"viagem\":false,\"items\":[{\"cadeira\":0,\"descricao\":\"\",\"produto\":320,\"produtoCombo\":0,\"quantidade\":2,\"tabela\":0,\"valor_unitario\":6,\"vinculados\":[],\"adicionais\":[],\"comandasDividir\":[]}]}|" + ID));
+                    int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 173"));
+                    string r = app.Comando(new APIConexao("10.0.0.6", "FECHAR|" + abertura + "|173|0|0|1!12,00|1||1|" + ID));
                     Assert.StartsWith("{\"retorno\": \"ok\"", r);
                     Assert.DoesNotContain("SAT", r);
 
