@@ -16,24 +16,18 @@ namespace Tests.CTRL
         /// <summary>The activation code the SAT stand-in (stubs/SAT) comes with.</summary>
         public const string ATIVACAO = "12345678";
 
-        /// <summary>The store's CNPJ, IE and state (customer 1, the issuer of the CF-e).</summary>
-        public static void Loja()
+        /// <summary>
+        /// The store's CNPJ, IE and state (customer 1, the issuer of the CF-e), and the S@T tab of
+        /// machine 7 as frmParametros saves it (parametros 4 and 18); the settings are then loaded
+        /// again.
+        /// </summary>
+        public static void Parametros(bool usb, bool fila, string codigo, string pasta)
         {
             var cmd = new MySqlCommand("update cliente set cpf_cli = ?cnpj, rg_cli = ?ie, estado_cli = ?uf where cod_cli = 1");
             cmd.Parameters.AddWithValue("?cnpj", "11222333000181");
             cmd.Parameters.AddWithValue("?ie", "111111111111");
             cmd.Parameters.AddWithValue("?uf", "SP");
             clsAcessoDados.executar(cmd);
-            Configuracao.Carregar();
-        }
-
-        /// <summary>
-        /// The store, and the S@T tab of machine 7 as frmParametros saves it (parametros 4 and 18);
-        /// the settings are then loaded again.
-        /// </summary>
-        public static void Parametros(bool usb, bool fila, string codigo, string pasta)
-        {
-            Loja();
             configDAO.gravaConfigMaquina(7, 4, config.getParamToSave("", "", "", "", usb, fila, codigo, pasta, "0.08",
                 false, false, false, false, false, false, "", "", "", "", false, "", false));
             configDAO.gravaConfigMaquina(7, 18, "SGR-SAT SISTEMA DE GESTAO E RETAGUARDA DO SAT");
