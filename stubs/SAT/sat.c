@@ -4,8 +4,8 @@
  * renamed. It has only the entry points the code calls and answers each with the device's
  * pipe-separated reply text.
  *   The device's memory is the file "SAT memoria.txt" in the current folder, created on first use:
- * its activation code (12345678), serial number, the taxpayer registered in it, the last CF-e
- * number and the last sale (the one CancelarUltimaVenda may cancel).
+ * its activation code (12345678), serial number, the taxpayer registered in it, the number, key
+ * and time of the last CF-e, and the last sale (the one CancelarUltimaVenda may cancel).
  *   A sale is emitted from the XML it is given: the items', totals' and change values summed, the
  * device's fields added (number, date, access key with its check digit, QR signature) and the
  * CF-e returned in base64. The QR signature is a digest of the QR data, not a signature with
@@ -27,7 +27,7 @@
 
 /* The device's memory, key=value lines. */
 static char codigo[64], serie[16], cUF[8], xNome[128], xFant[128], xLgr[128], nro[32], xBairro[64],
-    xMun[64], CEP[16], ultima[256];
+    xMun[64], CEP[16], ultima[256], ultimoCFe[64], ultimaEmissao[16];
 static long numero;
 static char *resposta; /* the last reply, kept until the next call */
 static int sessaoResposta = -1;
@@ -36,7 +36,8 @@ static struct { const char *chave; char *valor; size_t tamanho; } campos[] = {
     {"codigoAtivacao", codigo, sizeof codigo}, {"numeroSerie", serie, sizeof serie}, {"cUF", cUF, sizeof cUF},
     {"xNome", xNome, sizeof xNome}, {"xFant", xFant, sizeof xFant}, {"xLgr", xLgr, sizeof xLgr},
     {"nro", nro, sizeof nro}, {"xBairro", xBairro, sizeof xBairro}, {"xMun", xMun, sizeof xMun},
-    {"CEP", CEP, sizeof CEP}, {"ultimaVenda", ultima, sizeof ultima}};
+    {"CEP", CEP, sizeof CEP}, {"ultimaVenda", ultima, sizeof ultima}, {"ultimaChave", ultimoCFe, sizeof ultimoCFe},
+    {"ultimaEmissao", ultimaEmissao, sizeof ultimaEmissao}};
 #define NCAMPOS (sizeof campos / sizeof campos[0])
 
 static void grava(void)
@@ -55,7 +56,8 @@ static void carrega(void)
     strcpy(codigo, "12345678"); strcpy(serie, "900004019"); strcpy(cUF, "35");
     strcpy(xNome, "CONTRIBUINTE DO SAT"); strcpy(xFant, "LOJA"); strcpy(xLgr, "RUA DO COMERCIO");
     strcpy(nro, "100"); strcpy(xBairro, "CENTRO"); strcpy(xMun, "SAO PAULO"); strcpy(CEP, "01001000");
-    ultima[0] = 0;
+    ultima[0] = ultimoCFe[0] = 0;
+    strcpy(ultimaEmissao, "00000000000000");
     numero = 0;
     FILE *f = fopen(MEMORIA, "r");
     if (!f) {
@@ -220,6 +222,8 @@ static void numera(xmlNodePtr infCFe, xmlNodePtr ide, xmlNodePtr emit, const cha
         soma += (digitos[i] - '0') * peso;
     sprintf(cDV, "%d", soma % 11 < 2 ? 0 : 11 - soma % 11);
     sprintf(chave, "CFe%s%s", digitos, cDV);
+    strcpy(ultimoCFe, chave);
+    strcpy(ultimaEmissao, data);
 
     char qr[256];
     unsigned char bytes[8];
@@ -429,15 +433,13 @@ const char *ConsultarStatusOperacional(int numeroSessao, const char *codigoAtiva
     carrega();
     if (!codigoAtivacao || strcmp(codigoAtivacao, codigo))
         return responde(numeroSessao, "10001|Código de ativação inválido.||");
-    char agora[16], ultimo[64];
+    char agora[16];
     time_t t = time(NULL);
     strftime(agora, sizeof agora, "%Y%m%d%H%M%S", localtime(&t));
-    snprintf(ultimo, sizeof ultimo, "%.47s", ultima);
-    ultimo[strcspn(ultimo, "|")] = 0;
     const char *zeros = "00000000000000000000000000000000000000000000";
     return responde(numeroSessao, "10000|Resposta com Sucesso.|||%s|DHCP|000.000.000.000|00:00:00:00:00:00|255.255.255.000|"
                     "000.000.000.000|000.000.000.000|000.000.000.000|CONECTADO|ALTO|4 GB|%ld KB|%s|01.00.00|00.08|%s|%s|%s|%s|%s|20240101|20291231|0",
-                    serie, numero, agora, ultimo, zeros, zeros, agora, agora);
+                    serie, numero, agora, ultimoCFe, zeros, zeros, ultimaEmissao, agora);
 }
 
 const char *ConsultarNumeroSessao(int numeroSessao, const char *codigoAtivacao, int cNumeroSessao)
