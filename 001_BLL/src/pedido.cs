@@ -670,8 +670,10 @@ namespace BLL
             if (listNFCe.Count > 0)
                 if (listNFCe.Where(i => i.Status == NFeStatus.Cancelada).Count() == ListNFCe.Count)
                     throw new Exception("NFCe Cancelada");
+            // Arquivado: authorised, its processed XML archived (ControlerNFCe.EnviaNFCe), which
+            // is what the receipt is printed from.
             foreach (nfe item in listNFCe)
-                if (item.Status == NFeStatus.Offline || item.Status == NFeStatus.Autorizada)
+                if (item.Status == NFeStatus.Offline || item.Status == NFeStatus.Arquivado || item.Status == NFeStatus.Autorizada)
                     return item;
             return null;
         }

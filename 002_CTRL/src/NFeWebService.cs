@@ -513,10 +513,13 @@ namespace CTRL
     
         private XmlDocument RequestWebService(string wsURL, string param, string action)
         {
-            // The body is encoded as ASCII while the content type declares UTF-8, so every
-            // non-ASCII character in the XML (accented names, for example) is sent as '?'; any
-            // escaping must happen before this call.
-            byte[] data = System.Text.Encoding.ASCII.GetBytes(param);
+            // The body is sent as the UTF-8 its content type declares, so accented text reaches
+            // the authority as it was signed.
+            byte[] data = System.Text.Encoding.UTF8.GetBytes(param);
+            // URL_SEFAZ (Weltalor.ini) sends every service to that host, keeping the service's
+            // path; unset, the state's own address is used.
+            if (!string.IsNullOrEmpty(CustomControls.Configuracao.urlSefaz) && !string.IsNullOrEmpty(wsURL))
+                wsURL = CustomControls.Configuracao.urlSefaz.TrimEnd('/') + new Uri(wsURL).PathAndQuery;
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(wsURL);
             
             // One cookie container is shared by every call made through this instance, so a
@@ -538,8 +541,12 @@ namespace CTRL
             // The response is always decoded as UTF-8, whatever charset the server declares. A
             // SOAP fault returned with an HTTP error status throws WebException from GetResponse
             // instead of reaching the parser.
-            StreamReader sr = new StreamReader(((HttpWebResponse)request.GetResponse()).GetResponseStream(), Encoding.UTF8);
-            string responseRead = sr.ReadToEnd();
+            // The response is closed once read, so its connection goes back to the pool (two per
+            // host) and the next call to the same host does not wait for it.
+            string responseRead;
+            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+            using (StreamReader sr = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                responseRead = sr.ReadToEnd();
     
             XmlDocument XmlDoc = new XmlDocument();
             // LoadXml throws XmlException when the body is not XML, for example an HTML error

@@ -78,6 +78,11 @@ namespace CustomControls
         /// API.nuvemAPI.URL_NUVEM).
         /// </summary>
         public static string urlLicenca = "http://127.0.0.1:5081/";
+        /// <summary>
+        /// Host that takes the tax authority's web services in place of the state's addresses
+        /// (URL_SEFAZ), each service keeping its path; empty: the real addresses.
+        /// </summary>
+        public static string urlSefaz = string.Empty;
 
         #endregion
 
@@ -474,6 +479,7 @@ namespace CustomControls
                 host == "localhost" || host == "127.0.0.1" ? "1" : "0"));
             API.nuvemAPI.URL_NUVEM = barraFinal(valorArquivo(valores, "URL_NUVEM", "http://127.0.0.1:5080/"));
             urlLicenca = barraFinal(valorArquivo(valores, "URL_LICENCA", "http://127.0.0.1:5081/"));
+            urlSefaz = valorArquivo(valores, "URL_SEFAZ", string.Empty);
         }
 
         private static string valorArquivo(Dictionary<string, string> valores, string chave, string padrao)
