@@ -1,0 +1,156 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using AcessoBD;
+using BLL;
+using CTRL;
+using CustomControls;
+using Tests.CTRL;
+using Xunit;
+
+namespace Tests.Caixa
+{
+    /// <summary>
+    /// The NFC-e of a cash sale at the POS (register 7, series 7) against the SEFAZ stand-in: the
+    /// authorised receipt printed with its QR code, the sale cancelled with its NFC-e, and a sale
+    /// made while the authority cannot be reached, left pending and resent from the NFC-e list.
+    /// </summary>
+    [Collection("Banco")]
+    public class NFCeCaixaTests
+    {
+        [Fact]
+        public void Venda_com_NFCe_autorizada_cancelada_e_pendente_reenviada()
+        {
+            try { Venda(); }
+            finally { Fiscal.Limpa(); }
+        }
+
+        static ControlerCaixa Caixa(Observador obs)
+        {
+            var operador = clienteDAO.retornaCliente("3");
+            var caixa = new ControlerCaixa(false, false, 0);
+            caixa.setLogin(operador);
+            if (caixaDAO.getCaixaAbertoPorNumero(7) == null)
+                caixa.setCaixaAbrir(operador.Cod_cli, 100m);
+            caixa.setNumeroAberturaCaixa(Convert.ToInt32(caixaDAO.getCaixaAbertoPorNumero(7).Num_abt_cx));
+            caixa.adicionaObservador(obs);
+            caixa.setInicializa();
+            return caixa;
+        }
+
+        /// <summary>
+        /// A tab with two items paid in cash, closed with the fiscal receipt key; the number of the
+        /// order.
+        /// </summary>
+        static int Vende(ControlerCaixa caixa, int comanda)
+        {
+            pdvDAO.retornaComanda(comanda, true);
+            caixa.setDigitacao(comanda.ToString());
+            caixa.setDigitacao("310");
+            caixa.setDigitacao("2*311");
+            Assert.Equal(26.00m, caixa.getTotalConta());
+            caixa.setPagamento(caixa.getMoedaF9(), "3000");
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = " + comanda));
+            caixa.setFinalizaConta(ControlerCaixa.finalizaConta.CupomFiscal, caixa.getCPFCliente());
+            return nsp;
+        }
+
+        static object Nfce(int nsp, string coluna)
+        {
+            return Banco.Valor("select " + coluna + " from nfce where num_seq_ped = " + nsp + " order by id desc limit 1");
+        }
+
+        static string UltimoPdf(DateTime desde)
+        {
+            string pasta = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            return new DirectoryInfo(pasta).GetFiles("*.pdf").Where(f => f.LastWriteTime >= desde).OrderByDescending(f => f.LastWriteTime).First().FullName;
+        }
+
+        static void Venda()
+        {
+            Fiscal.Loja(true);
+            Assert.True(Configuracao.nfce);
+            CaixaTests.Produto(310, "AGUA MINERAL", 4.00m);
+            CaixaTests.Produto(311, "SANDUICHE NATURAL", 11.00m);
+            var obs = new Observador();
+            var caixa = Caixa(obs);
+
+            // a cash sale with its NFC-e: authorised (stored Arquivado, its nfeProc kept) and printed
+            DateTime inicio = DateTime.Now.AddSeconds(-1);
+            int nsp = Vende(caixa, 140);
+            Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+            Assert.Equal("Arquivado", Nfce(nsp, "status"));
+            string chave = Nfce(nsp, "chave").ToString();
+            string nProt = Nfce(nsp, "nProt").ToString();
+            Assert.Equal(44, chave.Length);
+            Assert.Equal("65", chave.Substring(20, 2));
+            Assert.Equal(15, nProt.Length);
+            string texto = Tests.Perifericos.PerifericosTests.ProximoPdf(inicio);
+            Assert.NotNull(texto);
+            Assert.Contains("DOCUMENTO AUXILIAR DA NOTA FISCAL DE CONSUMIDOR ELETRONICA", texto);
+            Assert.Contains("Protocolo de autorizacao " + nProt, texto);
+            Assert.Contains(chave.Substring(0, 4) + " " + chave.Substring(4, 4), texto);
+            // the QR code is drawn as an image
+            var p = Process.Start(new ProcessStartInfo("pdfimages", "-list \"" + UltimoPdf(inicio) + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            string imagens = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            Assert.True(imagens.Split('\n').Count(l => l.Trim().Length > 0) > 2, imagens);
+
+            // the sale cancelled at the POS (paid orders, the movement, cancel): its NFC-e too
+            int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
+            pdvDAO.retornaComanda(907, true);
+            caixa.setPedidosPagos(2, mov);
+            caixa.setCancelaMovimento();
+            Assert.Equal("Cancelada", Nfce(nsp, "status"));
+
+            // cancelling it again from the NFC-e list: the authority refuses, with its reason
+            var clsParametros = typeof(global::Telas.frmNotaFiscalEletronica).Assembly.GetType("Telas.clsParametros");
+            clsParametros.GetProperty("Stt").SetValue(null, 1);
+            clsParametros.GetProperty("Codigo_pesquisado").SetValue(null, Nfce(nsp, "id").ToString());
+            Exception recusa = null;
+            using (var f = new global::Telas.frmNotaFiscalEletronica(true))
+            {
+                Janela.Responder<global::Telas.frmNotaFiscalEletronica>(x =>
+                {
+                    try { x.Cancela("CANCELAMENTO REPETIDO PELO OPERADOR"); }
+                    catch (Exception ex) { recusa = ex; }
+                    x.Close();
+                });
+                f.ShowDialog();
+            }
+            Assert.NotNull(recusa);
+            Assert.Contains("573 - Rejeição: Duplicidade de Evento", recusa.Message);
+
+            // a sale while the authority is down: the NFC-e stays pending (Digitacao)
+            string url = Configuracao.urlSefaz;
+            Configuracao.urlSefaz = "http://127.0.0.1:5089/";
+            int nspPendente;
+            try
+            {
+                caixa = Caixa(obs);
+                nspPendente = Vende(caixa, 141);
+            }
+            finally { Configuracao.urlSefaz = url; }
+            Assert.Equal("Digitacao", Nfce(nspPendente, "status"));
+            Assert.Equal(DBNull.Value, Banco.Valor("select num_seq_ped from comanda where cod_cmd = 141"));
+
+            // the NFC-e list's resend: authorised
+            clsParametros.GetProperty("Stt").SetValue(null, 0);
+            Exception erro = null;
+            using (var f = new global::Telas.frmNotaFiscalEletronica(true))
+            {
+                Janela.Responder<global::Telas.frmNotaFiscalEletronica>(x =>
+                {
+                    try { x.ReenviaPendentes(); }
+                    catch (Exception ex) { erro = ex; }
+                    x.Close();
+                });
+                f.ShowDialog();
+            }
+            Assert.Null(erro);
+            Assert.Equal("Arquivado", Nfce(nspPendente, "status"));
+            Assert.Equal(15, Nfce(nspPendente, "nProt").ToString().Length);
+        }
+    }
+}
