@@ -18,21 +18,21 @@ namespace Tests.CTRL
     {
         public const string CNPJ = "11222333000181";
         public const string SEFAZ = "http://127.0.0.1:5082/";
-        static string pfx;
+        static readonly System.Collections.Generic.Dictionary<string, string> pfx = new System.Collections.Generic.Dictionary<string, string>();
 
         /// <summary>
-        /// A self-signed certificate naming the store's CNPJ, as a PFX with password 1234 (test
-        /// data, made with openssl; 3DES so Mono reads it).
+        /// A self-signed certificate naming the CNPJ (the store's by default), as a PFX with
+        /// password 1234 (test data, made with openssl; 3DES so Mono reads it).
         /// </summary>
-        public static string Certificado()
+        public static string Certificado(string cnpj = CNPJ)
         {
-            if (pfx != null && File.Exists(pfx))
-                return pfx;
+            if (pfx.ContainsKey(cnpj))
+                return pfx[cnpj];
             string dir = Path.Combine(Path.GetTempPath(), "cert-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(dir);
-            Openssl(dir, "req -x509 -newkey rsa:2048 -keyout chave.pem -out cert.pem -days 30 -nodes -subj \"/CN=LOJA TESTE LTDA:" + CNPJ + "\"");
+            Openssl(dir, "req -x509 -newkey rsa:2048 -keyout chave.pem -out cert.pem -days 30 -nodes -subj \"/CN=LOJA TESTE LTDA:" + cnpj + "\"");
             Openssl(dir, "pkcs12 -export -in cert.pem -inkey chave.pem -out loja.pfx -passout pass:1234 -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1");
-            return pfx = Path.Combine(dir, "loja.pfx");
+            return pfx[cnpj] = Path.Combine(dir, "loja.pfx");
         }
 
         static void Openssl(string dir, string argumentos)
@@ -44,7 +44,10 @@ namespace Tests.CTRL
                 throw new Exception("openssl " + argumentos);
         }
 
-        public static void Loja(bool nfce)
+        /// <summary>
+        /// nuvem: the register's "NFC-e pela nuvem" (parameter 7, position 28).
+        /// </summary>
+        public static void Loja(bool nfce, bool nuvem = false, string certificado = null)
         {
             cliente loja = clienteDAO.retornaCliente("1");
             loja.Cpf_cli = CNPJ;
@@ -70,10 +73,10 @@ namespace Tests.CTRL
             clsAcessoDados.executar("delete from parametros where (numero = 7 and cod_param in (4, 7)) or (numero = 1 and cod_param = 3)");
             clsAcessoDados.executar("insert into parametros values (1, 3, 'PDF 1 PDF  48 0 Lucida_Console 8,25  1 0 64 0 0')");
             // caixa, register 7, no counter tab, no backup, backup hour, receipt printer on, printer 1
-            clsAcessoDados.executar("insert into parametros values (7, 7, '1 7 0 0 0000 1 1')");
+            clsAcessoDados.executar("insert into parametros values (7, 7, '1 7 0 0 0000 1 1" + new string(' ', 21) + (nuvem ? " 1" : " 0") + "')");
             // the NFC-e tab: fiscal receipt at the close, NFC-e on, certificate, password, CSC id, CSC
             configDAO.gravaConfigMaquina(7, 4, config.getParamToSave("", "", "", "", false, false, "", "", "", false, nfce, false, false, false, nfce,
-                Certificado(), "1234", "000001", "CSC0TESTE0LOJA0123456789", false, "", false));
+                certificado ?? Certificado(), "1234", "000001", "CSC0TESTE0LOJA0123456789", false, "", false));
             Configuracao.Carregar();
             Configuracao.pdvNumeroViasCControle = 1;
             Configuracao.pdvConfirmaVenda = 10000m;

@@ -26,7 +26,7 @@ namespace Tests.Caixa
             finally { Fiscal.Limpa(); }
         }
 
-        static ControlerCaixa Caixa(Observador obs)
+        internal static ControlerCaixa Caixa(Observador obs)
         {
             var operador = clienteDAO.retornaCliente("3");
             var caixa = new ControlerCaixa(false, false, 0);
@@ -43,7 +43,7 @@ namespace Tests.Caixa
         /// A tab with two items paid in cash, closed with the fiscal receipt key; the number of the
         /// order.
         /// </summary>
-        static int Vende(ControlerCaixa caixa, int comanda)
+        internal static int Vende(ControlerCaixa caixa, int comanda)
         {
             pdvDAO.retornaComanda(comanda, true);
             caixa.setDigitacao(comanda.ToString());
@@ -56,7 +56,7 @@ namespace Tests.Caixa
             return nsp;
         }
 
-        static object Nfce(int nsp, string coluna)
+        internal static object Nfce(int nsp, string coluna)
         {
             return Banco.Valor("select " + coluna + " from nfce where num_seq_ped = " + nsp + " order by id desc limit 1");
         }
@@ -65,6 +65,26 @@ namespace Tests.Caixa
         {
             string pasta = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
             return new DirectoryInfo(pasta).GetFiles("*.pdf").Where(f => f.LastWriteTime >= desde).OrderByDescending(f => f.LastWriteTime).First().FullName;
+        }
+
+        /// <summary>
+        /// The back office's NFC-e list (pending ones) running acao; the exception it shows.
+        /// </summary>
+        internal static Exception Lista(Action<global::Telas.frmNotaFiscalEletronica> acao)
+        {
+            typeof(global::Telas.frmNotaFiscalEletronica).Assembly.GetType("Telas.clsParametros").GetProperty("Stt").SetValue(null, 0);
+            Exception erro = null;
+            using (var f = new global::Telas.frmNotaFiscalEletronica(true))
+            {
+                Janela.Responder<global::Telas.frmNotaFiscalEletronica>(x =>
+                {
+                    try { acao(x); }
+                    catch (Exception ex) { erro = ex; }
+                    x.Close();
+                });
+                f.ShowDialog();
+            }
+            return erro;
         }
 
         static void Venda()
@@ -136,19 +156,7 @@ namespace Tests.Caixa
             Assert.Equal(DBNull.Value, Banco.Valor("select num_seq_ped from comanda where cod_cmd = 141"));
 
             // the NFC-e list's resend: authorised
-            clsParametros.GetProperty("Stt").SetValue(null, 0);
-            Exception erro = null;
-            using (var f = new global::Telas.frmNotaFiscalEletronica(true))
-            {
-                Janela.Responder<global::Telas.frmNotaFiscalEletronica>(x =>
-                {
-                    try { x.ReenviaPendentes(); }
-                    catch (Exception ex) { erro = ex; }
-                    x.Close();
-                });
-                f.ShowDialog();
-            }
-            Assert.Null(erro);
+            Assert.Null(Lista(x => x.ReenviaPendentes()));
             Assert.Equal("Arquivado", Nfce(nspPendente, "status"));
             Assert.Equal(15, Nfce(nspPendente, "nProt").ToString().Length);
         }

@@ -1,13 +1,15 @@
 // Stand-in for the vendor cloud REST service, which cannot be reached from here: this is not the
 // real server. The cloud's NFC-e issuing: it keeps each store's NFC-e records and answers in the
-// tax authority's place (no SEFAZ can be reached), authorizing a well-formed NFe whose number is
-// free, cancelling authorized ones and voiding unused numbers, with the matching XML documents.
+// tax authority's place (no SEFAZ can be reached), authorizing an NFe that passes the authority's
+// checks (stubs/Sefaz/src/Conferencia.cs) and whose number is free, cancelling authorized ones and
+// voiding unused numbers, with the matching XML documents.
 using Newtonsoft.Json.Linq;
 using System;
 using System.Globalization;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
+using Sefaz;
 
 namespace CloudServer
 {
@@ -81,6 +83,15 @@ namespace CloudServer
             JObject n = Achar(req, serie, nNF);
             if (n == null)
             {
+                try
+                {
+                    if (!Banco.Vazio(corpo["chNFe"]))
+                        Conferencia.Chave(Banco.Texto(corpo["chNFe"]));
+                }
+                catch (Rejeicao r)
+                {
+                    throw new ErroHttp(400, r.Message);
+                }
                 n = req.Banco.Insere("Nfce", new JObject
                 {
                     ["lojaId"] = req.Conta.lojaId,
@@ -110,11 +121,6 @@ namespace CloudServer
             return Resposta.Json(Projeta(PorIdDaLoja(req), false));
         }
 
-        static string Filho(XElement pai, string nome)
-        {
-            return pai?.Element(NS + nome)?.Value;
-        }
-
         static string DataSefaz(DateTime utc)
         {
             return utc.AddHours(-3).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "-03:00";
@@ -138,7 +144,7 @@ namespace CloudServer
             string xml = Banco.Texto(corpo["xml"]);
             JObject n = Achar(req, serie, nNF);
             if (n == null)
-                n = req.Banco.Insere("Nfce", new JObject { ["lojaId"] = req.Conta.lojaId, ["serie"] = serie, ["nNF"] = nNF });
+                n = req.Banco.Insere("Nfce", new JObject { ["lojaId"] = req.Conta.lojaId, ["serie"] = serie, ["nNF"] = nNF, ["cNF"] = 0, ["dhEmi"] = Banco.Agora, ["vNF"] = 0m });
 
             string situacao = Banco.Texto(n["cStat"]);
             if (situacao == "102")
@@ -147,34 +153,32 @@ namespace CloudServer
                 return Resposta.Json(Projeta(n, true));
             }
 
-            XDocument doc;
+            // the checks the authority makes (stubs/Sefaz/src/Conferencia.cs, shared with the
+            // SEFAZ stand-in): signature and certificate, access key and its check digit, totals
+            NotaConferida c;
             try
             {
-                doc = XDocument.Parse(xml ?? string.Empty);
+                var doc = new XmlDocument { PreserveWhitespace = true };
+                doc.LoadXml(xml ?? string.Empty);
+                XmlElement elemento = doc.GetElementsByTagName("NFe", Conferencia.NS).OfType<XmlElement>().FirstOrDefault();
+                if (elemento == null)
+                    throw new Rejeicao("225", "Falha no Schema XML da NFe");
+                c = Conferencia.NFe(elemento);
+                if (c.NNF != nNF.ToString() || c.Serie != serie.ToString())
+                    throw new Rejeicao("225", "Falha no Schema XML da NFe (numeração difere da informada)");
             }
-            catch (XmlException)
+            catch (Exception ex) when (ex is Rejeicao || ex is XmlException)
             {
-                doc = null;
-            }
-            XElement nfe = doc?.Descendants(NS + "NFe").FirstOrDefault();
-            XElement inf = nfe?.Element(NS + "infNFe");
-            string idAttr = (string)inf?.Attribute("Id");
-            XElement ide = inf?.Element(NS + "ide");
-            string chave = idAttr != null && idAttr.StartsWith("NFe") ? idAttr.Substring(3) : null;
-            if (chave == null || chave.Length != 44 || !chave.All(char.IsDigit) || ide == null)
-            {
+                Rejeicao r = ex as Rejeicao ?? new Rejeicao("225", "Falha no Schema XML da NFe");
+                // an authorised record keeps its status; the answer carries the refusal
                 if (situacao != "100" && situacao != "135")
-                    Status(n, "225", "Rejeição: Falha no Schema XML da NFe");
-                else
-                    n["updatedAt"] = Banco.Agora;
-                return Resposta.Json(Projeta(n, true));
+                    Status(n, r.CStat, r.Message);
+                JObject rej = Projeta(n, true);
+                rej["cStat"] = r.CStat;
+                rej["xMotivo"] = r.Message;
+                return Resposta.Json(rej);
             }
-            if (Filho(ide, "nNF") != nNF.ToString() || Filho(ide, "serie") != serie.ToString())
-            {
-                if (situacao != "100" && situacao != "135")
-                    Status(n, "225", "Rejeição: Falha no Schema XML da NFe (numeração difere da informada)");
-                return Resposta.Json(Projeta(n, true));
-            }
+            string chave = c.Chave;
             if (situacao == "100" || situacao == "135")
             {
                 // The number is already used: the record stays as it was, the answer says why.
@@ -185,13 +189,13 @@ namespace CloudServer
                 return Resposta.Json(dup);
             }
 
-            string tpAmb = Filho(ide, "tpAmb") ?? "2";
+            string tpAmb = c.TpAmb ?? "2";
             string nProt = NovoProtocolo(req, chave.Substring(0, 2));
             DateTime agora = Banco.Agora;
-            string vNF = Filho(inf.Element(NS + "total")?.Element(NS + "ICMSTot"), "vNF");
-            string dhEmi = Filho(ide, "dhEmi");
+            string vNF = c.VNF;
+            string dhEmi = c.DhEmi;
             var proc = new XElement(NS + "nfeProc", new XAttribute("versao", "4.00"),
-                new XElement(nfe),
+                XElement.Parse(c.Documento.OuterXml, LoadOptions.PreserveWhitespace),
                 new XElement(NS + "protNFe", new XAttribute("versao", "4.00"),
                     new XElement(NS + "infProt",
                         new XElement(NS + "tpAmb", tpAmb),
@@ -203,7 +207,7 @@ namespace CloudServer
                         new XElement(NS + "xMotivo", "Autorizado o uso da NF-e"))));
 
             n["chNFe"] = chave;
-            n["cNF"] = Banco.Inteiro(Filho(ide, "cNF"));
+            n["cNF"] = Banco.Inteiro(chave.Substring(35, 8));
             if (!string.IsNullOrEmpty(dhEmi))
                 n["dhEmi"] = DateTimeOffset.Parse(dhEmi, CultureInfo.InvariantCulture).UtcDateTime;
             n["vNF"] = Banco.Decimal(vNF);
