@@ -97,6 +97,14 @@ namespace Tests.Telas
             Assert.Equal("241", Inutiliza(numero, numero + 1));
             Assert.Equal("102", Inutiliza(numero + 1, numero + 2));
             Assert.Equal("256", Inutiliza(numero + 2, numero + 2));
+
+            // frmCliente's "Consultar CNPJ": the recipient is a taxpayer the authority knows now
+            cliente cadastro = new ControlerNFe().ConsultaCadastro("11.444.777/0001-61");
+            Assert.Equal("11444777000161", cadastro.Cpf_cli);
+            Assert.Equal("01310100", cadastro.Cep_cli);
+            Assert.Equal("AV PAULISTA", cadastro.Endereco_cli);
+            var desconhecido = Assert.Throws<Exception>(() => new ControlerNFe().ConsultaCadastro("11444777000242"));
+            Assert.Contains("259 - Rejeição", desconhecido.Message);
         }
 
         /// <summary>
