@@ -10,7 +10,7 @@ namespace Tests.CTRL
 {
     /// <summary>
     /// The store as an NF-e/NFC-e issuer, set up as its screens save it: customer 1 (frmCliente)
-    /// with the store's CNPJ and state, and this PC as machine 7, register 7 (series 7), with the
+    /// with the store's CNPJ and state, and this PC as machine 8, register 8 (series 8; other tests use register 7), with the
     /// NFC-e tab of Parametros (parameter group 4): the certificate file and its password, the
     /// CSC id and CSC. The SEFAZ stand-in (stubs/Sefaz) answers on URL_SEFAZ of Weltalor.ini.
     /// </summary>
@@ -66,16 +66,16 @@ namespace Tests.CTRL
             loja.Juridica_cli = true;
             clienteDAO.Update(loja);
 
-            clsAcessoDados.executar("delete from maquinas where numero = 7");
-            var cmd = new MySqlCommand("insert into maquinas values (null, 7, ?mac, 'CAIXA 7')");
+            clsAcessoDados.executar("delete from maquinas where numero = 8");
+            var cmd = new MySqlCommand("insert into maquinas values (null, 8, ?mac, 'CAIXA 8')");
             cmd.Parameters.AddWithValue("?mac", Configuracao.macAdress);
             clsAcessoDados.executar(cmd);
-            clsAcessoDados.executar("delete from parametros where (numero = 7 and cod_param in (4, 7)) or (numero = 1 and cod_param = 3)");
+            clsAcessoDados.executar("delete from parametros where (numero = 8 and cod_param in (4, 7)) or (numero = 1 and cod_param = 3)");
             clsAcessoDados.executar("insert into parametros values (1, 3, 'PDF 1 PDF  48 0 Lucida_Console 8,25  1 0 64 0 0')");
-            // caixa, register 7, no counter tab, no backup, backup hour, receipt printer on, printer 1
-            clsAcessoDados.executar("insert into parametros values (7, 7, '1 7 0 0 0000 1 1" + new string(' ', 21) + (nuvem ? " 1" : " 0") + "')");
+            // caixa, register 8, no counter tab, no backup, backup hour, receipt printer on, printer 1
+            clsAcessoDados.executar("insert into parametros values (8, 7, '1 8 0 0 0000 1 1" + new string(' ', 21) + (nuvem ? " 1" : " 0") + "')");
             // the NFC-e tab: fiscal receipt at the close, NFC-e on, certificate, password, CSC id, CSC
-            configDAO.gravaConfigMaquina(7, 4, config.getParamToSave("", "", "", "", false, false, "", "", "", false, nfce, false, false, false, nfce,
+            configDAO.gravaConfigMaquina(8, 4, config.getParamToSave("", "", "", "", false, false, "", "", "", false, nfce, false, false, false, nfce,
                 certificado ?? Certificado(), "1234", "000001", "CSC0TESTE0LOJA0123456789", false, "", false));
             Configuracao.Carregar();
             Configuracao.pdvNumeroViasCControle = 1;
@@ -84,8 +84,8 @@ namespace Tests.CTRL
 
         public static void Limpa()
         {
-            clsAcessoDados.executar("delete from maquinas where numero = 7");
-            clsAcessoDados.executar("delete from parametros where (numero = 7 and cod_param in (4, 7)) or (numero = 1 and cod_param = 3)");
+            clsAcessoDados.executar("delete from maquinas where numero = 8");
+            clsAcessoDados.executar("delete from parametros where (numero = 8 and cod_param in (4, 7)) or (numero = 1 and cod_param = 3)");
             Configuracao.Carregar();
         }
 

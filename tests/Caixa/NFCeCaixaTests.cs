@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests.Caixa
 {
     /// <summary>
-    /// The NFC-e of a cash sale at the POS (register 7, series 7) against the SEFAZ stand-in: the
+    /// The NFC-e of a cash sale at the POS (register 8, series 8) against the SEFAZ stand-in: the
     /// authorised receipt printed with its QR code, the sale cancelled with its NFC-e, and a sale
     /// made while the authority cannot be reached, left pending and resent from the NFC-e list.
     /// </summary>
@@ -31,9 +31,9 @@ namespace Tests.Caixa
             var operador = clienteDAO.retornaCliente("3");
             var caixa = new ControlerCaixa(false, false, 0);
             caixa.setLogin(operador);
-            if (caixaDAO.getCaixaAbertoPorNumero(7) == null)
+            if (caixaDAO.getCaixaAbertoPorNumero(8) == null)
                 caixa.setCaixaAbrir(operador.Cod_cli, 100m);
-            caixa.setNumeroAberturaCaixa(Convert.ToInt32(caixaDAO.getCaixaAbertoPorNumero(7).Num_abt_cx));
+            caixa.setNumeroAberturaCaixa(Convert.ToInt32(caixaDAO.getCaixaAbertoPorNumero(8).Num_abt_cx));
             caixa.adicionaObservador(obs);
             caixa.setInicializa();
             return caixa;
@@ -98,7 +98,7 @@ namespace Tests.Caixa
 
             // a cash sale with its NFC-e: authorised (stored Arquivado, its nfeProc kept) and printed
             DateTime inicio = DateTime.Now.AddSeconds(-1);
-            int nsp = Vende(caixa, 140);
+            int nsp = Vende(caixa, 160);
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
             Assert.Equal("Arquivado", Nfce(nsp, "status"));
             string chave = Nfce(nsp, "chave").ToString();
@@ -119,7 +119,7 @@ namespace Tests.Caixa
 
             // the sale cancelled at the POS (paid orders, the movement, cancel): its NFC-e too
             int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
-            pdvDAO.retornaComanda(907, true);
+            pdvDAO.retornaComanda(908, true);
             caixa.setPedidosPagos(2, mov);
             caixa.setCancelaMovimento();
             Assert.Equal("Cancelada", Nfce(nsp, "status"));
@@ -149,11 +149,11 @@ namespace Tests.Caixa
             try
             {
                 caixa = Caixa(obs);
-                nspPendente = Vende(caixa, 141);
+                nspPendente = Vende(caixa, 161);
             }
             finally { Configuracao.urlSefaz = url; }
             Assert.Equal("Digitacao", Nfce(nspPendente, "status"));
-            Assert.Equal(DBNull.Value, Banco.Valor("select num_seq_ped from comanda where cod_cmd = 141"));
+            Assert.Equal(DBNull.Value, Banco.Valor("select num_seq_ped from comanda where cod_cmd = 161"));
 
             // the NFC-e list's resend: authorised
             Assert.Null(Lista(x => x.ReenviaPendentes()));

@@ -36,7 +36,7 @@ namespace Tests.Caixa
             var caixa = NFCeCaixaTests.Caixa(obs);
             Assert.IsType<ControlerNFCeNuvem>(caixa.ObjNFCe);
 
-            int nsp = NFCeCaixaTests.Vende(caixa, 150);
+            int nsp = NFCeCaixaTests.Vende(caixa, 170);
             Assert.Equal("Digitacao", NFCeCaixaTests.Nfce(nsp, "status"));
             Assert.Contains("213 - Rejeição: CNPJ-Base do Emitente difere do CNPJ-Base do Certificado Digital", caixa.getErro());
 
@@ -49,7 +49,7 @@ namespace Tests.Caixa
             // the sale cancelled at the POS cancels it in the cloud
             caixa = NFCeCaixaTests.Caixa(obs);
             int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
-            global::AcessoBD.pdvDAO.retornaComanda(907, true);
+            global::AcessoBD.pdvDAO.retornaComanda(908, true);
             caixa.setPedidosPagos(2, mov);
             caixa.setCancelaMovimento();
             Assert.Equal("Cancelada", NFCeCaixaTests.Nfce(nsp, "status"));
