@@ -31,10 +31,10 @@ namespace Caixa
 		protected override void desenhaTecladoFechamento()
 		{
 			panelFechamento = new Panel();
-			// The panel fills the lower half of splitContainer5, e.g. a height of 600 gives a
-			// 300-high panel placed at y 300.
-			panelFechamento.Size			= new Size(panelTecladoNumerico.Width, splitContainer5.Height/2);
-			panelFechamento.Location		= new Point(0, splitContainer5.Height/2);
+			// The panel fills the lower half of the keypad panel it is shown in (the keys take the
+			// upper half), e.g. a height of 600 gives a 300-high panel placed at y 300.
+			panelFechamento.Size			= new Size(panelTecladoNumerico.Width, panelTecladoNumerico.Height/2);
+			panelFechamento.Location		= new Point(0, panelTecladoNumerico.Height/2);
 			// The closing pad uses two columns of thirds of its height; the width is then
 			// quartered so the arrow buttons in the next calls come out half as wide.
 			btnW	= panelFechamento.Width / 2;

@@ -50,8 +50,12 @@ namespace Tests.Caixa
             caixa = NFCeCaixaTests.Caixa(obs);
             int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
             global::AcessoBD.pdvDAO.retornaComanda(908, true);
+            // the cancellation's tab, empty (a cancellation of another test leaves its return there)
+            global::AcessoBD.clsAcessoDados.executar("update comanda set num_seq_ped = null where cod_cmd = 908");
             caixa.setPedidosPagos(2, mov);
             caixa.setCancelaMovimento();
+            Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+            Assert.Contains("135 - Evento registrado", string.Join(" | ", obs.mensagens));
             Assert.Equal("Cancelada", NFCeCaixaTests.Nfce(nsp, "status"));
         }
     }
