@@ -336,13 +336,13 @@ namespace Sefaz
             {
                 string ender = p.LocalName == "emit" ? "enderEmit/" : "enderDest/";
                 infCons.Add(E("cStat", "111"), E("xMotivo", "Consulta cadastro com uma ocorrência"), E("UF", uf), E("CNPJ", cnpj), E("dhCons", Agora()),
-                    E("cUF", uf), new XElement(NS + "infCad", E("IE", Texto(p, "IE")), E("CNPJ", cnpj), E("UF", uf), E("cSit", "1"),
+                    new XElement(NS + "infCad", E("IE", Texto(p, "IE")), E("CNPJ", cnpj), E("UF", uf), E("cSit", "1"),
                         E("indCredNFe", "1"), E("indCredCTe", "4"), E("xNome", Texto(p, "xNome")), E("xFant", Texto(p, "xFant")),
                         new XElement(NS + "ender", E("xLgr", Texto(p, ender + "xLgr")), E("nro", Texto(p, ender + "nro")), E("xCpl", Texto(p, ender + "xCpl")),
                             E("xBairro", Texto(p, ender + "xBairro")), E("cMun", Texto(p, ender + "cMun")), E("xMun", Texto(p, ender + "xMun")), E("CEP", Texto(p, ender + "CEP")))));
                 return Ret("retConsCad", "2.00", infCons);
             }
-            infCons.Add(E("UF", uf), E("CNPJ", cnpj), E("dhCons", Agora()), E("cUF", uf));
+            infCons.Add(E("UF", uf), E("CNPJ", cnpj), E("dhCons", Agora()));
             return Ret("retConsCad", "2.00", infCons);
         }
     }
