@@ -31,8 +31,8 @@ namespace Caixa
 		protected override void desenhaTecladoFechamento()
 		{
 			panelFechamento = new Panel();
-			// The panel fills the lower half of the pad it is shown in, e.g. a height of 600 gives
-			// a 300-high panel placed at y 300.
+			// The panel fills the lower half of the keypad panel it is shown in (the keys take the
+			// upper half), e.g. a height of 600 gives a 300-high panel placed at y 300.
 			panelFechamento.Size			= new Size(panelTecladoNumerico.Width, panelTecladoNumerico.Height/2);
 			panelFechamento.Location		= new Point(0, panelTecladoNumerico.Height/2);
 			// The closing pad uses two columns of thirds of its height; the width is then

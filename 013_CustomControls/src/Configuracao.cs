@@ -84,6 +84,11 @@ namespace CustomControls
         /// </summary>
         public static string servidorSMTP = string.Empty;
         public static string urlS3 = string.Empty;
+        /// <summary>
+        /// Host that takes the tax authority's web services in place of the state's addresses
+        /// (URL_SEFAZ), each service keeping its path; empty: the real addresses.
+        /// </summary>
+        public static string urlSefaz = string.Empty;
 
         #endregion
 
@@ -482,6 +487,7 @@ namespace CustomControls
             urlLicenca = barraFinal(valorArquivo(valores, "URL_LICENCA", "http://127.0.0.1:5081/"));
             servidorSMTP = valorArquivo(valores, "SERVIDOR_SMTP", string.Empty);
             urlS3 = valorArquivo(valores, "URL_S3", string.Empty);
+            urlSefaz = valorArquivo(valores, "URL_SEFAZ", string.Empty);
         }
 
         private static string valorArquivo(Dictionary<string, string> valores, string chave, string padrao)
