@@ -27,13 +27,17 @@ namespace Tests
             timer.Start();
         }
 
+        static Timer fechando;
+
         /// <summary>
         /// Closes the next n message boxes as they are shown; their texts (Mono's message box
         /// draws its text, kept in msgbox_text, and its buttons) are kept in textos.
         /// </summary>
         public static void FecharMensagens(int n, System.Collections.Generic.List<string> textos = null)
         {
-            var timer = new Timer { Interval = 150 };
+            // an earlier test's boxes that never came are no longer awaited
+            fechando?.Stop();
+            var timer = fechando = new Timer { Interval = 150 };
             timer.Tick += (s, e) =>
             {
                 var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().FullName.Contains("MessageBox"));

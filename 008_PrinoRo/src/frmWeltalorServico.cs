@@ -64,6 +64,8 @@ namespace PrinoRo
         {
             base.OnFormClosed(e);
 
+            CTRL.ControlerProducao.getInstance().onNovosDocumentos -= this.producao_onNovosDocumentos;
+            CTRL.ControlerProducao.getInstance().onAtualizaDocumento -= this.producao_onAtualizaDocumento;
             if (this.servidor != null)
                 this.servidor.Close();
             if (this.servidorSAT != null)
@@ -99,9 +101,8 @@ namespace PrinoRo
                     this.servidorWeltalorDeBolso = s;
                 }) ? "porta 11000, licença para " + this.servidorWeltalorDeBolso.ObjCaixa.MaxConexoes.ToString() + " aparelho(s)" : "erro ao iniciar";
 
-            CTRL.ControlerProducao producao = CTRL.ControlerProducao.getInstance();
-            producao.onNovosDocumentos += docs => this.adicionaEvento("Impressão", docs.Count.ToString() + " documento(s) na fila");
-            producao.onAtualizaDocumento += this.producao_onAtualizaDocumento;
+            CTRL.ControlerProducao.getInstance().onNovosDocumentos += this.producao_onNovosDocumentos;
+            CTRL.ControlerProducao.getInstance().onAtualizaDocumento += this.producao_onAtualizaDocumento;
 
             if (Configuracao.caixaSATFila)
                 this.statusSAT = this.inicia("SAT em fila", () =>
@@ -257,6 +258,11 @@ namespace PrinoRo
         #endregion
 
         #region Impressão
+
+        private void producao_onNovosDocumentos(List<CTRL.ImpressaoDoc> docs)
+        {
+            this.adicionaEvento("Impressão", docs.Count.ToString() + " documento(s) na fila");
+        }
 
         /// <summary>
         /// ControlerProducao reports each document before printing and again with its outcome;

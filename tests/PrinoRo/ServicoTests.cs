@@ -33,6 +33,8 @@ namespace Tests.PrinoRo
             try
             {
                 var app = new ControlerCaixaApp();
+                // a float of its own: another device's open register is closed first
+                clsAcessoDados.executar("update caixas set stt_cx = 1 where cod_func = 3 and num_cx is null and stt_cx = 0");
                 string r = app.Comando(new APIConexao("10.0.0.5", "CXABRIR|3|75,50|" + ID));
                 Assert.StartsWith("{\"retorno\": \"ok\"", r);
                 int abertura = Convert.ToInt32(Banco.Valor("select max(num_abt_cx) from caixas where cod_func = 3 and num_cx is null and stt_cx = 0"));
