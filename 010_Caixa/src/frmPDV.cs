@@ -130,6 +130,9 @@ namespace Caixa
             decorationPagamento.FontSize = 12F;
             objCP = new ConsProd(txtDigitacao, false, null);
             objPDV.adicionaObservador(this);
+            // The TEF prompts go through the common TEF window, as the kiosk joins them.
+            if (objPDV is ControlerCaixa caixa && caixa.getTEF())
+                caixa.setSiTEF_EventHandler_Iterativo(frmTEFIterativo.getEventHandler());
         }
 
         #region Layout (the subclass draws the pads)
