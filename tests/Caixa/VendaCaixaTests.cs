@@ -18,7 +18,7 @@ namespace Tests.Caixa
         /// CUPS queue PDF, as the back office saves them (maquinas; parametros 3 and 7); the settings
         /// are then loaded again as the program loads them at its start.
         /// </summary>
-        static void CaixaNaFilaPDF()
+        internal static void CaixaNaFilaPDF()
         {
             clsAcessoDados.executar("delete from maquinas where numero = 7");
             var cmd = new MySqlCommand("insert into maquinas values (null, 7, ?mac, 'CAIXA 7')");

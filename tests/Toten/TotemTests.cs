@@ -34,7 +34,7 @@ namespace Tests.Toten
         }
 
         /// <summary>The kiosk as frmInicio_Load starts it, in market mode (cash tab cmd).</summary>
-        static ControlerTotem Totem(int caixa, int cmd, ObservadorTotem obs)
+        internal static ControlerTotem Totem(int caixa, int cmd, ObservadorTotem obs)
         {
             PerifericosTests.ConfiguraImpressora();
             Configuracao.num_cx = caixa;

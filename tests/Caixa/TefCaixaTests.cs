@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using AcessoBD;
+using BLL;
+using CTRL;
+using CustomControls;
+using TelasComuns;
+using Tests.CTRL;
+using Tests.Perifericos;
+using Xunit;
+
+namespace Tests.Caixa
+{
+    /// <summary>
+    /// Card payments by TEF at the POS, through the CliSiTef stand-in (libclisitef.so, which
+    /// refuses the amounts of CLISITEF_RECUSA) or the Gerenciador Padrão stand-in that .ci/run
+    /// starts on /tmp/tefgp (refusing R$ 13,13). TEF is a licensed switch: the licence stand-in
+    /// refuses, so each test sets it in its own process as a licensed store's licence answer would.
+    /// </summary>
+    [Collection("Banco")]
+    public class TefCaixaTests : IDisposable
+    {
+        const string CARTAO = "4111111111111111";
+
+        /// <summary>
+        /// Register 7 on the PDF queue with the TEF settings as the back office's Parâmetros saves
+        /// them (code 90: SiTef address, store, supervisor code, Gerenciador Padrão and its folder),
+        /// Crédito and Débito flagged as SiTef functions 3 and 2, the licence's TEF right set, and
+        /// the register opened with the prompts joined to frmTEFIterativo as frmPDV joins them.
+        /// </summary>
+        internal static ControlerCaixa CaixaComTef(bool gerenciadorPadrao, Observador obs)
+        {
+            configDAO.gravaConfigSistema(90, config.getParamToSave("127.0.0.1", "00000001", "1234", gerenciadorPadrao, "/tmp/tefgp"));
+            clsAcessoDados.executar("update moeda set sitef_funcao = '3' where cod_moeda = 2");
+            clsAcessoDados.executar("update moeda set sitef_funcao = '2' where cod_moeda = 3");
+            VendaCaixaTests.CaixaNaFilaPDF();
+            Configuracao.adminUser.tef = true;
+            var caixa = CaixaTests.AbreCaixa(7, obs);
+            Assert.True(caixa.getTEF());
+            JanelaTefNestaThread();
+            caixa.setSiTEF_EventHandler_Iterativo(frmTEFIterativo.getEventHandler());
+            return caixa;
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("CLISITEF_RECUSA", null);
+            clsAcessoDados.executar("update moeda set sitef_funcao = '' where cod_moeda in (2, 3)");
+            clsAcessoDados.executar("delete from parametros where cod_param = 90 or (numero = 7 and cod_param = 7) or (numero = 1 and cod_param = 3)");
+            clsAcessoDados.executar("delete from maquinas where numero = 7");
+            Configuracao.Carregar();
+        }
+
+        /// <summary>
+        /// The TEF window of the programs lives on their one UI thread; xunit may run each test on
+        /// another thread, so the test's own thread gets a fresh window (with its handle) first.
+        /// </summary>
+        internal static void JanelaTefNestaThread()
+        {
+            var form = (Form)Activator.CreateInstance(typeof(frmTEFIterativo), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { false }, null);
+            var handle = form.Handle;
+            typeof(frmTEFIterativo).GetField("objForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, form);
+        }
+
+        /// <summary>
+        /// Answers the questions of the TEF window in turn, as the operator does: a menu option by
+        /// its number, a typed value with Ok.
+        /// </summary>
+        internal static void Responder(params string[] respostas)
+        {
+            Janela.Responder<frmTEFIterativo>(respostas.Select(r => (Action<frmTEFIterativo>)(f =>
+            {
+                var menu = Janela.Controle<FlowLayoutPanel>(f);
+                if (menu.Visible)
+                {
+                    ((Button)menu.Controls.Cast<Control>().First(b => (string)((ButtonPDV)b).Valor == r)).PerformClick();
+                    return;
+                }
+                Janela.Controle<TextBox>(f).Text = r;
+                Janela.Clicar(f, "Ok");
+            })).ToArray());
+        }
+
+        static moeda Credito()
+        {
+            return caixaDAO.getMoedasAtivas().Single(m => m.Cod_moeda == 2);
+        }
+
+        static string Diario()
+        {
+            return File.Exists("CliSiTef.log") ? File.ReadAllText("CliSiTef.log") : string.Empty;
+        }
+
+        [Fact]
+        public void Cartao_de_credito_pelo_SiTef_recusado_e_depois_aprovado_confirma_ao_fechar()
+        {
+            var obs = new Observador();
+            var caixa = CaixaComTef(false, obs);
+            CaixaTests.Produto(310, "PIZZA BROTO", 13.13m);
+            CaixaTests.Produto(311, "REFRIGERANTE", 7.00m);
+            pdvDAO.retornaComanda(140, true);
+            caixa.setDigitacao("140");
+            caixa.setDigitacao("310");
+
+            // the host refuses R$ 13,13: no payment and no transaction kept
+            Environment.SetEnvironmentVariable("CLISITEF_RECUSA", "1313");
+            Responder(CARTAO, "1230", "123", "1");
+            caixa.setPagamento(Credito(), string.Empty);
+            Assert.Contains("Negada pelo autorizador", caixa.getErro());
+            Assert.Equal(0m, caixa.getTotalPago());
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 140"));
+            Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from sitef where num_seq_ped = " + nsp)));
+
+            // R$ 20,13 in 3 instalments approved: the transaction is stored pending
+            caixa.setDigitacao("311");
+            Responder(CARTAO, "1230", "123", "2", "3");
+            caixa.setPagamento(Credito(), string.Empty);
+            Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+            Assert.Equal(ControlerPDV.Fase.PagamentoCompleto, caixa.getFaseAtual());
+            var transacao = sitef.retornaSitefList(clsAcessoDados.executar("select s.*, m.* from sitef s left join moeda m on s.cod_moeda = m.cod_moeda where num_seq_ped = " + nsp)).Single();
+            Assert.Equal(20.13m, transacao.Valor);
+            Assert.Equal(0, transacao.Finaliza_sitef_interativo);
+            Assert.Equal("CREDITO PARCELADO 3X", transacao.Descritivo_modalidade);
+            Assert.Matches("^[0-9]{6}$", transacao.Codigo_autorizacao);
+
+            // "Fechar": the transaction confirmed before the sale is saved, the customer's slip
+            // printed and the store's filed
+            DateTime inicio = DateTime.Now.AddSeconds(-1);
+            caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, caixa.getCPFCliente());
+            Assert.Equal(1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where id = " + transacao.Id)));
+            Assert.Contains("CONFIRMADA nsu=" + transacao.Nsu_host, Diario());
+            Assert.Equal(20.13m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where num_seq_ped = " + nsp)));
+            string slip = PerifericosTests.ProximoPdf(inicio);
+            Assert.Contains("VIA CLIENTE", slip);
+            Assert.Contains("NSU: " + transacao.Nsu_host, slip);
+            Assert.Contains("20,13", slip);
+            Assert.True(Directory.GetFiles("TEF", "nsp " + nsp + " - nsu host " + transacao.Nsu_host + ".txt", SearchOption.AllDirectories).Any());
+        }
+
+        [Fact]
+        public void Pagamento_cancelado_antes_de_fechar_desfaz_a_transacao()
+        {
+            var obs = new Observador();
+            var caixa = CaixaComTef(false, obs);
+            CaixaTests.Produto(312, "CAFE", 5.50m);
+            pdvDAO.retornaComanda(141, true);
+            caixa.setDigitacao("141");
+            caixa.setDigitacao("312");
+            Responder("5555555555554444", "0131", "321", "1");
+            caixa.setPagamento(Credito(), string.Empty);
+            var pagamento = caixa.getItens().OfType<movimento_moeda>().Single(m => m.ObjMoeda.Cod_moeda == 2);
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 141"));
+            string nsu = Banco.Valor("select nsu_host from sitef where num_seq_ped = " + nsp).ToString();
+
+            // Deletar on the card payment, the undo confirmed: the host undoes it, the row is
+            // marked undone and the payment leaves the tab
+            caixa.setDeletaItem(pagamento);
+            Assert.Contains("DESFEITA nsu=" + nsu, Diario());
+            Assert.Equal(-1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where num_seq_ped = " + nsp)));
+            Assert.Contains(ControllerSiTef.MSG_ESTORNO, obs.mensagens);
+            Assert.Equal(0m, caixa.getTotalPago());
+        }
+
+        [Fact]
+        public void TEF_Gerencial_abre_o_menu_administrativo()
+        {
+            var obs = new Observador();
+            var caixa = CaixaComTef(false, obs);
+            List<string> opcoes = null;
+            Janela.Responder<frmTEFIterativo>(f =>
+            {
+                opcoes = Janela.Controle<FlowLayoutPanel>(f).Controls.Cast<Control>().Select(b => b.Text).ToList();
+                ((Button)Janela.Controle<FlowLayoutPanel>(f).Controls[0]).PerformClick();
+            });
+            DateTime inicio = DateTime.Now.AddSeconds(-1);
+            caixa.setSiTEF_Gerencial();
+            Assert.Contains("Teste de comunicação", opcoes);
+            Assert.Contains("Cancelamento de transação", opcoes);
+            Assert.Contains("TESTE DE COMUNICACAO", PerifericosTests.ProximoPdf(inicio));
+        }
+
+        [Fact]
+        public void Cartao_pelo_Gerenciador_Padrao_recusado_e_depois_aprovado_confirma_ao_fechar()
+        {
+            var obs = new Observador();
+            var caixa = CaixaComTef(true, obs);
+            CaixaTests.Produto(313, "SANDUICHE", 13.13m);
+            CaixaTests.Produto(314, "SUCO", 6.00m);
+            pdvDAO.retornaComanda(142, true);
+            caixa.setDigitacao("142");
+            caixa.setDigitacao("313");
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 142"));
+
+            // refused by the manager: kept as not finished, and no payment
+            caixa.setPagamento(Credito(), string.Empty);
+            Assert.Contains("TRANSACAO NEGADA", caixa.getErro());
+            Assert.Equal(0m, caixa.getTotalPago());
+            Assert.Equal(-1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where num_seq_ped = " + nsp)));
+
+            caixa.setDigitacao("314");
+            caixa.setPagamento(Credito(), string.Empty);
+            Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+            Assert.Equal(ControlerPDV.Fase.PagamentoCompleto, caixa.getFaseAtual());
+            string finalizacao = Banco.Valor("select nsu_host from sitef where num_seq_ped = " + nsp + " and finaliza_sitef_interativo = 0").ToString();
+
+            DateTime inicio = DateTime.Now.AddSeconds(-1);
+            caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, caixa.getCPFCliente());
+            Assert.Equal(1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where nsu_host = '" + finalizacao + "'")));
+            Assert.Contains("CONFIRMADA", File.ReadAllLines("/tmp/tefgp/gerenciador.log").Last(l => l.Contains("finalizacao=" + finalizacao)));
+            string slip = PerifericosTests.ProximoPdf(inicio);
+            Assert.Contains("VIA CLIENTE", slip);
+            Assert.Contains("19,13", slip);
+        }
+    }
+}
