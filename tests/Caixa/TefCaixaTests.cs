@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using AcessoBD;
 using BLL;
@@ -46,8 +48,27 @@ namespace Tests.Caixa
             return caixa;
         }
 
+        /// <summary>
+        /// The slips, drawer and receipts these tests print leave the queue before the next test
+        /// looks for its own PDF (a PDF of the last second counts as the next one's).
+        /// </summary>
+        internal static void AguardaFilaPdf()
+        {
+            for (int i = 0; i < 50; i++)
+            {
+                var p = Process.Start(new ProcessStartInfo("lpstat", "-o") { UseShellExecute = false, RedirectStandardOutput = true });
+                string fila = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                if (fila.Trim().Length == 0)
+                    break;
+                Thread.Sleep(200);
+            }
+            Thread.Sleep(1500);
+        }
+
         public void Dispose()
         {
+            AguardaFilaPdf();
             Environment.SetEnvironmentVariable("CLISITEF_RECUSA", null);
             clsAcessoDados.executar("update moeda set sitef_funcao = '' where cod_moeda in (2, 3)");
             clsAcessoDados.executar("delete from parametros where cod_param = 90 or (numero = 7 and cod_param = 7) or (numero = 1 and cod_param = 3)");
@@ -102,8 +123,8 @@ namespace Tests.Caixa
             var caixa = CaixaComTef(false, obs);
             CaixaTests.Produto(310, "PIZZA BROTO", 13.13m);
             CaixaTests.Produto(311, "REFRIGERANTE", 7.00m);
-            pdvDAO.retornaComanda(140, true);
-            caixa.setDigitacao("140");
+            pdvDAO.retornaComanda(160, true);
+            caixa.setDigitacao("160");
             caixa.setDigitacao("310");
 
             // the host refuses R$ 13,13: no payment and no transaction kept
@@ -112,7 +133,7 @@ namespace Tests.Caixa
             caixa.setPagamento(Credito(), string.Empty);
             Assert.Contains("Negada pelo autorizador", caixa.getErro());
             Assert.Equal(0m, caixa.getTotalPago());
-            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 140"));
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 160"));
             Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from sitef where num_seq_ped = " + nsp)));
 
             // R$ 20,13 in 3 instalments approved: the transaction is stored pending
@@ -147,13 +168,13 @@ namespace Tests.Caixa
             var obs = new Observador();
             var caixa = CaixaComTef(false, obs);
             CaixaTests.Produto(312, "CAFE", 5.50m);
-            pdvDAO.retornaComanda(141, true);
-            caixa.setDigitacao("141");
+            pdvDAO.retornaComanda(161, true);
+            caixa.setDigitacao("161");
             caixa.setDigitacao("312");
             Responder("5555555555554444", "0131", "321", "1");
             caixa.setPagamento(Credito(), string.Empty);
             var pagamento = caixa.getItens().OfType<movimento_moeda>().Single(m => m.ObjMoeda.Cod_moeda == 2);
-            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 141"));
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 161"));
             string nsu = Banco.Valor("select nsu_host from sitef where num_seq_ped = " + nsp).ToString();
 
             // Deletar on the card payment, the undo confirmed: the host undoes it, the row is
@@ -190,10 +211,10 @@ namespace Tests.Caixa
             var caixa = CaixaComTef(true, obs);
             CaixaTests.Produto(313, "SANDUICHE", 13.13m);
             CaixaTests.Produto(314, "SUCO", 6.00m);
-            pdvDAO.retornaComanda(142, true);
-            caixa.setDigitacao("142");
+            pdvDAO.retornaComanda(162, true);
+            caixa.setDigitacao("162");
             caixa.setDigitacao("313");
-            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 142"));
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 162"));
 
             // refused by the manager: kept as not finished, and no payment
             caixa.setPagamento(Credito(), string.Empty);

@@ -21,6 +21,7 @@ namespace Tests.Toten
     {
         public void Dispose()
         {
+            TefCaixaTests.AguardaFilaPdf();
             Configuracao.cmd_cx = 0;
             clsAcessoDados.executar("update moeda set sitef_funcao = '' where cod_moeda in (2, 3)");
             clsAcessoDados.executar("delete from parametros where cod_param = 90");
