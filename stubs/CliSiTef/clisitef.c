@@ -1,13 +1,14 @@
 /*
  * Stand-in for CliSiTef (CliSiTef32I.dll), the card payment client that talks to the SiTef
  * server; NOT the real library. A payment host is not rebuilt here: this plain shared library
- * (libclisitef.so, mapped by the <dllmap> of the programs' and the tests' .config) has only the
+ * (libclisitef.so, mapped by the <dllmap> of CTRL.dll.config, the assembly that imports it) has only the
  * functions CTRL.CliSiTef calls and leads the interactive loop as ControllerSiTef reads it:
  * it asks for the card's data (commands 21 menu, 30 typed value, 34 amount), then approves with
  * the fields the code stores (NSU, authorisation code, modality, the customer's and the store's
  * receipt texts, field 1 last) or refuses an amount listed in the environment variable
  * CLISITEF_RECUSA (amounts in cents, e.g. "1313 2500"). Function 110 is the administrative menu
- * (communication test, reprint of the last receipt, cancellation of a confirmed payment).
+ * (communication test, reprint of the last receipt, cancellation of a confirmed payment), 111
+ * the communication test alone.
  * Each confirmation or undo sent by FinalizaFuncaoSiTefInterativo is written to the journal
  * CliSiTef.log in the working folder, where the next NSU and the cancellations are looked up.
  * build: cc -shared -fPIC -O2 -o libclisitef.so clisitef.c
@@ -287,8 +288,8 @@ static int pagamento(const char *r)
             return pergunta(30, 512, 13, 19, "Cartão inválido. Digite o número do cartão");
         snprintf(t.cartao, sizeof t.cartao, "%s", r);
         if (t.tipo == 2) {
-            t.etapa = 8;
-            return mensagem("Senha digitada no pinpad");
+            t.etapa = 30;
+            return pergunta(21, 0, 0, 0, "1:A Vista;");
         }
         t.etapa = 4;
         return pergunta(30, 513, 4, 4, "Data de vencimento (MMAA)");
@@ -319,6 +320,11 @@ static int pagamento(const char *r)
             return pergunta(30, 505, 1, 2, "De 2 a 12 parcelas. Número de parcelas");
         t.etapa = 8;
         return mensagem("Crédito parcelado");
+    case 30:
+        if (strcmp(r, "1"))
+            return pergunta(21, 0, 0, 0, "1:A Vista;");
+        t.etapa = 8;
+        return mensagem("Senha digitada no pinpad");
     case 8:
         t.etapa = 9;
         return mensagem("Aguarde, transação em andamento...");
@@ -409,12 +415,12 @@ int IniciaFuncaoSiTefInterativo(int Funcao, const char *Valor, const char *Cupom
 {
     if (!configurado)
         return -1;
-    if (Funcao != 0 && Funcao != 2 && Funcao != 3 && Funcao != 110)
+    if (Funcao != 0 && Funcao != 2 && Funcao != 3 && Funcao != 110 && Funcao != 111)
         return -3;
     if (CupomFiscal == NULL || DataFiscal == NULL || HoraFiscal == NULL)
         return -10;
     memset(&t, 0, sizeof t);
-    t.operacao = Funcao == 110 ? ADMINISTRATIVO : PAGAMENTO;
+    t.operacao = Funcao >= 110 ? ADMINISTRATIVO : PAGAMENTO;
     t.funcao = Funcao;
     snprintf(t.cupom, sizeof t.cupom, "%s", CupomFiscal);
     /* the amount as the till writes it, "12,34" or "12.34" */
@@ -450,6 +456,11 @@ int ContinuaFuncaoSiTefInterativo(int *Comando, int *TipoCampo, short *TamMinimo
         snprintf(resposta, sizeof resposta, "%.*s", (int)n, Buffer);
     }
     memset(Buffer, 0, TamBuffer);
+    /* function 111 is the communication test without the menu */
+    if (t.funcao == 111 && t.etapa == 0) {
+        t.etapa = 1;
+        return administrativo("1");
+    }
     return t.operacao == PAGAMENTO ? pagamento(resposta) : administrativo(resposta);
 }
 

@@ -49,7 +49,7 @@ namespace Tests.Toten
             totem.setDigitacao("7891000100127");
 
             // Débito: the card typed on the TEF window, the password on the pinpad
-            TefCaixaTests.Responder("4111111111111111");
+            TefCaixaTests.Responder("4111111111111111", "1");
             obs.fases.Clear();
             totem.setCPF(null);
             totem.setPagamentoTotem(totem.getMoedaDebito());
