@@ -34,7 +34,7 @@ namespace Tests.Caixa
         /// Crédito and Débito flagged as SiTef functions 3 and 2, the licence's TEF right set, and
         /// the register opened with the prompts joined to frmTEFIterativo as frmPDV joins them.
         /// </summary>
-        internal static ControlerCaixa CaixaComTef(bool gerenciadorPadrao, Observador obs)
+        static ControlerCaixa CaixaComTef(bool gerenciadorPadrao, Observador obs)
         {
             configDAO.gravaConfigSistema(90, config.getParamToSave("127.0.0.1", "00000001", "1234", gerenciadorPadrao, "/tmp/tefgp"));
             clsAcessoDados.executar("update moeda set sitef_funcao = '3' where cod_moeda = 2");
