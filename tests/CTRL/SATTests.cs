@@ -51,12 +51,12 @@ namespace Tests.CTRL
             {
                 VendaCaixaTests.CaixaNaFilaPDF();
                 Parametros(true, false, ATIVACAO, "");
-                CaixaTests.Produto(310, "CAFE EXPRESSO", 6.00m);
+                CaixaTests.Produto(340, "CAFE EXPRESSO", 6.00m);
                 pdvDAO.retornaComanda(171, true);
                 var obs = new Observador();
                 var caixa = CaixaTests.AbreCaixa(7, obs);
                 caixa.setDigitacao("171");
-                caixa.setDigitacao("2*310");
+                caixa.setDigitacao("2*340");
                 int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 171"));
                 caixa.setPagamento(caixa.getMoedaF9(), "2000");
 
@@ -96,11 +96,11 @@ namespace Tests.CTRL
             {
                 VendaCaixaTests.CaixaNaFilaPDF();
                 Parametros(true, false, "87654321", "");
-                CaixaTests.Produto(310, "CAFE EXPRESSO", 6.00m);
+                CaixaTests.Produto(340, "CAFE EXPRESSO", 6.00m);
                 pdvDAO.retornaComanda(172, true);
                 var caixa = CaixaTests.AbreCaixa(7, new Observador());
                 caixa.setDigitacao("172");
-                caixa.setDigitacao("310");
+                caixa.setDigitacao("340");
                 int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 172"));
                 caixa.setPagamento(caixa.getMoedaF9(), "600");
                 caixa.setFinalizaConta(ControlerCaixa.finalizaConta.CupomFiscal, "");

@@ -47,8 +47,8 @@ namespace Tests.Caixa
         {
             pdvDAO.retornaComanda(comanda, true);
             caixa.setDigitacao(comanda.ToString());
-            caixa.setDigitacao("310");
-            caixa.setDigitacao("2*311");
+            caixa.setDigitacao("330");
+            caixa.setDigitacao("2*331");
             Assert.Equal(26.00m, caixa.getTotalConta());
             caixa.setPagamento(caixa.getMoedaF9(), "3000");
             int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = " + comanda));
@@ -91,8 +91,8 @@ namespace Tests.Caixa
         {
             Fiscal.Loja(true);
             Assert.True(Configuracao.nfce);
-            CaixaTests.Produto(310, "AGUA MINERAL", 4.00m);
-            CaixaTests.Produto(311, "SANDUICHE NATURAL", 11.00m);
+            CaixaTests.Produto(330, "AGUA MINERAL", 4.00m);
+            CaixaTests.Produto(331, "SANDUICHE NATURAL", 11.00m);
             var obs = new Observador();
             var caixa = Caixa(obs);
 

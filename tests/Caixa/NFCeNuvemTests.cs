@@ -30,8 +30,8 @@ namespace Tests.Caixa
             Fiscal.Loja(true, true, Fiscal.Certificado("99888777000161"));
             Nuvem.NovaConta(Nuvem.Email("nfce"), "nfce123");
             Assert.True(Configuracao.caixa_nfce_nuvem);
-            CaixaTests.Produto(310, "AGUA MINERAL", 4.00m);
-            CaixaTests.Produto(311, "SANDUICHE NATURAL", 11.00m);
+            CaixaTests.Produto(330, "AGUA MINERAL", 4.00m);
+            CaixaTests.Produto(331, "SANDUICHE NATURAL", 11.00m);
             var obs = new Observador();
             var caixa = NFCeCaixaTests.Caixa(obs);
             Assert.IsType<ControlerNFCeNuvem>(caixa.ObjNFCe);

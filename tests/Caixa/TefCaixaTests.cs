@@ -121,11 +121,11 @@ namespace Tests.Caixa
         {
             var obs = new Observador();
             var caixa = CaixaComTef(false, obs);
-            CaixaTests.Produto(310, "PIZZA BROTO", 13.13m);
-            CaixaTests.Produto(311, "REFRIGERANTE", 7.00m);
+            CaixaTests.Produto(350, "PIZZA BROTO", 13.13m);
+            CaixaTests.Produto(351, "REFRIGERANTE", 7.00m);
             pdvDAO.retornaComanda(160, true);
             caixa.setDigitacao("160");
-            caixa.setDigitacao("310");
+            caixa.setDigitacao("350");
 
             // the host refuses R$ 13,13: no payment and no transaction kept
             Environment.SetEnvironmentVariable("CLISITEF_RECUSA", "1313");
@@ -137,7 +137,7 @@ namespace Tests.Caixa
             Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from sitef where num_seq_ped = " + nsp)));
 
             // R$ 20,13 in 3 instalments approved: the transaction is stored pending
-            caixa.setDigitacao("311");
+            caixa.setDigitacao("351");
             Responder(CARTAO, "1230", "123", "2", "3");
             caixa.setPagamento(Credito(), string.Empty);
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
@@ -167,10 +167,10 @@ namespace Tests.Caixa
         {
             var obs = new Observador();
             var caixa = CaixaComTef(false, obs);
-            CaixaTests.Produto(312, "CAFE", 5.50m);
+            CaixaTests.Produto(352, "CAFE", 5.50m);
             pdvDAO.retornaComanda(161, true);
             caixa.setDigitacao("161");
-            caixa.setDigitacao("312");
+            caixa.setDigitacao("352");
             Responder("5555555555554444", "0131", "321", "1");
             caixa.setPagamento(Credito(), string.Empty);
             var pagamento = caixa.getItens().OfType<movimento_moeda>().Single(m => m.ObjMoeda.Cod_moeda == 2);
@@ -209,11 +209,11 @@ namespace Tests.Caixa
         {
             var obs = new Observador();
             var caixa = CaixaComTef(true, obs);
-            CaixaTests.Produto(313, "SANDUICHE", 13.13m);
-            CaixaTests.Produto(314, "SUCO", 6.00m);
+            CaixaTests.Produto(353, "SANDUICHE", 13.13m);
+            CaixaTests.Produto(354, "SUCO", 6.00m);
             pdvDAO.retornaComanda(162, true);
             caixa.setDigitacao("162");
-            caixa.setDigitacao("313");
+            caixa.setDigitacao("353");
             int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 162"));
 
             // refused by the manager: kept as not finished, and no payment
@@ -222,7 +222,7 @@ namespace Tests.Caixa
             Assert.Equal(0m, caixa.getTotalPago());
             Assert.Equal(-1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where num_seq_ped = " + nsp)));
 
-            caixa.setDigitacao("314");
+            caixa.setDigitacao("354");
             caixa.setPagamento(Credito(), string.Empty);
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
             Assert.Equal(ControlerPDV.Fase.PagamentoCompleto, caixa.getFaseAtual());
