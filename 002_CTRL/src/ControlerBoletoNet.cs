@@ -160,7 +160,7 @@ namespace CTRL
             setSituacao(titulos, titulo.situacaoTitulo.BOLETO_GERADO);
 
             if (!string.IsNullOrEmpty(filePDF))
-                Process.Start(filePDF);
+                CustomControls.Util.Abre(filePDF);
         }
 
         private string salvaPDFCliente(cliente c)

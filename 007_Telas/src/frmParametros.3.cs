@@ -245,7 +245,7 @@ namespace Telas
             ExportToExcel.saveCSV(entregaTaxa, $"{directory}\\3 bairros.csv");
 
             // Opens the export folder so the three CSV files can be picked up.
-            Process.Start(directory);
+            CustomControls.Util.Abre(directory);
         }
 
         private void btnIntegrdorJson_Click(object sender, EventArgs e)

@@ -2054,7 +2054,7 @@ namespace Telas
 
 		private void BtnAbrirPasta_Click(object sender, EventArgs e)
 		{
-			System.Diagnostics.Process.Start(Configuracao.pathData);
+			CustomControls.Util.Abre(Configuracao.pathData);
 		}
 
 		private void btnIntegradorWeltalor_Click(object sender, EventArgs e)

@@ -525,7 +525,7 @@ namespace Telas
 
 		private void btnAbrirPasta_Click(object sender, EventArgs e)
 		{
-			Process.Start(ControlerBoletoNet.getPath());
+			CustomControls.Util.Abre(ControlerBoletoNet.getPath());
 		}
 
 		protected override void Dispose(bool disposing)

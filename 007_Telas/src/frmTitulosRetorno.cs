@@ -151,7 +151,7 @@ namespace Telas
 
         private void btnAbrirPasta_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(ControlerBoletoNet.getPath());
+            CustomControls.Util.Abre(ControlerBoletoNet.getPath());
         }
 
         protected override void Dispose(bool disposing)

@@ -91,7 +91,9 @@ namespace Caixa
             if (!string.IsNullOrEmpty(mm.Pix.qr_data) && pbQRCode.Tag as string != mm.Pix.qr_data)
             {
                 Image anterior = pbQRCode.Image;
-                pbQRCode.Image = Util.getQRCode(mm.Pix.qr_data, pbQRCode.Height);
+                // A 32-bit copy: Mono's double-buffered PictureBox draws no 24-bit image.
+                using (Image qr = Util.getQRCode(mm.Pix.qr_data, pbQRCode.Height))
+                    pbQRCode.Image = new Bitmap(qr);
                 pbQRCode.Tag = mm.Pix.qr_data;
                 if (anterior != null)
                     anterior.Dispose();

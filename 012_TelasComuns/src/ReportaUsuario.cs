@@ -369,9 +369,11 @@ namespace TelasComuns
         private void ajustaTela()
         {
             // Width leaves 186 px for the icon column and margins; height adds 240 px for title
-            // and button bar. A 300x40 message gives 486x280.
-            this.Size = new Size(186 + Math.Max(lblTitulo.Width, lblMensagem.Width), lblMensagem.Height + 240);
-            // Centres the icon vertically above the 85 px bottom bar: (280 - 96 - 85) >> 1 = 49.
+            // and button bar. A 300x40 message gives 486x280, kept to the 504x313 minimum as
+            // Windows does (Mono hands the smaller size to the window manager, whose frame then
+            // cuts the bottom bar).
+            this.Size = new Size(Math.Max(this.MinimumSize.Width, 186 + Math.Max(lblTitulo.Width, lblMensagem.Width)), Math.Max(this.MinimumSize.Height, lblMensagem.Height + 240));
+            // Centres the icon vertically above the 85 px bottom bar: (313 - 96 - 85) >> 1 = 66.
             this.pbImage.Location = new Point(this.pbImage.Location.X, (this.Size.Height - this.pbImage.Height - 85) >> 1);
             this.pbGif.Location = new Point(this.pbGif.Location.X, (this.Size.Height - this.pbGif.Height - 85) >> 1);
 
@@ -483,6 +485,13 @@ namespace TelasComuns
             if ((this.objCommand == null) || (!this.objCommand.get_iCommand_Wait()))
                 this.setWait(false);
 
+            // Mono stacks the buttons' windows under the bottom bar made before them; moving them
+            // now that their windows exist raises them over it.
+            foreach (ButtonPDV item in objListBtn)
+            {
+                item.SendToBack();
+                item.BringToFront();
+            }
             this.CenterToScreen();
         }
 

@@ -14,6 +14,18 @@ namespace CustomControls
     {
         #region Diretorios
 
+        /// <summary>
+        /// Opens a folder or document with the system's program for it. Mono's shell execute finds
+        /// none on Linux, so there the path goes to xdg-open (Debian's xdg-utils).
+        /// </summary>
+        public static void Abre(string caminho)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", "\"" + caminho.Replace('\\', '/') + "\"");
+            else
+                System.Diagnostics.Process.Start(caminho);
+        }
+
         public static void DiretorioCria(string path)
         {
             if (!Directory.Exists(path))
