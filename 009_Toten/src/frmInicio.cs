@@ -170,6 +170,14 @@ namespace Toten
             return;
         }
 
+        protected override void OnActivated(EventArgs e)
+        {
+            base.OnActivated(e);
+            // Back from a message box the scan goes to the box again (Mono gives the focus to no
+            // control).
+            this.textBox.Focus();
+        }
+
         private void textBox_Leave(Object sender, EventArgs e)
         {
             // mantem o focus na caixa para scanar o codigo de barras
@@ -233,7 +241,14 @@ namespace Toten
                         if (this.objFrmTotem.Visible)
                             this.objFrmTotem.AtualizaComanda();
                         else
+                        {
                             this.objFrmTotem.ShowDialog();
+                            // Under Mono the Hide that ends it leaves this screen disabled and
+                            // the scan box without the focus.
+                            this.Enabled = true;
+                            this.Activate();
+                            this.textBox.Focus();
+                        }
 
                         break;
                     }

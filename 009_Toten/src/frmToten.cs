@@ -211,6 +211,9 @@ namespace Toten
             base.OnActivated(e);
             timerCount = TIMER_INITIAL;
             this.objTimer.Enabled = true;
+            // Back from a message box the scan goes to textBox1 again (Mono gives the focus to
+            // no control).
+            textBox1.Focus();
         }
 
         /// <summary>
