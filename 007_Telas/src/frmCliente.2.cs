@@ -498,7 +498,12 @@ namespace Telas
                     if (dadosUsuario)
                     {
                         MessageBoxHelper.ShowAviso("O sistema vai reiniciar.");
+                        // The new copy must find the single-instance lock free, and under Mono the
+                        // exit asked from inside this dialog leaves the process running: the lock
+                        // goes first and the process ends here.
+                        SingleInstance.Stop();
                         Application.Restart();
+                        Environment.Exit(0);
                     }
 
                     // After a PDV save the form closes, but the reset below still runs on it.

@@ -292,7 +292,8 @@ namespace Telas
                 conta_itens ci = parcelaAtual();
                 if (!ci.getNaoPaga())
                     throw new Exception("Parcela já paga!");
-                new frmContaBaixar(objConta, objConta.ObjItens.IndexOf(ci)).ShowDialog();
+                using (frmContaBaixar frm = new frmContaBaixar(objConta, objConta.ObjItens.IndexOf(ci)))
+                    frm.ShowDialog();
                 recarregaParcelas();
             }
             catch (Exception ex)

@@ -369,7 +369,11 @@ namespace Telas
                 return;
             }
             // No lookup is pending, so the shared parameters are cleared and the current list is
-            // reloaded with its selection kept.
+            // reloaded with its selection kept. The closed form is disposed here: left to the
+            // finalizer, Mono disposes it on another thread and the program dies in GDI+. The
+            // filter form stays for the next filter.
+            if (this.objForm != this.objFormFiltro)
+                this.objForm.Dispose();
             Inicializa();
             SelectExecutar(true);
         }
