@@ -36,7 +36,7 @@ namespace Tests.Toten
             clsAcessoDados.executar("update moeda set sitef_funcao = '3' where cod_moeda = 2");
             Configuracao.Carregar();
             Configuracao.adminUser.tef = true;
-            CaixaTests.Produto(7891000100127, "SUCO DE UVA", 6.40m);
+            CaixaTests.Produto(7891000100141, "SUCO DE UVA", 6.40m);
 
             // frmInicio_Load: the kiosk, its TEF prompts joined to frmTEFIterativo, the self-test
             var obs = new ObservadorTotem();
@@ -46,7 +46,7 @@ namespace Tests.Toten
             totem.setSiTEF_EventHandler_Iterativo(frmTEFIterativo.getEventHandler());
             totem.set_iCommand_Execute();
             Assert.True(totem.erroEmpty(), totem.erroEmpty() ? "" : totem.getErro());
-            totem.setDigitacao("7891000100127");
+            totem.setDigitacao("7891000100141");
 
             // Débito: the card typed on the TEF window, the password on the pinpad
             TefCaixaTests.Responder("4111111111111111", "1");
