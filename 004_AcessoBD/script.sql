@@ -1176,9 +1176,10 @@ END$$
 -- ---------------------------------------------------------------------------------------------
 
 -- Next free negative comanda (delivery, integrator and PDV orders without a table): the free
--- negative comanda nearest to zero, else one below the lowest code in use.
+-- negative comanda nearest to zero, else one below the lowest code in use, created here so the
+-- number handed out is a comanda that exists.
 CREATE FUNCTION comanda_negativa() RETURNS INT
-NOT DETERMINISTIC READS SQL DATA
+NOT DETERMINISTIC MODIFIES SQL DATA
 BEGIN
   DECLARE v_cmd INT;
   SET v_cmd = (SELECT MAX(c.cod_cmd) FROM comanda c
@@ -1186,6 +1187,7 @@ BEGIN
                  AND NOT EXISTS (SELECT 1 FROM comanda_moeda m WHERE m.cod_cmd = c.cod_cmd));
   IF v_cmd IS NULL THEN
     SET v_cmd = LEAST(IFNULL((SELECT MIN(c.cod_cmd) FROM comanda c), 0), 0) - 1;
+    INSERT INTO comanda (cod_cmd, stt_cmd) VALUES (v_cmd, 0);
   END IF;
   RETURN v_cmd;
 END$$
@@ -2316,9 +2318,13 @@ INSERT INTO conta_classificacao VALUES (1, 'Geral'), (2, 'Unimed');
 INSERT INTO reserva VALUES (1, 'Cofre Interno');
 
 -- Global settings: 100 = date of the schema (migration scripts dated later are applied),
--- 30 = names of the 4 price tables, 70 = size grid, 92 = days a quote stays valid.
+-- 30 = names of the 4 price tables, 70 = size grid, 92 = days a quote stays valid,
+-- 6 = the PDV group as the Parametros screen saves it for a PC left as it comes (until a PC's
+-- own row is saved): 1 copy of the check (token 32), payments and items up to 10000 (38),
+-- 1 copy of the production slip (42).
 INSERT INTO parametros VALUES
   (NULL, 100, DATE_FORMAT(CURDATE(), '%d/%m/%Y')),
   (NULL, 30, 'Tabela_1 Tabela_2 Tabela_3 Tabela_4'),
   (NULL, 70, 'P|M|G'),
-  (NULL, 92, '7');
+  (NULL, 92, '7'),
+  (NULL, 6, '0 0 0   0 0 0 0 0 0  0  0   0  0 0  0 0 0 0  0 0   0 1 0 0 0   10000 0 0  1 0 0 0  0 0');

@@ -971,7 +971,9 @@ namespace BLL
         {
             foreach (Pix pix in list)
             {
-                if (!pix.isRejected())
+                // A pix already attached to a payment (the movement was loaded with it) is not
+                // attached again.
+                if (!pix.isRejected() && !this.objListMovimentoMoeda.Any(mm => mm.Pix != null && mm.Pix.id == pix.id))
                 {
                     bool encontrou = false;
                     foreach (movimento_moeda mm in this.objListMovimentoMoeda)

@@ -1252,6 +1252,7 @@ namespace CTRL
         }
         public void setRecebimentoCorrentista(int codigoCliente)
         {
+            abreComandaNegativa();
             objMovimento.Cod_tipo_mov = (int)tipo_movimento.tipos.RecebimentoCorrentista;
             faseAtual = Fase.RecebimentoCredito_Vale;
             recebimentoCorrentista = true;
@@ -1260,6 +1261,7 @@ namespace CTRL
         }
         public void setVale(int codigoCliente)
         {
+            abreComandaNegativa();
             objMovimento.Cod_tipo_mov = (int)tipo_movimento.tipos.ValeCorrentista;
             faseAtual = Fase.RecebimentoCredito_Vale;
             vale = true;
@@ -1278,6 +1280,7 @@ namespace CTRL
             {
                 if (objObservador.confirma(string.Format("Confirma a Sangria de R$ {0:0.00}?", valor), ""))
                 {
+                    abreComandaNegativa();
                     objMovimento.Cod_tipo_mov = (int)tipo_movimento.tipos.Sangria;
                     objMovimento.addPagamento(new movimento_moeda(objMoedas[0], valor));
                     gravaMovimento(valor, false);
@@ -1297,6 +1300,7 @@ namespace CTRL
             {
                 if (objObservador.confirma(string.Format("Confirma o Suprimento de R$ {0:0.00}?", valor), ""))
                 {
+                    abreComandaNegativa();
                     objMovimento.Cod_tipo_mov = (int)tipo_movimento.tipos.SuprimentoCaixa;
                     objMovimento.addPagamento(new movimento_moeda(objMoedas[0], valor));
                     gravaMovimento(valor, false);
@@ -1310,13 +1314,18 @@ namespace CTRL
                 inicializaCompleto();
             }
         }
-        public void setPagamentoEntregador(decimal valor, cliente entregador)
+        /// <summary>
+        /// A movement made with no tab open (cash in and out, payments, account receipts) runs on
+        /// a negative tab opened for it.
+        /// </summary>
+        private void abreComandaNegativa()
         {
             if (objComanda == null)
-            {
-                int codComandaNegativa = pdvDAO.comandaNegativa();
-                setComanda(codComandaNegativa, false, null, false, true, null);
-            }
+                setComanda(pdvDAO.comandaNegativa(), false, null, false, true, null);
+        }
+        public void setPagamentoEntregador(decimal valor, cliente entregador)
+        {
+            abreComandaNegativa();
             objMovimento = new movimento(num_abt_cx, "Caixa: " + numeroCaixa);
             objMovimento.ObjPedido = new pedido();
             objMovimento.ObjCliente = entregador;
@@ -1361,6 +1370,7 @@ namespace CTRL
 
         public void setPagamentoFornecedor()
         {
+            abreComandaNegativa();
             objMovimento.Cod_tipo_mov = (int)tipo_movimento.tipos.PagamentoFornecedor;
             pagamentoFornecedor = true;
             faseAtual = Fase.PagamentoFornecedor;
@@ -1384,6 +1394,7 @@ namespace CTRL
 
         public void setRecebimentoCrediario(int codigoCliente)
         {
+            abreComandaNegativa();
             setRecebimentoCrediario();
             carregaCliente(codigoCliente);
             notificar();

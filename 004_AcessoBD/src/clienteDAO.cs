@@ -83,6 +83,16 @@ namespace AcessoBD
         }
 
         /// <summary>
+        /// Pesquisa do PDV pelo nome: os clientes ativos cujo nome contem o texto, ate 8, por nome.
+        /// </summary>
+        public static List<cliente> retornaClientesNome(string nome)
+        {
+            MySqlCommand cmd = new MySqlCommand() { CommandText = "select * from cliente where cliente_cli = 1 and ativo_cli = 1 and nome_cli like ?Nome order by nome_cli limit 8" };
+            cmd.Parameters.AddWithValue("?Nome", "%" + (nome ?? string.Empty).Trim() + "%");
+            return cliente.retornaClientes(clsAcessoDados.executar(cmd));
+        }
+
+        /// <summary>
         /// codigos no formato "(1, 2, 3)".
         /// </summary>
         public static List<cliente> retornaClientes(string codigos)

@@ -663,6 +663,8 @@ namespace Caixa
                 btnMudaPagamentos.Visible = pedidosPagos;
                 btnImprimeTotal.Visible = !pedidosPagos;
             }
+            if (btnOrcamentoResgatar != null)
+                btnOrcamentoResgatar.Text = pedidosPagos && objCaixa.ObjMovimentoPago != null && !objCaixa.getExibeResgatarOrcamentoPedidosPagos() ? "Duplicar Venda" : "Resgatar Orçamento";
             if (btnLugar != null)
                 btnLugar.Text = "Lugar " + objPDV.getLugar();
         }
@@ -840,10 +842,13 @@ namespace Caixa
         {
             cliente objCliente = pdvDAO.retornaCliente(codigo);
             if (objCliente == null)
-            {
                 mensagem("Aviso", "Cliente " + codigo + " não existe!", false);
-                return;
-            }
+            else
+                identificaCliente(objCliente);
+        }
+
+        private void identificaCliente(cliente objCliente)
+        {
             string dados = objCliente.Cod_cli + " - " + objCliente.Nome_cli + "\r\nTel.: " + util.FormataTelefone(objCliente.Tel_cli) +
                            "\r\n" + objCliente.Endereco_cli + ", " + objCliente.Num_end_cli + " - " + objCliente.Bairro_cli;
             if (confirma("Cliente", dados))
@@ -906,7 +911,45 @@ namespace Caixa
                 objPDV.setTab(lstObjItens.SelectedObject);
                 return true;
             }
+            if (keyData == Keys.F7)
+            {
+                identifica();
+                return true;
+            }
             return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        /// <summary>
+        /// F7 on an open tab: its name and number of people (which sells the cover charge), an
+        /// observation on the order, blocking or unblocking it, or the QR code of the local
+        /// authentication printed for it.
+        /// </summary>
+        private void identifica()
+        {
+            comanda objComanda = objPDV.getComandaAtual();
+            if (objComanda == null)
+                return;
+            string texto;
+            switch (pedeOpcao("Identifica", "Nome e pessoas", "Observação", objComanda.Bloqueada ? "Desbloqueia" : "Bloqueia", "QR autenticação local"))
+            {
+                case 0:
+                    if ((texto = pedeTexto("Nome", false)) != null)
+                        objPDV.setIdentificaF7(ControlerPDV.Impressao.NaoImprime, texto, pedeInteiro("Número de pessoas"));
+                    break;
+                case 1:
+                    if ((texto = pedeTexto("Observação", false)) != null)
+                        objPDV.setObservacao(texto);
+                    break;
+                case 2:
+                    objPDV.setIdentificaF7(objComanda.Bloqueada ? ControlerPDV.Impressao.Desbloqueia : ControlerPDV.Impressao.Bloqueia);
+                    break;
+                case 3:
+                    objPDV.setIdentificaF7(ControlerPDV.Impressao.LocalAuth);
+                    break;
+            }
+            carregaItens();
+            atualizaCabecalho();
+            mostraPendencias();
         }
 
         private void lstObjItens_DoubleClick(object sender, EventArgs e)
@@ -1033,12 +1076,59 @@ namespace Caixa
                 objPDV.setJuntaComandaF8(comanda, transferencia);
         }
 
+        /// <summary>
+        /// The customer found by code, CPF / CNPJ, phone or part of the name (chosen from a list
+        /// when several match); one that is not found may be registered there.
+        /// </summary>
         private void btnDelivry_Click(object sender, EventArgs e)
         {
             exibePanelPadrao();
-            int codigo = pedeInteiro("Código do cliente");
-            if (codigo > 0)
-                identificaCliente(codigo);
+            string texto = pedeTexto("Cliente (código, telefone ou nome)", false, false);
+            if (string.IsNullOrEmpty(texto))
+                return;
+            cliente objCliente = clienteDAO.selectCliente(texto);
+            if (objCliente == null && texto.Any(char.IsLetter))
+            {
+                List<cliente> clientes = clienteDAO.retornaClientesNome(texto);
+                int i = clientes.Count > 1 ? pedeOpcao("Clientes", clientes.Select(c => c.Nome_cli + "  " + util.FormataTelefone(c.Tel_cli)).ToArray()) : clientes.Count - 1;
+                if (clientes.Count > 1 && i < 0)
+                    return;
+                objCliente = i < 0 ? null : clientes[i];
+            }
+            if (objCliente == null && confirma("Cliente", "Cliente \"" + texto + "\" não encontrado. Cadastrar?"))
+                objCliente = cadastraCliente(texto);
+            if (objCliente != null)
+                identificaCliente(objCliente);
+        }
+
+        /// <summary>
+        /// A new customer with the name or phone typed, the other one asked, and the delivery
+        /// address in the store's town. Null when given up or not valid.
+        /// </summary>
+        private cliente cadastraCliente(string texto)
+        {
+            bool nome = texto.Any(char.IsLetter);
+            cliente objCliente = new cliente
+            {
+                Cod_cli = Convert.ToInt32(clienteDAO.proximoCodigo()),
+                Nome_cli = nome ? texto : pedeTexto("Nome", false, false),
+                Tel_cli = nome ? pedeTexto("Telefone", true) : texto,
+                Endereco_cli = pedeTexto("Endereço", false),
+                Num_end_cli = pedeTexto("Número", false),
+                Bairro_cli = pedeTexto("Bairro", false),
+                Cidade_cli = Configuracao.objUser.Cidade_cli,
+                Estado_cli = Configuracao.objUser.Estado_cli,
+                Cod_municipio_cli = Configuracao.objUser.Cod_municipio_cli,
+                Ativo_cli = true,
+                Cliente_cli = true
+            };
+            if (!objCliente.Valida())
+            {
+                mensagem("Cliente", objCliente.getMensagemCadastroInvalido(), true);
+                return null;
+            }
+            clienteDAO.Insert(objCliente);
+            return objCliente;
         }
 
         private void btnViagem_Click(object sender, EventArgs e)
@@ -1048,16 +1138,31 @@ namespace Caixa
                 objPDV.setViagem();
         }
 
+        /// <summary>
+        /// Asks the number of the quote to sell. In the paid sales it re-opens the movement shown
+        /// instead: a quote as a tab to sell, a sale duplicated into a new tab.
+        /// </summary>
         private void btnOrcamentoResgatar_Click(object sender, EventArgs e)
         {
             exibePanelPadrao();
+            movimento objMovimento = isCaixa() && objCaixa.getPedidosPagos() ? objCaixa.ObjMovimentoPago : null;
+            if (objMovimento != null && objCaixa.getExibeResgatarOrcamentoPedidosPagos())
+                objCaixa.setResgatarOrcamentoPedidosPagos();
+            else if (objMovimento != null)
+            {
+                objPDV.setInicializa();
+                objPDV.setDuplicarMovimento(objMovimento.Cod_mov, objMovimento.ObjCliente);
+            }
+            if (objMovimento != null)
+                return;
             int codigo = pedeInteiro("Nº do orçamento");
             if (codigo > 0)
                 objPDV.setResgatarOrcamento(codigo);
         }
 
         /// <summary>
-        /// The bill split in that many ways: the check is printed divided and each share shown.
+        /// The bill split in that many ways: the check is printed divided and each share shown
+        /// (the number of people, with its cover charge, is given by the identification, F7).
         /// </summary>
         private void btnDivideConta_Click(object sender, EventArgs e)
         {
@@ -1069,7 +1174,7 @@ namespace Caixa
                 f.ShowDialog();
                 if (!f.Confirma || f.Numero <= 0)
                     return;
-                objPDV.setIdentificaF7(ControlerPDV.Impressao.ConferenciaDividida, null, f.Numero);
+                objPDV.setIdentificaF7(ControlerPDV.Impressao.ConferenciaDividida);
                 mensagem("Divide conta", f.Numero + " x R$ " + objCaixa.getDivideConta(f.Numero), false);
             }
             carregaItens();
