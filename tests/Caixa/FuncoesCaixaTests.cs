@@ -1,0 +1,223 @@
+using System;
+using System.Linq;
+using AcessoBD;
+using BLL;
+using CTRL;
+using CustomControls;
+using Tests.CTRL;
+using Xunit;
+
+namespace Tests.Caixa
+{
+    /// <summary>
+    /// The cashier's functions as frmPDV calls them: F7 (identification, observation, blocking,
+    /// the local authentication QR), Divide Conta, the paid sales re-opened, the customer found
+    /// or registered, a SmartTEF sale cancelled, and a new database's defaults.
+    /// </summary>
+    [Collection("Banco")]
+    public class FuncoesCaixaTests
+    {
+        static ControlerCaixa ComandaComSuco(int comanda, Observador obs = null)
+        {
+            CaixaTests.Produto(300, "SUCO DE LARANJA", 8.00m);
+            CaixaTests.Produto(311, "COUVERT ARTISTICO", 5.00m);
+            pdvDAO.retornaComanda(comanda, true);
+            var caixa = CaixaTests.AbreCaixa(8, obs ?? new Observador());
+            caixa.setComanda(comanda.ToString());
+            caixa.setDigitacao("2*300");
+            Assert.Equal(16m, caixa.getTotalConta());
+            return caixa;
+        }
+
+        static ControlerCaixa ComandaComCouvert(int comanda)
+        {
+            Configuracao.pdvCodigoCouvert = 311;
+            try { return ComandaComSuco(comanda); }
+            finally { Configuracao.pdvCodigoCouvert = 0; }
+        }
+
+        static int Pago(ControlerCaixa caixa, int comanda)
+        {
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = " + comanda));
+            caixa.setPagamento(caixa.getMoedaF9(), string.Empty);
+            caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, caixa.getCPFCliente());
+            Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+            return Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
+        }
+
+        [Fact]
+        public void F7_nome_e_pessoas_vende_o_couvert()
+        {
+            var caixa = ComandaComCouvert(150);
+            caixa.setIdentificaF7(ControlerPDV.Impressao.NaoImprime, "Ana", 3);
+            Assert.Equal("Ana", Banco.Valor("select identificador_cmd from comanda where cod_cmd = 150"));
+            Assert.Equal(3, Convert.ToInt32(Banco.Valor("select numero_pessoas_cmd from comanda where cod_cmd = 150")));
+            Assert.Equal(3m, caixa.getItens().OfType<item>().Single(i => i.Cod_prod == 311).getQtd());
+            Assert.Equal(31m, caixa.getTotalConta());
+            caixa.setInicializa();
+        }
+
+        [Fact]
+        public void Divide_conta_mantem_as_pessoas_da_identificacao()
+        {
+            var caixa = ComandaComCouvert(151);
+            caixa.setIdentificaF7(ControlerPDV.Impressao.NaoImprime, "Mesa", 2);
+            Assert.Equal(26m, caixa.getTotalConta());
+            // Divide Conta by 4: the divided check, with people and cover charge as identified.
+            caixa.setIdentificaF7(ControlerPDV.Impressao.ConferenciaDividida);
+            Assert.Equal(2, caixa.getComandaNPessoas());
+            Assert.Equal(26m, caixa.getTotalConta());
+            Assert.Equal((26m / 4).ToString("0.00"), caixa.getDivideConta(4));
+            caixa.setInicializa();
+        }
+
+        [Fact]
+        public void F7_observacao_do_pedido()
+        {
+            var caixa = ComandaComSuco(152);
+            caixa.setObservacao("sem gelo");
+            Assert.Equal("sem gelo", Banco.Valor("select p.observacao from comanda c join pedido p on p.num_seq_ped = c.num_seq_ped where c.cod_cmd = 152"));
+            caixa.setInicializa();
+        }
+
+        [Fact]
+        public void F7_bloqueia_e_desbloqueia_a_comanda()
+        {
+            var caixa = ComandaComSuco(153);
+            caixa.setIdentificaF7(ControlerPDV.Impressao.Bloqueia);
+            Assert.Equal(1, Convert.ToInt32(Banco.Valor("select bloqueada from comanda where cod_cmd = 153")));
+            caixa.setIdentificaF7(ControlerPDV.Impressao.Desbloqueia);
+            Assert.Equal(0, Convert.ToInt32(Banco.Valor("select bloqueada from comanda where cod_cmd = 153")));
+            caixa.setInicializa();
+        }
+
+        [Fact]
+        public void F7_QR_da_autenticacao_local_impresso()
+        {
+            string email = Nuvem.Email("qr");
+            Nuvem.Admin("admin/contas", new { email, senha = "s", loja = new { nome_fantasia = "LOJA QR", appDeliveryUri = "http://127.0.0.1/cardapio" } });
+            Configuracao.nuvemEmail = email;
+            Configuracao.nuvemSenha = "s";
+            Configuracao.nuvemDados = null;
+            Tests.Perifericos.PerifericosTests.ConfiguraImpressora();
+            try
+            {
+                var obs = new Observador();
+                var caixa = ComandaComSuco(154, obs);
+                DateTime inicio = DateTime.Now.AddSeconds(-1);
+                caixa.setIdentificaF7(ControlerPDV.Impressao.LocalAuth);
+                string texto = Tests.Perifericos.PerifericosTests.ProximoPdf(inicio);
+                Assert.True(texto != null, string.Join("; ", obs.mensagens) + caixa.getMensagem());
+                Assert.Contains("MESA 154", texto);
+                caixa.setInicializa();
+            }
+            finally
+            {
+                Configuracao.caixa_impressora_cupom = false;
+                Configuracao.nuvemEmail = Configuracao.nuvemSenha = string.Empty;
+                Configuracao.nuvemDados = null;
+            }
+        }
+
+        [Fact]
+        public void Pedidos_pagos_venda_duplicada()
+        {
+            var caixa = ComandaComSuco(155);
+            int mov = Pago(caixa, 155);
+            caixa.setPedidosPagos(2, mov);
+            Assert.False(caixa.getExibeResgatarOrcamentoPedidosPagos());
+            movimento pago = caixa.ObjMovimentoPago;
+            caixa.setInicializa();
+            caixa.setDuplicarMovimento(pago.Cod_mov, pago.ObjCliente);
+            Assert.True(caixa.getComandaAtual().Cod_cmd < 0);
+            Assert.Equal(16m, caixa.getTotalConta());
+            Assert.Equal("Duplicado", Banco.Valor("select identificador_cmd from comanda where cod_cmd = " + caixa.getComandaAtual().Cod_cmd));
+            caixa.setInicializa();
+        }
+
+        [Fact]
+        public void Pedidos_pagos_orcamento_resgatado()
+        {
+            var caixa = ComandaComSuco(156);
+            comanda c = caixa.getComandaAtual();
+            caixa.setInicializa();
+            movimento orcamento = caixaDAO.gravaOrcamentoPDV(c, 0);
+            caixa.setPedidosPagos(2, orcamento.Cod_mov);
+            Assert.True(caixa.getExibeResgatarOrcamentoPedidosPagos());
+            caixa.setResgatarOrcamentoPedidosPagos();
+            Assert.NotNull(caixa.getComandaAtual());
+            Assert.Equal(16m, caixa.getTotalConta());
+            caixa.setInicializa();
+        }
+
+        [Fact]
+        public void Cliente_do_delivery_por_telefone_nome_ou_novo()
+        {
+            Configuracao.pdvDelivery = true;
+            Configuracao.soma_codigo_cliente = 5000;
+            try
+            {
+                // A new one as frmPDV registers it, then found by phone and by part of the name.
+                var novo = new cliente { Cod_cli = Convert.ToInt32(clienteDAO.proximoCodigo()), Nome_cli = "ZULMIRA DO DELIVERY", Tel_cli = "12977771234", Endereco_cli = "Rua B", Num_end_cli = "22", Bairro_cli = "Centro", Ativo_cli = true, Cliente_cli = true };
+                Assert.True(novo.Valida(), novo.getMensagemCadastroInvalido());
+                clienteDAO.Insert(novo);
+                Assert.Equal(novo.Cod_cli, clienteDAO.selectCliente("(12) 97777-1234").Cod_cli);
+                Assert.Equal(novo.Cod_cli, clienteDAO.retornaClientesNome("zulmira do").Single().Cod_cli);
+
+                var caixa = CaixaTests.AbreCaixa(8, new Observador());
+                caixa.setCliente(clienteDAO.retornaClientesNome("zulmira do")[0]);
+                Assert.Equal(5000 + novo.Cod_cli, caixa.getComandaAtual().Cod_cmd);
+                Assert.Equal(novo.Cod_cli, caixa.getCliente().Cod_cli);
+                caixa.setInicializa();
+            }
+            finally
+            {
+                Configuracao.pdvDelivery = false;
+                Configuracao.soma_codigo_cliente = 0;
+            }
+        }
+
+        /// <summary>
+        /// Cancelling a sale paid partly by SmartTEF: Pedidos Pagos loads it with its SmartTEF
+        /// record attached, and the cancellation hands it to the SmartTEF controller again
+        /// (ControlerPagamento.setMovimento → setPixList), which must not add a second line. (The
+        /// controller itself is not started here: its status loop never ends and would keep the
+        /// test runner from exiting.)
+        /// </summary>
+        [Fact]
+        public void Cancelamento_com_SmartTEF_devolve_uma_vez()
+        {
+            clsAcessoDados.executar("insert into moeda values (null, 'SMART TEF', '03', 0, 'SmartTEF', NULL, 0)");
+            int smart = Convert.ToInt32(Banco.Valor("select max(cod_moeda) from moeda"));
+            var caixa = ComandaComSuco(157);
+            caixa.setPagamento(caixa.getMoedaF9(), "1000");
+            int mov = Pago(caixa, 157);
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from movimento where cod_mov = " + mov));
+            // The 6,00 were taken by SmartTEF: its payment line and record.
+            clsAcessoDados.executar("update movimento_moeda set cod_moeda = " + smart + " where cod_mov = " + mov + " and valor = 6");
+            clsAcessoDados.executar("insert into movimento_pix values (null, " + smart + ", " + nsp + ", 0, '', '', 6, null)");
+
+            caixa.setPedidosPagos(2, mov);
+            movimento pago = caixa.ObjMovimentoPago;
+            Assert.Equal(2, pago.ObjListMovimentoMoeda.Count);
+            pago.setPixList(caixaDAO.PixList(nsp));
+            Assert.Equal(2, pago.ObjListMovimentoMoeda.Count);
+            Assert.Equal(16m, pago.getPagamentosDevolucao(null).Sum(mm => mm.Valor));
+        }
+
+        [Fact]
+        public void Banco_novo_vende_com_os_padroes()
+        {
+            var caixa = ComandaComSuco(158);
+            // The settings as a new database gives them (no PDV row saved for this PC).
+            Configuracao.Carregar();
+            Assert.Equal(1, Configuracao.pdvNumeroViasCControle);
+            Assert.Equal(1, Configuracao.pdvNumeroViasProducao);
+            caixa.setPagamento(caixa.getMoedaF9(), "5000");
+            Assert.Equal(50m, caixa.getTotalPago());
+            Assert.Equal(ControlerPDV.Fase.PagamentoCompleto, caixa.getFaseAtual());
+            caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, caixa.getCPFCliente());
+            Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+        }
+    }
+}

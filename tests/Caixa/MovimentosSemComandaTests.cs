@@ -1,0 +1,122 @@
+using System;
+using System.Linq;
+using AcessoBD;
+using BLL;
+using CTRL;
+using Tests.CTRL;
+using Xunit;
+
+namespace Tests.Caixa
+{
+    /// <summary>
+    /// The Movimentos pad with no tab open (frmPDV.movimentoCaixa and the Entregador key): each
+    /// movement runs on a negative tab opened for it and is saved.
+    /// </summary>
+    [Collection("Banco")]
+    public class MovimentosSemComandaTests
+    {
+        static ControlerCaixa CaixaSemComanda()
+        {
+            var caixa = CaixaTests.AbreCaixa(8, new Observador());
+            Assert.Null(caixa.getComandaAtual());
+            return caixa;
+        }
+
+        static int Movimento(int tipo)
+        {
+            return Convert.ToInt32(Banco.Valor("select max(cod_mov) from movimento where cod_tipo_mov = " + tipo));
+        }
+
+        static decimal Decimal(string sql)
+        {
+            return Convert.ToDecimal(Banco.Valor(sql));
+        }
+
+        static void Finaliza(ControlerCaixa caixa, string valor)
+        {
+            caixa.setPagamento(caixa.getMoedaF9(), valor);
+            caixa.setFinalizaConta(ControlerCaixa.finalizaConta.CupomNaoFiscal, caixa.getCPFCliente());
+            Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+            Assert.Null(caixa.getComandaAtual());
+        }
+
+        static cliente Correntista(string nome)
+        {
+            var c = new cliente { Nome_cli = nome, Cliente_cli = true, Ativo_cli = true, Limite_cred_cli = 500 };
+            clienteDAO.Insert(c);
+            return c;
+        }
+
+        [Fact]
+        public void Sangria()
+        {
+            var caixa = CaixaSemComanda();
+            caixa.setSangria(25m);
+            Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+            int mov = Movimento(7);
+            Assert.Equal(-25m, Decimal("select valor_movimento from movimento where cod_mov = " + mov));
+            Assert.Equal(-25m, Decimal("select valor from movimento_moeda where cod_mov = " + mov));
+            Assert.Null(caixa.getComandaAtual());
+        }
+
+        [Fact]
+        public void Pagamento_de_fornecedor_pela_classificacao()
+        {
+            var caixa = CaixaSemComanda();
+            caixa.setPagamentoFornecedor();
+            Assert.Equal(ControlerPDV.Fase.PagamentoFornecedor, caixa.getFaseAtual());
+            caixa.setClassificacaoConta(0, "Gas");
+            Finaliza(caixa, "3000");
+            int mov = Movimento(8);
+            Assert.Equal("Geral Gas", Banco.Valor("select desc_mov from movimento where cod_mov = " + mov));
+            Assert.Equal(-30m, Decimal("select valor_movimento from movimento where cod_mov = " + mov));
+            Assert.Equal(30m, Decimal("select valor_total_conta from conta where desc_conta = 'Geral Gas' order by cod_conta desc limit 1"));
+        }
+
+        [Fact]
+        public void Vale_e_recebimento_do_correntista()
+        {
+            cliente c = Correntista("CORRENTISTA DO VALE");
+            var caixa = CaixaSemComanda();
+            caixa.setVale(c.Cod_cli);
+            Finaliza(caixa, "2000");
+            int vale = Movimento(6);
+            Assert.Equal(-20m, Decimal("select valor1 from movimento where cod_mov = " + vale));
+
+            caixa.setRecebimentoCorrentista(c.Cod_cli);
+            Assert.Equal(20m, caixa.getTotalConta());
+            Finaliza(caixa, "2000");
+            int recebimento = Movimento(3);
+            Assert.Equal(c.Cod_cli, Convert.ToInt32(Banco.Valor("select cod_cli from movimento where cod_mov = " + recebimento)));
+            Assert.Equal(0m, Decimal("select valor1 from movimento where cod_mov = " + recebimento));
+        }
+
+        [Fact]
+        public void Recebimento_de_crediario()
+        {
+            cliente c = Correntista("CLIENTE DO CREDIARIO");
+            var t = new titulo(c.Cod_cli, DateTime.Today.AddDays(10), 35m, "Crediario parcela 1/1", titulo.tipoDocumento.Crediario, 0);
+            tituloDAO.InsereTitulo(t);
+            var caixa = CaixaSemComanda();
+            caixa.setRecebimentoCrediario(c.Cod_cli);
+            // The title chosen in the list (frmPDV: double click → setTab).
+            caixa.setTab(caixa.getItensCliente().OfType<titulo>().Single(x => x.Cod_t == t.Cod_t));
+            Assert.Equal(35m, caixa.getTotalConta());
+            Finaliza(caixa, "3500");
+            int mov = Movimento(12);
+            Assert.Equal(mov, Convert.ToInt32(Banco.Valor("select pagamento_t from titulo where cod_t = " + t.Cod_t)));
+        }
+
+        [Fact]
+        public void Pagamento_do_entregador()
+        {
+            var caixa = CaixaSemComanda();
+            caixa.setPagamentoEntregador(15m, pdvDAO.retornaEntregador(3));
+            Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+            int mov = Movimento(8);
+            Assert.Equal("Entregador Administrador", Banco.Valor("select desc_mov from movimento where cod_mov = " + mov));
+            Assert.Equal(-15m, Decimal("select valor from movimento_moeda where cod_mov = " + mov));
+            Assert.Null(caixa.getComandaAtual());
+        }
+    }
+}
