@@ -1153,11 +1153,12 @@ namespace Caixa
                 objPDV.setInicializa();
                 objPDV.setDuplicarMovimento(objMovimento.Cod_mov, objMovimento.ObjCliente);
             }
-            if (objMovimento != null)
-                return;
-            int codigo = pedeInteiro("Nº do orçamento");
-            if (codigo > 0)
-                objPDV.setResgatarOrcamento(codigo);
+            else
+            {
+                int codigo = pedeInteiro("Nº do orçamento");
+                if (codigo > 0)
+                    objPDV.setResgatarOrcamento(codigo);
+            }
         }
 
         /// <summary>
