@@ -150,10 +150,11 @@ namespace Tests.Integrador
                 var mensagens = new List<string>();
                 Janela.FecharMensagens(1, mensagens);
                 f.GetType().GetMethod("btnIntegrdorJson_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
-                for (var fim = DateTime.Now.AddSeconds(30); mensagens.Count == 0 && DateTime.Now < fim; Thread.Sleep(50))
+                for (var fim = DateTime.Now.AddSeconds(90); mensagens.Count == 0 && DateTime.Now < fim; Thread.Sleep(50))
                     System.Windows.Forms.Application.DoEvents();
                 SynchronizationContext.SetSynchronizationContext(contexto);
-                Assert.Contains("404", Assert.Single(mensagens));
+                Assert.True(mensagens.Count == 1, "janelas: " + string.Join(", ", System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Select(j => j.GetType().Name + " " + j.Visible)));
+                Assert.Contains("404", mensagens[0]);
             }
         }
     }

@@ -29,10 +29,10 @@ namespace Tests.Toten
             PerifericosTests.ConfiguraImpressora();
             clsAcessoDados.executar("update moeda set sitef_funcao = '2' where cod_moeda = 3");
             CaixaTests.Produto(7891000100158, "SUCO DE UVA", 5.17m);
-            Configuracao.num_cx = 10;
-            Configuracao.cmd_cx = 910;
+            Configuracao.num_cx = 11;
+            Configuracao.cmd_cx = 911;
             Configuracao.pdvConfirmaVenda = 10000m;
-            pdvDAO.retornaComanda(910, true);
+            pdvDAO.retornaComanda(911, true);
             var obs = new ObservadorTotem();
             var totem = new ControlerTotem();
             obs.totem = totem;

@@ -40,7 +40,7 @@ namespace Tests.Toten
 
             // frmInicio_Load: the kiosk, its TEF prompts joined to frmTEFIterativo, the self-test
             var obs = new ObservadorTotem();
-            var totem = TotemTests.Totem(10, 910, obs);
+            var totem = TotemTests.Totem(12, 912, obs);
             Assert.True(totem.getTEF());
             TefCaixaTests.JanelaTefNestaThread();
             totem.setSiTEF_EventHandler_Iterativo(frmTEFIterativo.getEventHandler());
@@ -55,7 +55,7 @@ namespace Tests.Toten
             totem.setPagamentoTotem(totem.getMoedaDebito());
             Assert.Contains(ControlerPDV.Fase.PagamentoCompleto, obs.fases);
             Assert.True(totem.totemPodeFinalizar());
-            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 910"));
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 912"));
             Assert.Equal("DEBITO A VISTA", Banco.Valor("select descritivo_modalidade from sitef where num_seq_ped = " + nsp));
 
             // frmInicio.finaliza: the background work confirms the card, prints its slip and saves
