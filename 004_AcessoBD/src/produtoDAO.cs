@@ -626,12 +626,12 @@ namespace AcessoBD
         #region pega Codigo Sequenciado
         public static BLL.embalagem embalagemPadrao()
         {
-            return embalagemDAO.retornaEmbalagem("(select min(cod_emb) from embalagem)");
+            return embalagemDAO.retornaEmbalagem(Convert.ToString(clsAcessoDados.executar("select min(cod_emb) from embalagem").Rows[0][0]));
         }
 
         public static BLL.grupo grupoPadrao()
         {
-            return grupoDAO.retornaGrupo("(select min(id) from grupo)");
+            return grupoDAO.retornaGrupo(Convert.ToString(clsAcessoDados.executar("select min(id) from grupo").Rows[0][0]));
         }
         #endregion
         /*------------------------------------------------------------------------------------------------------------------*/

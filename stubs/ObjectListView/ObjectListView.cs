@@ -23,6 +23,9 @@ namespace BrightIdeasSoftware
         private int rowHeight = -1;
         private bool iniciando;
         private bool selecaoPendente;
+        // Mono's ListView keeps no selection before its handle exists (a list on a tab page not
+        // shown yet): the selected row is kept here and applied once the handle is created.
+        private int selecaoSemJanela = -1;
 
         public ObjectListView()
         {
@@ -191,12 +194,21 @@ namespace BrightIdeasSoftware
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public int SelectedIndex
         {
-            get { return SelectedIndices.Count > 0 ? SelectedIndices[0] : -1; }
+            get { return !IsHandleCreated ? selecaoSemJanela : SelectedIndices.Count > 0 ? SelectedIndices[0] : -1; }
             set
             {
                 // The row that already is the only selection stays selected: nothing changes and
                 // SelectionChanged is not raised (a handler that selects its own row would loop).
                 bool linha = value >= 0 && value < numeroLinhas;
+                if (!IsHandleCreated)
+                {
+                    if (selecaoSemJanela != (linha ? value : -1))
+                    {
+                        selecaoSemJanela = linha ? value : -1;
+                        OnSelectedIndexChanged(EventArgs.Empty);
+                    }
+                    return;
+                }
                 if (SelectedIndices.Count == (linha ? 1 : 0) && (!linha || SelectedIndices[0] == value))
                     return;
                 SelectedIndices.Clear();
@@ -270,6 +282,7 @@ namespace BrightIdeasSoftware
         /// </summary>
         protected void mostraLinhas(IList<object> linhas)
         {
+            selecaoSemJanela = -1;
             if (VirtualMode)
             {
                 linhasVirtuais = new List<object>(linhas);
@@ -536,6 +549,15 @@ namespace BrightIdeasSoftware
         #endregion
 
         #region Seleção
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            int linha = selecaoSemJanela;
+            selecaoSemJanela = -1;
+            if (linha >= 0)
+                SelectedIndex = linha;
+        }
 
         protected override void OnSelectedIndexChanged(EventArgs e)
         {

@@ -34,7 +34,9 @@ namespace CustomControls
         /// <summary>
         /// Selects the item whose text starts with the code followed by a non-alphanumeric
         /// character (or nothing), so "10" picks "10 - ..." and not "101 - ...", and an empty code
-        /// picks an item such as "     - Não tributado". No such item clears the selection.
+        /// picks an item such as "     - Não tributado". No such item leaves the selection as it
+        /// is, so a list that has items always keeps one selected (the forms read SelectedItem in
+        /// their SelectedIndexChanged handlers).
         /// </summary>
         public void setItemSubstring(string codigo)
         {
@@ -49,7 +51,6 @@ namespace CustomControls
                     return;
                 }
             }
-            SelectedIndex = -1;
         }
 
         /// <summary>
