@@ -121,7 +121,8 @@ namespace Telas {
                 // An item already set for automatic registration keeps its draft product, so edits
                 // to its codes are not lost.
                 if (!i.CadastroAutomatico) {
-                    i.ObjProduto = new produto();
+                    // Null turns the line to automatic registration with a blank draft product.
+                    i.ObjProduto = null;
                     i.ObjProduto.setCadastraNFe(i.XProd, (grupo)cbGrupos.ComboBox.SelectedItem,
                         objForn, i.VUnCom, getFiscoPadrao(i));
 
