@@ -2322,3 +2322,7 @@ INSERT INTO parametros VALUES
   (NULL, 30, 'Tabela_1 Tabela_2 Tabela_3 Tabela_4'),
   (NULL, 70, 'P|M|G'),
   (NULL, 92, '7');
+
+-- The country's states (frmEstado edits the ICMS rates of each; the NF-e finds the recipient's by UF).
+INSERT INTO estado (uf) VALUES ('AC'), ('AL'), ('AM'), ('AP'), ('BA'), ('CE'), ('DF'), ('ES'), ('GO'), ('MA'), ('MG'), ('MS'), ('MT'),
+  ('PA'), ('PB'), ('PE'), ('PI'), ('PR'), ('RJ'), ('RN'), ('RO'), ('RR'), ('RS'), ('SC'), ('SE'), ('SP'), ('TO');

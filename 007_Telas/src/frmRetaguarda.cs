@@ -202,6 +202,7 @@ namespace Telas
 
 		private void btnAbrir_Click(object sender, EventArgs e)
 		{
+			this.MontaCondicaoSelecionados();
 			this.AbreAlteracao();
 		}
 
@@ -1554,7 +1555,7 @@ namespace Telas
 				}
 				// A row with an empty id is the grid's placeholder row, so activating it opens a
 				// blank record form instead of an edit form.
-				if (this.dtgrdLista.SelectedRows[0].Cells[0].Value.ToString() == string.Empty)
+				if (Convert.ToString(this.dtgrdLista.SelectedRows[0].Cells[0].Value) == string.Empty)
 				{
 					this.AbreCadastro(null, this.privilegio);
 					return;
@@ -1736,7 +1737,7 @@ namespace Telas
 		private void dtgrdLista_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
 		{
 			// Keeps the value before editing, so CellEndEdit can skip saves that change nothing.
-			this.descricao_anterior = this.dtgrdLista.CurrentCell.Value.ToString();
+			this.descricao_anterior = Convert.ToString(this.dtgrdLista.CurrentCell.Value);
 		}
 
 		private void dtgrdLista_DoubleClick(object sender, EventArgs e)

@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using AcessoBD;
+using CustomControls;
+using Tests.CustomControls;
+using Xunit;
+
+namespace Tests.Telas
+{
+    /// <summary>
+    /// The back office's lists (frmRetaguarda): a section picked in the menu tree, its rows, the
+    /// toolbar and the inline grid.
+    /// </summary>
+    [Collection("Banco")]
+    public class ListasTests
+    {
+        static void Lista(string secao, params Action<global::Telas.frmRetaguarda, DataGridView>[] passos)
+        {
+            // the store's own record complete, so the back office does not ask for it first
+            clsAcessoDados.executar("update cliente set rg_cli = '111111111111', cep_cli = '01001000', cod_municipio_cli = '3550308', endereco_cli = 'RUA A', num_end_cli = '1', bairro_cli = 'CENTRO', cidade_cli = 'SAO PAULO', estado_cli = 'SP', razao_social_cli = 'LOJA TESTE LTDA' where cod_cli = 1");
+            Configuracao.Carregar();
+            using (var f = new global::Telas.frmRetaguarda())
+            {
+                Janela.Responder<frmLogin>(x => LoginTests.Digitar(x, "admin", "admin"));
+                Janela.Responder(new Action<global::Telas.frmRetaguarda>[]
+                {
+                    x => { },
+                    x =>
+                    {
+                        var menu = (TreeView)Janela.Campo(x, "treeMenu");
+                        menu.SelectedNode = menu.Nodes.Find(secao, true)[0];
+                    }
+                }.Concat(passos.Select(p => new Action<global::Telas.frmRetaguarda>(x => p(x, (DataGridView)Janela.Campo(x, "dtgrdLista")))))
+                .Concat(new Action<global::Telas.frmRetaguarda>[] { x => x.Close() }).ToArray());
+                f.ShowDialog();
+            }
+        }
+
+        static void Selecionar(DataGridView lista, string texto)
+        {
+            lista.ClearSelection();
+            var linha = lista.Rows.Cast<DataGridViewRow>().First(r => r.Cells.Cast<DataGridViewCell>().Any(c => Convert.ToString(c.Value) == texto));
+            lista.CurrentCell = linha.Cells[1];
+            linha.Selected = true;
+        }
+
+        static void Abrir(global::Telas.frmRetaguarda x)
+        {
+            ((ToolStripButton)Janela.Campo(x, "btnAbrir")).PerformClick();
+        }
+
+        [Fact]
+        public void Caixa_aberto_pelo_botao_Abrir_da_lista()
+        {
+            int abertura = Convert.ToInt32(Banco.Valor("insert into caixas (cod_func, num_cx, stt_cx, vlr_ini_cx, dt_ini_cx, dt_fim_cx) values (1, 7, 1, 50, now() - interval 2 hour, now()); select last_insert_id()"));
+            ProdutoTests.Parametro("Condicao_selecionados", string.Empty);
+            string dados = null;
+            Janela.Responder<global::Telas.frmConferenciaCaixa>(c =>
+            {
+                dados = ((Label)Janela.Campo(c, "lblDados")).Text;
+                c.Close();
+            });
+            Lista("ndCaixas", (x, lista) =>
+            {
+                Selecionar(lista, abertura.ToString());
+                Abrir(x);
+            });
+            Assert.Contains("Caixa: 7", dados);
+            Assert.Contains("Abertura: " + abertura + "\r", dados);
+        }
+
+        [Fact]
+        public void Centro_de_custo_incluido_na_linha_nova_da_lista_do_banco_novo()
+        {
+            // the empty row at the end: click (Mono's grid adds the row at the first click and
+            // edits it at the second), type, Enter
+            Lista("ndCentroCusto", (x, lista) => lista.CurrentCell = lista[1, lista.NewRowIndex], (x, lista) =>
+            {
+                lista.CurrentCell = lista[1, lista.CurrentCell.RowIndex];
+                lista.EditingControl.Text = "OBRAS";
+                lista.EndEdit();
+            });
+            Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select count(*) from centro_custo where nome = 'OBRAS'")));
+        }
+
+        [Fact]
+        public void Estado_do_banco_novo_aberto_e_gravado()
+        {
+            Assert.Equal(27L, Convert.ToInt64(Banco.Valor("select count(*) from estado")));
+            Janela.Responder<global::Telas.frmEstado>(e =>
+            {
+                ((Control)Janela.Campo(e, "txtInter")).Text = "12,00";
+                ((Control)Janela.Campo(e, "txtIntra")).Text = "18,00";
+                Janela.FecharMensagens(1);
+                ProdutoTests.Chama(e, "btnGravar_Click");
+                e.Close();
+            });
+            Lista("ndEstados", (x, lista) =>
+            {
+                Selecionar(lista, "SP");
+                Abrir(x);
+            });
+            var sp = clsAcessoDados.executar("select icms_interestadual, icms_interno from estado where uf = 'SP'").Rows[0];
+            Assert.Equal(12m, Convert.ToDecimal(sp[0]));
+            Assert.Equal(18m, Convert.ToDecimal(sp[1]));
+        }
+    }
+}
