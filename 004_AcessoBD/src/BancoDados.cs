@@ -39,12 +39,12 @@ namespace AcessoBD
 
         public string getBackup(string path)
         {
-            return string.Format("-h{0} -u{1} -p{2} --databases {3} --port={5} --routines --triggers --lock-all-tables --flush-logs --add-drop-database > -r \"{4}\"", server, userid, password, database, path, PORT);
+            return string.Format("-h{0} -u{1} -p{2} --databases {3} --port={5} --routines --triggers --lock-all-tables --flush-logs --add-drop-database -r \"{4}\"", server, userid, password, database, path, PORT);
         }
 
         public string getBackupEstrutura(string path)
         {
-            return string.Format("-h{0} -u{1} -p{2} --databases {3} --port={5} --add-drop-database --no-data > -r \"{4}\"", server, userid, password, database, path, PORT);
+            return string.Format("-h{0} -u{1} -p{2} --databases {3} --port={5} --add-drop-database --no-data -r \"{4}\"", server, userid, password, database, path, PORT);
         }
 
         public static string PORT = "3366";

@@ -632,7 +632,7 @@ namespace AcessoBD
                     StartInfo = {
                         CreateNoWindow = true,
                         WindowStyle = ProcessWindowStyle.Minimized,
-                        FileName = "mysqldump.exe",
+                        FileName = "mysqldump",
                         Arguments = objBD.getBackupEstrutura(getBackupName("schema.sql")) }
                 };
                 process.Start();
@@ -652,7 +652,7 @@ namespace AcessoBD
                     StartInfo = {
                         CreateNoWindow = true,
                         WindowStyle = ProcessWindowStyle.Minimized,
-                        FileName = "mysqldump.exe",
+                        FileName = "mysqldump",
                         Arguments = objBD.getBackup(path_source) }
                 };
                 process.Start();
