@@ -147,6 +147,26 @@ namespace Telas
             txtObservacao.Text = row == null ? string.Empty : row["Oberservacao"].ToString();
         }
 
+        /// <summary>
+        /// The selected quote in its report (print, e-mail, control receipt on the register's
+        /// printer when one is set up), as a reprint.
+        /// </summary>
+        private void dtgOrcamentos_DoubleClick(object sender, EventArgs e)
+        {
+            DataRowView row = getSelecionado();
+            if (row == null)
+                return;
+            try
+            {
+                BLL.movimento objMov = caixaDAO.getMovimento(2, row["Mov."]);
+                new frmRelatorio(objMov, objMov.ObjPedido, objMov.ObjCliente, Perifericos.Impressora.possuiImpressora() ? Perifericos.Impressora.getImpressora() : null, true).ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                MessageBoxHelper.Show(ex);
+            }
+        }
+
         private void btnPesquisar_Click(object sender, EventArgs e)
         {
             Pesquisar();
@@ -303,6 +323,7 @@ namespace Telas
             this.dtgOrcamentos.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.dtgOrcamentos.TabIndex = 2;
             this.dtgOrcamentos.SelectionChanged += new EventHandler(dtgOrcamentos_SelectionChanged);
+            this.dtgOrcamentos.DoubleClick += new EventHandler(dtgOrcamentos_DoubleClick);
             this.lblRegistros.Dock = DockStyle.Bottom;
             this.lblRegistros.Name = "lblRegistros";
             this.lblRegistros.Size = new Size(984, 23);

@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using AcessoBD;
+using Tests.CTRL;
+using Xunit;
+
+namespace Tests.Telas
+{
+    [Collection("Banco")]
+    public class OrcamentoTests
+    {
+        [Fact]
+        public void Orcamento_da_lista_aberto_no_relatorio_e_enviado_ao_email()
+        {
+            // a quote made at the register (Orçamento on a tab with one item)
+            CaixaTests.Produto(330, "BOLO ORCADO", 30m);
+            pdvDAO.retornaComanda(150, true);
+            var caixa = CaixaTests.AbreCaixa(8, new Observador());
+            caixa.setComanda("150");
+            caixa.setDigitacao("330");
+            caixa.setOrcamento();
+            string mov = Banco.Valor("select max(cod_mov) from movimento where cod_tipo_mov = 14").ToString();
+
+            ProdutoTests.Logar();
+            string titulo = null, anexo = null;
+            Janela.Responder<global::Telas.frmOrcamentosPendentes>(x =>
+            {
+                var lista = (DataGridView)Janela.Campo(x, "dtgOrcamentos");
+                lista.CurrentCell = lista.Rows.Cast<DataGridViewRow>().First(r => r.Cells["Mov."].Value.ToString() == mov).Cells[0];
+                ProdutoTests.Chama(x, "dtgOrcamentos_DoubleClick");
+                x.Close();
+            });
+            Janela.Responder<global::Telas.frmRelatorio>(r =>
+            {
+                titulo = r.Text;
+                ((Button)Janela.Campo(r, "btnEmail")).PerformClick();
+            });
+            Janela.Responder<global::Telas.frmMalaDireta>(m =>
+            {
+                anexo = ((ListBox)Janela.Campo(m, "lstAnexos")).Items.Cast<object>().Single().ToString();
+                m.Close();
+            });
+            using (var f = new global::Telas.frmOrcamentosPendentes())
+                f.ShowDialog();
+
+            Assert.Equal("Orçamento - Weltalor", titulo);
+            Assert.EndsWith(" " + mov + ".pdf", anexo);
+            Assert.True(File.Exists(anexo), anexo);
+        }
+    }
+}
