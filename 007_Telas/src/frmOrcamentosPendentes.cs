@@ -159,7 +159,8 @@ namespace Telas
             try
             {
                 BLL.movimento objMov = caixaDAO.getMovimento(2, row["Mov."]);
-                new frmRelatorio(objMov, objMov.ObjPedido, objMov.ObjCliente, Perifericos.Impressora.possuiImpressora() ? Perifericos.Impressora.getImpressora() : null, true).ShowDialog();
+                using (frmRelatorio frm = new frmRelatorio(objMov, objMov.ObjPedido, objMov.ObjCliente, Perifericos.Impressora.possuiImpressora() ? Perifericos.Impressora.getImpressora() : null, true))
+                    frm.ShowDialog();
             }
             catch (Exception ex)
             {

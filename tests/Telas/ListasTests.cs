@@ -60,6 +60,9 @@ namespace Tests.Telas
             {
                 dados = ((Label)Janela.Campo(c, "lblDados")).Text;
                 c.Close();
+                // the list never disposes the forms it opens; their finalizer would meet images
+                // already finalized
+                GC.SuppressFinalize(c);
             });
             Lista("ndCaixas", (x, lista) =>
             {
@@ -95,6 +98,7 @@ namespace Tests.Telas
                 Janela.FecharMensagens(1);
                 ProdutoTests.Chama(e, "btnGravar_Click");
                 e.Close();
+                GC.SuppressFinalize(e);
             });
             Lista("ndEstados", (x, lista) =>
             {

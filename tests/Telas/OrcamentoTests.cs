@@ -41,6 +41,8 @@ namespace Tests.Telas
             {
                 anexo = ((ListBox)Janela.Campo(m, "lstAnexos")).Items.Cast<object>().Single().ToString();
                 m.Close();
+                // the report never disposes the mail form it opens
+                GC.SuppressFinalize(m);
             });
             using (var f = new global::Telas.frmOrcamentosPendentes())
                 f.ShowDialog();

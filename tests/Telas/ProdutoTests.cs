@@ -126,6 +126,9 @@ namespace Tests.Telas
                     {
                         Janela.Controle<ComboBox>(dialogo, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = arquivo;
                         Janela.Controle<Button>(dialogo, b => b.Text.Replace("&", "") == "Open").PerformClick();
+                        // the form never disposes its dialog, whose finalizer would meet its
+                        // owner disposed
+                        GC.SuppressFinalize(dialogo);
                     }
                     else if (f.Visible && grade.Rows.Count > 0)
                     {
