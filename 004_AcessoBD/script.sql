@@ -2328,3 +2328,8 @@ INSERT INTO parametros VALUES
   (NULL, 70, 'P|M|G'),
   (NULL, 92, '7'),
   (NULL, 6, '0 0 0   0 0 0 0 0 0  0  0   0  0 0  0 0 0 0  0 0   0 1 0 0 0   10000 0 0  1 0 0 0  0 0');
+
+
+-- The country's states (frmEstado edits the ICMS rates of each; the NF-e finds the recipient's by UF).
+INSERT INTO estado (uf) VALUES ('AC'), ('AL'), ('AM'), ('AP'), ('BA'), ('CE'), ('DF'), ('ES'), ('GO'), ('MA'), ('MG'), ('MS'), ('MT'),
+  ('PA'), ('PB'), ('PE'), ('PI'), ('PR'), ('RJ'), ('RN'), ('RO'), ('RR'), ('RS'), ('SC'), ('SE'), ('SP'), ('TO');
