@@ -15,11 +15,11 @@ namespace Tests.Telas
         public void Orcamento_da_lista_aberto_no_relatorio_e_enviado_ao_email()
         {
             // a quote made at the register (Orçamento on a tab with one item)
-            CaixaTests.Produto(330, "BOLO ORCADO", 30m);
-            pdvDAO.retornaComanda(150, true);
+            CaixaTests.Produto(360, "BOLO ORCADO", 30m);
+            pdvDAO.retornaComanda(170, true);
             var caixa = CaixaTests.AbreCaixa(8, new Observador());
-            caixa.setComanda("150");
-            caixa.setDigitacao("330");
+            caixa.setComanda("170");
+            caixa.setDigitacao("360");
             caixa.setOrcamento();
             string mov = Banco.Valor("select max(cod_mov) from movimento where cod_tipo_mov = 14").ToString();
 
