@@ -141,21 +141,32 @@ namespace Tests.Integrador
         {
             Nuvem.NovaConta(Nuvem.Email("teste"), "segredo");
             Configuracao.cdpMoeda = moedaDAO.retornaMoedas()[0].Cod_moeda;
-            var contexto = SynchronizationContext.Current;
-            using (var f = new global::Telas.frmParametros())
+            var mensagens = new List<string>();
+            // the screen on a thread of its own with its message loop, as the program runs it
+            var tela = new Thread(() =>
             {
-                // the handler awaits on the window's thread, as in the program
                 SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
-                ((System.Windows.Forms.TextBox)Janela.Campo(f, "txtIntegradorJson")).Text = "X9";
-                var mensagens = new List<string>();
-                Janela.FecharMensagens(1, mensagens);
-                f.GetType().GetMethod("btnIntegrdorJson_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
-                for (var fim = DateTime.Now.AddSeconds(90); mensagens.Count == 0 && DateTime.Now < fim; Thread.Sleep(50))
-                    System.Windows.Forms.Application.DoEvents();
-                SynchronizationContext.SetSynchronizationContext(contexto);
-                Assert.True(mensagens.Count == 1, "janelas: " + string.Join(", ", System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Select(j => j.GetType().Name + " " + j.Visible)));
-                Assert.Contains("404", mensagens[0]);
-            }
+                using (var f = new global::Telas.frmParametros())
+                {
+                    ((System.Windows.Forms.TextBox)Janela.Campo(f, "txtIntegradorJson")).Text = "X9";
+                    Janela.FecharMensagens(1, mensagens);
+                    var fim = DateTime.Now.AddSeconds(90);
+                    var espera = new System.Windows.Forms.Timer { Interval = 200 };
+                    espera.Tick += (s, e) =>
+                    {
+                        if (mensagens.Count > 0 || DateTime.Now > fim)
+                            System.Windows.Forms.Application.ExitThread();
+                    };
+                    espera.Start();
+                    f.GetType().GetMethod("btnIntegrdorJson_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
+                    System.Windows.Forms.Application.Run();
+                    espera.Stop();
+                }
+            });
+            tela.SetApartmentState(ApartmentState.STA);
+            tela.Start();
+            tela.Join();
+            Assert.Contains("404", Assert.Single(mensagens));
         }
     }
 }
