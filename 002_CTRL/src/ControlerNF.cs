@@ -337,19 +337,7 @@ namespace CTRL
             objIdent.setConfig(estado, ambiente, versaoEvento);
             objIdent.Evento = NFeTags.TipoEvento.Cancelamento;
             XmlDocument objEvento = objNFeXML.GeraCancelamento(objNFe, xJust);
-            Assinar(objEvento, "infEvento");
-            objXMLAss = objEvento;
-
-            XmlDocument objRet = WebService.NFeRecepcaoEvento(objNFeXML.GeraLoteEvento(objEvento, objIdent), estado);
-            setStatus(objRet);
-            // 128: batch of events processed; the event's own answer is in retEvento.
-            if (cStat != "128")
-                ThrowExceptionRespWS();
-            XmlDocument objRetEvento = getXmlFromXml(objRet, "retEvento");
-            setStatus(objRetEvento);
-            objNFe.Msg = mensagemStatus;
-            if (cStat != "135" && cStat != "155")
-                ThrowExceptionRespWS();
+            XmlDocument objRetEvento = EnviaEvento(objNFe, objEvento, "135", "155");
 
             objNFe.Status = NFeStatus.Cancelada;
             objNFe.Cancelamento_nfe = xJust;
@@ -358,6 +346,54 @@ namespace CTRL
             pathNFeProc = objNFe.getPathProcCancelamento(pathProc);
             Util.DiretorioCriaPeloArquivo(pathNFeProc);
             objXML.SaveFormattingNone(pathNFeProc);
+        }
+
+        /// <summary>
+        /// Sends the signed correction letter (CC-e) for an authorized invoice under the sequence
+        /// after the last one registered. On 135 or 136 the text and its sequence are saved with the
+        /// invoice (nfeDAO.UpdateCorrecao) and the processed event becomes objXML, saved in
+        /// pathNFeProc; any other answer throws.
+        /// </summary>
+        public virtual void CartaCorrecaoNFe(nfe objNFe, string xCorrecao)
+        {
+            if (objNFe.ObjForn == null)
+                objNFe.ObjForn = objEmitente;
+            NFeIdent objIdent = objNFe.ObjIdent;
+            objIdent.setConfig(estado, ambiente, versaoEvento);
+            objIdent.Evento = NFeTags.TipoEvento.CCe;
+            XmlDocument objEvento = objNFeXML.GeraCCe(objNFe, objNFe.Sequencia_cc_nfe + 1, xCorrecao);
+            // 136: registered, but not linked to the invoice.
+            XmlDocument objRetEvento = EnviaEvento(objNFe, objEvento, "135", "136");
+
+            objNFe.Sequencia_cc_nfe++;
+            objNFe.Carta_correcao_nfe = xCorrecao;
+            nfeDAO.UpdateCorrecao(objNFe);
+            objXML = objNFeXML.GeraProcEvento(objEvento, objRetEvento, objIdent);
+            pathNFeProc = objNFe.getPathProcCCe(pathProc);
+            Util.DiretorioCriaPeloArquivo(pathNFeProc);
+            objXML.SaveFormattingNone(pathNFeProc);
+        }
+
+        /// <summary>
+        /// Signs the event and sends it in a batch of its own; returns the event's answer
+        /// (retEvento) when its status is one of registrado, else throws with the answer.
+        /// </summary>
+        private XmlDocument EnviaEvento(nfe objNFe, XmlDocument objEvento, params string[] registrado)
+        {
+            Assinar(objEvento, "infEvento");
+            objXMLAss = objEvento;
+
+            XmlDocument objRet = WebService.NFeRecepcaoEvento(objNFeXML.GeraLoteEvento(objEvento, objNFe.ObjIdent), estado);
+            setStatus(objRet);
+            // 128: batch of events processed; the event's own answer is in retEvento.
+            if (cStat != "128")
+                ThrowExceptionRespWS();
+            XmlDocument objRetEvento = getXmlFromXml(objRet, "retEvento");
+            setStatus(objRetEvento);
+            objNFe.Msg = mensagemStatus;
+            if (!registrado.Contains(cStat))
+                ThrowExceptionRespWS();
+            return objRetEvento;
         }
 
         /// <summary>

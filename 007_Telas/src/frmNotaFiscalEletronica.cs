@@ -39,6 +39,7 @@ namespace Telas
         private ToolStripButton btnTransmitir;
         private ToolStripButton btnConsultar;
         private ToolStripButton btnCancelar;
+        private ToolStripButton btnCartaCorrecao;
         private ToolStripButton btnAtualizar;
         private ToolStripButton btnReenviarPendentes;
         private ToolStripLabel lblStatus;
@@ -81,7 +82,7 @@ namespace Telas
         {
             InitializeComponent();
             this.nfce = nfce;
-            panelNFe.Visible = btnNovo.Visible = btnGravar.Visible = btnTransmitir.Visible = !nfce;
+            panelNFe.Visible = btnNovo.Visible = btnGravar.Visible = btnTransmitir.Visible = btnCartaCorrecao.Visible = !nfce;
             dtgNFCe.Visible = btnAtualizar.Visible = btnReenviarPendentes.Visible = nfce;
             btnCancelar.Text = nfce ? "&Cancelar NFCe" : "&Cancelar NFe";
             btnConsultar.Text = nfce ? "&Resolver" : "C&onsultar";
@@ -230,7 +231,7 @@ namespace Telas
                 (string.IsNullOrEmpty(objNFe.Msg) ? string.Empty : "  " + objNFe.Msg);
             bool digitacao = emDigitacao();
             panelNFe.Enabled = btnGravar.Enabled = btnTransmitir.Enabled = digitacao;
-            btnCancelar.Enabled = objNFe.Status == NFeStatus.Autorizada;
+            btnCancelar.Enabled = btnCartaCorrecao.Enabled = objNFe.Status == NFeStatus.Autorizada;
             btnConsultar.Enabled = objNFe.Cod_nfe > 0 && !string.IsNullOrEmpty(objNFe.ObjIdent.ChaveAcesso);
             exibeItens();
         }
@@ -551,6 +552,48 @@ namespace Telas
                 new ControlerNFe().CancelaNFe(objNFe, justificativa);
             }
         }
+
+        private void btnCartaCorrecao_Click(object sender, EventArgs e)
+        {
+            using (frmCapturaInfo frm = new frmCapturaInfo("Correção"))
+            {
+                frm.ShowDialog();
+                if (!frm.Confirma)
+                    return;
+                try
+                {
+                    Cursor = Cursors.WaitCursor;
+                    CartaCorrecao(frm.Texto);
+                    MessageBoxHelper.ShowAviso("Carta de correção registrada!");
+                }
+                catch (Exception ex)
+                {
+                    MessageBoxHelper.Show(ex);
+                }
+                finally
+                {
+                    Cursor = Cursors.Default;
+                    exibe();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sends the correction letter of the authorized invoice (ControlerNFe.CartaCorrecaoNFe),
+        /// then writes the CC-e (frmRelatorio, report 6) and opens it; returns its file.
+        /// </summary>
+        public string CartaCorrecao(string correcao)
+        {
+            if (objNFe.Status != NFeStatus.Autorizada)
+                throw new Exception("Somente NFe autorizada pode receber carta de correção!");
+            new ControlerNFe().CartaCorrecaoNFe(objNFe, (correcao ?? string.Empty).Trim());
+            using (frmRelatorio relat = new frmRelatorio(objNFe))
+            {
+                relat.set_iCommand_Execute();
+                Util.Abre(relat.get_iCommand_FilePath());
+                return relat.get_iCommand_FilePath();
+            }
+        }
         #endregion
 
         #region NFC-e
@@ -682,6 +725,7 @@ namespace Telas
             this.btnTransmitir = new ToolStripButton();
             this.btnConsultar = new ToolStripButton();
             this.btnCancelar = new ToolStripButton();
+            this.btnCartaCorrecao = new ToolStripButton();
             this.btnAtualizar = new ToolStripButton();
             this.btnReenviarPendentes = new ToolStripButton();
             this.lblStatus = new ToolStripLabel();
@@ -727,7 +771,7 @@ namespace Telas
 
             this.tlsMenu.GripStyle = ToolStripGripStyle.Hidden;
             this.tlsMenu.Items.AddRange(new ToolStripItem[] { this.btnSair, this.toolStripSeparator1, this.btnNovo, this.btnGravar, this.btnTransmitir,
-                this.btnConsultar, this.btnCancelar, this.btnAtualizar, this.btnReenviarPendentes, this.lblStatus });
+                this.btnConsultar, this.btnCancelar, this.btnCartaCorrecao, this.btnAtualizar, this.btnReenviarPendentes, this.lblStatus });
             this.tlsMenu.Name = "tlsMenu";
             this.tlsMenu.RenderMode = ToolStripRenderMode.Professional;
             this.btnSair.Name = "btnSair";
@@ -747,6 +791,10 @@ namespace Telas
             this.btnCancelar.Name = "btnCancelar";
             this.btnCancelar.Enabled = false;
             this.btnCancelar.Click += new EventHandler(btnCancelar_Click);
+            this.btnCartaCorrecao.Name = "btnCartaCorrecao";
+            this.btnCartaCorrecao.Text = "Carta de Corr&eção";
+            this.btnCartaCorrecao.Enabled = false;
+            this.btnCartaCorrecao.Click += new EventHandler(btnCartaCorrecao_Click);
             this.btnAtualizar.Name = "btnAtualizar";
             this.btnAtualizar.Text = "&Atualizar";
             this.btnAtualizar.Click += new EventHandler(btnAtualizar_Click);

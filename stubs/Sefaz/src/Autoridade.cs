@@ -190,8 +190,9 @@ namespace Sefaz
             try
             {
                 int seq;
-                if (!int.TryParse(nSeq, out seq) || seq < 1 || seq > 20)
-                    throw new Rejeicao("225", "Falha no Schema XML do evento (nSeqEvento)");
+                // the Id carries the sequence in two digits (NFeIdent.montaIDEvento)
+                if (!int.TryParse(nSeq, out seq) || seq < 1 || seq > 99)
+                    throw new Rejeicao("225", "Falha no Schema XML do evento (nSeqEvento de 1 a 99)");
                 if (inf.GetAttribute("Id") != "ID" + tpEvento + chave + seq.ToString("00"))
                     throw new Rejeicao("225", "Falha no Schema XML do evento (Id difere de ID + tpEvento + chNFe + nSeqEvento)");
                 Conferencia.Chave(chave);
@@ -216,11 +217,12 @@ namespace Sefaz
                     case "110110":
                         if (n.Cancelada)
                             throw new Rejeicao("218", "NF-e já está cancelada na base de dados da SEFAZ");
+                        // each later letter of the invoice comes under a higher sequence (NFeXML.GeraCCe)
                         if (seq <= n.UltimaCCe)
                             throw new Rejeicao("573", "Duplicidade de Evento: sequência já registrada");
-                        string xCorrecao = (Texto(inf, "detEvento/xCorrecao") ?? "").Trim();
-                        if (xCorrecao.Length < 15 || xCorrecao.Length > 1000)
-                            throw new Rejeicao("225", "Falha no Schema XML do evento (xCorrecao de 15 a 1000 caracteres)");
+                        // the correction goes where the cancellation's justification goes (NFeXML.GeraEvento), with its minimum
+                        if ((Texto(inf, "detEvento/xCorrecao") ?? "").Trim().Length < 15)
+                            throw new Rejeicao("225", "Falha no Schema XML do evento (xCorrecao com menos de 15 caracteres)");
                         xEvento = "Carta de Correção registrada";
                         break;
                     default:
