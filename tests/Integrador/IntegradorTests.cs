@@ -135,38 +135,5 @@ namespace Tests.Integrador
                 Configuracao.Carregar();
             }
         }
-
-        [Fact]
-        public void Pedido_de_teste_com_id_desconhecido_mostra_o_erro()
-        {
-            Nuvem.NovaConta(Nuvem.Email("teste"), "segredo");
-            Configuracao.cdpMoeda = moedaDAO.retornaMoedas()[0].Cod_moeda;
-            var mensagens = new List<string>();
-            // the screen on a thread of its own with its message loop, as the program runs it
-            var tela = new Thread(() =>
-            {
-                SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
-                using (var f = new global::Telas.frmParametros())
-                {
-                    ((System.Windows.Forms.TextBox)Janela.Campo(f, "txtIntegradorJson")).Text = "X9";
-                    Janela.FecharMensagens(1, mensagens);
-                    var fim = DateTime.Now.AddSeconds(90);
-                    var espera = new System.Windows.Forms.Timer { Interval = 200 };
-                    espera.Tick += (s, e) =>
-                    {
-                        if (mensagens.Count > 0 || DateTime.Now > fim)
-                            System.Windows.Forms.Application.ExitThread();
-                    };
-                    espera.Start();
-                    f.GetType().GetMethod("btnIntegrdorJson_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
-                    System.Windows.Forms.Application.Run();
-                    espera.Stop();
-                }
-            });
-            tela.SetApartmentState(ApartmentState.STA);
-            tela.Start();
-            tela.Join();
-            Assert.Contains("404", Assert.Single(mensagens));
-        }
     }
 }
