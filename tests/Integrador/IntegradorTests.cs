@@ -128,7 +128,10 @@ namespace Tests.Integrador
                 Nuvem.Admin("admin/ifood/eventos", new { correlationId = id, code = "CANCELLED" });
                 Espera(() => pedido().order.pedidoIntegrador.Cancelado, 70);
                 Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select cancelado from pedido_integrador where num_seq_ped = " + nsp)));
-                Assert.Equal(-25m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where cod_tipo_mov = 9 and desc_mov = 'Cancelamento pedido " + nsp + "'")));
+                // the cancellation's movement is written after the order is marked cancelled
+                string cancelamento = "select valor_movimento from movimento where cod_tipo_mov = 9 and desc_mov = 'Cancelamento pedido " + nsp + "'";
+                Espera(() => clsAcessoDados.executar(cancelamento).Rows.Count > 0, 30);
+                Assert.Equal(-25m, Convert.ToDecimal(Banco.Valor(cancelamento)));
             }
             finally
             {
