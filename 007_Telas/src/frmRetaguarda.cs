@@ -1715,11 +1715,14 @@ namespace Telas
 
 		private void dtgrdLista_CellEndEdit(object sender, DataGridViewCellEventArgs e)
 		{
-			if (this.dtgrdLista.CurrentCell == null || this.dtgrdLista.CurrentCell.ColumnIndex != 1 || this.dtgrdLista.CurrentCell.Value == null)
+			if (this.dtgrdLista.CurrentCell == null || this.dtgrdLista.CurrentCell.ColumnIndex != 1)
 			{
 				return;
 			}
-			this.descricao_atual = this.dtgrdLista.CurrentCell.Value.ToString();
+			// The row's values are read from its record: Mono's grid reads the cells of the row
+			// being added as empty until the edit has ended.
+			DataRowView registro = this.dtgrdLista.CurrentRow.DataBoundItem as DataRowView;
+			this.descricao_atual = Convert.ToString(registro != null ? registro[1] : this.dtgrdLista.CurrentCell.Value);
 			// Nothing is saved when the description is empty or unchanged.
 			if (this.descricao_atual == string.Empty || this.descricao_anterior == this.descricao_atual)
 			{
@@ -1727,9 +1730,12 @@ namespace Telas
 			}
 			// An empty id means the placeholder row, so the text is inserted as a new record.
 			// Otherwise the row's id is updated.
-			if (this.dtgrdLista.CurrentRow.Cells[0].Value.ToString() == string.Empty)
+			if (Convert.ToString(registro != null ? registro[0] : this.dtgrdLista.CurrentRow.Cells[0].Value) == string.Empty)
 			{
 				this.Negocios.Insert(this.descricao_atual);
+				// Mono's grid keeps the row being added as its new row through the list read again
+				// below, unless its state is ended here.
+				typeof(DataGridView).GetField("new_row_editing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.SetValue(this.dtgrdLista, false);
 			}
 			else
 			{
