@@ -161,5 +161,54 @@ namespace Tests.Telas
             Assert.Equal(2, Convert.ToInt32(Banco.Valor("select stt_cx from caixas where num_abt_cx = " + abertura)));
             Assert.Equal("FALTOU TROCO", Banco.Valor("select obs_cx from caixas where num_abt_cx = " + abertura));
         }
+
+        static pedidoIntegrador Pedido(pedidoIntegrador.Parceiro integrador, pedidoIntegrador.Parceiro origem, string referencia, DateTime data, decimal valor, decimal taxa, decimal descontoLoja)
+        {
+            var p = new pedidoIntegrador
+            {
+                Integrador = integrador, Origem = origem, Referencia = referencia, ReferenciaCliente = referencia.Substring(0, 4),
+                Data = data, Agendamento = data, Valor = valor, Taxa = taxa, TaxaEntrega = 7m, DescontoLoja = descontoLoja,
+                SubTotal = valor, Pagamento = "CREDITO", PagamentoOnline = true, Json = "{}"
+            };
+            pedidoIntegradorDAO.Cria(p);
+            return p;
+        }
+
+        /// <summary>
+        /// The integrator's reports of a day: 44 (iFood commission) lists its orders, a cancelled
+        /// one marked; 46 (the store's own app) lists its live orders only.
+        /// </summary>
+        [Fact]
+        public void Relatorios_do_integrador_44_e_46()
+        {
+            DateTime dia = new DateTime(2021, 3, 10);
+            var ifood = pedidoIntegrador.Parceiro.IFOOD;
+            var app = pedidoIntegrador.Parceiro.WELTALOR;
+            Pedido(ifood, ifood, "5001-IFOOD-A", dia.AddHours(12), 50m, 6m, 0m);
+            pedidoIntegradorDAO.Cancela(Pedido(ifood, ifood, "5002-IFOOD-B", dia.AddHours(13), 30m, 3m, 0m));
+            Pedido(app, app, "5003-APP-C", dia.AddHours(19), 40m, 0m, 5m);
+            pedidoIntegradorDAO.Cancela(Pedido(app, app, "5004-APP-D", dia.AddHours(20), 25m, 0m, 0m));
+            Pedido(app, ifood, "5005-APP-E", dia.AddHours(21), 15m, 0m, 0m);
+            Pedido(ifood, ifood, "5006-IFOOD-F", dia.AddDays(1).AddHours(12), 99m, 9m, 0m);
+
+            using (var f = new global::Telas.frmRelatorio(44, dia, dia.AddDays(1).AddSeconds(-1)))
+            {
+                Chama(f, "btnBuscar_Click");
+                var linhas = Dados(f, "DataSet1").OrderBy(d => d.str1).ToList();
+                Assert.Equal(new[] { "5001", "5002" }, linhas.Select(d => d.str1));
+                Assert.Equal(new[] { 0, 1 }, linhas.Select(d => d.int2));
+                Assert.Equal(new[] { 6m, 3m }, linhas.Select(d => (decimal)d.flt5));
+                Assert.Equal(new[] { 50m, 30m }, linhas.Select(d => (decimal)d.flt6));
+                Assert.Equal("10/03 12:00", linhas[0].str2);
+            }
+            using (var f = new global::Telas.frmRelatorio(46, dia, dia.AddDays(1).AddSeconds(-1)))
+            {
+                Chama(f, "btnBuscar_Click");
+                var linha = Assert.Single(Dados(f, "DataSet1"));
+                Assert.Equal("5003", linha.str1);
+                Assert.Equal(40m, (decimal)linha.flt1);
+                Assert.Equal(5m, (decimal)linha.flt2);
+            }
+        }
     }
 }
