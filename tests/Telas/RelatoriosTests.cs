@@ -31,7 +31,7 @@ namespace Tests.Telas
         /// A sale to the customer on the tab, then the register closed with R$ 60,00 counted in
         /// cash; the opening's number.
         /// </summary>
-        static int Fechamento(int comanda, cliente c)
+        public static int Fechamento(int comanda, cliente c)
         {
             CaixaTests.Produto(500, "SUCO DE UVA", 10.00m);
             pdvDAO.retornaComanda(comanda, true);
@@ -47,7 +47,7 @@ namespace Tests.Telas
             return abertura;
         }
 
-        static cliente Cliente(string nome)
+        public static cliente Cliente(string nome)
         {
             var c = new cliente { Nome_cli = nome, Cliente_cli = true, Ativo_cli = true };
             clienteDAO.Insert(c);
