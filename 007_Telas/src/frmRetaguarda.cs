@@ -126,21 +126,21 @@ namespace Telas
 			// never runs in that mode.
 			if (Configuracao.WELTALOR_FACIL)
 			{
-				this.treeMenu.Nodes.Remove(treeNode4);
-				this.treeMenu.Nodes.Remove(treeNode);
-				this.treeMenu.Nodes.Remove(treeNode2);
-				this.treeMenu.Nodes.Remove(treeNode5);
-				this.treeMenu.Nodes.Remove(this.treeMenu.Nodes.Find("ndReceita", true)[0]);
-				this.treeMenu.Nodes.Remove(this.treeMenu.Nodes.Find("ndEmbalagem", true)[0]);
-				this.treeMenu.Nodes.Remove(this.treeMenu.Nodes.Find("ndEmbComp", true)[0]);
-				this.treeMenu.Nodes.Remove(this.treeMenu.Nodes.Find("nodeUnidadeEmbalagem", true)[0]);
-				this.treeMenu.Nodes.Remove(this.treeMenu.Nodes.Find("nodeUnidadeVenda", true)[0]);
-				this.treeMenu.Nodes.Remove(treeNode6.Nodes.Find("ndCentroCusto", true)[0]);
-				this.treeMenu.Nodes.Remove(treeNode6.Nodes.Find("ndClassif", true)[0]);
-				this.treeMenu.Nodes.Remove(treeNode6.Nodes.Find("ndCedente", true)[0]);
-				this.treeMenu.Nodes.Remove(treeNode6.Nodes.Find("ndReserva", true)[0]);
-				this.treeMenu.Nodes.Remove(treeNode6.Nodes.Find("ndEstados", true)[0]);
-				this.treeMenu.Nodes.Remove(treeNode6.Nodes.Find("ndMovimento", true)[0]);
+				treeNode4.Remove();
+				treeNode.Remove();
+				treeNode2.Remove();
+				treeNode5.Remove();
+				this.treeMenu.Nodes.Find("ndReceita", true)[0].Remove();
+				this.treeMenu.Nodes.Find("ndEmbalagem", true)[0].Remove();
+				this.treeMenu.Nodes.Find("ndEmbComp", true)[0].Remove();
+				this.treeMenu.Nodes.Find("nodeUnidadeEmbalagem", true)[0].Remove();
+				this.treeMenu.Nodes.Find("nodeUnidadeVenda", true)[0].Remove();
+				treeNode6.Nodes.Find("ndCentroCusto", true)[0].Remove();
+				treeNode6.Nodes.Find("ndClassif", true)[0].Remove();
+				treeNode6.Nodes.Find("ndCedente", true)[0].Remove();
+				treeNode6.Nodes.Find("ndReserva", true)[0].Remove();
+				treeNode6.Nodes.Find("ndEstados", true)[0].Remove();
+				treeNode6.Nodes.Find("ndMovimento", true)[0].Remove();
 				this.btnFiltro.Visible = (this.ckbFiltrado.Visible = (this.btnEmitirBoletos.Visible = (this.btnLicenca.Visible = (this.btnPesquisas.Visible = false))));
 				return;
 			}
@@ -158,21 +158,21 @@ namespace Telas
 				});
 				if (!CustomControls.frmLogin.ObjCliente.getPrivilegio(privilegiosIndex.RelatCalendario))
 				{
-					this.treeMenu.Nodes.Remove(treeNode4);
+					treeNode4.Remove();
 				}
 				if (!CustomControls.frmLogin.ObjCliente.getPrivilegio(privilegiosIndex.RelatEstatisticas))
 				{
-					this.treeMenu.Nodes.Remove(treeNode3);
+					treeNode3.Remove();
 				}
 				if (!CustomControls.frmLogin.ObjCliente.getPrivilegio(privilegiosIndex.RelatContas))
 				{
-					this.treeMenu.Nodes.Remove(treeNode);
-					this.treeMenu.Nodes.Remove(treeNode2);
+					treeNode.Remove();
+					treeNode2.Remove();
 				}
 				if (!CustomControls.frmLogin.ObjCliente.getPrivilegio(privilegiosIndex.EntradaNFe))
 				{
-					this.treeMenu.Nodes.Remove(treeNode7);
-					this.treeMenu.Nodes.Remove(treeNode5);
+					treeNode7.Remove();
+					treeNode5.Remove();
 				}
 				if (Configuracao.showMessagePDV())
 				{

@@ -122,5 +122,111 @@ namespace Tests.Telas
             Assert.DoesNotContain("ANIVERSARIANTE DE JULHO", filtrados);
             Assert.DoesNotContain("admin", filtrados);
         }
+
+        /// <summary>
+        /// Notas Fiscais → NFCe → Pendentes lists the NFC-e not authorised, cancelled or voided;
+        /// NFCe lists those.
+        /// </summary>
+        [Fact]
+        public void Lista_das_NFCe_pendentes()
+        {
+            int abertura = RelatoriosTests.Fechamento(504, RelatoriosTests.Cliente("CLIENTE DA NFCE"));
+            object nsp = Banco.Valor("select num_seq_ped from movimento where num_abt_cx = " + abertura);
+            clsAcessoDados.executar("insert into nfce (num_seq_ped, serie, numero, status, dhEmi) values (" + nsp + ", 1, 95001, 'Contingencia', now()), (" + nsp + ", 1, 95002, 'Autorizada', now())");
+            List<string> pendentes = null, autorizadas = null;
+            Retaguarda("admin", "admin",
+                f => Seleciona(f, "Pendentes"),
+                f => { pendentes = Coluna(f, "Numero"); return true; },
+                f => Seleciona(f, "NFCe"),
+                f => { autorizadas = Coluna(f, "Numero"); return true; });
+            Assert.Contains("95001", pendentes);
+            Assert.DoesNotContain("95002", pendentes);
+            Assert.Contains("95002", autorizadas);
+            Assert.DoesNotContain("95001", autorizadas);
+        }
+
+        /// <summary>
+        /// An employee who may enter the back office and the invoices, but not the bills, the
+        /// calendar nor the statistics, logs in: the menu has only what is left.
+        /// </summary>
+        [Fact]
+        public void Funcionario_entra_com_o_menu_dos_seus_privilegios()
+        {
+            if (clienteDAO.retornaCliente("510") == null)
+            {
+                var privilegio = new string('0', 100).ToCharArray();
+                privilegio[(int)privilegiosIndex.AcessarRetaguarda - 1] = '1';
+                privilegio[(int)privilegiosIndex.EntradaNFe - 1] = '1';
+                clienteDAO.Insert(new cliente { Cod_cli = 510, Nome_cli = "MARTA DO ESCRITORIO", Funcionario = true, Ativo_cli = true, Usuario_cli = "marta", Senha_cli = "510", Privilegio_cli = new string(privilegio) });
+            }
+            List<string> menu = null;
+            string func = null;
+            Retaguarda("marta", "510", f =>
+            {
+                func = ((ToolStripItem)Janela.Campo(f, "lblFunc")).Text;
+                menu = Todos(((TreeView)Janela.Campo(f, "treeMenu")).Nodes).Select(n => n.Name).ToList();
+                return true;
+            });
+            Assert.Equal("Func: 510 - MARTA DO ESCRITORIO", func);
+            Assert.Contains("ndCliente", menu);
+            Assert.Contains("ndNotasFiscais", menu);
+            Assert.Contains("ndCaixas", menu);
+            Assert.DoesNotContain("ndContas", menu);
+            Assert.DoesNotContain("ndContasAPagar", menu);
+            Assert.DoesNotContain("ndCalendario", menu);
+            Assert.DoesNotContain("ndEstatistica", menu);
+        }
+
+        /// <summary>
+        /// A quote made at the register shows in Orçamentos pendentes until its contact is
+        /// recorded; then it is under "Contato realizado", with the note and who called.
+        /// </summary>
+        [Fact]
+        public void Lista_dos_orcamentos_e_o_contato()
+        {
+            Tests.Perifericos.PerifericosTests.ConfiguraImpressora();
+            global::Tests.CTRL.CaixaTests.Produto(500, "SUCO DE UVA", 10.00m);
+            cliente c = RelatoriosTests.Cliente("CLIENTE DO ORCAMENTO");
+            pdvDAO.retornaComanda(505, true);
+            var caixa = global::Tests.CTRL.CaixaTests.AbreCaixa(9, new global::Tests.CTRL.Observador());
+            caixa.setComanda("505");
+            caixa.setCliente(clienteDAO.retornaCliente(c.Cod_cli.ToString()));
+            caixa.setDigitacao("3*500");
+            caixa.setOrcamento();
+            Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+            Janela.Responder<frmLogin>(x => LoginTests.Digitar(x, "admin", "admin"));
+            Assert.True(frmLogin.logout(privilegiosIndex.Existe));
+
+            string pendente = null, realizado = null, total = null, registros = null;
+            Exception erro = null;
+            using (var f = new global::Telas.frmOrcamentosPendentes())
+            {
+                Janela.Responder<global::Telas.frmOrcamentosPendentes>(x =>
+                {
+                    try { 
+                    var grade = (DataGridView)Janela.Campo(x, "dtgOrcamentos");
+                    var linha = grade.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["Cliente"].Value) == "CLIENTE DO ORCAMENTO");
+                    pendente = Convert.ToString(linha.Cells["Cliente"].Value);
+                    total = Convert.ToDecimal(linha.Cells["Total"].Value).ToString("0.00");
+                    grade.CurrentCell = linha.Cells["Cliente"];
+                    ((Control)Janela.Campo(x, "txtObservacao")).Text = "LIGAR AMANHA";
+                    x.RegistrarContato();
+                    Assert.DoesNotContain(grade.Rows.Cast<DataGridViewRow>(), r => Convert.ToString(r.Cells["Cliente"].Value) == "CLIENTE DO ORCAMENTO");
+                    ((ComboBox)Janela.Campo(x, "cbSituacao")).SelectedIndex = 1;
+                    x.Pesquisar();
+                    linha = grade.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["Cliente"].Value) == "CLIENTE DO ORCAMENTO");
+                    realizado = linha.Cells["Oberservacao"].Value + " / " + linha.Cells["Contato por"].Value;
+                    registros = ((Control)Janela.Campo(x, "lblRegistros")).Text;
+                    } catch (Exception ex) { erro = ex; }
+                    x.Close();
+                });
+                f.ShowDialog();
+            }
+            Assert.Null(erro);
+            Assert.Equal("CLIENTE DO ORCAMENTO", pendente);
+            Assert.Equal("30,00", total);
+            Assert.Equal("LIGAR AMANHA / Administrador", realizado);
+            Assert.StartsWith("Orçamentos: ", registros);
+        }
     }
 }
