@@ -15,7 +15,7 @@ namespace Tests.Telas
 {
     /// <summary>
     /// The back office's reports (frmRelatorio) and the cash conference on a register closing of
-    /// known data: register 9, two of product 500 at R$ 10,00 paid in cash on a float of R$ 50,00.
+    /// known data: register 31, two of product 500 at R$ 10,00 paid in cash on a float of R$ 50,00.
     /// </summary>
     [Collection("Banco")]
     public class RelatoriosTests
@@ -35,14 +35,14 @@ namespace Tests.Telas
         {
             CaixaTests.Produto(500, "SUCO DE UVA", 10.00m);
             pdvDAO.retornaComanda(comanda, true);
-            var caixa = CaixaTests.AbreCaixa(9, new Observador());
+            var caixa = CaixaTests.AbreCaixa(31, new Observador());
             caixa.setComanda(comanda.ToString());
             caixa.setCliente(clienteDAO.retornaCliente(c.Cod_cli.ToString()));
             caixa.setDigitacao("2*500");
             caixa.setPagamento(caixa.getDinheiro(), "2000");
             caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar);
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
-            int abertura = Convert.ToInt32(caixaDAO.getCaixaAbertoPorNumero(9).Num_abt_cx);
+            int abertura = Convert.ToInt32(caixaDAO.getCaixaAbertoPorNumero(31).Num_abt_cx);
             caixa.setCaixaFecha(0, new List<Tuple<int, decimal>> { Tuple.Create(1, 60m) });
             return abertura;
         }

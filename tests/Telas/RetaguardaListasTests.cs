@@ -188,7 +188,7 @@ namespace Tests.Telas
             global::Tests.CTRL.CaixaTests.Produto(500, "SUCO DE UVA", 10.00m);
             cliente c = RelatoriosTests.Cliente("CLIENTE DO ORCAMENTO");
             pdvDAO.retornaComanda(505, true);
-            var caixa = global::Tests.CTRL.CaixaTests.AbreCaixa(9, new global::Tests.CTRL.Observador());
+            var caixa = global::Tests.CTRL.CaixaTests.AbreCaixa(31, new global::Tests.CTRL.Observador());
             caixa.setComanda("505");
             caixa.setCliente(clienteDAO.retornaCliente(c.Cod_cli.ToString()));
             caixa.setDigitacao("3*500");
