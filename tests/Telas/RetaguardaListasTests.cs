@@ -228,5 +228,57 @@ namespace Tests.Telas
             Assert.Equal("LIGAR AMANHA / Administrador", realizado);
             Assert.StartsWith("Orçamentos: ", registros);
         }
+
+        /// <summary>
+        /// Outros → Comandas: a tab left open is selected and freed by Opções → Liberar; Liberar
+        /// Catraca asks the tab's number and hands it to the turnstile (model Acesso: a file
+        /// in its folder with event L).
+        /// </summary>
+        [Fact]
+        public void Comanda_liberada_e_catraca()
+        {
+            pdvDAO.retornaComanda(506, true);
+            clsAcessoDados.executar("update comanda set stt_cmd = 1 where cod_cmd = 506");
+            string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "catraca-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(pasta);
+            string aberta = null;
+            try
+            {
+                Retaguarda("admin", "admin",
+                    f =>
+                    {
+                        Configuracao.catraca_possui = true;
+                        Configuracao.catraca_modelo = "Acesso";
+                        Configuracao.catraca_path_xml = pasta;
+                        return Seleciona(f, "Comandas");
+                    },
+                    f =>
+                    {
+                        var lista = (DataGridView)Janela.Campo(f, "dtgrdLista");
+                        var linha = lista.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells["Comanda"].Value) == "506");
+                        aberta = Convert.ToString(linha.Cells["Aberta"].Value);
+                        lista.ClearSelection();
+                        linha.Selected = true;
+                        ((ToolStripComboBox)Janela.Campo(f, "cbOpcoes")).Text = "Liberar";
+                        RelatoriosTests.Chama(f, "btnExe_Click");
+                        Janela.Responder<global::Telas.frmCapturaInfo>(x =>
+                        {
+                            ((Control)Janela.Campo(x, "textBox")).Text = "506";
+                            x.GetType().GetMethod("button1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(x, new object[] { null, EventArgs.Empty });
+                        });
+                        ((ToolStripComboBox)Janela.Campo(f, "cbOpcoes")).Text = "Liberar Catraca";
+                        RelatoriosTests.Chama(f, "btnExe_Click");
+                        return true;
+                    });
+            }
+            finally
+            {
+                Configuracao.catraca_possui = false;
+            }
+            Assert.Equal("Aberta 1", aberta);
+            Assert.Equal(0, Convert.ToInt32(Banco.Valor("select stt_cmd from comanda where cod_cmd = 506")));
+            string xml = System.IO.File.ReadAllText(Assert.Single(System.IO.Directory.GetFiles(pasta)));
+            Assert.Matches("ID_COMANDA=\"[^\"]*506[^\"]*\" EVENTO=\"L\"", xml);
+        }
     }
 }
