@@ -348,6 +348,13 @@ namespace Toten
                 TelasComuns.ReportaUsuario.Show("Erro", this.objController.getErro(), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
+            // Under Mono a closed box gives the activation back through the window manager, which
+            // may ignore it: the scan goes to the box of the screen in front again.
+            if (this.objFrmTotem.Visible)
+                this.objFrmTotem.ActiveControl?.Focus();
+            else
+                this.textBox.Focus();
+
             return;
         }
 
@@ -408,6 +415,7 @@ namespace Toten
 
                 TelasComuns.ReportaUsuario.Show("Totem em operação!", this.objController.getMensagem(), 
                     MessageBoxButtons.OK, MessageBoxIcon.None, 3000);
+                this.textBox.Focus();
             }
             else
             {

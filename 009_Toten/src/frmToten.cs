@@ -218,12 +218,13 @@ namespace Toten
 
         /// <summary>
         /// The countdown stops while another window is active and restarts from the full value on
-        /// reactivation.
+        /// reactivation. The merge's own wait notice, which Mono lets the window manager activate,
+        /// leaves it running: the merge is cancelled by it.
         /// </summary>
         protected override void OnDeactivate(EventArgs e)
         {
             base.OnDeactivate(e);
-            this.objTimer.Enabled = false;
+            this.objTimer.Enabled = juntandoComanda;
         }
 
         /// <summary>

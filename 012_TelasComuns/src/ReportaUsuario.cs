@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Media;
 using System.Windows.Forms;
@@ -267,7 +268,18 @@ namespace TelasComuns
         private void setCloseWait()
         {
             this.showWait = false;
-            this.Close();
+            // Closed as Close closes a modeless form: Mono refuses Close while a modal form (the
+            // kiosk's frmToten) is the active one.
+            this.Dispose();
+        }
+
+        protected override void OnActivated(EventArgs e)
+        {
+            base.OnActivated(e);
+            // The wait notice takes no input: activated by the window manager under Mono, it gives
+            // the keyboard back to the control of the form below (the scan box waiting for the code).
+            if (this.showWait)
+                Application.OpenForms.Cast<Form>().LastOrDefault(f => f != this && f.Visible)?.ActiveControl?.Focus();
         }
 
         private void setInicializa(MessageBoxButtons buttons, MessageBoxIcon icon, bool topMost)
