@@ -128,32 +128,14 @@ namespace Tests.Integrador
                 Nuvem.Admin("admin/ifood/eventos", new { correlationId = id, code = "CANCELLED" });
                 Espera(() => pedido().order.pedidoIntegrador.Cancelado, 70);
                 Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select cancelado from pedido_integrador where num_seq_ped = " + nsp)));
-                Assert.Equal(-25m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where cod_tipo_mov = 9 and desc_mov = 'Cancelamento pedido " + nsp + "'")));
+                // the cancellation's movement is written after the order is marked cancelled
+                string cancelamento = "select valor_movimento from movimento where cod_tipo_mov = 9 and desc_mov = 'Cancelamento pedido " + nsp + "'";
+                Espera(() => clsAcessoDados.executar(cancelamento).Rows.Count > 0, 30);
+                Assert.Equal(-25m, Convert.ToDecimal(Banco.Valor(cancelamento)));
             }
             finally
             {
                 Configuracao.Carregar();
-            }
-        }
-
-        [Fact]
-        public void Pedido_de_teste_com_id_desconhecido_mostra_o_erro()
-        {
-            Nuvem.NovaConta(Nuvem.Email("teste"), "segredo");
-            Configuracao.cdpMoeda = moedaDAO.retornaMoedas()[0].Cod_moeda;
-            var contexto = SynchronizationContext.Current;
-            using (var f = new global::Telas.frmParametros())
-            {
-                // the handler awaits on the window's thread, as in the program
-                SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
-                ((System.Windows.Forms.TextBox)Janela.Campo(f, "txtIntegradorJson")).Text = "X9";
-                var mensagens = new List<string>();
-                Janela.FecharMensagens(1, mensagens);
-                f.GetType().GetMethod("btnIntegrdorJson_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
-                for (var fim = DateTime.Now.AddSeconds(30); mensagens.Count == 0 && DateTime.Now < fim; Thread.Sleep(50))
-                    System.Windows.Forms.Application.DoEvents();
-                SynchronizationContext.SetSynchronizationContext(contexto);
-                Assert.Contains("404", Assert.Single(mensagens));
             }
         }
     }

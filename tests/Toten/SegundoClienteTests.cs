@@ -28,11 +28,11 @@ namespace Tests.Toten
         {
             PerifericosTests.ConfiguraImpressora();
             clsAcessoDados.executar("update moeda set sitef_funcao = '2' where cod_moeda = 3");
-            CaixaTests.Produto(7891000100127, "SUCO DE UVA", 5.17m);
-            Configuracao.num_cx = 10;
-            Configuracao.cmd_cx = 910;
+            CaixaTests.Produto(7891000100158, "SUCO DE UVA", 5.17m);
+            Configuracao.num_cx = 11;
+            Configuracao.cmd_cx = 911;
             Configuracao.pdvConfirmaVenda = 10000m;
-            pdvDAO.retornaComanda(910, true);
+            pdvDAO.retornaComanda(911, true);
             var obs = new ObservadorTotem();
             var totem = new ControlerTotem();
             obs.totem = totem;
@@ -43,7 +43,7 @@ namespace Tests.Toten
             totem.set_iCommand_Execute();
             Assert.True(totem.erroEmpty(), totem.erroEmpty() ? "" : totem.getErro());
 
-            totem.setDigitacao("7891000100127");
+            totem.setDigitacao("7891000100158");
             totem.setCPF(null);
             totem.setPagamentoTotem(totem.getMoedaDebito());
             Assert.True(totem.totemPodeFinalizar());
@@ -55,7 +55,7 @@ namespace Tests.Toten
             obs.fases.Clear();
             totem.setDigitacao("1234");
             Assert.Contains("PRODUTO", totem.getErro());
-            totem.setDigitacao("7891000100127");
+            totem.setDigitacao("7891000100158");
             Assert.True(totem.erroEmpty(), totem.erroEmpty() ? "" : totem.getErro());
             Assert.Contains(ControlerPDV.Fase.ItemVendido, obs.fases);
             Assert.Equal(5.17m, totem.getTotal());

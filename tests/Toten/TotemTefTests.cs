@@ -36,17 +36,17 @@ namespace Tests.Toten
             clsAcessoDados.executar("update moeda set sitef_funcao = '3' where cod_moeda = 2");
             Configuracao.Carregar();
             Configuracao.adminUser.tef = true;
-            CaixaTests.Produto(7891000100127, "SUCO DE UVA", 6.40m);
+            CaixaTests.Produto(7891000100141, "SUCO DE UVA", 6.40m);
 
             // frmInicio_Load: the kiosk, its TEF prompts joined to frmTEFIterativo, the self-test
             var obs = new ObservadorTotem();
-            var totem = TotemTests.Totem(10, 910, obs);
+            var totem = TotemTests.Totem(12, 912, obs);
             Assert.True(totem.getTEF());
             TefCaixaTests.JanelaTefNestaThread();
             totem.setSiTEF_EventHandler_Iterativo(frmTEFIterativo.getEventHandler());
             totem.set_iCommand_Execute();
             Assert.True(totem.erroEmpty(), totem.erroEmpty() ? "" : totem.getErro());
-            totem.setDigitacao("7891000100127");
+            totem.setDigitacao("7891000100141");
 
             // Débito: the card typed on the TEF window, the password on the pinpad
             TefCaixaTests.Responder("4111111111111111", "1");
@@ -55,7 +55,7 @@ namespace Tests.Toten
             totem.setPagamentoTotem(totem.getMoedaDebito());
             Assert.Contains(ControlerPDV.Fase.PagamentoCompleto, obs.fases);
             Assert.True(totem.totemPodeFinalizar());
-            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 910"));
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 912"));
             Assert.Equal("DEBITO A VISTA", Banco.Valor("select descritivo_modalidade from sitef where num_seq_ped = " + nsp));
 
             // frmInicio.finaliza: the background work confirms the card, prints its slip and saves
