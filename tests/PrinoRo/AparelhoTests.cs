@@ -20,20 +20,20 @@ namespace Tests.PrinoRo
     {
         const string ID = "ANDIDtst06";
 
-        static JObject Comando(ControlerCaixaApp app, string comando)
+        internal static JObject Comando(ControlerCaixaApp app, string comando)
         {
             var r = JObject.Parse(app.Comando(new APIConexao("10.0.0.60", comando + "|" + ID)));
             Assert.Equal("ok", (string)r["retorno"]);
             return r;
         }
 
-        static ControlerCaixaApp Aparelho()
+        internal static ControlerCaixaApp Aparelho()
         {
             Configuracao.adminUser = new AdminUser { smartphone_number = 1 };
             return new ControlerCaixaApp();
         }
 
-        static void Vende(ControlerCaixaApp app, int comanda, params (int produto, int quantidade, decimal valor)[] itens)
+        internal static void Vende(ControlerCaixaApp app, int comanda, params (int produto, int quantidade, decimal valor)[] itens)
         {
             string json = string.Join(",", itens.Select(i => "{\"cadeira\":0,\"descricao\":\"\",\"produto\":" + i.produto + ",\"produtoCombo\":0,\"quantidade\":" + i.quantidade + ",\"tabela\":0,\"valor_unitario\":" + i.valor.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",\"vinculados\":[],\"adicionais\":[],\"comandasDividir\":[]}"));
             Comando(app, "PEDIDO_V5|{\"uuid\":\"" + Guid.NewGuid() + "\",\"comanda\":" + comanda + ",\"identificador\":\"\",\"vendedor\":3,\"caixa\":0,\"viagem\":false,\"items\":[" + json + "]}");
