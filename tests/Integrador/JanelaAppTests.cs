@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using AcessoBD;
+using BrightIdeasSoftware;
+using CustomControls;
+using Integrador;
+using Newtonsoft.Json.Linq;
+using Tests.CTRL;
+using Tests.Perifericos;
+using Xunit;
+
+namespace Tests.Integrador
+{
+    /// <summary>
+    /// The orders window (frmIntegrador) with the store's own ordering app ("Cardápio Digital")
+    /// through the cloud stand-in.
+    /// </summary>
+    [Collection("Banco")]
+    public class JanelaAppTests
+    {
+        /// <summary>A delivery order of the app: two items of code 620, paid online.</summary>
+        static string PedidoApp(int lojaId, string cliente)
+        {
+            return (string)Nuvem.Admin("admin/app/pedidos", new
+            {
+                lojaId,
+                customer = new { id = "cli-620", name = cliente, phone = "11912345678", taxPayerIdentificationNumber = "" },
+                inLocoLocation = "",
+                deliveryMethod = new { mode = "DELIVERY", deliveredBy = "MERCHANT", id = "DEFAULT" },
+                deliveryAddress = new { streetName = "Rua das Palmeiras", streetNumber = "62", neighborhood = "Centro", city = "São Paulo", state = "SP", postalCode = "01001-000", complement = "", reference = "" },
+                items = new[] { new { index = "1", name = "MARMITA DO DIA", quantity = 2, price = 18m, externalCode = "620", observations = "" } },
+                subTotal = 36m, deliveryFee = 0m, totalPrice = 36m,
+                total = new { subTotal = 36m, deliveryFee = 0m, orderAmount = 36m, additionalFees = 0m },
+                deliveryDateTime = DateTime.UtcNow.AddMinutes(40),
+                payments = new[] { new { name = "CREDITO", value = 36m, prepaid = true, changeFor = 0m } },
+                benefits = new object[0]
+            })["id"];
+        }
+
+        /// <summary>The window over a register, for a new cloud account (its store as given).</summary>
+        static frmIntegrador Janela(int caixa, object loja = null)
+        {
+            string email = Nuvem.Email("app");
+            int lojaId = (int)Nuvem.Admin("admin/contas", new { email, senha = "segredo", loja = loja ?? new { nome_fantasia = "LOJA APP", cnpj = "11222333000181", cidade = "São Paulo" } })["lojaId"];
+            Configuracao.nuvemEmail = email;
+            Configuracao.nuvemSenha = "segredo";
+            Configuracao.nuvemDados = null;
+            var moeda = moedaDAO.retornaMoedas()[0];
+            Configuracao.cdpMoeda = Configuracao.iFoodMoeda = moeda.Cod_moeda;
+            PerifericosTests.ConfiguraImpressora();
+            // the product the app's orders name, known to the integrations as they start
+            CaixaTests.Produto(620, "MARMITA DO DIA", 18m);
+            var f = new frmIntegrador(CaixaTests.AbreCaixa(caixa, new Observador()));
+            f.Tag = lojaId;
+            return f;
+        }
+
+        /// <summary>Runs the steps on the window's loop, each once the one before is done.</summary>
+        static void Passos(frmIntegrador f, params Func<bool>[] passos)
+        {
+            var fila = new Queue<Func<bool>>(passos);
+            f.Show();
+            for (var fim = DateTime.Now.AddSeconds(90); fila.Count > 0 && DateTime.Now < fim; Thread.Sleep(300))
+            {
+                Application.DoEvents();
+                if (fila.Peek()())
+                    fila.Dequeue();
+            }
+            string erro = ((Label)Tests.Janela.Campo(f, "lblErro")).Text;
+            f.Dispose();
+            Assert.True(fila.Count == 0, erro);
+        }
+
+        static string Situacao(int lojaId, string id)
+        {
+            return (string)((JArray)Nuvem.Get("admin/dados/Pedido_app?loja=" + lojaId)).Single(p => (string)p["id"] == id)["situacao"];
+        }
+
+        static Func<bool> Clica(frmIntegrador f, string botao)
+        {
+            return () =>
+            {
+                var b = (Button)Tests.Janela.Campo(f, botao);
+                if (!b.Enabled)
+                    return false;
+                b.PerformClick();
+                return true;
+            };
+        }
+
+        [Fact]
+        public void Pedido_do_app_confirmado_pronto_e_despachado_pelos_botoes()
+        {
+            try
+            {
+                var f = Janela(62);
+                int lojaId = (int)f.Tag;
+                string id = PedidoApp(lojaId, "Bruno Carvalho Lima");
+                var lista = (ObjectListView)Tests.Janela.Campo(f, "lvPedidos");
+                iFood.Order pedido = null;
+                Passos(f,
+                    // the orders of the earlier windows are listed too, from the database
+                    () => { lista.SelectedObject = pedido = lista.Objects.Cast<iFood.Order>().FirstOrDefault(o => o.reference == id); return pedido != null; },
+                    Clica(f, "btnConfirmar"),
+                    Clica(f, "btnPronto"),
+                    () => Situacao(lojaId, id) == "READY_TO_DELIVER",
+                    Clica(f, "btnDespachar"),
+                    () => Situacao(lojaId, id) == "DISPATCHED",
+                    () => (pedido = lista.Objects.Cast<iFood.Order>().First(o => o.reference == id)).pedidoIntegrador.Num_seq_ped > 0);
+                int nsp = pedido.pedidoIntegrador.Num_seq_ped;
+                Assert.Equal(2m, Convert.ToDecimal(Banco.Valor("select sum(qtd_it) from itens where cod_prod = 620 and num_seq_ped = " + nsp)));
+                Assert.Equal(36m, Convert.ToDecimal(Banco.Valor("select sum(mm.valor) from movimento_moeda mm join movimento m on m.cod_mov = mm.cod_mov where m.num_seq_ped = " + nsp)));
+            }
+            finally
+            {
+                Configuracao.Carregar();
+            }
+        }
+
+        [Fact]
+        public void Pedido_do_app_confirmado_automaticamente()
+        {
+            try
+            {
+                var f = Janela(63);
+                int lojaId = (int)f.Tag;
+                Tests.Janela.Controle<CheckBox>(f, c => c.Text == "Confirmar automaticamente").Checked = true;
+                string id = PedidoApp(lojaId, "Carla Dias");
+                // no button is clicked
+                Passos(f, () => new[] { "CONFIRMED", "PREPARATION_STARTED" }.Contains(Situacao(lojaId, id)));
+            }
+            finally
+            {
+                Configuracao.Carregar();
+            }
+        }
+
+        [Fact]
+        public void Loja_fechada_pela_janela_e_requisicao_do_garcom_impressa()
+        {
+            try
+            {
+                // a machine that has printed no waiter request yet (the cloud stand-in's ids start over)
+                Configuracao.setConfigLocal(Configuracao.Local.appLojaUltimoEventoImpresso, "0");
+                var f = Janela(64, new { nome_fantasia = "LOJA MESAS", cnpj = "11222333000181", cidade = "São Paulo", appMesa = true });
+                int lojaId = (int)f.Tag;
+                Nuvem.Admin("admin/dados/Loja_status", new { lojaId, aberto = true, inicio = DateTime.UtcNow, fim = DateTime.MinValue, motivo = "Aberta" });
+                DateTime inicio = DateTime.Now.AddSeconds(-1);
+                Nuvem.Admin("admin/app/lojaEventos", new { lojaId, code = "REQUEST_WAITER", location = "64" });
+                var lojas = (ObjectListView)Tests.Janela.Campo(f, "lvLojas");
+                var detalhe = (RichTextBox)Tests.Janela.Campo(f, "rtbDetalhe");
+                Func<string> descricao = () => ((IntegradorDecoration)((OLVListSubItem)lojas.Items[0].SubItems[0]).Decoration).Description;
+                Passos(f,
+                    () => { if (lojas.Items.Count == 0) return false; lojas.SelectedIndex = 0; return true; },
+                    () => descricao() == "Cardápio Digital: Loja aberta" && detalhe.Text.Contains("MESA 64: GARÇOM"),
+                    Clica(f, "btnLoja"),
+                    () => descricao() == "Cardápio Digital: Loja fechada");
+                Assert.False((bool)((JArray)Nuvem.Get("admin/dados/Loja_status?loja=" + lojaId)).Single()["aberto"]);
+                string texto = PerifericosTests.ProximoPdf(inicio);
+                Assert.Contains("MESA 64", texto);
+                Assert.Contains("GARÇOM", texto);
+            }
+            finally
+            {
+                Configuracao.Carregar();
+            }
+        }
+    }
+}
