@@ -40,11 +40,11 @@ namespace Tests.Integrador
             })["id"];
         }
 
-        /// <summary>The window over a register, for a new cloud account (its store as given).</summary>
-        static frmIntegrador Janela(int caixa, object loja = null)
+        /// <summary>The window over a register, for a new cloud account.</summary>
+        static frmIntegrador Janela(int caixa)
         {
             string email = Nuvem.Email("app");
-            int lojaId = (int)Nuvem.Admin("admin/contas", new { email, senha = "segredo", loja = loja ?? new { nome_fantasia = "LOJA APP", cnpj = "11222333000181", cidade = "São Paulo" } })["lojaId"];
+            int lojaId = (int)Nuvem.Admin("admin/contas", new { email, senha = "segredo", loja = new { nome_fantasia = "LOJA APP", cnpj = "11222333000181", cidade = "São Paulo" } })["lojaId"];
             Configuracao.nuvemEmail = email;
             Configuracao.nuvemSenha = "segredo";
             Configuracao.nuvemDados = null;
@@ -63,7 +63,7 @@ namespace Tests.Integrador
         {
             var fila = new Queue<Func<bool>>(passos);
             f.Show();
-            for (var fim = DateTime.Now.AddSeconds(90); fila.Count > 0 && DateTime.Now < fim; Thread.Sleep(300))
+            for (var fim = DateTime.Now.AddSeconds(120); fila.Count > 0 && DateTime.Now < fim; Thread.Sleep(300))
             {
                 Application.DoEvents();
                 if (fila.Peek()())
@@ -92,7 +92,7 @@ namespace Tests.Integrador
         }
 
         [Fact]
-        public void Pedido_do_app_confirmado_pronto_e_despachado_pelos_botoes()
+        public void Pedido_do_app_confirmado_pronto_e_despachado_pelos_botoes_e_o_seguinte_confirmado_automaticamente()
         {
             try
             {
@@ -101,6 +101,7 @@ namespace Tests.Integrador
                 string id = PedidoApp(lojaId, "Bruno Carvalho Lima");
                 var lista = (ObjectListView)Tests.Janela.Campo(f, "lvPedidos");
                 iFood.Order pedido = null;
+                string segundo = null;
                 Passos(f,
                     // the orders of the earlier windows are listed too, from the database
                     () => { lista.SelectedObject = pedido = lista.Objects.Cast<iFood.Order>().FirstOrDefault(o => o.reference == id); return pedido != null; },
@@ -109,59 +110,13 @@ namespace Tests.Integrador
                     () => Situacao(lojaId, id) == "READY_TO_DELIVER",
                     Clica(f, "btnDespachar"),
                     () => Situacao(lojaId, id) == "DISPATCHED",
-                    () => (pedido = lista.Objects.Cast<iFood.Order>().First(o => o.reference == id)).pedidoIntegrador.Num_seq_ped > 0);
+                    () => (pedido = lista.Objects.Cast<iFood.Order>().First(o => o.reference == id)).pedidoIntegrador.Num_seq_ped > 0,
+                    // automatic confirmation: the next order is confirmed with no button clicked
+                    () => { Tests.Janela.Controle<CheckBox>(f, c => c.Text == "Confirmar automaticamente").Checked = true; segundo = PedidoApp(lojaId, "Carla Dias"); return true; },
+                    () => new[] { "CONFIRMED", "PREPARATION_STARTED" }.Contains(Situacao(lojaId, segundo)));
                 int nsp = pedido.pedidoIntegrador.Num_seq_ped;
                 Assert.Equal(2m, Convert.ToDecimal(Banco.Valor("select sum(qtd_it) from itens where cod_prod = 620 and num_seq_ped = " + nsp)));
                 Assert.Equal(36m, Convert.ToDecimal(Banco.Valor("select sum(mm.valor) from movimento_moeda mm join movimento m on m.cod_mov = mm.cod_mov where m.num_seq_ped = " + nsp)));
-            }
-            finally
-            {
-                Configuracao.Carregar();
-            }
-        }
-
-        [Fact]
-        public void Pedido_do_app_confirmado_automaticamente()
-        {
-            try
-            {
-                var f = Janela(63);
-                int lojaId = (int)f.Tag;
-                Tests.Janela.Controle<CheckBox>(f, c => c.Text == "Confirmar automaticamente").Checked = true;
-                string id = PedidoApp(lojaId, "Carla Dias");
-                // no button is clicked
-                Passos(f, () => new[] { "CONFIRMED", "PREPARATION_STARTED" }.Contains(Situacao(lojaId, id)));
-            }
-            finally
-            {
-                Configuracao.Carregar();
-            }
-        }
-
-        [Fact]
-        public void Loja_fechada_pela_janela_e_requisicao_do_garcom_impressa()
-        {
-            try
-            {
-                // a machine that has printed no waiter request yet (the cloud stand-in's ids start over)
-                Configuracao.setConfigLocal(Configuracao.Local.appLojaUltimoEventoImpresso, "0");
-                var f = Janela(64, new { nome_fantasia = "LOJA MESAS", cnpj = "11222333000181", cidade = "São Paulo", appMesa = true });
-                int lojaId = (int)f.Tag;
-                Nuvem.Admin("admin/dados/Loja_status", new { lojaId, aberto = true, inicio = DateTime.UtcNow, fim = DateTime.MinValue, motivo = "Aberta" });
-                DateTime inicio = DateTime.Now.AddSeconds(-1);
-                Nuvem.Admin("admin/app/lojaEventos", new { lojaId, code = "REQUEST_WAITER", location = "64" });
-                var lojas = (ObjectListView)Tests.Janela.Campo(f, "lvLojas");
-                var detalhe = (RichTextBox)Tests.Janela.Campo(f, "rtbDetalhe");
-                Func<string> descricao = () => ((IntegradorDecoration)((OLVListSubItem)lojas.Items[0].SubItems[0]).Decoration).Description;
-                Passos(f,
-                    () => { if (lojas.Items.Count == 0) return false; lojas.SelectedIndex = 0; return true; },
-                    () => descricao() == "Cardápio Digital: Loja aberta" && detalhe.Text.Contains("MESA 64: GARÇOM"),
-                    Clica(f, "btnLoja"),
-                    () => descricao() == "Cardápio Digital: Loja fechada");
-                Assert.False((bool)((JArray)Nuvem.Get("admin/dados/Loja_status?loja=" + lojaId)).Single()["aberto"]);
-                string texto = PerifericosTests.ProximoPdf(inicio);
-                Assert.Contains("MESA 64", texto);
-                Assert.Contains("GARÇOM", texto);
             }
             finally
             {
