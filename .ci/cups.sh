@@ -27,7 +27,11 @@ XML
   fc-cache -f >/dev/null 2>&1 || true
 fi
 
-grep -q '^FileDevice Yes' /etc/cups/cups-files.conf || echo 'FileDevice Yes' >> /etc/cups/cups-files.conf
+if ! grep -q '^FileDevice Yes' /etc/cups/cups-files.conf; then
+  echo 'FileDevice Yes' >> /etc/cups/cups-files.conf
+  # a scheduler already running reads it only at its start
+  pkill -x cupsd && sleep 1 || true
+fi
 sed -i 's/^#\?Label .*/Label 1/' /etc/cups/cups-pdf.conf
 
 if ! lpstat -r 2>/dev/null | grep -q "is running"; then

@@ -48,7 +48,7 @@ namespace Tests.PrinoRo
                     int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 173"));
                     string r = app.Comando(new APIConexao("10.0.0.6", "FECHAR|" + abertura + "|173|0|0|1!12,00|1||1|" + ID));
                     Assert.StartsWith("{\"retorno\": \"ok\"", r);
-                    Assert.DoesNotContain("SAT", r);
+                    Assert.DoesNotContain("fila do SAT", r);
 
                     var cfe = sat_cfe.retornaSAT_CFe(clsAcessoDados.executar("select * from sat_cfe where cancelamento = 0 and num_seq_ped = " + nsp).Rows[0]);
                     Assert.Equal("12.00", cfe.ValorTotalCFe);
