@@ -14,6 +14,9 @@ namespace Toten
             // loaded value, before it builds its controls and frmToten.
             CustomControls.Configuracao.Carregar();
             Application.Run(new frmInicio());
+            // The PIX status loop (ControlerPagamento) never ends; under Mono a cloud call it has under
+            // way when the window closes keeps the process waiting for it.
+            Environment.Exit(0);
         }
     }
 }

@@ -45,6 +45,9 @@ namespace Caixa
                     return;
 
                 Application.Run(new frmPDVTouch2(objPDV));
+                // The PIX status loop (ControlerPagamento) never ends; under Mono a cloud call it has under
+                // way when the window closes keeps the process waiting for it.
+                Environment.Exit(0);
             }
             catch (Exception ex)
             {
