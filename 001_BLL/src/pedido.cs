@@ -524,6 +524,8 @@ namespace BLL
                 pedido.setDadosDivisao(this);
                 objList.Add(pedido);
             }
+            // The setter renumbered the shared items by seat; they get their places in this order back.
+            corrigeIndexItens(objItensC, 0);
 
             return objList;
         }
