@@ -70,7 +70,8 @@ namespace Telas
             // grava os dados
             int l;
             int erros = 0;
-            for (l = 1; l < dtgCSV.Rows.Count; l++)
+            // the grid's blank row for typing a new line is no record
+            for (l = 1; l < dtgCSV.Rows.Count && !dtgCSV.Rows[l].IsNewRow; l++)
             {
                 try
                 {
