@@ -23,8 +23,8 @@ namespace Telas
         {
             switch (tipo)
             {
-                case 0: new frmFromExcelCliente().ShowDialog(); break;
-                case 1: new frmFromExcelProduto().ShowDialog(); break;
+                case 0: using (var f = new frmFromExcelCliente()) f.ShowDialog(); break;
+                case 1: using (var f = new frmFromExcelProduto()) f.ShowDialog(); break;
             }
         }
 

@@ -50,7 +50,6 @@ namespace Tests.Telas
                 ";EXP31 NOVA;;;;15/03/1990;;;;;nova@exp31.teste\r\n", Encoding.Default);
             var mensagens = new List<string>();
             List<string> restantes = null;
-            Form aberto = null;
             DateTime limite = DateTime.Now.AddSeconds(60);
             var timer = new Timer { Interval = 150 };
             timer.Tick += (s, e) =>
@@ -59,7 +58,6 @@ namespace Tests.Telas
                 if (f == null || (((DataGridView)Janela.Campo(f, "dtgCSV")).Rows.Count == 0 && DateTime.Now < limite))
                     return;
                 timer.Stop();
-                aberto = f;
                 ((ToolStripComboBox)Janela.Campo(f, "cbConfig")).SelectedIndex = 0;
                 Janela.FecharMensagens(1, mensagens);
                 ProdutoTests.Chama(f, "btnGravar_Click");
@@ -71,8 +69,6 @@ namespace Tests.Telas
             Escolher(arquivo);
             // the menu's "Importar clientes CSV"
             global::Telas.frmFromExcel.Show(0);
-            // the menu leaves the closed form to the finalizer, which would meet its images gone
-            aberto?.Dispose();
 
             // the header line stays on the grid with its error
             Assert.StartsWith("Código: ", Assert.Single(restantes));
