@@ -164,7 +164,7 @@ namespace AcessoBD
             proc.AddIn("?abt_cx", num_abt_cx);
             proc.AddInCod("?forn", objConta.ObjFornecedor);
             proc.AddIn("?valor", objItem.Valor_ci);
-            proc.AddIn("?desc_forn", (cancelamento ? "CANCELAMENTO " : string.Empty) + objConta.ObjFornecedor.Nome_cli);
+            proc.AddIn("?desc_forn", (cancelamento ? "CANCELAMENTO " : string.Empty) + objConta.ObjFornecedor?.Nome_cli);
             proc.AddIn("?documento", objItem.Numero_ci);
             proc.AddIn("?data_pagamento", objItem.Data_pagamento_ci);
             proc.AddOut("?msg", MySql.Data.MySqlClient.MySqlDbType.String);

@@ -106,8 +106,10 @@ namespace Telas
         //titulos
         private void btnGerarTitulos_Click(object sender, EventArgs e)
         {
-            frmTitulos frm = new frmTitulos(objCliente.Cod_cli, txtValorMensalidade.Text);
-            frm.ShowDialog();
+            // The dialogs are disposed here: left to the finalizer, Mono disposes them on another
+            // thread and the program dies in GDI+.
+            using (frmTitulos frm = new frmTitulos(objCliente.Cod_cli, txtValorMensalidade.Text))
+                frm.ShowDialog();
             PesquisaExibeTitulos();
         }
 
@@ -235,8 +237,8 @@ namespace Telas
             {
                 if (tituloSelecionado().podeBaixar())
                 {
-                    frmTituloBaixar titulo = new frmTituloBaixar(tituloSelecionado());
-                    titulo.ShowDialog();
+                    using (frmTituloBaixar titulo = new frmTituloBaixar(tituloSelecionado()))
+                        titulo.ShowDialog();
                     PesquisaExibeTitulos();
                 }
                 else
@@ -265,8 +267,8 @@ namespace Telas
             // the button and the double click do nothing, with no message.
             if (frmLogin.ObjCliente.getPrivilegio(BLL.privilegios.privilegiosIndex.CX_rec_crediario) && lstTitulos.SelectedItems.Count > 0)
             {
-                frmTituloReceber titulo = new frmTituloReceber(tituloSelecionado(), objCliente.Nome_cli);
-                titulo.ShowDialog();
+                using (frmTituloReceber titulo = new frmTituloReceber(tituloSelecionado(), objCliente.Nome_cli))
+                    titulo.ShowDialog();
                 PesquisaExibeTitulos();
             }
         }
