@@ -23,7 +23,7 @@ namespace Tests.Telas
         /// Runs the back office, logged in as the user, and hands it to the steps once the login
         /// is done and each step's condition holds.
         /// </summary>
-        static void Retaguarda(string usuario, string senha, params Func<global::Telas.frmRetaguarda, bool>[] passos)
+        internal static void Retaguarda(string usuario, string senha, params Func<global::Telas.frmRetaguarda, bool>[] passos)
         {
             // the store's own record complete, so the back office does not ask for it first
             clsAcessoDados.executar("update cliente set rg_cli = '111111111111', cep_cli = '01001000', cod_municipio_cli = '3550308', endereco_cli = 'RUA A', num_end_cli = '1', bairro_cli = 'CENTRO', cidade_cli = 'SAO PAULO', estado_cli = 'SP', razao_social_cli = 'LOJA TESTE LTDA' where cod_cli = 1");
@@ -71,7 +71,7 @@ namespace Tests.Telas
                 throw new Exception(erro.Message, erro);
         }
 
-        static bool Seleciona(global::Telas.frmRetaguarda f, string no)
+        internal static bool Seleciona(global::Telas.frmRetaguarda f, string no)
         {
             var menu = (TreeView)Janela.Campo(f, "treeMenu");
             menu.SelectedNode = menu.Nodes.Find(no, true).FirstOrDefault() ?? Todos(menu.Nodes).First(n => n.Text == no);
@@ -84,7 +84,7 @@ namespace Tests.Telas
         }
 
         /// <summary>A column of the list's rows, as text.</summary>
-        static List<string> Coluna(global::Telas.frmRetaguarda f, string coluna)
+        internal static List<string> Coluna(global::Telas.frmRetaguarda f, string coluna)
         {
             var lista = (DataGridView)Janela.Campo(f, "dtgrdLista");
             return lista.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => Convert.ToString(r.Cells[coluna].Value)).ToList();
