@@ -31,9 +31,10 @@ namespace Tests
 
         /// <summary>
         /// Closes the next n message boxes as they are shown; their texts (Mono's message box
-        /// draws its text, kept in msgbox_text, and its buttons) are kept in textos.
+        /// draws its text, kept in msgbox_text, and its buttons) are kept in textos. With sim they
+        /// are answered by their Yes button, or OK where there is none (closed, a box answers Cancel).
         /// </summary>
-        public static void FecharMensagens(int n, System.Collections.Generic.List<string> textos = null)
+        public static void FecharMensagens(int n, System.Collections.Generic.List<string> textos = null, bool sim = false)
         {
             // an earlier test's boxes that never came are no longer awaited
             fechando?.Stop();
@@ -45,7 +46,10 @@ namespace Tests
                     return;
                 object texto = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f);
                 textos?.Add(texto + " " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
-                f.Close();
+                if (sim)
+                    f.Controls.OfType<Button>().First(b => b.Text == "Yes" || b.Text == "OK").PerformClick();
+                else
+                    f.Close();
                 if (--n <= 0)
                     timer.Stop();
             };

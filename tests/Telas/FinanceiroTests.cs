@@ -34,29 +34,6 @@ namespace Tests.Telas
             f.GetType().GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(f, new object[] { sender, EventArgs.Empty });
         }
 
-        static Timer respondendo;
-
-        /// <summary>
-        /// Answers the next n message boxes with their Yes button, or OK where there is none, and
-        /// keeps their texts.
-        /// </summary>
-        static void Sim(int n, List<string> textos)
-        {
-            respondendo?.Stop();
-            var timer = respondendo = new Timer { Interval = 150 };
-            timer.Tick += (s, e) =>
-            {
-                var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().FullName.Contains("MessageBox"));
-                if (f == null)
-                    return;
-                textos.Add(Convert.ToString(Janela.Campo(f, "msgbox_text")));
-                f.Controls.OfType<Button>().First(b => b.Text == "Yes" || b.Text == "OK").PerformClick();
-                if (--n <= 0)
-                    timer.Stop();
-            };
-            timer.Start();
-        }
-
         static DataTable Grafico(Form f, string nome)
         {
             return ((System.Windows.Forms.DataVisualization.Charting.Chart)Janela.Campo(f, nome)).DataSource as DataTable;
@@ -67,7 +44,10 @@ namespace Tests.Telas
             return (ToolStripItem)Janela.Campo(f, nome);
         }
 
-        /// <summary>The week of 09/02/2020 in the date boxes, then the refresh button.</summary>
+        /// <summary>
+        /// The week of 09/02/2020 in the date boxes, then the refresh button; the calendar's count
+        /// is emptied first, so its new text tells that the refresh ended.
+        /// </summary>
         static bool Semana(Form f)
         {
             ((DateTimePicker)Janela.Campo(f, "dtCalendarStart")).Value = new DateTime(2020, 2, 9);
@@ -190,7 +170,7 @@ namespace Tests.Telas
                         // due 40 and 10 days ago and in 20 days: all in the list's 30 days
                         ((DateTimePicker)Campo(x, "dtPrimeiroVencimento")).Value = DateTime.Today.AddDays(-40);
                         Chama(x, "btnGerarParcelas_Click");
-                        Sim(1, textos);
+                        Janela.FecharMensagens(1, textos, true);
                         Chama(x, "btnGravar_Click");
                         var parcelas = (DataGridView)Campo(x, "dtgParcelas");
                         parcelas.CurrentCell = parcelas.Rows[0].Cells[1];
@@ -198,7 +178,7 @@ namespace Tests.Telas
                         {
                             var origem = (ComboBox)Campo(b, "cbOrigem");
                             origem.SelectedIndex = origem.FindStringExact("Cofre Interno");
-                            Sim(1, textos);
+                            Janela.FecharMensagens(1, textos, true);
                             Chama(b, "btnBaixar_Click");
                         });
                         Chama(x, "btnPagar_Click");
@@ -218,7 +198,7 @@ namespace Tests.Telas
                     foreach (var r in linhas.Where(r => Convert.ToString(r.Cells["Pagamento"].Value) == string.Empty))
                         r.Selected = true;
                     ((ToolStripComboBox)Janela.Campo(f, "cbOpcoes")).Text = "Pagamento Rápido";
-                    Sim(2, textos);
+                    Janela.FecharMensagens(2, textos, true);
                     RelatoriosTests.Chama(f, "btnExe_Click");
                     depois = linhas.Select(r => r.Cells["Parcela"].Value + " " + (Convert.ToString(r.Cells["Pagamento"].Value) != string.Empty)).ToList();
                     return true;
@@ -228,7 +208,7 @@ namespace Tests.Telas
             Assert.Equal("1 NF640 " + DateTime.Today.AddDays(-40).ToString("dd/MM/yyyy") + " 30,00 " + DateTime.Today.ToString("dd/MM/yyyy") + " Cofre Interno", primeira);
             Assert.Equal(new[] { "1/3 True", "2/3 False", "1/1 False", "3/3 False" }, antes);
             Assert.Equal(new[] { "1/3 True", "2/3 True", "1/1 True", "3/3 True" }, depois);
-            Assert.Contains("Contas pagas com sucesso!", textos);
+            Assert.Contains(textos, t => t.StartsWith("Contas pagas com sucesso!"));
             Assert.Equal(3L, Convert.ToInt64(Banco.Valor("select count(*) from conta_itens where cod_reserva = 1 and date(data_pagamento_ci) = curdate() and cod_conta = " + cod)));
             Assert.Equal(-90m, Convert.ToDecimal(Banco.Valor("select sum(valor_mr) from movimento_reserva where cod_reserva = 1 and desc_mr = 'FIN31 FORNECEDOR DE ENERGIA NF640'")));
             Assert.Equal(-12m, Convert.ToDecimal(Banco.Valor("select valor_mr from movimento_reserva where cod_reserva = 1 and desc_mr = 'ALV640'")));
@@ -274,7 +254,7 @@ namespace Tests.Telas
                         {
                             Campo(t, "txtValor").Text = "50,00";
                             ((NumericUpDown)Campo(t, "nudQuantidade")).Value = 3;
-                            Sim(2, textos);
+                            Janela.FecharMensagens(2, textos, true);
                             Chama(t, "btnGerar_Click");
                         });
                         Chama(x, "btnGerarTitulos_Click");
@@ -282,7 +262,7 @@ namespace Tests.Telas
                         Seleciona(lista, "1/3");
                         Janela.Responder<global::Telas.frmTituloReceber>(r =>
                         {
-                            Sim(1, textos);
+                            Janela.FecharMensagens(1, textos, true);
                             Chama(r, "btnGravar_Click");
                         });
                         Chama(x, "btnReceber_Click");
@@ -291,13 +271,13 @@ namespace Tests.Telas
                         Janela.Responder<global::Telas.frmTituloBaixar>(b =>
                         {
                             Campo(b, "txtMotivo").Text = "FIN31 ACORDO";
-                            Sim(1, textos);
+                            Janela.FecharMensagens(1, textos, true);
                             Chama(b, "btnGravar_Click");
                         });
                         Chama(x, "btnBaixar_Click");
                         passos.Add(Titulos(lista));
                         Seleciona(lista, "1/3");
-                        Sim(1, textos);
+                        Janela.FecharMensagens(1, textos, true);
                         Chama(x, "btnCancelarRecebimento_Click");
                         passos.Add(Titulos(lista));
                     }
@@ -315,7 +295,7 @@ namespace Tests.Telas
                 "1/3 A_Receber 0,0000, 2/3 Baixado 0,0000, 3/3 A_Receber 0,0000",
             }, passos);
             Assert.Equal("FIN31 ACORDO", Banco.Valor("select motivo_baixa_t from titulo where descricao_t = '2/3' and cod_cli = " + c.Cod_cli));
-            Assert.Contains("Cancelamento do Recebimento realizado com Sucesso!", textos);
+            Assert.Contains(textos, t => t.StartsWith("Cancelamento do Recebimento realizado com Sucesso!"));
         }
     }
 }
