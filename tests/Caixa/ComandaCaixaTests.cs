@@ -238,8 +238,9 @@ namespace Tests.Caixa
             var bairros = typeof(ControlerBairrosEntrega).GetField("objControler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
             Configuracao.pdvDelivery = true;
             Configuracao.pdvCodigoEntrega = 96309;
-            // this customer's delivery tab is 740
-            Configuracao.soma_codigo_cliente = 740 - cli.Cod_cli;
+            // this customer's delivery tab is his code plus 90000
+            Configuracao.soma_codigo_cliente = 90000;
+            int tab = 90000 + cli.Cod_cli;
             // the fees are loaded once, as at the program's start
             bairros.SetValue(null, null);
             try
@@ -247,11 +248,11 @@ namespace Tests.Caixa
                 var caixa = CaixaTests.AbreCaixa(70, new Observador());
                 Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
                 caixa.setCliente(cli);
-                Assert.Equal(740, caixa.getComandaAtual().Cod_cmd);
+                Assert.Equal(tab, caixa.getComandaAtual().Cod_cmd);
                 Assert.Equal(8m, Item(caixa, 96309).getValorTotalAlterado());
                 caixa.setDigitacao("96310");
                 Assert.Equal(53m, caixa.getTotalConta());
-                Assert.Equal(53m, Convert.ToDecimal(Banco.Valor("select sum(total_alt_it) from itens where deleta_it = 0 and num_seq_ped = " + Pedido(740))));
+                Assert.Equal(53m, Convert.ToDecimal(Banco.Valor("select sum(total_alt_it) from itens where deleta_it = 0 and num_seq_ped = " + Pedido(tab))));
                 caixa.setInicializa();
             }
             finally
