@@ -40,11 +40,11 @@ namespace Tests.Integrador
             })["id"];
         }
 
-        /// <summary>The window over a register, for a new cloud account.</summary>
-        static frmIntegrador Janela(int caixa)
+        /// <summary>The window over a register, for a new cloud account (with the tables' app if mesas).</summary>
+        static frmIntegrador Janela(int caixa, bool mesas = false)
         {
             string email = Nuvem.Email("app");
-            int lojaId = (int)Nuvem.Admin("admin/contas", new { email, senha = "segredo", loja = new { nome_fantasia = "LOJA APP", cnpj = "11222333000181", cidade = "São Paulo" } })["lojaId"];
+            int lojaId = (int)Nuvem.Admin("admin/contas", new { email, senha = "segredo", loja = new { nome_fantasia = "LOJA APP", cnpj = "11222333000181", cidade = "São Paulo", appMesa = mesas } })["lojaId"];
             Configuracao.nuvemEmail = email;
             Configuracao.nuvemSenha = "segredo";
             Configuracao.nuvemDados = null;
@@ -120,6 +120,52 @@ namespace Tests.Integrador
             }
             finally
             {
+                Configuracao.Carregar();
+            }
+        }
+
+        /// <summary>
+        /// The store list's Abrir/Fechar loja flips the Cardápio Digital store from the open state
+        /// the window starts in (set so in the cloud first), and back; a waiter called at a table
+        /// is listed in the store's detail and its slip printed.
+        /// </summary>
+        [Fact]
+        public void Loja_fechada_e_aberta_pela_janela_e_garcom_chamado_impresso()
+        {
+            string ultimo = Configuracao.getConfigLocal(Configuracao.Local.appLojaUltimoEventoImpresso);
+            try
+            {
+                // the cloud stand-in's ids start over each run: no waiter request printed yet
+                Configuracao.setConfigLocal(Configuracao.Local.appLojaUltimoEventoImpresso, "0");
+                DateTime inicio = DateTime.Now.AddSeconds(-1);
+                var f = Janela(83, true);
+                int lojaId = (int)f.Tag;
+                Nuvem.Admin("admin/dados/Loja_status", new { lojaId, aberto = true, inicio = DateTime.UtcNow, fim = DateTime.MinValue, motivo = "Aberta" });
+                Nuvem.Admin("admin/app/lojaEventos", new { lojaId, code = "REQUEST_WAITER", location = "812" });
+                var lojas = (ObjectListView)Tests.Janela.Campo(f, "lvLojas");
+                var detalhe = (RichTextBox)Tests.Janela.Campo(f, "rtbDetalhe");
+                // the iFood store is listed too, in the order the integrations report
+                Func<OLVListItem> app = () => lojas.Items.Cast<OLVListItem>().FirstOrDefault(i => (((IntegradorDecoration)((OLVListSubItem)i.SubItems[0]).Decoration)?.Description ?? "").StartsWith("Cardápio Digital"));
+                Func<string> descricao = () => ((IntegradorDecoration)((OLVListSubItem)app().SubItems[0]).Decoration).Description;
+                Func<bool> aberta = () => (bool)((JArray)Nuvem.Get("admin/dados/Loja_status?loja=" + lojaId)).Single()["aberto"];
+                // an error of the button is a message box: closed, so the steps end
+                Tests.Janela.FecharMensagens(2);
+                Passos(f,
+                    () => { if (app() == null) return false; lojas.SelectedIndex = app().Index; return true; },
+                    () => descricao() == "Cardápio Digital: Loja aberta" && detalhe.Text.Contains("MESA 812: GARÇOM"),
+                    Clica(f, "btnLoja"),
+                    () => !aberta() && descricao() == "Cardápio Digital: Loja fechada",
+                    Clica(f, "btnLoja"),
+                    () => aberta() && descricao() == "Cardápio Digital: Loja aberta");
+                string texto = null;
+                for (var fim = DateTime.Now.AddSeconds(60); DateTime.Now < fim && (texto == null || !texto.Contains("MESA 812")); )
+                    texto = PerifericosTests.ProximoPdf(inicio);
+                Assert.Contains("MESA 812", texto);
+                Assert.Contains("GARÇOM", texto);
+            }
+            finally
+            {
+                Configuracao.setConfigLocal(Configuracao.Local.appLojaUltimoEventoImpresso, ultimo);
                 Configuracao.Carregar();
             }
         }
