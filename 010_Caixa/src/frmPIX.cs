@@ -52,8 +52,8 @@ namespace Caixa
             objPix.OnPixStatusChanged += objPix_OnPixUpdated;
             objPix.OnPixDeleted += objPix_OnPixDeleted;
             objPix.OnPixError += objPix_OnPixError;
-            // The handle exists from here on, so the controller's worker threads can always post to
-            // the window.
+            // The handle exists from here on, so the controller's worker threads can post to the
+            // window; Mono destroys it when a ShowDialog (the totem's) ends, until the next show.
             CreateHandle();
         }
 
@@ -61,21 +61,24 @@ namespace Caixa
 
         private void objPix_OnPixUpdated(movimento m, movimento_moeda mm)
         {
-            BeginInvoke(new Action(() => exibe(m, mm)));
+            if (IsHandleCreated)
+                BeginInvoke(new Action(() => exibe(m, mm)));
         }
 
         private void objPix_OnPixDeleted(movimento m)
         {
-            BeginInvoke(new Action(() =>
-            {
-                if (objMov == m)
-                    fecha();
-            }));
+            if (IsHandleCreated)
+                BeginInvoke(new Action(() =>
+                {
+                    if (objMov == m)
+                        fecha();
+                }));
         }
 
         private void objPix_OnPixError(Exception ex)
         {
-            BeginInvoke(new Action(() => lblStatus.Text = "Erro: " + ex.Message));
+            if (IsHandleCreated)
+                BeginInvoke(new Action(() => lblStatus.Text = "Erro: " + ex.Message));
         }
 
         #endregion
