@@ -75,6 +75,10 @@ namespace Toten
         {
             InitializeComponent();
             this.setDegradeConfig();
+            // Shown again, Mono makes it a new window at the default cascaded place, which leaves a
+            // strip of the start screen under the pointer: the window manager activates that one
+            // and the countdown stops.
+            this.StartPosition = FormStartPosition.Manual;
 
             this.objTimer = new System.Windows.Forms.Timer();
             this.objTimer.Tick += new EventHandler(objTimer_Tick);
@@ -225,6 +229,23 @@ namespace Toten
         {
             base.OnDeactivate(e);
             this.objTimer.Enabled = juntandoComanda;
+        }
+
+        /// <summary>
+        /// Mono raises no Deactivate when the modal frmToten is hidden, and neither Shown nor
+        /// Activated when it is shown again: the countdown would run on behind the start screen and
+        /// the next customer would get what was left of it, over the last customer's list. Each show
+        /// reloads the list and restarts the countdown; Hide stops it.
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            base.SetVisibleCore(value);
+            this.objTimer.Enabled = value;
+            if (!value)
+                return;
+            timerCount = TIMER_INITIAL;
+            carregaComanda();
+            setTimerTick();
         }
 
         /// <summary>

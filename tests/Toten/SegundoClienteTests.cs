@@ -1,5 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 using AcessoBD;
+using BLL;
+using BrightIdeasSoftware;
 using CTRL;
 using CustomControls;
 using Tests.CTRL;
@@ -60,6 +65,51 @@ namespace Tests.Toten
             Assert.Contains(ControlerPDV.Fase.ItemVendido, obs.fases);
             Assert.Equal(5.17m, totem.getTotal());
             Assert.True(totem.ComandaCaixaAberta());
+        }
+
+        /// <summary>
+        /// frmToten as frmInicio drives it for two customers in a row: shown modal on the first
+        /// customer's scan, hidden when that customer leaves (Sair deletes the unpaid item), shown
+        /// again on the next customer's scan. Shown again it lists the new item and starts the idle
+        /// countdown afresh (under Mono neither Shown nor Activated comes the second time).
+        /// </summary>
+        [Fact]
+        public void Tela_do_segundo_cliente_mostra_o_item_dele_e_a_contagem_inteira()
+        {
+            CaixaTests.Produto(96600, "AGUA TESTE TOTEM", 2.50m);
+            CaixaTests.Produto(96601, "PAO TESTE TOTEM", 1.10m);
+            var totem = TotemTests.Totem(85, 850, new ObservadorTotem());
+            totem.set_iCommand_Execute();
+            totem.setDigitacao("96600");
+            // as frmInicio sets them before its frmToten is made
+            global::TelasComuns.decorationItem.FontSize = 15.75f;
+            global::TelasComuns.decorationPagamento.FontSize = 20.25f;
+            var tela = new global::Toten.frmToten(true, totem, (s, e) => { });
+            var saida = new Timer { Interval = 4000 };
+            saida.Tick += (s, e) =>
+            {
+                saida.Stop();
+                totem.setDeletaComanda();
+                totem.setInicializa();
+                tela.Hide();
+            };
+            saida.Start();
+            tela.ShowDialog();
+
+            totem.setDigitacao("96601");
+            string contagem = null;
+            List<string> itens = null;
+            Janela.Responder<global::Toten.frmToten>(f =>
+            {
+                contagem = ((Control)Janela.Campo(f, "lblSair")).Text;
+                itens = ((ObjectListView)Janela.Campo(f, "lstItens")).Objects.OfType<item>().Select(i => i.Desc_prod).ToList();
+                f.Hide();
+            });
+            tela.ShowDialog();
+            tela.Dispose();
+
+            Assert.Equal(new[] { "PAO TESTE TOTEM" }, itens);
+            Assert.True(int.Parse(contagem.Substring(6)) >= 59, contagem);
         }
     }
 }
