@@ -78,7 +78,7 @@ namespace Tests.Toten
         {
             CaixaTests.Produto(96600, "AGUA TESTE TOTEM", 2.50m);
             CaixaTests.Produto(96601, "PAO TESTE TOTEM", 1.10m);
-            var totem = TotemTests.Totem(85, 850, new ObservadorTotem());
+            var totem = TotemTests.Totem(87, 850, new ObservadorTotem());
             totem.set_iCommand_Execute();
             totem.setDigitacao("96600");
             // as frmInicio sets them before its frmToten is made
