@@ -119,8 +119,8 @@ namespace Tests.Telas
         [Fact]
         public void Pacote_do_contador_salvo_na_pasta_com_os_XMLs_do_mes()
         {
-            // January of last year, with one XML of each kind the store keeps for the month
-            DateTime mes = new DateTime(DateTime.Now.Year - 1, 1, 1);
+            // February of last year (no other test's XML), with one XML of each kind the store keeps
+            DateTime mes = new DateTime(DateTime.Now.Year - 1, 2, 1);
             string data = mes.AnoMes();
             var pastas = new Dictionary<string, string>
             {
@@ -142,7 +142,7 @@ namespace Tests.Telas
                     Janela.Responder<global::Telas.frmEnviarContabilidade>(x =>
                     {
                         ((ComboBox)Janela.Campo(x, "cbAno")).SelectedIndex = 0;
-                        ((ComboBox)Janela.Campo(x, "cbMes")).SelectedIndex = 0;
+                        ((ComboBox)Janela.Campo(x, "cbMes")).SelectedIndex = 1;
                         Escolher(destino);
                         ProdutoTests.Chama(x, "btnSalvar_Click");
                         x.Close();
