@@ -71,7 +71,7 @@ namespace Tests.Integrador
             }
             string erro = ((Label)Tests.Janela.Campo(f, "lblErro")).Text;
             f.Dispose();
-            Assert.True(fila.Count == 0, erro);
+            Assert.True(fila.Count == 0, "passo " + (passos.Length - fila.Count + 1) + ": " + erro);
         }
 
         static string Situacao(int lojaId, string id)
