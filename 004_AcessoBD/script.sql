@@ -1668,6 +1668,10 @@ BEGIN
   END;
   SET msg = 'erro';
   START TRANSACTION;
+  -- An exchange (troca): the order's items up to id_item_devolucao are the ones brought back.
+  UPDATE itens i SET i.qtd_it = -i.qtd_it, i.total_bruto_it = -i.total_bruto_it, i.total_alt_it = -i.total_alt_it,
+                     i.total_final_it = -i.total_final_it
+   WHERE i.num_seq_ped = num_seq_ped AND i.id <= id_item_devolucao AND i.qtd_it > 0;
   CALL aux_movimento(cancelamento, num_abt_caixa, cod_tp_mov, num_seq_ped, cod_cli, vlr_mov, valor1, comanda, cpfCnpj,
                      tipo_alt, total_desconto, porcentagem_desconto, pagou_servico, porcentagem_servico, valor_servico,
                      ultimo_movimento_cliente, descricao, cod_class_conta, mov_moeda, sequencia, mov, dataMov, msg);
