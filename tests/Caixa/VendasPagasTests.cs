@@ -96,9 +96,11 @@ namespace Tests.Caixa
                 caixa.setFinalizaConta(ControlerCaixa.finalizaConta.CupomNaoFiscal, "");
                 string texto = PerifericosTests.ProximoPdf(inicio);
                 Assert.True(texto != null && texto.Contains("MOV: " + mov), texto);
-                Assert.Contains("SUCO DE UVA", texto);
-                Assert.Contains("Cartao de Debito", texto, StringComparison.OrdinalIgnoreCase);
-                Assert.DoesNotContain("TROCO", texto);
+                // (another test's late receipt may come in the same run of the queue)
+                string recibo = texto.Split('\f').Single(pagina => pagina.Contains("MOV: " + mov));
+                Assert.Contains("SUCO DE UVA", recibo);
+                Assert.Contains("Cartao de Debito", recibo, StringComparison.OrdinalIgnoreCase);
+                Assert.DoesNotContain("TROCO", recibo);
                 caixa.setPedidosPagos();
             }
             finally
