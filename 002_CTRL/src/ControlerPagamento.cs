@@ -212,8 +212,9 @@ namespace CTRL
                 {
                     if (dados == null)
                         await Login();
-                    // Polls about once a second. Thread.Sleep blocks a pool thread, not the UI.
-                    Thread.Sleep(1000);
+                    // Polls about once a second. Awaited, so no pool thread is held (Mono cannot
+                    // end the process while one is).
+                    await Task.Delay(1000);
                     var m = movimento;
                     // Skips polling with no credentials, no listener, no sale, or a sale already
                     // recorded.

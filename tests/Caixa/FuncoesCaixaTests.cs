@@ -180,9 +180,7 @@ namespace Tests.Caixa
         /// <summary>
         /// Cancelling a sale paid partly by SmartTEF: Pedidos Pagos loads it with its SmartTEF
         /// record attached, and the cancellation hands it to the SmartTEF controller again
-        /// (ControlerPagamento.setMovimento → setPixList), which must not add a second line. (The
-        /// controller itself is not started here: its status loop never ends and would keep the
-        /// test runner from exiting.)
+        /// (ControlerPagamento.setMovimento → setPixList), which must not add a second line.
         /// </summary>
         [Fact]
         public void Cancelamento_com_SmartTEF_devolve_uma_vez()
