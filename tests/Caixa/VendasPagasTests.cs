@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using AcessoBD;
 using BLL;
@@ -14,7 +15,7 @@ namespace Tests.Caixa
 {
     /// <summary>
     /// Register 75 as frmPDV drives it: paid orders reprinted, their payments changed and
-    /// cancelled; the crediário over the limit; an exchange; a loss; the turnstile.
+    /// cancelled; PIX through the cloud; the crediário over the limit; an exchange; a loss; the turnstile.
     /// </summary>
     [Collection("Banco")]
     public class VendasPagasTests
@@ -133,6 +134,52 @@ namespace Tests.Caixa
             caixa.setCancelaMovimento();
             Assert.Contains("Movimento já está cancelado!", obs.mensagens);
             caixa.setPedidosPagos();
+        }
+
+        [Fact]
+        public void Pix_pago_na_nuvem_libera_o_fechamento()
+        {
+            int loja = Nuvem.NovaConta(Nuvem.Email("pix"), "s");
+            // The store's PIX currency integrated with the cloud (Mercado Pago).
+            clsAcessoDados.executar("update moeda set sitef_funcao = 'PIX' where cod_moeda = 4");
+            try
+            {
+                var caixa = Comanda(752, new Observador(), "96400");
+                Espera(() => Configuracao.nuvemDados != null, 30);
+                int nsp = Pedido(752);
+                caixa.setPagamento(caixa.getMoedas().Single(m => m.Cod_moeda == 4), "");
+                string cobranca = "select pedido_id from movimento_pix where num_seq_ped = " + nsp;
+                Espera(() => clsAcessoDados.executar(cobranca).Rows.Count > 0, 30);
+                int id = Convert.ToInt32(Banco.Valor(cobranca));
+                var nuvem = Nuvem.Get("admin/dados/Pix").Single(p => (int)p["id"] == id);
+                Assert.Equal(loja, (int)nuvem["lojaId"]);
+                Assert.Equal(10m, (decimal)nuvem["valor"]);
+
+                // Not closed while the charge is pending.
+                caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, "");
+                Assert.Equal("Pagamento pendente!", caixa.getErro());
+
+                // The customer pays; the status loop sees it and the sale closes.
+                Nuvem.Admin("admin/pix/" + id + "/pagar", new { });
+                Espera(() => Banco.Valor("select status from movimento_pix where num_seq_ped = " + nsp).ToString() == "approved", 60);
+                caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, "");
+                Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+                int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
+                Assert.Equal(10m, Decimal("select sum(valor) from movimento_moeda where cod_moeda = 4 and cod_mov = " + mov));
+            }
+            finally
+            {
+                clsAcessoDados.executar("update moeda set sitef_funcao = '' where cod_moeda = 4");
+                Configuracao.nuvemEmail = Configuracao.nuvemSenha = string.Empty;
+                Configuracao.nuvemDados = null;
+            }
+        }
+
+        static void Espera(Func<bool> condicao, int segundos)
+        {
+            for (int i = 0; i < segundos * 5 && !condicao(); i++)
+                Thread.Sleep(200);
+            Assert.True(condicao());
         }
 
         [Fact]
