@@ -212,8 +212,8 @@ namespace CTRL
                 {
                     if (dados == null)
                         await Login();
-                    // Polls about once a second, holding no thread between polls (a sleeping one
-                    // keeps the test runner's domain from unloading).
+                    // Polls about once a second. Awaited, so no pool thread is held (Mono cannot
+                    // end the process while one is).
                     await Task.Delay(1000);
                     var m = movimento;
                     // Skips polling with no credentials, no listener, no sale, or a sale already
