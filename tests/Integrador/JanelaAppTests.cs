@@ -148,14 +148,15 @@ namespace Tests.Integrador
                 Func<OLVListItem> app = () => lojas.Items.Cast<OLVListItem>().FirstOrDefault(i => (((IntegradorDecoration)((OLVListSubItem)i.SubItems[0]).Decoration)?.Description ?? "").StartsWith("Cardápio Digital"));
                 Func<string> descricao = () => ((IntegradorDecoration)((OLVListSubItem)app().SubItems[0]).Decoration).Description;
                 Func<bool> aberta = () => (bool)((JArray)Nuvem.Get("admin/dados/Loja_status?loja=" + lojaId)).Single()["aberto"];
-                // an error of the button is a message box: closed, so the steps end
+                // an error of the button is a message box: closed, so the steps end; the row is
+                // selected again before each click, as the list may have been reordered
                 Tests.Janela.FecharMensagens(2);
                 Passos(f,
                     () => { if (app() == null) return false; lojas.SelectedIndex = app().Index; return true; },
                     () => descricao() == "Cardápio Digital: Loja aberta" && detalhe.Text.Contains("MESA 812: GARÇOM"),
-                    Clica(f, "btnLoja"),
+                    () => { lojas.SelectedIndex = app().Index; return Clica(f, "btnLoja")(); },
                     () => !aberta() && descricao() == "Cardápio Digital: Loja fechada",
-                    Clica(f, "btnLoja"),
+                    () => { lojas.SelectedIndex = app().Index; return Clica(f, "btnLoja")(); },
                     () => aberta() && descricao() == "Cardápio Digital: Loja aberta");
                 string texto = null;
                 for (var fim = DateTime.Now.AddSeconds(60); DateTime.Now < fim && (texto == null || !texto.Contains("MESA 812")); )
