@@ -43,7 +43,8 @@ namespace Tests.Toten
         {
             var fila = new Queue<Tuple<Func<bool>, Action>>(passos);
             var fim = DateTime.Now.AddSeconds(150);
-            string visto = null;
+            string visto = null, tempos = "";
+            var inicio = DateTime.Now;
             var timer = new System.Windows.Forms.Timer { Interval = 300 };
             timer.Tick += (s, e) =>
             {
@@ -54,7 +55,10 @@ namespace Tests.Toten
                 }
                 // the step runs after the tick: Mono ticks no timer inside its own tick
                 else if (fila.Count > 0 && fila.Peek().Item1())
+                {
                     f.BeginInvoke(fila.Dequeue().Item2);
+                    tempos += " " + (int)(DateTime.Now - inicio).TotalSeconds + "s";
+                }
             };
             timer.Start();
             f.Show();
@@ -66,7 +70,7 @@ namespace Tests.Toten
             timer.Stop();
             f.Close();
             f.Dispose();
-            Assert.True(fila.Count == 0, "passos por fazer: " + fila.Count + "; janelas: " + visto);
+            Assert.True(fila.Count == 0, "passos por fazer: " + fila.Count + " (feitos em" + tempos + "); janelas: " + visto);
         }
 
         static Tuple<Func<bool>, Action> Passo(Func<bool> quando, Action faz)
