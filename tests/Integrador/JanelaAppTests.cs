@@ -47,7 +47,13 @@ namespace Tests.Integrador
             int lojaId = (int)Nuvem.Admin("admin/contas", new { email, senha = "segredo", loja = new { nome_fantasia = "LOJA APP", cnpj = "11222333000181", cidade = "São Paulo", appMesa = mesas } })["lojaId"];
             Configuracao.nuvemEmail = email;
             Configuracao.nuvemSenha = "segredo";
-            Configuracao.nuvemDados = null;
+            // the session cache is this account's before the window's integrations log in: an
+            // earlier test's cloud loop may still be logging in with that test's account
+            for (int i = 0; i < 10 && Configuracao.nuvemDados?.Loja?.id != lojaId; i++)
+            {
+                Configuracao.nuvemDados = null;
+                new API.nuvemAPI().VerificaDadosCache().Wait();
+            }
             var moeda = moedaDAO.retornaMoedas()[0];
             Configuracao.cdpMoeda = Configuracao.iFoodMoeda = moeda.Cod_moeda;
             PerifericosTests.ConfiguraImpressora();
