@@ -35,14 +35,15 @@ namespace Tests.Telas
             Janela.Responder<global::Telas.frmRelatorio>(r =>
             {
                 titulo = r.Text;
+                // awaited from here, so no mail form shown before the report's is taken for it
+                Janela.Responder<global::Telas.frmMalaDireta>(m =>
+                {
+                    anexo = ((ListBox)Janela.Campo(m, "lstAnexos")).Items.Cast<object>().Single().ToString();
+                    m.Close();
+                    // the report never disposes the mail form it opens
+                    GC.SuppressFinalize(m);
+                });
                 ((Button)Janela.Campo(r, "btnEmail")).PerformClick();
-            });
-            Janela.Responder<global::Telas.frmMalaDireta>(m =>
-            {
-                anexo = ((ListBox)Janela.Campo(m, "lstAnexos")).Items.Cast<object>().Single().ToString();
-                m.Close();
-                // the report never disposes the mail form it opens
-                GC.SuppressFinalize(m);
             });
             using (var f = new global::Telas.frmOrcamentosPendentes())
                 f.ShowDialog();
