@@ -75,6 +75,27 @@ namespace Tests
             return dono.GetType().GetField(nome, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(dono);
         }
 
+        /// <summary>Answers the next file dialog with the file typed in its name box, then Open or Save.</summary>
+        public static void Escolher(string arquivo)
+        {
+            DateTime limite = DateTime.Now.AddSeconds(60);
+            var timer = new Timer { Interval = 150 };
+            timer.Tick += (s, e) =>
+            {
+                var dialogo = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Name == "DialogForm");
+                if (dialogo == null && DateTime.Now < limite)
+                    return;
+                timer.Stop();
+                if (dialogo == null)
+                    return;
+                Controle<ComboBox>(dialogo, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = arquivo;
+                Controle<Button>(dialogo, b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
+                // the forms never dispose their dialogs, whose finalizer would meet the owner disposed
+                GC.SuppressFinalize(dialogo);
+            };
+            timer.Start();
+        }
+
         public static void Clicar(Control pai, string texto)
         {
             Controle<Button>(pai, b => b.Text == texto).PerformClick();

@@ -17,27 +17,6 @@ namespace Tests.Telas
     [Collection("Banco")]
     public class ExportacoesTests
     {
-        /// <summary>Answers the next file dialog with the file typed in its name box, then Open or Save.</summary>
-        static void Escolher(string arquivo)
-        {
-            DateTime limite = DateTime.Now.AddSeconds(60);
-            var timer = new Timer { Interval = 150 };
-            timer.Tick += (s, e) =>
-            {
-                var dialogo = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Name == "DialogForm");
-                if (dialogo == null && DateTime.Now < limite)
-                    return;
-                timer.Stop();
-                if (dialogo == null)
-                    return;
-                Janela.Controle<ComboBox>(dialogo, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = arquivo;
-                Janela.Controle<Button>(dialogo, b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
-                // the forms never dispose their dialogs, whose finalizer would meet the owner disposed
-                GC.SuppressFinalize(dialogo);
-            };
-            timer.Start();
-        }
-
         [Fact]
         public void Clientes_importados_de_csv_um_novo_e_um_atualizado()
         {
@@ -66,7 +45,7 @@ namespace Tests.Telas
                 f.Close();
             };
             timer.Start();
-            Escolher(arquivo);
+            Janela.Escolher(arquivo);
             // the menu's "Importar clientes CSV"
             global::Telas.frmFromExcel.Show(0);
 
@@ -143,7 +122,7 @@ namespace Tests.Telas
                     {
                         ((ComboBox)Janela.Campo(x, "cbAno")).SelectedIndex = 0;
                         ((ComboBox)Janela.Campo(x, "cbMes")).SelectedIndex = 1;
-                        Escolher(destino);
+                        Janela.Escolher(destino);
                         ProdutoTests.Chama(x, "btnSalvar_Click");
                         x.Close();
                     });

@@ -117,20 +117,12 @@ namespace Tests.Telas
             using (var f = (global::Telas.frmFromExcel)Activator.CreateInstance(tipo, true))
             {
                 // the file is chosen in the open dialog; then the standard sheet is saved
+                Janela.Escolher(arquivo);
                 var timer = new Timer { Interval = 150 };
                 timer.Tick += (s, e) =>
                 {
-                    var dialogo = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Name == "DialogForm");
                     var grade = (DataGridView)Campo(f, "dtgCSV");
-                    if (dialogo != null)
-                    {
-                        Janela.Controle<ComboBox>(dialogo, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = arquivo;
-                        Janela.Controle<Button>(dialogo, b => b.Text.Replace("&", "") == "Open").PerformClick();
-                        // the form never disposes its dialog, whose finalizer would meet its
-                        // owner disposed
-                        GC.SuppressFinalize(dialogo);
-                    }
-                    else if (f.Visible && grade.Rows.Count > 0)
+                    if (f.Visible && grade.Rows.Count > 0)
                     {
                         timer.Stop();
                         ((ToolStripComboBox)Janela.Campo(f, "cbConfig")).SelectedIndex = 0;
