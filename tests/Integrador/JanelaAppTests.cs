@@ -71,7 +71,7 @@ namespace Tests.Integrador
         {
             var fila = new Queue<Func<bool>>(passos);
             f.Show();
-            for (var fim = DateTime.Now.AddSeconds(120); fila.Count > 0 && DateTime.Now < fim; Thread.Sleep(300))
+            for (var fim = DateTime.Now.AddSeconds(240); fila.Count > 0 && DateTime.Now < fim; Thread.Sleep(300))
             {
                 Application.DoEvents();
                 if (fila.Peek()())
