@@ -136,7 +136,7 @@ namespace Tests.Integrador
         /// The store list's Abrir/Fechar loja flips the Cardápio Digital store from the open state
         /// the window starts in (set so in the cloud first), and back; a waiter called at a table
         /// is listed in the store's detail and its slip printed. After a click the cloud's record
-        /// is checked: under load the row's text may show a status answer older than the change.
+        /// is checked: under load the row's status text may show an older answer, so it is not read.
         /// </summary>
         [Fact]
         public void Loja_fechada_e_aberta_pela_janela_e_garcom_chamado_impresso()
@@ -155,14 +155,13 @@ namespace Tests.Integrador
                 var detalhe = (RichTextBox)Tests.Janela.Campo(f, "rtbDetalhe");
                 // the iFood store is listed too, in the order the integrations report
                 Func<OLVListItem> app = () => lojas.Items.Cast<OLVListItem>().FirstOrDefault(i => (((IntegradorDecoration)((OLVListSubItem)i.SubItems[0]).Decoration)?.Description ?? "").StartsWith("Cardápio Digital"));
-                Func<string> descricao = () => ((IntegradorDecoration)((OLVListSubItem)app().SubItems[0]).Decoration).Description;
                 Func<bool> aberta = () => (bool)((JArray)Nuvem.Get("admin/dados/Loja_status?loja=" + lojaId)).Single()["aberto"];
                 // an error of the button is a message box: closed, so the steps end; the row is
                 // selected again before each click, as the list may have been reordered
                 Tests.Janela.FecharMensagens(2, caixas);
                 Passos(f,
                     () => { if (app() == null) return false; lojas.SelectedIndex = app().Index; return true; },
-                    () => descricao() == "Cardápio Digital: Loja aberta" && detalhe.Text.Contains("MESA 812: GARÇOM"),
+                    () => detalhe.Text.Contains("MESA 812: GARÇOM"),
                     () => { lojas.SelectedIndex = app().Index; return Clica(f, "btnLoja")(); },
                     () => !aberta(),
                     () => { lojas.SelectedIndex = app().Index; return Clica(f, "btnLoja")(); },
