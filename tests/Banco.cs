@@ -26,9 +26,19 @@ namespace Tests
             global::CustomControls.Configuracao.Carregar();
         }
 
-        public static object Valor(string sql)
+        /// <summary>The first value of the query, its values bound to ?0, ?1, ...</summary>
+        public static object Valor(string sql, params object[] valores)
         {
-            return clsAcessoDados.executar(sql).Rows[0][0];
+            return Tabela(sql, valores).Rows[0][0];
+        }
+
+        /// <summary>The rows of the query (or command), its values bound to ?0, ?1, ...</summary>
+        public static System.Data.DataTable Tabela(string sql, params object[] valores)
+        {
+            var cmd = new MySqlCommand(sql);
+            for (int i = 0; i < valores.Length; i++)
+                cmd.Parameters.AddWithValue("?" + i, valores[i]);
+            return clsAcessoDados.executar(cmd);
         }
     }
 

@@ -96,6 +96,24 @@ namespace Tests
             timer.Start();
         }
 
+        /// <summary>
+        /// Calls a form's handler (private ones too) as its event would: with the sender and
+        /// EventArgs.Empty unless other arguments are given.
+        /// </summary>
+        public static void Chama(object dono, string metodo, object sender = null, EventArgs e = null)
+        {
+            dono.GetType().GetMethod(metodo, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).Invoke(dono, new[] { sender, e ?? EventArgs.Empty });
+        }
+
+        /// <summary>Waits until the condition holds, at most so many seconds; whether it held.</summary>
+        public static bool Espera(Func<bool> condicao, int segundos)
+        {
+            for (DateTime fim = DateTime.Now.AddSeconds(segundos); DateTime.Now < fim; System.Threading.Thread.Sleep(200))
+                if (condicao())
+                    return true;
+            return condicao();
+        }
+
         public static void Clicar(Control pai, string texto)
         {
             Controle<Button>(pai, b => b.Text == texto).PerformClick();

@@ -54,7 +54,7 @@ namespace Tests.CTRL
 
         static string Estado(titulo t)
         {
-            return string.Join(" ", clsAcessoDados.executar("select status, nosso_numero, cod_c from titulo where cod_t = " + t.Cod_t).Rows[0].ItemArray);
+            return string.Join(" ", Banco.Tabela("select status, nosso_numero, cod_c from titulo where cod_t = ?0", t.Cod_t).Rows[0].ItemArray);
         }
 
         /// <summary>A CNAB400 return detail at the columns LeArquivoRetorno reads.</summary>

@@ -185,22 +185,30 @@ namespace Tests.Caixa
         [Fact]
         public void Cancelamento_com_SmartTEF_devolve_uma_vez()
         {
-            clsAcessoDados.executar("insert into moeda values (null, 'SMART TEF', '03', 0, 'SmartTEF', NULL, 0)");
-            int smart = Convert.ToInt32(Banco.Valor("select max(cod_moeda) from moeda"));
-            var caixa = ComandaComSuco(157);
-            caixa.setPagamento(caixa.getMoedaF9(), "1000");
-            int mov = Pago(caixa, 157);
-            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from movimento where cod_mov = " + mov));
-            // The 6,00 were taken by SmartTEF: its payment line and record.
-            clsAcessoDados.executar("update movimento_moeda set cod_moeda = " + smart + " where cod_mov = " + mov + " and valor = 6");
-            clsAcessoDados.executar("insert into movimento_pix values (null, " + smart + ", " + nsp + ", 0, '', '', 6, null)");
+            // the credit card currency as SmartTEF's while the test runs
+            const int smart = 2;
+            clsAcessoDados.executar("update moeda set sitef_funcao = 'SmartTEF' where cod_moeda = 2");
+            try
+            {
+                var caixa = ComandaComSuco(157);
+                caixa.setPagamento(caixa.getMoedaF9(), "1000");
+                int mov = Pago(caixa, 157);
+                int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from movimento where cod_mov = ?0", mov));
+                // The 6,00 were taken by SmartTEF: its payment line and record.
+                Banco.Tabela("update movimento_moeda set cod_moeda = ?0 where cod_mov = ?1 and valor = 6", smart, mov);
+                Banco.Tabela("insert into movimento_pix values (null, ?0, ?1, 0, '', '', 6, null)", smart, nsp);
 
-            caixa.setPedidosPagos(2, mov);
-            movimento pago = caixa.ObjMovimentoPago;
-            Assert.Equal(2, pago.ObjListMovimentoMoeda.Count);
-            pago.setPixList(caixaDAO.PixList(nsp));
-            Assert.Equal(2, pago.ObjListMovimentoMoeda.Count);
-            Assert.Equal(16m, pago.getPagamentosDevolucao(null).Sum(mm => mm.Valor));
+                caixa.setPedidosPagos(2, mov);
+                movimento pago = caixa.ObjMovimentoPago;
+                Assert.Equal(2, pago.ObjListMovimentoMoeda.Count);
+                pago.setPixList(caixaDAO.PixList(nsp));
+                Assert.Equal(2, pago.ObjListMovimentoMoeda.Count);
+                Assert.Equal(16m, pago.getPagamentosDevolucao(null).Sum(mm => mm.Valor));
+            }
+            finally
+            {
+                clsAcessoDados.executar("update moeda set sitef_funcao = '' where cod_moeda = 2");
+            }
         }
 
         [Fact]

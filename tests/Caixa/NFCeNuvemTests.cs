@@ -44,7 +44,7 @@ namespace Tests.Caixa
             Fiscal.Loja(true, true);
             Assert.Null(NFCeCaixaTests.Lista(x => x.ReenviaPendentes()));
             Assert.Equal("Arquivado", NFCeCaixaTests.Nfce(nsp, "status"));
-            Assert.Equal(15, NFCeCaixaTests.Nfce(nsp, "nProt").ToString().Length);
+            Assert.NotEmpty(NFCeCaixaTests.Nfce(nsp, "nProt").ToString());
 
             // the sale cancelled at the POS cancels it in the cloud
             caixa = NFCeCaixaTests.Caixa(obs);

@@ -145,11 +145,11 @@ namespace Tests.Caixa
             try
             {
                 var caixa = Comanda(752, new Observador(), "96400");
-                Espera(() => Configuracao.nuvemDados != null, 30);
+                Assert.True(Janela.Espera(() => Configuracao.nuvemDados != null, 30));
                 int nsp = Pedido(752);
                 caixa.setPagamento(caixa.getMoedas().Single(m => m.Cod_moeda == 4), "");
                 string cobranca = "select pedido_id from movimento_pix where num_seq_ped = " + nsp;
-                Espera(() => clsAcessoDados.executar(cobranca).Rows.Count > 0, 30);
+                Assert.True(Janela.Espera(() => clsAcessoDados.executar(cobranca).Rows.Count > 0, 30));
                 int id = Convert.ToInt32(Banco.Valor(cobranca));
                 var nuvem = Nuvem.Get("admin/dados/Pix").Single(p => (int)p["id"] == id);
                 Assert.Equal(loja, (int)nuvem["lojaId"]);
@@ -161,7 +161,7 @@ namespace Tests.Caixa
 
                 // The customer pays; the status loop sees it and the sale closes.
                 Nuvem.Admin("admin/pix/" + id + "/pagar", new { });
-                Espera(() => Banco.Valor("select status from movimento_pix where num_seq_ped = " + nsp).ToString() == "approved", 60);
+                Assert.True(Janela.Espera(() => Banco.Valor("select status from movimento_pix where num_seq_ped = " + nsp).ToString() == "approved", 60));
                 caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, "");
                 Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
                 int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
@@ -173,13 +173,6 @@ namespace Tests.Caixa
                 Configuracao.nuvemEmail = Configuracao.nuvemSenha = string.Empty;
                 Configuracao.nuvemDados = null;
             }
-        }
-
-        static void Espera(Func<bool> condicao, int segundos)
-        {
-            for (int i = 0; i < segundos * 5 && !condicao(); i++)
-                Thread.Sleep(200);
-            Assert.True(condicao());
         }
 
         [Fact]

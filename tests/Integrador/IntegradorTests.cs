@@ -15,16 +15,6 @@ namespace Tests.Integrador
     [Collection("Banco")]
     public class IntegradorTests
     {
-        static void Espera(Func<bool> condicao, int segundos)
-        {
-            var fim = DateTime.Now.AddSeconds(segundos);
-            while (!condicao())
-            {
-                Assert.True(DateTime.Now < fim, "tempo esgotado");
-                Thread.Sleep(500);
-            }
-        }
-
         /// <summary>An iFood order of two items of the given code, paid online, put into the cloud.</summary>
         static string PedidoIfood(int lojaId, global::BLL.moeda moeda, string referencia, string codigo)
         {
@@ -114,23 +104,23 @@ namespace Tests.Integrador
                 Func<IntegradorPedido> pedido = () => { lock (pedidos) return pedidos.FirstOrDefault(p => p.order.reference == id); };
 
                 // the platform's events are polled and acknowledged; the cloud integrates the order
-                Espera(() => ((JArray)Nuvem.Get("admin/dados/Evento_ifood?loja=" + lojaId)).All(e => (bool)e["ack"]), 70);
-                Espera(() => pedido() != null && pedido().order.UIConfirmar, 70);
+                Assert.True(Janela.Espera(() => ((JArray)Nuvem.Get("admin/dados/Evento_ifood?loja=" + lojaId)).All(e => (bool)e["ack"]), 70));
+                Assert.True(Janela.Espera(() => pedido() != null && pedido().order.UIConfirmar, 70));
 
                 pedido().Confirma();
-                Espera(() => pedido().order.pedidoIntegrador.Num_seq_ped > 0, 30);
+                Assert.True(Janela.Espera(() => pedido().order.pedidoIntegrador.Num_seq_ped > 0, 30));
                 int nsp = pedido().order.pedidoIntegrador.Num_seq_ped;
                 Assert.Equal(2m, Convert.ToDecimal(Banco.Valor("select sum(qtd_it) from itens where cod_prod = 100 and num_seq_ped = " + nsp)));
                 Assert.Equal(25m, Convert.ToDecimal(Banco.Valor("select sum(mm.valor) from movimento_moeda mm join movimento m on m.cod_mov = mm.cod_mov where m.num_seq_ped = " + nsp)));
-                Espera(() => new[] { "CONFIRMED", "PREPARATION_STARTED" }.Contains((string)((JArray)Nuvem.Get("admin/dados/Pedido_ifood?loja=" + lojaId))[0]["situacao"]), 30);
+                Assert.True(Janela.Espera(() => new[] { "CONFIRMED", "PREPARATION_STARTED" }.Contains((string)((JArray)Nuvem.Get("admin/dados/Pedido_ifood?loja=" + lojaId))[0]["situacao"]), 30));
 
                 // the customer cancels on the platform
                 Nuvem.Admin("admin/ifood/eventos", new { correlationId = id, code = "CANCELLED" });
-                Espera(() => pedido().order.pedidoIntegrador.Cancelado, 70);
+                Assert.True(Janela.Espera(() => pedido().order.pedidoIntegrador.Cancelado, 70));
                 Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select cancelado from pedido_integrador where num_seq_ped = " + nsp)));
                 // the cancellation's movement is written after the order is marked cancelled
                 string cancelamento = "select valor_movimento from movimento where cod_tipo_mov = 9 and desc_mov = 'Cancelamento pedido " + nsp + "'";
-                Espera(() => clsAcessoDados.executar(cancelamento).Rows.Count > 0, 30);
+                Assert.True(Janela.Espera(() => clsAcessoDados.executar(cancelamento).Rows.Count > 0, 30));
                 Assert.Equal(-25m, Convert.ToDecimal(Banco.Valor(cancelamento)));
             }
             finally

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -68,11 +67,11 @@ namespace Tests.Perifericos
         }
 
         [Fact]
-        public void Fila_desconhecida_recusa_como_o_spooler()
+        public void Fila_desconhecida_da_erro_com_o_nome_da_impressora()
         {
             Impressora impressora = Impressora.getImpressoraTeste("EPSON 11 Nenhuma  48 0 Lucida_Console 8,25  1 1 64 0 1");
             var ex = Assert.Throws<Exception>(() => impressora.abreGaveta());
-            Assert.Contains(new Win32Exception(1801).Message, ex.Message);
+            Assert.StartsWith("Erro com a impressora EPSON.", ex.Message);
         }
     }
 }

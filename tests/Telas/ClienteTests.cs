@@ -18,11 +18,6 @@ namespace Tests.Telas
             return (Control)Janela.Campo(f, nome);
         }
 
-        static void Chama(Form f, string metodo)
-        {
-            f.GetType().GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(f, new object[] { null, EventArgs.Empty });
-        }
-
         [Fact]
         public void Cliente_gravado_pela_tela()
         {
@@ -38,7 +33,7 @@ namespace Tests.Telas
                 {
                     codigo = Campo(x, "txtCod").Text;
                     Campo(x, "txtNome").Text = "JOSE DA TELA";
-                    Chama(x, "txtNome_Leave");
+                    Janela.Chama(x, "txtNome_Leave");
                     Campo(x, "txtTel1").Text = "11977776666";
                     Campo(x, "txtCid").Text = "SAO PAULO";
                     Campo(x, "txtUf").Text = "SP";
@@ -49,7 +44,7 @@ namespace Tests.Telas
                     Campo(x, "txtFuncConfSenha").Text = "123";
                     Janela.Controle<CheckBox>(Campo(x, "tabPagePrivilegios"), c => c.TabIndex == (int)privilegiosIndex.AcessarRetaguarda).Checked = true;
                     Janela.FecharMensagens(1, mensagens);
-                    Chama(x, "btnGravar_Click");
+                    Janela.Chama(x, "btnGravar_Click");
                     x.Close();
                 });
                 f.ShowDialog();

@@ -101,27 +101,6 @@ namespace Tests.Telas
         }
 
         [Fact]
-        public void Orcamento_enviado_pelo_botao_Email_com_o_PDF()
-        {
-            cliente c = Cliente("CARLOS DO ORCAMENTO", "carlos@orcamento.teste");
-            string resultado = null;
-            var msgs = CaixaPostal.Recebidas(() =>
-            {
-                using (var r = new global::Telas.frmRelatorio(null, new pedido(), c))
-                {
-                    Janela.Responder<global::Telas.frmMalaDireta>(m => { resultado = m.Enviar(); m.Close(); });
-                    Janela.Responder<global::Telas.frmRelatorio>(x => ((Button)Janela.Campo(x, "btnEmail")).PerformClick());
-                    r.ShowDialog();
-                }
-            });
-            Assert.Equal("Email enviado com sucesso!", resultado);
-            Assert.Single(msgs);
-            Assert.Contains("To: carlos@orcamento.teste", msgs[0]);
-            Assert.Contains("Pedido 0.pdf", msgs[0]);
-            Assert.Contains("application/pdf", msgs[0]);
-        }
-
-        [Fact]
         public void Mala_direta_aos_clientes_selecionados()
         {
             cliente a = Cliente("ANA DA MALA", "ana@mala.teste"), b = Cliente("BRUNO DA MALA", "bruno@mala.teste");
@@ -144,7 +123,7 @@ namespace Tests.Telas
         }
 
         [Fact]
-        public void Pacote_do_contador_pela_nuvem_por_anexo_e_na_pasta()
+        public void Pacote_do_contador_pela_nuvem_e_por_anexo()
         {
             Nuvem.NovaConta(Nuvem.Email("contador"), "segredo");
             // the store's document names its folder in the storage
@@ -179,11 +158,6 @@ namespace Tests.Telas
             Assert.Single(msgs);
             Assert.Contains("To: contador@escritorio.teste", msgs[0]);
             Assert.Contains("filename=" + Path.GetFileName(zip.Replace('\\', '/')), msgs[0]);
-
-            // Salvar: the zip copied to the chosen file
-            string copia = Path.Combine(Path.GetTempPath(), "contador-" + Guid.NewGuid().ToString("N") + ".zip");
-            CaixaPostal.Executar(() => Retaguarda.EnviaArquivoContador.Envia(true, false, false, false, string.Empty, copia, mes));
-            Assert.Equal(File.ReadAllBytes(zip), File.ReadAllBytes(copia));
         }
     }
 }

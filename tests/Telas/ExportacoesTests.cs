@@ -39,7 +39,7 @@ namespace Tests.Telas
                 timer.Stop();
                 ((ToolStripComboBox)Janela.Campo(f, "cbConfig")).SelectedIndex = 0;
                 Janela.FecharMensagens(1, mensagens);
-                ProdutoTests.Chama(f, "btnGravar_Click");
+                Janela.Chama(f, "btnGravar_Click");
                 var grade = (DataGridView)Janela.Campo(f, "dtgCSV");
                 restantes = grade.Rows.Cast<DataGridViewRow>().Skip(1).Where(r => !r.IsNewRow).Select(r => r.Cells[0].Value + ": " + r.Cells[grade.Columns.Count - 1].Value).ToList();
                 f.Close();
@@ -85,7 +85,7 @@ namespace Tests.Telas
             clsAcessoDados.executar("insert ignore into bairros (bairro, valor) values ('EXP31 VILA', 7.5)");
             // the "Exportar dados" button of the Acesso Nuvem tab
             using (var f = new global::Telas.frmParametros())
-                ProdutoTests.Chama(f, "btnNuvemExportat_Click");
+                Janela.Chama(f, "btnNuvemExportat_Click");
             var produtos = File.ReadAllLines(@"Exportacao\1 produtos.csv", Encoding.UTF8);
             var colunas = produtos[0].Split(';').ToList();
             var feijao = produtos.Select(l => l.Split(';')).Single(c => c[colunas.IndexOf("cod_prod")] == "96211");
@@ -123,7 +123,7 @@ namespace Tests.Telas
                         ((ComboBox)Janela.Campo(x, "cbAno")).SelectedIndex = 0;
                         ((ComboBox)Janela.Campo(x, "cbMes")).SelectedIndex = 1;
                         Janela.Escolher(destino);
-                        ProdutoTests.Chama(x, "btnSalvar_Click");
+                        Janela.Chama(x, "btnSalvar_Click");
                         x.Close();
                     });
                     f.ShowDialog();

@@ -29,11 +29,6 @@ namespace Tests.Telas
             return (Control)Janela.Campo(f, nome);
         }
 
-        static void Chama(object f, string metodo, object sender = null)
-        {
-            f.GetType().GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(f, new object[] { sender, EventArgs.Empty });
-        }
-
         static DataTable Grafico(Form f, string nome)
         {
             return ((System.Windows.Forms.DataVisualization.Charting.Chart)Janela.Campo(f, nome)).DataSource as DataTable;
@@ -53,7 +48,7 @@ namespace Tests.Telas
             ((DateTimePicker)Janela.Campo(f, "dtCalendarStart")).Value = new DateTime(2020, 2, 9);
             ((DateTimePicker)Janela.Campo(f, "dtCalendarEnd")).Value = new DateTime(2020, 2, 15);
             Rotulo(f, "lblNumReg").Text = string.Empty;
-            Chama(f, "btnCalendarRefresh_Click", Janela.Campo(f, "btnCalendarRefresh"));
+            Janela.Chama(f, "btnCalendarRefresh_Click", Janela.Campo(f, "btnCalendarRefresh"));
             return true;
         }
 
@@ -162,16 +157,16 @@ namespace Tests.Telas
                     Janela.Responder<global::Telas.frmConta>(x =>
                     {
                         Campo(x, "txtFornecedor").Text = fornecedor.Cod_cli.ToString();
-                        Chama(x, "txtFornecedor_Leave");
+                        Janela.Chama(x, "txtFornecedor_Leave");
                         Campo(x, "txtDescricao").Text = "FIN31 ENERGIA";
                         Campo(x, "txtDocumento").Text = "NF640";
                         Campo(x, "txtValorTotal").Text = "90,00";
                         ((NumericUpDown)Campo(x, "nudParcelas")).Value = 3;
                         // due 40 and 10 days ago and in 20 days: all in the list's 30 days
                         ((DateTimePicker)Campo(x, "dtPrimeiroVencimento")).Value = DateTime.Today.AddDays(-40);
-                        Chama(x, "btnGerarParcelas_Click");
+                        Janela.Chama(x, "btnGerarParcelas_Click");
                         Janela.FecharMensagens(1, textos, true);
-                        Chama(x, "btnGravar_Click");
+                        Janela.Chama(x, "btnGravar_Click");
                         var parcelas = (DataGridView)Campo(x, "dtgParcelas");
                         parcelas.CurrentCell = parcelas.Rows[0].Cells[1];
                         Janela.Responder<global::Telas.frmContaBaixar>(b =>
@@ -179,14 +174,14 @@ namespace Tests.Telas
                             var origem = (ComboBox)Campo(b, "cbOrigem");
                             origem.SelectedIndex = origem.FindStringExact("Cofre Interno");
                             Janela.FecharMensagens(1, textos, true);
-                            Chama(b, "btnBaixar_Click");
+                            Janela.Chama(b, "btnBaixar_Click");
                         });
-                        Chama(x, "btnPagar_Click");
+                        Janela.Chama(x, "btnPagar_Click");
                         codigo = Rotulo(x, "lblCodigo").Text;
                         primeira = string.Join(" ", parcelas.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)));
                         x.Close();
                     });
-                    RelatoriosTests.Chama(f, "btnIncluir_Click");
+                    Janela.Chama(f, "btnIncluir_Click");
                     return true;
                 },
                 f =>
@@ -199,7 +194,7 @@ namespace Tests.Telas
                         r.Selected = true;
                     ((ToolStripComboBox)Janela.Campo(f, "cbOpcoes")).Text = "Pagamento Rápido";
                     Janela.FecharMensagens(2, textos, true);
-                    RelatoriosTests.Chama(f, "btnExe_Click");
+                    Janela.Chama(f, "btnExe_Click");
                     depois = linhas.Select(r => r.Cells["Parcela"].Value + " " + (Convert.ToString(r.Cells["Pagamento"].Value) != string.Empty)).ToList();
                     return true;
                 });
@@ -255,30 +250,30 @@ namespace Tests.Telas
                             Campo(t, "txtValor").Text = "50,00";
                             ((NumericUpDown)Campo(t, "nudQuantidade")).Value = 3;
                             Janela.FecharMensagens(2, textos, true);
-                            Chama(t, "btnGerar_Click");
+                            Janela.Chama(t, "btnGerar_Click");
                         });
-                        Chama(x, "btnGerarTitulos_Click");
+                        Janela.Chama(x, "btnGerarTitulos_Click");
                         passos.Add(Titulos(lista));
                         Seleciona(lista, "1/3");
                         Janela.Responder<global::Telas.frmTituloReceber>(r =>
                         {
                             Janela.FecharMensagens(1, textos, true);
-                            Chama(r, "btnGravar_Click");
+                            Janela.Chama(r, "btnGravar_Click");
                         });
-                        Chama(x, "btnReceber_Click");
+                        Janela.Chama(x, "btnReceber_Click");
                         passos.Add(Titulos(lista));
                         Seleciona(lista, "2/3");
                         Janela.Responder<global::Telas.frmTituloBaixar>(b =>
                         {
                             Campo(b, "txtMotivo").Text = "FIN31 ACORDO";
                             Janela.FecharMensagens(1, textos, true);
-                            Chama(b, "btnGravar_Click");
+                            Janela.Chama(b, "btnGravar_Click");
                         });
-                        Chama(x, "btnBaixar_Click");
+                        Janela.Chama(x, "btnBaixar_Click");
                         passos.Add(Titulos(lista));
                         Seleciona(lista, "1/3");
                         Janela.FecharMensagens(1, textos, true);
-                        Chama(x, "btnCancelarRecebimento_Click");
+                        Janela.Chama(x, "btnCancelarRecebimento_Click");
                         passos.Add(Titulos(lista));
                     }
                     catch (Exception ex) { erro = ex; }

@@ -96,7 +96,7 @@ namespace Tests.Telas
                 ((Control)Janela.Campo(e, "txtInter")).Text = "12,00";
                 ((Control)Janela.Campo(e, "txtIntra")).Text = "18,00";
                 Janela.FecharMensagens(1);
-                ProdutoTests.Chama(e, "btnGravar_Click");
+                Janela.Chama(e, "btnGravar_Click");
                 e.Close();
                 GC.SuppressFinalize(e);
             });

@@ -40,7 +40,7 @@ namespace Tests.Telas
                 grade.CurrentCell.Value = "9999";
                 q.GetType().GetMethod("dtgItens_CellEndEdit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .Invoke(q, new object[] { grade, new DataGridViewCellEventArgs(coluna, 0) });
-                ProdutoTests.Chama(q, "btnConfirma_Click");
+                Janela.Chama(q, "btnConfirma_Click");
             });
             Janela.Responder<global::Telas.frmEntradaNotaFiscal>(x =>
             {

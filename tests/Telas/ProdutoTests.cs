@@ -20,11 +20,6 @@ namespace Tests.Telas
             return (Control)Janela.Campo(f, nome);
         }
 
-        public static void Chama(object f, string metodo, object sender = null)
-        {
-            f.GetType().GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(f, new object[] { sender, EventArgs.Empty });
-        }
-
         /// <summary>The back office's hand-over between forms (clsParametros is internal).</summary>
         public static void Parametro(string nome, object valor)
         {
@@ -62,16 +57,16 @@ namespace Tests.Telas
             int variantes = 0;
             Abrir(0, null, x =>
             {
-                Chama(x, "btnProxProd_Click");
+                Janela.Chama(x, "btnProxProd_Click");
                 codigo = Campo(x, "txtCodigo").Text;
                 Campo(x, "txtDescricao").Text = "CAMISETA TESTE";
                 Campo(x, "txtVenda1").Text = "50,00";
                 ((CheckBox)Campo(x, "ckbGrade")).Checked = true;
                 Campo(x, "txtCfopEstadual").Text = "5102";
                 Campo(x, "txtNCM").Text = "21069090";
-                Chama(x, "txtCadastro_Leave", Campo(x, "txtNCM"));
+                Janela.Chama(x, "txtCadastro_Leave", Campo(x, "txtNCM"));
                 Janela.FecharMensagens(1, mensagens);
-                Chama(x, "btnGravar_Click");
+                Janela.Chama(x, "btnGravar_Click");
             }, x =>
             {
                 // the new grid root is reopened on its sizes tab: two of them become variants
@@ -79,7 +74,7 @@ namespace Tests.Telas
                 var tamanhos = (DataGridView)Campo(x, "dtgGradeTamanho");
                 tamanhos.Rows[0].Cells[1].Value = true;
                 tamanhos.Rows[1].Cells[1].Value = true;
-                Chama(x, "btnGravarGrade_Click");
+                Janela.Chama(x, "btnGravarGrade_Click");
             });
             Assert.Single(mensagens);
 
@@ -96,7 +91,7 @@ namespace Tests.Telas
                 clone = Campo(x, "txtCodigo").Text;
                 ((CheckBox)Campo(x, "ckbGrade")).Checked = false;
                 Janela.FecharMensagens(1, mensagens);
-                Chama(x, "btnGravar_Click");
+                Janela.Chama(x, "btnGravar_Click");
             });
             Assert.Single(mensagens);
             Assert.NotEqual(codigo, clone);
@@ -127,7 +122,7 @@ namespace Tests.Telas
                         timer.Stop();
                         ((ToolStripComboBox)Janela.Campo(f, "cbConfig")).SelectedIndex = 0;
                         Janela.FecharMensagens(1);
-                        Chama(f, "btnGravar_Click");
+                        Janela.Chama(f, "btnGravar_Click");
                         f.Close();
                     }
                 };

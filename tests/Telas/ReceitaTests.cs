@@ -39,14 +39,14 @@ namespace Tests.Telas
                     {
                         ((Control)Janela.Campo(x, "txtItemProduto")).Text = codigo;
                         ((Control)Janela.Campo(x, "txtItemQtd")).Text = qtd;
-                        ProdutoTests.Chama(x, "btnAdicionar_Click");
+                        Janela.Chama(x, "btnAdicionar_Click");
                     }
                     ((Control)Janela.Campo(x, "txtRendimento")).Text = "10";
                     ((CheckBox)Janela.Campo(x, "ckbBaixaVenda")).Checked = true;
                     if (mensagens.Count == 0)
                     {
                         Janela.FecharMensagens(1, mensagens);
-                        ProdutoTests.Chama(x, "btnGravar_Click");
+                        Janela.Chama(x, "btnGravar_Click");
                     }
                     x.Close();
                 });

@@ -22,11 +22,6 @@ namespace Tests.Telas
     {
         static readonly PropertyInfo Condicao = typeof(global::Telas.frmRelatorio).Assembly.GetType("Telas.clsParametros").GetProperty("Condicao_selecionados");
 
-        public static void Chama(object f, string metodo)
-        {
-            f.GetType().GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
-        }
-
         /// <summary>
         /// A sale to the customer on the tab, then the register closed with R$ 60,00 counted in
         /// cash; the opening's number.
@@ -71,7 +66,7 @@ namespace Tests.Telas
             {
                 using (var f = new global::Telas.frmRelatorio(0))
                 {
-                    Chama(f, "btnBuscar_Click");
+                    Janela.Chama(f, "btnBuscar_Click");
                     var linha = Assert.Single(Dados(f, "DataSet1"));
                     Assert.Equal(c.Cod_cli + " - CLIENTE DO HISTORICO", linha.str1);
                     Assert.Equal(20m, (decimal)linha.flt1);
@@ -142,7 +137,7 @@ namespace Tests.Telas
                         ((Control)Janela.Campo(x, "txtJustificativa")).Text = "FALTOU TROCO";
                         Janela.FecharMensagens(1, mensagens);
                         DateTime inicio = DateTime.Now.AddSeconds(-1);
-                        Chama(x, "btnImprimir_Click");
+                        Janela.Chama(x, "btnImprimir_Click");
                         comprovante = PerifericosTests.ProximoPdf(inicio);
                         x.Close();
                     });
@@ -193,7 +188,7 @@ namespace Tests.Telas
 
             using (var f = new global::Telas.frmRelatorio(44, dia, dia.AddDays(1).AddSeconds(-1)))
             {
-                Chama(f, "btnBuscar_Click");
+                Janela.Chama(f, "btnBuscar_Click");
                 var linhas = Dados(f, "DataSet1").OrderBy(d => d.str1).ToList();
                 Assert.Equal(new[] { "5001", "5002" }, linhas.Select(d => d.str1));
                 Assert.Equal(new[] { 0, 1 }, linhas.Select(d => d.int2));
@@ -203,7 +198,7 @@ namespace Tests.Telas
             }
             using (var f = new global::Telas.frmRelatorio(46, dia, dia.AddDays(1).AddSeconds(-1)))
             {
-                Chama(f, "btnBuscar_Click");
+                Janela.Chama(f, "btnBuscar_Click");
                 var linha = Assert.Single(Dados(f, "DataSet1"));
                 Assert.Equal("5003", linha.str1);
                 Assert.Equal(40m, (decimal)linha.flt1);

@@ -112,7 +112,7 @@ namespace Tests.Telas
                         x.GetType().GetMethod("button1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(x, new object[] { null, EventArgs.Empty });
                     });
                     ((ToolStripComboBox)Janela.Campo(f, "cbOpcoes")).Text = "Aniversáriantes";
-                    RelatoriosTests.Chama(f, "btnExe_Click");
+                    Janela.Chama(f, "btnExe_Click");
                     filtrados = Coluna(f, "Nome");
                     return true;
                 });
@@ -197,7 +197,7 @@ namespace Tests.Telas
             Janela.Responder<frmLogin>(x => LoginTests.Digitar(x, "admin", "admin"));
             Assert.True(frmLogin.logout(privilegiosIndex.Existe));
 
-            string pendente = null, realizado = null, total = null, registros = null;
+            string realizado = null, total = null, pendentes = null, registros = null;
             Exception erro = null;
             using (var f = new global::Telas.frmOrcamentosPendentes())
             {
@@ -206,27 +206,27 @@ namespace Tests.Telas
                     try { 
                     var grade = (DataGridView)Janela.Campo(x, "dtgOrcamentos");
                     var linha = grade.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["Cliente"].Value) == "CLIENTE DO ORCAMENTO");
-                    pendente = Convert.ToString(linha.Cells["Cliente"].Value);
                     total = Convert.ToDecimal(linha.Cells["Total"].Value).ToString("0.00");
                     grade.CurrentCell = linha.Cells["Cliente"];
                     ((Control)Janela.Campo(x, "txtObservacao")).Text = "LIGAR AMANHA";
+                    pendentes = ((Control)Janela.Campo(x, "lblRegistros")).Text;
                     x.RegistrarContato();
+                    registros = ((Control)Janela.Campo(x, "lblRegistros")).Text;
                     Assert.DoesNotContain(grade.Rows.Cast<DataGridViewRow>(), r => Convert.ToString(r.Cells["Cliente"].Value) == "CLIENTE DO ORCAMENTO");
                     ((ComboBox)Janela.Campo(x, "cbSituacao")).SelectedIndex = 1;
                     x.Pesquisar();
                     linha = grade.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["Cliente"].Value) == "CLIENTE DO ORCAMENTO");
                     realizado = linha.Cells["Oberservacao"].Value + " / " + linha.Cells["Contato por"].Value;
-                    registros = ((Control)Janela.Campo(x, "lblRegistros")).Text;
                     } catch (Exception ex) { erro = ex; }
                     x.Close();
                 });
                 f.ShowDialog();
             }
             Assert.Null(erro);
-            Assert.Equal("CLIENTE DO ORCAMENTO", pendente);
             Assert.Equal("30,00", total);
             Assert.Equal("LIGAR AMANHA / Administrador", realizado);
-            Assert.StartsWith("Orçamentos: ", registros);
+            // the pending count is one fewer once the contact is recorded
+            Assert.Equal("Orçamentos: " + (int.Parse(pendentes.Substring(12)) - 1), registros);
         }
 
         /// <summary>
@@ -260,14 +260,14 @@ namespace Tests.Telas
                         lista.ClearSelection();
                         linha.Selected = true;
                         ((ToolStripComboBox)Janela.Campo(f, "cbOpcoes")).Text = "Liberar";
-                        RelatoriosTests.Chama(f, "btnExe_Click");
+                        Janela.Chama(f, "btnExe_Click");
                         Janela.Responder<global::Telas.frmCapturaInfo>(x =>
                         {
                             ((Control)Janela.Campo(x, "textBox")).Text = "506";
                             x.GetType().GetMethod("button1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(x, new object[] { null, EventArgs.Empty });
                         });
                         ((ToolStripComboBox)Janela.Campo(f, "cbOpcoes")).Text = "Liberar Catraca";
-                        RelatoriosTests.Chama(f, "btnExe_Click");
+                        Janela.Chama(f, "btnExe_Click");
                         return true;
                     });
             }

@@ -29,11 +29,6 @@ namespace Tests.Toten
             return (Control)Janela.Campo(dono, nome);
         }
 
-        static void Chama(object dono, string metodo, params object[] args)
-        {
-            dono.GetType().GetMethod(metodo, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dono, args);
-        }
-
         /// <summary>
         /// Runs the steps (a condition, then what is done) on the window's loop, each once the one
         /// before is done; the modal windows left open when the time is over are closed, so that
@@ -108,13 +103,13 @@ namespace Tests.Toten
                 Passo(() => Campo(f, "textBox").Visible && !Aberta<ReportaUsuario>(), () =>
                 {
                     Campo(f, "textBox").Text = "96501";
-                    Chama(f, "textBox_KeyDown", Campo(f, "textBox"), new KeyEventArgs(Keys.Return));
+                    Janela.Chama(f, "textBox_KeyDown", Campo(f, "textBox"), new KeyEventArgs(Keys.Return));
                 }),
                 // the items' screen: the Pix button
                 Passo(() => Aberta<global::Toten.frmToten>(), () =>
                 {
                     nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 820"));
-                    Chama(f, "Pagamento_Click", Campo(Application.OpenForms.OfType<global::Toten.frmToten>().First(), "lblPix"), EventArgs.Empty);
+                    Janela.Chama(f, "Pagamento_Click", Campo(Application.OpenForms.OfType<global::Toten.frmToten>().First(), "lblPix"), EventArgs.Empty);
                 }),
                 // the customer pays the QR shown
                 Passo(() => Aberta<global::Caixa.frmPIX>() && cobranca() != null, () => Nuvem.Admin("admin/pix/" + cobranca()["id"] + "/pagar", new { })),
@@ -130,7 +125,8 @@ namespace Tests.Toten
 
         /// <summary>
         /// The tab-mode kiosk's Juntar outra Comanda: the customer's tab is shown, the other tab is
-        /// scanned into the items' screen, and its items are brought into the customer's tab.
+        /// scanned under the wait notice into the items' screen, the notice closes and its items
+        /// are brought into the customer's tab.
         /// </summary>
         [Fact]
         public void Comanda_juntada_traz_os_itens_e_soma_o_total()
@@ -160,20 +156,40 @@ namespace Tests.Toten
             totem.setComanda("821");
             Assert.Equal(17m, totem.getTotalConta());
 
+            // frmToten modal, as frmInicio shows it; Juntar touched, the other tab read by the
+            // scanner (typed through the X server) into the box under the wait notice
             var f = new global::Toten.frmToten(false, totem, (s, e) => { });
+            bool aviso = false, avisoNoFim = true;
+            int passo = 0;
+            var timer = new System.Windows.Forms.Timer { Interval = 500 };
+            timer.Tick += (s, e) =>
+            {
+                if (++passo == 2)
+                {
+                    Janela.Chama(f, "lblJuntar_Click", Campo(f, "lblJuntar"));
+                    aviso = Application.OpenForms.OfType<ReportaUsuario>().Any(x => x.Visible);
+                    System.Diagnostics.Process.Start("bash", "-c \"sleep 1 && xdotool type --delay 20 '**822' && xdotool key Return\"");
+                }
+                if (passo > 2 && (totem.getTotalConta() == 23m || passo > 40))
+                {
+                    timer.Stop();
+                    avisoNoFim = Application.OpenForms.OfType<ReportaUsuario>().Any(x => x.Visible);
+                    f.Hide();
+                }
+            };
+            timer.Start();
             try
             {
-                f.Show();
-                Chama(f, "lblJuntar_Click", Campo(f, "lblJuntar"), EventArgs.Empty);
-                var leitura = Campo(f, "textBox1");
-                leitura.Text = "**822";
-                Chama(f, "textBox1_KeyDown", leitura, new KeyEventArgs(Keys.Return));
+                f.ShowDialog();
             }
             finally
             {
                 ReportaUsuario.CloseWait();
                 f.Dispose();
             }
+            Assert.True(aviso);
+            // the scan closed the notice (juntaComandaFecha)
+            Assert.False(avisoNoFim);
             Assert.True(totem.erroEmpty(), totem.erroEmpty() ? "" : totem.getErro());
             Assert.Equal(23m, totem.getTotalConta());
             var itens = totem.getItens().Select(i => i.get_iItemPdv_Descricao()).ToList();

@@ -27,14 +27,6 @@ namespace Tests.ZalviDor
             return saida.Trim();
         }
 
-        static bool Espera(Func<bool> pronto, int segundos)
-        {
-            for (DateTime fim = DateTime.Now.AddSeconds(segundos); DateTime.Now < fim; Thread.Sleep(1000))
-                if (pronto())
-                    return true;
-            return false;
-        }
-
         /// <summary>The running copies of the program (by their command line).</summary>
         static int[] Copias(string exe)
         {
@@ -73,7 +65,7 @@ namespace Tests.ZalviDor
 
                 // the window, opened by a click on the tray icon, offers the restart
                 string botao = null;
-                Assert.True(Espera(() =>
+                Assert.True(Janela.Espera(() =>
                 {
                     Xdotool("search --name ^panel$ mousemove --window %1 13 12 click 1");
                     botao = Xdotool("search --onlyvisible --name \"^Reiniciar sincroniza.* dos produtos$\"");
@@ -99,7 +91,7 @@ namespace Tests.ZalviDor
 
                 // the copy clicked ends; a new one starts, pulls the whole menu and saves its progress anew
                 Assert.True(primeira.WaitForExit(30000));
-                Assert.True(Espera(() => Copias(exe).Length == 1 && Progresso().createdAt.ToUniversalTime() > antigo.createdAt, 120));
+                Assert.True(Janela.Espera(() => Copias(exe).Length == 1 && Progresso().createdAt.ToUniversalTime() > antigo.createdAt, 120));
                 var evento = ((JArray)Nuvem.Get("admin/dados/Evento?loja=" + lojaId)).Single();
                 Assert.True((bool)evento["completo"]);
                 Assert.Equal((int)evento["id"], Progresso().id);
@@ -112,7 +104,7 @@ namespace Tests.ZalviDor
             {
                 foreach (int pid in Copias(exe))
                     try { Process.GetProcessById(pid).Kill(); } catch (Exception) { }
-                Espera(() => Copias(exe).Length == 0, 10);
+                Janela.Espera(() => Copias(exe).Length == 0, 10);
                 configDAO.gravaConfigSistema(15, login);
                 configDAO.gravaConfigSistema(configDAO.ChaveConfig.UltimoEventoEnviadoNuvem, progresso);
             }
