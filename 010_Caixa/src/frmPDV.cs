@@ -829,6 +829,19 @@ namespace Caixa
         }
 
         /// <summary>
+        /// The code of a customer typed in a prompt; 0 when given up or when no customer has it
+        /// (the operator is told so).
+        /// </summary>
+        protected int pedeCliente(string titulo)
+        {
+            int codigo = pedeInteiro(titulo);
+            if (codigo <= 0 || pdvDAO.retornaCliente(codigo) != null)
+                return codigo;
+            mensagem("Aviso", "Cliente " + codigo + " não existe!", false);
+            return 0;
+        }
+
+        /// <summary>
         /// Index of the option chosen, -1 when given up.
         /// </summary>
         protected int pedeOpcao(string titulo, params string[] opcoes)
@@ -1401,23 +1414,23 @@ namespace Caixa
                         objCaixa.setPagamentoCorrentista(txtDigitacao.Text.Trim());
                     break;
                 case tipo_movimento.tipos.RecebimentoCorrentista:
-                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_rec_correntista) && (cliente = pedeInteiro("Código do correntista")) > 0)
+                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_rec_correntista) && (cliente = pedeCliente("Código do correntista")) > 0)
                         objCaixa.setRecebimentoCorrentista(cliente);
                     break;
                 case tipo_movimento.tipos.ValeCorrentista:
-                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_vale) && (cliente = pedeInteiro("Código do correntista")) > 0)
+                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_vale) && (cliente = pedeCliente("Código do correntista")) > 0)
                         objCaixa.setVale(cliente);
                     break;
                 case tipo_movimento.tipos.DevolucaoCorrentista:
-                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_dev_correntista) && (cliente = pedeInteiro("Código do correntista")) > 0)
+                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_dev_correntista) && (cliente = pedeCliente("Código do correntista")) > 0)
                         objCaixa.setDevolucaoCorrentista(cliente);
                     break;
                 case tipo_movimento.tipos.CrediarioAguardandoAprovacao:
-                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_crediario) && (cliente = pedeInteiro("Código do cliente")) > 0)
+                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_crediario) && (cliente = pedeCliente("Código do cliente")) > 0)
                         objCaixa.setCrediario(cliente);
                     break;
                 case tipo_movimento.tipos.RecebimentoCrediario:
-                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_rec_crediario) && (cliente = pedeInteiro("Código do cliente")) > 0)
+                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_rec_crediario) && (cliente = pedeCliente("Código do cliente")) > 0)
                         objCaixa.setRecebimentoCrediario(cliente);
                     break;
             }

@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using AcessoBD;
 using BLL;
 using CTRL;
+using global::Caixa;
+using TelasComuns;
 using Tests.CTRL;
 using Xunit;
 
@@ -45,6 +49,59 @@ namespace Tests.Caixa
             var c = new cliente { Nome_cli = nome, Cliente_cli = true, Ativo_cli = true, Limite_cred_cli = 500 };
             clienteDAO.Insert(c);
             return c;
+        }
+
+        /// <summary>
+        /// The cashier's window (frmPDVTouch2, as Program.Main opens it) on the controller: the keys
+        /// pressed in passos, each prompt answered with resposta and Ok, the messages shown kept;
+        /// then the window is closed, the register left open.
+        /// </summary>
+        public static List<string> NaTela(ControlerCaixa caixa, string resposta, Action<Form> passos)
+        {
+            var mensagens = new List<string>();
+            var dialogos = new Timer { Interval = 100 };
+            dialogos.Tick += (s, e) =>
+            {
+                foreach (Form d in Application.OpenForms.Cast<Form>().Where(x => x.Visible).ToList())
+                    if (d is ReportaUsuario)
+                    {
+                        mensagens.Add(((Control)Janela.Campo(d, "lblMensagem")).Text);
+                        d.Close();
+                    }
+                    else if (d is frmDivideConta || d.GetType().Name == "frmEntrada")
+                    {
+                        Janela.Controle<TextBox>(d).Text = resposta;
+                        Janela.Clicar(d, "Ok");
+                    }
+            };
+            dialogos.Start();
+            try
+            {
+                using (var f = new frmPDVTouch2(caixa))
+                {
+                    Janela.Responder<frmPDVTouch2>(x => { passos(x); x.Close(); });
+                    f.ShowDialog();
+                }
+            }
+            finally { dialogos.Stop(); }
+            return mensagens;
+        }
+
+        [Fact]
+        public void Codigo_de_correntista_que_nao_existe_na_tela()
+        {
+            var caixa = CaixaSemComanda();
+            comanda aberta = null;
+            // Funções → Movimentos → Vale, the code 999 that no customer has.
+            var mensagens = NaTela(caixa, "999", f =>
+            {
+                Janela.Clicar(f, "Funções");
+                Janela.Clicar(f, "Movimentos");
+                Janela.Clicar(f, "Vale");
+                aberta = caixa.getComandaAtual();
+            });
+            Assert.Contains("Cliente 999 não existe!", mensagens);
+            Assert.Null(aberta);
         }
 
         [Fact]
