@@ -1178,8 +1178,8 @@ namespace Caixa
         }
 
         /// <summary>
-        /// The bill split in that many ways: the check is printed divided and each share shown
-        /// (the number of people, with its cover charge, is given by the identification, F7).
+        /// The bill split in that many ways: the check is printed divided by that many people (their
+        /// cover charge sold, as the identification's people are) and each share shown.
         /// </summary>
         private void btnDivideConta_Click(object sender, EventArgs e)
         {
@@ -1191,7 +1191,7 @@ namespace Caixa
                 f.ShowDialog();
                 if (!f.Confirma || f.Numero <= 0)
                     return;
-                objPDV.setIdentificaF7(ControlerPDV.Impressao.ConferenciaDividida);
+                objPDV.setIdentificaF7(ControlerPDV.Impressao.ConferenciaDividida, null, f.Numero);
                 mensagem("Divide conta", f.Numero + " x R$ " + objCaixa.getDivideConta(f.Numero), false);
             }
             carregaItens();

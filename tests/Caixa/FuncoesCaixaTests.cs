@@ -58,17 +58,29 @@ namespace Tests.Caixa
         }
 
         [Fact]
-        public void Divide_conta_mantem_as_pessoas_da_identificacao()
+        public void Divide_conta_imprime_a_conferencia_pelas_partes()
         {
-            var caixa = ComandaComCouvert(151);
-            caixa.setIdentificaF7(ControlerPDV.Impressao.NaoImprime, "Mesa", 2);
-            Assert.Equal(26m, caixa.getTotalConta());
-            // Divide Conta by 4: the divided check, with people and cover charge as identified.
-            caixa.setIdentificaF7(ControlerPDV.Impressao.ConferenciaDividida);
-            Assert.Equal(2, caixa.getComandaNPessoas());
-            Assert.Equal(26m, caixa.getTotalConta());
-            Assert.Equal((26m / 4).ToString("0.00"), caixa.getDivideConta(4));
-            caixa.setInicializa();
+            Tests.Perifericos.PerifericosTests.ConfiguraImpressora();
+            try
+            {
+                var caixa = ComandaComSuco(151);
+                DateTime inicio = DateTime.Now.AddSeconds(-1);
+                // The tab typed again, then Funções → Divide Conta by 3.
+                var mensagens = MovimentosSemComandaTests.NaTela(caixa, "3", f =>
+                {
+                    caixa.setDigitacao("151");
+                    Janela.Clicar(f, "Funções");
+                    Janela.Clicar(f, "Divide Conta");
+                });
+                Assert.Contains("3 x R$ 5,33", mensagens);
+                string texto = Tests.Perifericos.PerifericosTests.ProximoPdf(inicio);
+                Assert.Contains("NUMERO DE PESSOAS: 3", texto);
+                Assert.Contains("TOTAL POR PESSOA: 5,33", texto);
+            }
+            finally
+            {
+                Configuracao.caixa_impressora_cupom = false;
+            }
         }
 
         [Fact]
@@ -106,7 +118,10 @@ namespace Tests.Caixa
                 var caixa = ComandaComSuco(154, obs);
                 DateTime inicio = DateTime.Now.AddSeconds(-1);
                 caixa.setIdentificaF7(ControlerPDV.Impressao.LocalAuth);
-                string texto = Tests.Perifericos.PerifericosTests.ProximoPdf(inicio);
+                // printed once the cloud answers: the check a test printed just before may be read first
+                string texto = null;
+                for (int i = 0; i < 20 && (texto == null || !texto.Contains("MESA 154")); i++, System.Threading.Thread.Sleep(500))
+                    texto = Tests.Perifericos.PerifericosTests.ProximoPdf(inicio);
                 Assert.True(texto != null, string.Join("; ", obs.mensagens) + caixa.getMensagem());
                 Assert.Contains("MESA 154", texto);
                 caixa.setInicializa();
