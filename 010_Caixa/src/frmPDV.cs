@@ -1092,29 +1092,35 @@ namespace Caixa
                 objPDV.setJuntaComandaF8(comanda, transferencia);
         }
 
-        /// <summary>
-        /// The customer found by code, CPF / CNPJ, phone or part of the name (chosen from a list
-        /// when several match); one that is not found may be registered there.
-        /// </summary>
         private void btnDelivry_Click(object sender, EventArgs e)
         {
             exibePanelPadrao();
+            cliente objCliente = procuraCliente();
+            if (objCliente != null)
+                identificaCliente(objCliente);
+        }
+
+        /// <summary>
+        /// The customer found by code, CPF / CNPJ, phone or part of the name (chosen from a list
+        /// when several match); one that is not found may be registered there. Null when given up.
+        /// </summary>
+        private cliente procuraCliente()
+        {
             string texto = pedeTexto("Cliente (código, telefone ou nome)", false, false);
             if (string.IsNullOrEmpty(texto))
-                return;
+                return null;
             cliente objCliente = clienteDAO.selectCliente(texto);
             if (objCliente == null && texto.Any(char.IsLetter))
             {
                 List<cliente> clientes = clienteDAO.retornaClientesNome(texto);
                 int i = clientes.Count > 1 ? pedeOpcao("Clientes", clientes.Select(c => c.Nome_cli + "  " + util.FormataTelefone(c.Tel_cli)).ToArray()) : clientes.Count - 1;
                 if (clientes.Count > 1 && i < 0)
-                    return;
+                    return null;
                 objCliente = i < 0 ? null : clientes[i];
             }
             if (objCliente == null && confirma("Cliente", "Cliente \"" + texto + "\" não encontrado. Cadastrar?"))
                 objCliente = cadastraCliente(texto);
-            if (objCliente != null)
-                identificaCliente(objCliente);
+            return objCliente;
         }
 
         /// <summary>
@@ -1166,8 +1172,13 @@ namespace Caixa
                 objCaixa.setResgatarOrcamentoPedidosPagos();
             else if (objMovimento != null)
             {
+                // With delivery on the copy goes to its customer's delivery tab: a walk-in sale's
+                // customer is taken as the Delivery key takes him.
+                cliente objCliente = objMovimento.ObjCliente;
+                if (objCliente == null && Configuracao.pdvDelivery && Configuracao.soma_codigo_cliente > 0 && (objCliente = procuraCliente()) == null)
+                    return;
                 objPDV.setInicializa();
-                objPDV.setDuplicarMovimento(objMovimento.Cod_mov, objMovimento.ObjCliente);
+                objPDV.setDuplicarMovimento(objMovimento.Cod_mov, objCliente);
             }
             else
             {
