@@ -829,6 +829,19 @@ namespace Caixa
         }
 
         /// <summary>
+        /// The code of a customer typed in a prompt; 0 when given up or when no customer has it
+        /// (the operator is told so).
+        /// </summary>
+        protected int pedeCliente(string titulo)
+        {
+            int codigo = pedeInteiro(titulo);
+            if (codigo <= 0 || pdvDAO.retornaCliente(codigo) != null)
+                return codigo;
+            mensagem("Aviso", "Cliente " + codigo + " não existe!", false);
+            return 0;
+        }
+
+        /// <summary>
         /// Index of the option chosen, -1 when given up.
         /// </summary>
         protected int pedeOpcao(string titulo, params string[] opcoes)
@@ -1079,29 +1092,35 @@ namespace Caixa
                 objPDV.setJuntaComandaF8(comanda, transferencia);
         }
 
-        /// <summary>
-        /// The customer found by code, CPF / CNPJ, phone or part of the name (chosen from a list
-        /// when several match); one that is not found may be registered there.
-        /// </summary>
         private void btnDelivry_Click(object sender, EventArgs e)
         {
             exibePanelPadrao();
+            cliente objCliente = procuraCliente();
+            if (objCliente != null)
+                identificaCliente(objCliente);
+        }
+
+        /// <summary>
+        /// The customer found by code, CPF / CNPJ, phone or part of the name (chosen from a list
+        /// when several match); one that is not found may be registered there. Null when given up.
+        /// </summary>
+        private cliente procuraCliente()
+        {
             string texto = pedeTexto("Cliente (código, telefone ou nome)", false, false);
             if (string.IsNullOrEmpty(texto))
-                return;
+                return null;
             cliente objCliente = clienteDAO.selectCliente(texto);
             if (objCliente == null && texto.Any(char.IsLetter))
             {
                 List<cliente> clientes = clienteDAO.retornaClientesNome(texto);
                 int i = clientes.Count > 1 ? pedeOpcao("Clientes", clientes.Select(c => c.Nome_cli + "  " + util.FormataTelefone(c.Tel_cli)).ToArray()) : clientes.Count - 1;
                 if (clientes.Count > 1 && i < 0)
-                    return;
+                    return null;
                 objCliente = i < 0 ? null : clientes[i];
             }
             if (objCliente == null && confirma("Cliente", "Cliente \"" + texto + "\" não encontrado. Cadastrar?"))
                 objCliente = cadastraCliente(texto);
-            if (objCliente != null)
-                identificaCliente(objCliente);
+            return objCliente;
         }
 
         /// <summary>
@@ -1153,8 +1172,13 @@ namespace Caixa
                 objCaixa.setResgatarOrcamentoPedidosPagos();
             else if (objMovimento != null)
             {
+                // With delivery on the copy goes to its customer's delivery tab: a walk-in sale's
+                // customer is taken as the Delivery key takes him.
+                cliente objCliente = objMovimento.ObjCliente;
+                if (objCliente == null && Configuracao.pdvDelivery && Configuracao.soma_codigo_cliente > 0 && (objCliente = procuraCliente()) == null)
+                    return;
                 objPDV.setInicializa();
-                objPDV.setDuplicarMovimento(objMovimento.Cod_mov, objMovimento.ObjCliente);
+                objPDV.setDuplicarMovimento(objMovimento.Cod_mov, objCliente);
             }
             else
             {
@@ -1165,8 +1189,8 @@ namespace Caixa
         }
 
         /// <summary>
-        /// The bill split in that many ways: the check is printed divided and each share shown
-        /// (the number of people, with its cover charge, is given by the identification, F7).
+        /// The bill split in that many ways: the check is printed divided by that many people (their
+        /// cover charge sold, as the identification's people are) and each share shown.
         /// </summary>
         private void btnDivideConta_Click(object sender, EventArgs e)
         {
@@ -1178,7 +1202,7 @@ namespace Caixa
                 f.ShowDialog();
                 if (!f.Confirma || f.Numero <= 0)
                     return;
-                objPDV.setIdentificaF7(ControlerPDV.Impressao.ConferenciaDividida);
+                objPDV.setIdentificaF7(ControlerPDV.Impressao.ConferenciaDividida, null, f.Numero);
                 mensagem("Divide conta", f.Numero + " x R$ " + objCaixa.getDivideConta(f.Numero), false);
             }
             carregaItens();
@@ -1401,23 +1425,23 @@ namespace Caixa
                         objCaixa.setPagamentoCorrentista(txtDigitacao.Text.Trim());
                     break;
                 case tipo_movimento.tipos.RecebimentoCorrentista:
-                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_rec_correntista) && (cliente = pedeInteiro("Código do correntista")) > 0)
+                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_rec_correntista) && (cliente = pedeCliente("Código do correntista")) > 0)
                         objCaixa.setRecebimentoCorrentista(cliente);
                     break;
                 case tipo_movimento.tipos.ValeCorrentista:
-                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_vale) && (cliente = pedeInteiro("Código do correntista")) > 0)
+                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_vale) && (cliente = pedeCliente("Código do correntista")) > 0)
                         objCaixa.setVale(cliente);
                     break;
                 case tipo_movimento.tipos.DevolucaoCorrentista:
-                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_dev_correntista) && (cliente = pedeInteiro("Código do correntista")) > 0)
+                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_dev_correntista) && (cliente = pedeCliente("Código do correntista")) > 0)
                         objCaixa.setDevolucaoCorrentista(cliente);
                     break;
                 case tipo_movimento.tipos.CrediarioAguardandoAprovacao:
-                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_crediario) && (cliente = pedeInteiro("Código do cliente")) > 0)
+                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_crediario) && (cliente = pedeCliente("Código do cliente")) > 0)
                         objCaixa.setCrediario(cliente);
                     break;
                 case tipo_movimento.tipos.RecebimentoCrediario:
-                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_rec_crediario) && (cliente = pedeInteiro("Código do cliente")) > 0)
+                    if (objPDV.autorizaFuncionario(privilegiosIndex.CX_rec_crediario) && (cliente = pedeCliente("Código do cliente")) > 0)
                         objCaixa.setRecebimentoCrediario(cliente);
                     break;
             }
