@@ -2558,6 +2558,7 @@ namespace CTRL
                 this.setErro("Mesa não informada.\r\n\r\nVenda cancelada!");
                 this.inicializaVendaItem();
                 faseAtual = Fase.Produto;
+                this.notificar();
             }
         }
 

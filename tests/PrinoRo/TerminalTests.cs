@@ -89,49 +89,17 @@ namespace Tests.PrinoRo
             public void Dispose() { cliente.Close(); }
         }
 
-        [Fact]
-        public void Terminal_segue_depois_de_texto_invalido_e_menu_consulta_produto_e_peso()
+        /// <summary>A terminal as PrinoRo starts one, with the current settings, driven by a Gertec client.</summary>
+        static void Terminal(Action<Gertec> passos)
         {
-            CaixaTests.Produto(120, "QUEIJO", 40m);
-            PerifericosTests.ConfiguraImpressora();
-            Configuracao.impressora_padrao_terminal = 1;
-            global::AcessoBD.pdvDAO.retornaComanda(131, true);
             Configuracao.tabela_terminal = new object[,] { { false, "", "", "Gertec" } };
             var tipo = typeof(global::PrinoRo.frmWeltalorServico).Assembly.GetType("PrinoRo.TerminalPDV");
             object terminal = Activator.CreateInstance(tipo, 0, IntPtr.Zero);
-            int id = (int)tipo.GetProperty("Id").GetValue(terminal);
             try
             {
-                using (var g = new Gertec(id))
-                {
-                    g.Digita("31,5*20\r");
-                    Assert.Equal("ERRO DIGITACAO", g.Tela(0, "ERRO DIGITACAO"));
-                    Assert.Equal("Comanda:", g.Tela(1, "Comanda:"));
-                    // the menu's option 3: weight × code price
-                    g.Digita("\b3");
-                    Assert.Equal("Valor * Produto", g.Tela(0, "Valor * Produto"));
-                    g.Digita("10*888\r");
-                    Assert.Equal("PROD NAO EXISTE", g.Tela(0, "PROD NAO EXISTE"));
-                    g.Digita("10*120\r");
-                    Assert.Equal("QUEIJO", g.Tela(0, "QUEIJO"));
-                    Assert.Equal(string.Format("Peso: {0:0.000}", 0.25m), g.Tela(1, "Peso"));
-                    // option 1: product lookup
-                    g.Digita("\b\b1");
-                    g.Digita("120");
-                    Assert.Equal(string.Format("QUEIJO     {0:0.00}", 40m), g.Tela(0, "QUEIJO     4"));
-                    // a sale typed on the terminal: tab 131, product 120
-                    g.Digita("\b\b\b\b131\r");
-                    g.Digita("120");
-                    g.Tela(0, "QUEIJO     4");
-                    g.Digita("\r");
-                    Assert.Equal(string.Format("C: 131 T: {0:0.00}", 40m), g.Tela(0, "C: 131 T: 4"));
-                    // option 4: the tab's check printed
-                    DateTime inicio = DateTime.Now.AddSeconds(-1);
-                    g.Digita("\b\b4");
-                    g.Digita("131\r");
-                    Assert.Equal("COMANDA IMPRESSA", g.Tela(0, "COMANDA IMPRESSA"));
-                    Assert.Contains("QUEIJO", PerifericosTests.ProximoPdf(inicio));
-                }
+                // the id the terminal's controller addresses (the second terminal in a process is 1)
+                using (var g = new Gertec(((global::CTRL.ControlerPDVTerminal)Janela.Campo(terminal, "objControlerTerm")).Id))
+                    passos(g);
             }
             finally
             {
@@ -139,6 +107,65 @@ namespace Tests.PrinoRo
                 ((Thread)Janela.Campo(terminal, "thread")).Abort();
                 Configuracao.Carregar();
             }
+        }
+
+        [Fact]
+        public void Terminal_segue_depois_de_texto_invalido_e_menu_consulta_produto_e_peso()
+        {
+            CaixaTests.Produto(120, "QUEIJO", 40m);
+            PerifericosTests.ConfiguraImpressora();
+            Configuracao.impressora_padrao_terminal = 1;
+            global::AcessoBD.pdvDAO.retornaComanda(131, true);
+            Terminal(g =>
+            {
+                g.Digita("31,5*20\r");
+                Assert.Equal("ERRO DIGITACAO", g.Tela(0, "ERRO DIGITACAO"));
+                Assert.Equal("Comanda:", g.Tela(1, "Comanda:"));
+                // the menu's option 3: weight × code price
+                g.Digita("\b3");
+                Assert.Equal("Valor * Produto", g.Tela(0, "Valor * Produto"));
+                g.Digita("10*888\r");
+                Assert.Equal("PROD NAO EXISTE", g.Tela(0, "PROD NAO EXISTE"));
+                g.Digita("10*120\r");
+                Assert.Equal("QUEIJO", g.Tela(0, "QUEIJO"));
+                Assert.Equal(string.Format("Peso: {0:0.000}", 0.25m), g.Tela(1, "Peso"));
+                // option 1: product lookup
+                g.Digita("\b\b1");
+                g.Digita("120");
+                Assert.Equal(string.Format("QUEIJO     {0:0.00}", 40m), g.Tela(0, "QUEIJO     4"));
+                // a sale typed on the terminal: tab 131, product 120
+                g.Digita("\b\b\b\b131\r");
+                g.Digita("120");
+                g.Tela(0, "QUEIJO     4");
+                g.Digita("\r");
+                Assert.Equal(string.Format("C: 131 T: {0:0.00}", 40m), g.Tela(0, "C: 131 T: 4"));
+                // option 4: the tab's check printed
+                DateTime inicio = DateTime.Now.AddSeconds(-1);
+                g.Digita("\b\b4");
+                g.Digita("131\r");
+                Assert.Equal("COMANDA IMPRESSA", g.Tela(0, "COMANDA IMPRESSA"));
+                Assert.Contains("QUEIJO", PerifericosTests.ProximoPdf(inicio));
+            });
+        }
+
+        [Fact]
+        public void Terminal_sem_mesa_cancela_o_item_e_volta_a_pedir_o_produto()
+        {
+            CaixaTests.Produto(121, "PORCAO FRITAS", 25m);
+            // printed in the kitchen, so the table is asked
+            global::AcessoBD.clsAcessoDados.executar("update produto set imp_prod = 1 where cod_prod = 121");
+            global::AcessoBD.pdvDAO.retornaComanda(132, true);
+            Terminal(g =>
+            {
+                g.Digita("132\r");
+                g.Digita("2*121");
+                g.Tela(0, "PORCAO");
+                g.Digita("\r");
+                Assert.Equal("Mesa:", g.Tela(1, "Mesa:"));
+                g.Digita("\r");
+                Assert.Equal("Mesa não informa", g.Tela(0, "Mesa não"));
+                Assert.Equal("Prod:", g.Tela(1, "Prod:"));
+            });
         }
     }
 }
