@@ -152,7 +152,7 @@ namespace CTRL
         public string setImprimirConferenciaMesa(string comanda)
         {
             identificaPrefixoComanda(ref comanda);
-            objComanda = pdvDAO.retornaComanda(comanda, false);
+            mudaComanda(pdvDAO.retornaComanda(comanda, false));
             if (objComanda == null)
             {
                 setErro(comandaNaoExiste);

@@ -115,6 +115,8 @@ namespace Tests.PrinoRo
             CaixaTests.Produto(120, "QUEIJO", 40m);
             PerifericosTests.ConfiguraImpressora();
             Configuracao.impressora_padrao_terminal = 1;
+            Configuracao.cobra_porcentagem = true;
+            global::BLL.pedido.ServicoPorcentagem = 0.10m;
             global::AcessoBD.pdvDAO.retornaComanda(131, true);
             Terminal(g =>
             {
@@ -138,13 +140,16 @@ namespace Tests.PrinoRo
                 g.Digita("120");
                 g.Tela(0, "QUEIJO     4");
                 g.Digita("\r");
-                Assert.Equal(string.Format("C: 131 T: {0:0.00}", 40m), g.Tela(0, "C: 131 T: 4"));
-                // option 4: the tab's check printed
+                Assert.Equal(string.Format("C: 131 T: {0:0.00}", 44m), g.Tela(0, "C: 131 T: 4"));
+                // option 4: the tab's check printed, with the service charge the terminal counted
                 DateTime inicio = DateTime.Now.AddSeconds(-1);
                 g.Digita("\b\b4");
                 g.Digita("131\r");
                 Assert.Equal("COMANDA IMPRESSA", g.Tela(0, "COMANDA IMPRESSA"));
-                Assert.Contains("QUEIJO", PerifericosTests.ProximoPdf(inicio));
+                string conferencia = PerifericosTests.ProximoPdf(inicio);
+                Assert.Contains("QUEIJO", conferencia);
+                Assert.Matches(string.Format(@"SERVICO\s+{0:0.00}\s", 4m), conferencia);
+                Assert.Matches(string.Format(@"TOTAL\s+{0:0.00}\s", 44m), conferencia);
             });
         }
 
