@@ -25,8 +25,8 @@ namespace Tests.Integrador
             }
         }
 
-        /// <summary>An iFood order of two items of the given code, paid online, put into the cloud.</summary>
-        static string PedidoIfood(int lojaId, global::BLL.moeda moeda, string referencia, string codigo)
+        /// <summary>An iFood order of two items of the given code and note, paid online, put into the cloud.</summary>
+        static string PedidoIfood(int lojaId, global::BLL.moeda moeda, string referencia, string codigo, string observacao = "")
         {
             return (string)Nuvem.Admin("admin/ifood/pedidos", new
             {
@@ -36,7 +36,7 @@ namespace Tests.Integrador
                 inLocoLocation = "",
                 deliveryMethod = new { mode = "DELIVERY", deliveredBy = "MERCHANT", id = "DEFAULT" },
                 deliveryAddress = new { streetName = "Rua das Flores", streetNumber = "10", neighborhood = "Centro", city = "São Paulo", state = "SP", postalCode = "01001-000", complement = "", reference = "" },
-                items = new[] { new { index = "1", name = "REFRIGERANTE", quantity = 2, price = 12.50m, externalCode = codigo, observations = "" } },
+                items = new[] { new { index = "1", name = "REFRIGERANTE", quantity = 2, price = 12.50m, externalCode = codigo, observations = observacao } },
                 subTotal = 25m, deliveryFee = 0m, totalPrice = 25m,
                 total = new { subTotal = 25m, deliveryFee = 0m, orderAmount = 25m, additionalFees = 0m },
                 deliveryDateTime = DateTime.UtcNow.AddMinutes(40),
@@ -110,12 +110,14 @@ namespace Tests.Integrador
                 ifood.OnAtualizaPedidos += l => { lock (pedidos) { pedidos.Clear(); pedidos.AddRange(l); } };
                 new Integradores(new List<itegradorController> { ifood });
 
-                string id = PedidoIfood(lojaId, moeda, "7001", "100");
+                string id = PedidoIfood(lojaId, moeda, "7001", "100", "bem passada");
                 Func<IntegradorPedido> pedido = () => { lock (pedidos) return pedidos.FirstOrDefault(p => p.order.reference == id); };
 
                 // the platform's events are polled and acknowledged; the cloud integrates the order
                 Espera(() => ((JArray)Nuvem.Get("admin/dados/Evento_ifood?loja=" + lojaId)).All(e => (bool)e["ack"]), 70);
                 Espera(() => pedido() != null && pedido().order.UIConfirmar, 70);
+                // the note is no product, so the order is not flagged unlinked
+                Assert.False(pedido().order.ProdutoNaoVinculado);
 
                 pedido().Confirma();
                 Espera(() => pedido().order.pedidoIntegrador.Num_seq_ped > 0, 30);

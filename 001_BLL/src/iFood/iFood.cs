@@ -267,8 +267,9 @@ namespace iFood
                 if (p.subItems == null)
                     p.subItems = new List<SubItem>();
 
+                SubItem observacao = null;
                 if (!string.IsNullOrEmpty(p.observations))
-                    p.subItems.Add(new SubItem() { name = "Obs: " + p.observations, quantity = 1 }); ;
+                    p.subItems.Add(observacao = new SubItem() { name = "Obs: " + p.observations, quantity = 1 }); ;
 
                 UIProdutos.Add(p);
 
@@ -288,7 +289,7 @@ namespace iFood
 
                     i.codigoWeltalor = CodigoPallas(i.externalCode, codigosProdutos);
 
-                    if (i.codigoWeltalor == 0)
+                    if (i.codigoWeltalor == 0 && i != observacao)
                         ProdutoNaoVinculado = true;
                 }
             }
