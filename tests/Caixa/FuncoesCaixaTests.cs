@@ -66,12 +66,12 @@ namespace Tests.Caixa
                 var caixa = ComandaComSuco(151);
                 DateTime inicio = DateTime.Now.AddSeconds(-1);
                 // The tab typed again, then Funções → Divide Conta by 3.
-                var mensagens = MovimentosSemComandaTests.NaTela(caixa, "3", f =>
+                var mensagens = MovimentosSemComandaTests.NaTela(caixa, f =>
                 {
                     caixa.setDigitacao("151");
                     Janela.Clicar(f, "Funções");
                     Janela.Clicar(f, "Divide Conta");
-                });
+                }, "3");
                 Assert.Contains("3 x R$ 5,33", mensagens);
                 string texto = Tests.Perifericos.PerifericosTests.ProximoPdf(inicio);
                 Assert.Contains("NUMERO DE PESSOAS: 3", texto);
@@ -165,25 +165,32 @@ namespace Tests.Caixa
             caixa.setInicializa();
         }
 
+        /// <summary>
+        /// The Delivery key: a customer not found by the name typed is registered there and his
+        /// delivery tab opened; found again by his phone and by part of his name.
+        /// </summary>
         [Fact]
-        public void Cliente_do_delivery_por_telefone_nome_ou_novo()
+        public void Cliente_do_delivery_novo_e_achado_pela_tecla_Delivery()
         {
             Configuracao.pdvDelivery = true;
             Configuracao.soma_codigo_cliente = 5000;
             try
             {
-                // A new one as frmPDV registers it, then found by phone and by part of the name.
-                var novo = new cliente { Cod_cli = Convert.ToInt32(clienteDAO.proximoCodigo()), Nome_cli = "ZULMIRA DO DELIVERY", Tel_cli = "12977771234", Endereco_cli = "Rua B", Num_end_cli = "22", Bairro_cli = "Centro", Ativo_cli = true, Cliente_cli = true };
-                Assert.True(novo.Valida(), novo.getMensagemCadastroInvalido());
-                clienteDAO.Insert(novo);
-                Assert.Equal(novo.Cod_cli, clienteDAO.selectCliente("(12) 97777-1234").Cod_cli);
-                Assert.Equal(novo.Cod_cli, clienteDAO.retornaClientesNome("zulmira do").Single().Cod_cli);
-
                 var caixa = CaixaTests.AbreCaixa(8, new Observador());
-                caixa.setCliente(clienteDAO.retornaClientesNome("zulmira do")[0]);
-                Assert.Equal(5000 + novo.Cod_cli, caixa.getComandaAtual().Cod_cmd);
-                Assert.Equal(novo.Cod_cli, caixa.getCliente().Cod_cli);
-                caixa.setInicializa();
+                int[] comandas = new int[3];
+                MovimentosSemComandaTests.NaTela(caixa, f =>
+                {
+                    var delivery = (System.Windows.Forms.Button)Janela.Campo(f, "btnDelivry");
+                    for (int i = 0; i < 3; i++)
+                    {
+                        delivery.PerformClick();
+                        comandas[i] = caixa.getComandaAtual()?.Cod_cmd ?? 0;
+                        caixa.setInicializa();
+                    }
+                }, "ZULMIRA DO DELIVERY", "12977771234", "Rua B", "22", "Centro", "(12) 97777-1234", "zulmira do");
+                cliente novo = clienteDAO.retornaClientesNome("zulmira do").Single();
+                Assert.Equal("Centro", novo.Bairro_cli);
+                Assert.Equal(Enumerable.Repeat(5000 + novo.Cod_cli, 3), comandas);
             }
             finally
             {

@@ -53,12 +53,15 @@ namespace Tests.Caixa
 
         /// <summary>
         /// The cashier's window (frmPDVTouch2, as Program.Main opens it) on the controller: the keys
-        /// pressed in passos, each prompt answered with resposta and Ok, the messages shown kept;
-        /// then the window is closed, the register left open.
+        /// pressed in passos, each prompt answered with the next of respostas (the last one again
+        /// when they run out) and Ok, each question with Sim, the messages shown kept; then the
+        /// window is closed, the register left open (the question on closing it answered Não).
         /// </summary>
-        public static List<string> NaTela(ControlerCaixa caixa, string resposta, Action<Form> passos)
+        public static List<string> NaTela(ControlerCaixa caixa, Action<Form> passos, params string[] respostas)
         {
             var mensagens = new List<string>();
+            int resposta = 0;
+            bool passando = true;
             var dialogos = new Timer { Interval = 100 };
             dialogos.Tick += (s, e) =>
             {
@@ -66,11 +69,15 @@ namespace Tests.Caixa
                     if (d is ReportaUsuario)
                     {
                         mensagens.Add(((Control)Janela.Campo(d, "lblMensagem")).Text);
-                        d.Close();
+                        var sim = Janela.Controle<Button>(d, b => b.Text == "Sim");
+                        if (sim != null && passando)
+                            sim.PerformClick();
+                        else
+                            d.Close();
                     }
                     else if (d is frmDivideConta || d.GetType().Name == "frmEntrada")
                     {
-                        Janela.Controle<TextBox>(d).Text = resposta;
+                        Janela.Controle<TextBox>(d).Text = respostas[Math.Min(resposta++, respostas.Length - 1)];
                         Janela.Clicar(d, "Ok");
                     }
             };
@@ -79,7 +86,7 @@ namespace Tests.Caixa
             {
                 using (var f = new frmPDVTouch2(caixa))
                 {
-                    Janela.Responder<frmPDVTouch2>(x => { passos(x); x.Close(); });
+                    Janela.Responder<frmPDVTouch2>(x => { passos(x); passando = false; x.Close(); });
                     f.ShowDialog();
                 }
             }
@@ -93,13 +100,13 @@ namespace Tests.Caixa
             var caixa = CaixaSemComanda();
             comanda aberta = null;
             // Funções → Movimentos → Vale, the code 999 that no customer has.
-            var mensagens = NaTela(caixa, "999", f =>
+            var mensagens = NaTela(caixa, f =>
             {
                 Janela.Clicar(f, "Funções");
                 Janela.Clicar(f, "Movimentos");
                 Janela.Clicar(f, "Vale");
                 aberta = caixa.getComandaAtual();
-            });
+            }, "999");
             Assert.Contains("Cliente 999 não existe!", mensagens);
             Assert.Null(aberta);
         }
