@@ -1408,6 +1408,10 @@ namespace Telas
 				// A zero or negative configured limit falls back to 1000 rows.
 				int limite = Configuracao.retaguardaLimite <= 0 ? 1000 : Configuracao.retaguardaLimite;
 
+				// Mono's grid adds a record for its empty new row as soon as that row is entered,
+				// and in a list of one row that add breaks the grid's rows: the lists edited inline
+				// get an empty record of their own to type into instead.
+				this.dtgrdLista.AllowUserToAddRows = !this.CADASTRA_DGV;
 				this.dtgrdLista.DataSource = null;
 				// When the Filtrado box is checked, the query runs with no row limit. Otherwise it
 				// is capped with " limit n".
@@ -1419,6 +1423,8 @@ namespace Telas
 				{
 					this.dtgrdLista.DataSource = this.Negocios.Select(this.filtro_final, this.colunas_add, " limit " + limite);
 				}
+				if (this.CADASTRA_DGV)
+					((DataTable)this.dtgrdLista.DataSource).Rows.Add();
 				dtgrdLista.setColumnDescW();
 				dtgrdLista.setColumnsAlign();
 				if (queryIdentica)
@@ -1733,9 +1739,6 @@ namespace Telas
 			if (Convert.ToString(registro != null ? registro[0] : this.dtgrdLista.CurrentRow.Cells[0].Value) == string.Empty)
 			{
 				this.Negocios.Insert(this.descricao_atual);
-				// Mono's grid keeps the row being added as its new row through the list read again
-				// below, unless its state is ended here.
-				typeof(DataGridView).GetField("new_row_editing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.SetValue(this.dtgrdLista, false);
 			}
 			else
 			{

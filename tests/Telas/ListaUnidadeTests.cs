@@ -28,8 +28,8 @@ namespace Tests.Telas
                 x =>
                 {
                     var lista = (DataGridView)Janela.Campo(x, "dtgrdLista");
-                    Assert.True(lista.NewRowIndex >= 2);
-                    lista.CurrentCell = lista[1, lista.NewRowIndex];
+                    Assert.True(lista.Rows.Count >= 3);
+                    lista.CurrentCell = lista[1, lista.Rows.Count - 1];
                 },
                 x =>
                 {

@@ -76,15 +76,32 @@ namespace Tests.Telas
         [Fact]
         public void Centro_de_custo_incluido_na_linha_nova_da_lista_do_banco_novo()
         {
-            // the empty row at the end: click (Mono's grid adds the row at the first click and
-            // edits it at the second), type, Enter
-            Lista("ndCentroCusto", (x, lista) => lista.CurrentCell = lista[1, lista.NewRowIndex], (x, lista) =>
-            {
-                lista.CurrentCell = lista[1, lista.CurrentCell.RowIndex];
-                lista.EditingControl.Text = "OBRAS";
-                lista.EndEdit();
-            });
+            // the empty row at the end: click, type, Enter
+            Lista("ndCentroCusto", (x, lista) => Incluir(lista, "OBRAS"));
             Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select count(*) from centro_custo where nome = 'OBRAS'")));
+        }
+
+        static void Incluir(DataGridView lista, string texto)
+        {
+            lista.CurrentCell = lista[1, lista.Rows.Count - 1];
+            lista.EditingControl.Text = texto;
+            lista.EndEdit();
+        }
+
+        [Fact]
+        public void Reserva_incluida_na_lista_de_uma_linha_e_a_lista_deixada()
+        {
+            Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select count(*) from reserva")));
+            string registros = null;
+            Lista("ndReserva", (x, lista) => Incluir(lista, "COFRE LOJA"), (x, lista) =>
+            {
+                // the menu tree clicked: the grid is left
+                ((TreeView)Janela.Campo(x, "treeMenu")).Focus();
+                Assert.Equal(new[] { "Cofre Interno", "COFRE LOJA", "" }, lista.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[1].Value)));
+                registros = ((ToolStripStatusLabel)Janela.Campo(x, "lblNumReg")).Text;
+            });
+            Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select count(*) from reserva where desc_reserva = 'COFRE LOJA'")));
+            Assert.Equal("Nº de Registros: 2", registros);
         }
 
         [Fact]
