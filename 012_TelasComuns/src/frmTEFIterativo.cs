@@ -82,6 +82,14 @@ namespace TelasComuns
         {
             this.modoCPF = modoCPF;
             this.InitializeComponent();
+            // In touch mode the numeric keypad opens below the answer box (to y 563): the window
+            // grows and its buttons go below the keypad.
+            if (Configuracao.touchScreen)
+            {
+                this.Height += 60;
+                foreach (ButtonPDV btn in new[] { btnSim, btnNao, btnOk, btnSemCPF, btnCancelar })
+                    btn.Top += 60;
+            }
             this.RoundedBorder();
 
             if (modoCPF)
@@ -454,22 +462,20 @@ namespace TelasComuns
             btnCancelar_Click(sender, e);
         }
 
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        /// <summary>
+        /// Esc cancels and Enter answers Ok. The keys come here through KeyPreview, also while
+        /// aguardaResposta's Application.DoEvents loop waits, where Mono never calls ProcessCmdKey.
+        /// </summary>
+        protected override void OnKeyDown(KeyEventArgs e)
         {
-            switch (keyData)
-            {
-                case Keys.Escape:
-                    btnCancelar.PerformClick();
-                    return true;
-                case Keys.Enter:
-                    if (btnOk.Visible)
-                    {
-                        btnOk.PerformClick();
-                        return true;
-                    }
-                    break;
-            }
-            return base.ProcessCmdKey(ref msg, keyData);
+            base.OnKeyDown(e);
+            if (e.KeyData == Keys.Escape)
+                btnCancelar.PerformClick();
+            else if (e.KeyData == Keys.Enter && btnOk.Visible)
+                btnOk.PerformClick();
+            else
+                return;
+            e.Handled = e.SuppressKeyPress = true;
         }
 
         #endregion

@@ -187,6 +187,47 @@ namespace Tests.Caixa
         }
 
         [Fact]
+        public void Prompts_do_TEF_respondidos_pelo_teclado_com_Enter()
+        {
+            var obs = new Observador();
+            var caixa = CaixaComTef(false, obs);
+            CaixaTests.Produto(355, "AGUA", 4.00m);
+            pdvDAO.retornaComanda(163, true);
+            caixa.setDigitacao("163");
+            caixa.setDigitacao("355");
+            // the card number answered by Enter through the X server, as the operator does; the
+            // expiry, code and menu as Responder answers them, each once its question is shown
+            var respostas = new Queue<string>(new[] { CARTAO, "1230", "123" });
+            string pergunta = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var f = Application.OpenForms.OfType<frmTEFIterativo>().FirstOrDefault(x => x.Visible);
+                var menu = f == null ? null : Janela.Controle<FlowLayoutPanel>(f);
+                if (f == null)
+                    return;
+                if (menu.Visible)
+                {
+                    timer.Stop();
+                    ((Button)menu.Controls.Cast<Control>().First(b => (string)((ButtonPDV)b).Valor == "1")).PerformClick();
+                }
+                else if (respostas.Count > 0 && ((Label)Janela.Campo(f, "lblMensagem")).Text != pergunta)
+                {
+                    pergunta = ((Label)Janela.Campo(f, "lblMensagem")).Text;
+                    Janela.Controle<TextBox>(f).Text = respostas.Dequeue();
+                    if (respostas.Count == 2)
+                        Process.Start("xdotool", "mousemove " + (f.Left + 100) + " " + (f.Top + 100) + " key Return");
+                    else
+                        Janela.Clicar(f, "Ok");
+                }
+            };
+            timer.Start();
+            caixa.setPagamento(Credito(), string.Empty);
+            Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+            Assert.Equal(4.00m, caixa.getTotalPago());
+        }
+
+        [Fact]
         public void TEF_Gerencial_abre_o_menu_administrativo()
         {
             var obs = new Observador();
