@@ -60,7 +60,7 @@ namespace Tests.AcessoBD
             Assert.Equal(40m, gravado.Valor_movimento);
             // dates come back readable in the culture the code parses them in
             Assert.Equal(DateTime.Today, gravado.Dt_hr_rec.Date);
-            Assert.Equal(40m, Convert.ToDecimal(Banco.Valor("select sum(valor) from movimento_moeda where cod_mov = " + mov.Cod_mov)));
+            Assert.Equal(40m, Convert.ToDecimal(Banco.Valor("select sum(valor) from movimento_moeda where cod_mov = ?0", mov.Cod_mov)));
         }
 
         [Fact]
@@ -74,7 +74,7 @@ namespace Tests.AcessoBD
             var item = contaDAO.retornaContaItens(conta.Cod_conta)[0];
             item.Data_pagamento_ci = DateTime.Today;
             contaDAO.baixaItem(false, conta, item, 0);
-            Assert.NotEqual(DBNull.Value, Banco.Valor("select data_pagamento_ci from conta_itens where cod_conta = " + conta.Cod_conta));
+            Assert.NotEqual(DBNull.Value, Banco.Valor("select data_pagamento_ci from conta_itens where cod_conta = ?0", conta.Cod_conta));
         }
     }
 }

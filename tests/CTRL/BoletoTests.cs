@@ -94,7 +94,7 @@ namespace Tests.CTRL
                 retorno.ProcessaRetorno(r);
             Assert.Equal((int)titulo.situacaoTitulo.Liquidado + " " + a.Cod_t + " " + objCedente.Cod_c, Estado(a));
             Assert.Equal((int)titulo.situacaoTitulo.Entrada_rejeitada + " " + b.Cod_t + " " + objCedente.Cod_c, Estado(b));
-            Assert.Equal(150m, Convert.ToDecimal(Banco.Valor("select vlr_recebido_t from titulo where cod_t = " + a.Cod_t)));
+            Assert.Equal(150m, Convert.ToDecimal(Banco.Valor("select vlr_recebido_t from titulo where cod_t = ?0", a.Cod_t)));
         }
     }
 }

@@ -12,9 +12,9 @@ namespace Tests.CTRL
     {
         public static void Produto(long codigo, string descricao, decimal preco)
         {
-            clsAcessoDados.executar("insert ignore into produto (cod_prod, cod_aux, grade_cod_prod, cod_uni, cod_emb, cod_forn, id_grupo, desc_prod, desc_final_prod, dt_cad_prod, dt_alt_prod, tam_emb_prod, imp_prod, st_prod, uni_prod, stt_prod, paga_servico_prod, promocao_de, promocao_ate, ncm_codigo, icms_origem, icms_cst, pis_cst, cofins_cst, cfop_estadual, cfop_federal, preco_vnd_prod) " +
-                "select " + codigo + ", NULL, 0, 1, 1, 1, 1, '" + descricao + "', '" + descricao + "', NOW(), NOW(), 1, 0, 'F', 'UN', 1, 1, NOW(), NOW(), 21069090, '0', '102', '49', '49', '5102', '6102', " + util.FormtaBD(preco));
-            clsAcessoDados.executar("insert ignore into estoque values (" + codigo + ", 0, NULL)");
+            Banco.Tabela("insert ignore into produto (cod_prod, cod_aux, grade_cod_prod, cod_uni, cod_emb, cod_forn, id_grupo, desc_prod, desc_final_prod, dt_cad_prod, dt_alt_prod, tam_emb_prod, imp_prod, st_prod, uni_prod, stt_prod, paga_servico_prod, promocao_de, promocao_ate, ncm_codigo, icms_origem, icms_cst, pis_cst, cofins_cst, cfop_estadual, cfop_federal, preco_vnd_prod) " +
+                "select ?0, NULL, 0, 1, 1, 1, 1, ?1, ?1, NOW(), NOW(), 1, 0, 'F', 'UN', 1, 1, NOW(), NOW(), 21069090, '0', '102', '49', '49', '5102', '6102', ?2", codigo, descricao, preco);
+            Banco.Tabela("insert ignore into estoque values (?0, 0, NULL)", codigo);
         }
 
         /// <summary>A cash register open at register number numero, as the PDV opens it.</summary>
@@ -55,10 +55,10 @@ namespace Tests.CTRL
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
             Assert.Equal(ControlerPDV.Fase.Comanda, caixa.getFaseAtual());
 
-            int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
-            Assert.Equal(37.50m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where cod_mov = " + mov)));
-            Assert.Equal(37.50m, Convert.ToDecimal(Banco.Valor("select sum(valor) from movimento_moeda where cod_mov = " + mov)));
-            Assert.Equal(3m, Convert.ToDecimal(Banco.Valor("select sum(qtd_it) from itens where num_seq_ped = " + nsp)));
+            int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = ?0", nsp));
+            Assert.Equal(37.50m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where cod_mov = ?0", mov)));
+            Assert.Equal(37.50m, Convert.ToDecimal(Banco.Valor("select sum(valor) from movimento_moeda where cod_mov = ?0", mov)));
+            Assert.Equal(3m, Convert.ToDecimal(Banco.Valor("select sum(qtd_it) from itens where num_seq_ped = ?0", nsp)));
             Assert.Equal(DBNull.Value, Banco.Valor("select num_seq_ped from comanda where cod_cmd = 110"));
         }
 

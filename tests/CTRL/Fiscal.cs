@@ -73,7 +73,7 @@ namespace Tests.CTRL
             clsAcessoDados.executar("delete from parametros where (numero = 8 and cod_param in (4, 7)) or (numero = 1 and cod_param = 3)");
             clsAcessoDados.executar("insert into parametros values (1, 3, 'PDF 1 PDF  48 0 Lucida_Console 8,25  1 0 64 0 0')");
             // caixa, register 8, no counter tab, no backup, backup hour, receipt printer on, printer 1
-            clsAcessoDados.executar("insert into parametros values (8, 7, '1 8 0 0 0000 1 1" + new string(' ', 21) + (nuvem ? " 1" : " 0") + "')");
+            Banco.Tabela("insert into parametros values (8, 7, ?0)", "1 8 0 0 0000 1 1" + new string(' ', 21) + (nuvem ? " 1" : " 0"));
             // the NFC-e tab: fiscal receipt at the close, NFC-e on, certificate, password, CSC id, CSC
             configDAO.gravaConfigMaquina(8, 4, config.getParamToSave("", "", "", "", false, false, "", "", "", false, nfce, false, false, false, nfce,
                 certificado ?? Certificado(), "1234", "000001", "CSC0TESTE0LOJA0123456789", false, "", false));

@@ -64,7 +64,7 @@ namespace Tests.CTRL
                 DateTime inicio = DateTime.Now.AddSeconds(-1);
                 caixa.setFinalizaConta(ControlerCaixa.finalizaConta.CupomFiscal, "");
                 Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
-                var venda = sat_cfe.retornaSAT_CFe(clsAcessoDados.executar("select * from sat_cfe where cancelamento = 0 and num_seq_ped = " + nsp).Rows[0]);
+                var venda = sat_cfe.retornaSAT_CFe(Banco.Tabela("select * from sat_cfe where cancelamento = 0 and num_seq_ped = ?0", nsp).Rows[0]);
                 Assert.StartsWith("CFe35", venda.ChaveConsulta);
                 Assert.Equal("11222333000181", venda.ChaveConsulta.Substring(9, 14));
                 Assert.Equal("12.00", venda.ValorTotalCFe);
@@ -76,12 +76,12 @@ namespace Tests.CTRL
 
                 // the paid sale shown and Deletar: the SAT cancels it (its receipt is printed
                 // before the return's, which cups-pdf writes over it)
-                int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
+                int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = ?0", nsp));
                 caixa.setPedidosPagos(2, mov);
                 caixa.setCancelaMovimento();
                 Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
-                Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select count(*) from sat_cfe where cancelamento = 1 and num_seq_ped = " + nsp)));
-                Assert.Equal(1, Convert.ToInt32(Banco.Valor("select cancelado from sat_cfe where cancelamento = 0 and num_seq_ped = " + nsp)));
+                Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select count(*) from sat_cfe where cancelamento = 1 and num_seq_ped = ?0", nsp)));
+                Assert.Equal(1, Convert.ToInt32(Banco.Valor("select cancelado from sat_cfe where cancelamento = 0 and num_seq_ped = ?0", nsp)));
             }
             finally
             {
@@ -105,7 +105,7 @@ namespace Tests.CTRL
                 caixa.setPagamento(caixa.getMoedaF9(), "600");
                 caixa.setFinalizaConta(ControlerCaixa.finalizaConta.CupomFiscal, "");
                 Assert.Contains("Código de ativação inválido", caixa.getErro());
-                Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from sat_cfe where num_seq_ped = " + nsp)));
+                Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from sat_cfe where num_seq_ped = ?0", nsp)));
             }
             finally
             {

@@ -35,7 +35,7 @@ namespace Tests.Caixa
 
         static int Pedido(int comanda)
         {
-            return Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = " + comanda));
+            return Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = ?0", comanda));
         }
 
         [Fact]
@@ -72,7 +72,7 @@ namespace Tests.Caixa
                 Assert.Contains("CMD31 PORCAO FRITAS", slip);
                 Assert.DoesNotContain("CMD31 REFRIGERANTE", slip);
                 // The row is kept as deleted, by whom, with the reason the cashier typed.
-                var del = clsAcessoDados.executar("select i.func_del_it, d.motivo from itens i join itens_deletados d on d.id_item = i.id where i.deleta_it = 1 and i.num_seq_ped = " + nsp + " and i.cod_prod = 96300");
+                var del = Banco.Tabela("select i.func_del_it, d.motivo from itens i join itens_deletados d on d.id_item = i.id where i.deleta_it = 1 and i.num_seq_ped = ?0 and i.cod_prod = 96300", nsp);
                 Assert.Equal(1, del.Rows.Count);
                 Assert.Equal(3, Convert.ToInt32(del.Rows[0][0]));
                 Assert.Equal("teste", del.Rows[0][1]);
@@ -119,7 +119,7 @@ namespace Tests.Caixa
                 DateTime inicio = DateTime.Now.AddSeconds(-1);
                 caixa.setFinalizaConta(ControlerCaixa.finalizaConta.CupomNaoFiscal, caixa.getCPFCliente());
                 Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
-                Assert.Equal(58.80m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where num_seq_ped = " + nsp)));
+                Assert.Equal(58.80m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where num_seq_ped = ?0", nsp)));
                 string cupom = Pdf.ProximoPdf(inicio);
                 Assert.NotNull(cupom);
                 Assert.Contains("CMD31 PICANHA", cupom);
@@ -152,7 +152,7 @@ namespace Tests.Caixa
             caixa.setTabelaPrecoManual(1);
             Assert.Contains("O total da compra mudou devido a tabela selecionada.", obs.mensagens);
             Assert.Equal(24m, caixa.getTotalConta());
-            Assert.Equal(8m, Convert.ToDecimal(Banco.Valor("select valor_venda_it from itens where deleta_it = 0 and num_seq_ped = " + Pedido(703))));
+            Assert.Equal(8m, Convert.ToDecimal(Banco.Valor("select valor_venda_it from itens where deleta_it = 0 and num_seq_ped = ?0", Pedido(703))));
             // and what is sold next is sold at that table
             caixa.setDigitacao("96304");
             Assert.Equal(32m, caixa.getTotalConta());
@@ -218,7 +218,7 @@ namespace Tests.Caixa
                 Assert.Contains("3 ITENS", texto);
                 Assert.Matches(@"TOTAL\s+61,00", texto);
                 // The tab is marked as checked, still open with its order.
-                Assert.Equal(1, Convert.ToInt32(Banco.Valor("select conferencia_mesa_ped from pedido where num_seq_ped = " + Pedido(706))));
+                Assert.Equal(1, Convert.ToInt32(Banco.Valor("select conferencia_mesa_ped from pedido where num_seq_ped = ?0", Pedido(706))));
                 caixa.setInicializa();
             }
             finally { Configuracao.caixa_impressora_cupom = false; }
@@ -252,7 +252,7 @@ namespace Tests.Caixa
                 Assert.Equal(8m, Item(caixa, 96309).getValorTotalAlterado());
                 caixa.setDigitacao("96310");
                 Assert.Equal(53m, caixa.getTotalConta());
-                Assert.Equal(53m, Convert.ToDecimal(Banco.Valor("select sum(total_alt_it) from itens where deleta_it = 0 and num_seq_ped = " + Pedido(tab))));
+                Assert.Equal(53m, Convert.ToDecimal(Banco.Valor("select sum(total_alt_it) from itens where deleta_it = 0 and num_seq_ped = ?0", Pedido(tab))));
                 caixa.setInicializa();
             }
             finally

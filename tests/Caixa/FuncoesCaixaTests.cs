@@ -38,11 +38,11 @@ namespace Tests.Caixa
 
         static int Pago(ControlerCaixa caixa, int comanda)
         {
-            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = " + comanda));
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = ?0", comanda));
             caixa.setPagamento(caixa.getMoedaF9(), string.Empty);
             caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, caixa.getCPFCliente());
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
-            return Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
+            return Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = ?0", nsp));
         }
 
         [Fact]
@@ -146,7 +146,7 @@ namespace Tests.Caixa
             caixa.setDuplicarMovimento(pago.Cod_mov, pago.ObjCliente);
             Assert.True(caixa.getComandaAtual().Cod_cmd < 0);
             Assert.Equal(16m, caixa.getTotalConta());
-            Assert.Equal("Duplicado", Banco.Valor("select identificador_cmd from comanda where cod_cmd = " + caixa.getComandaAtual().Cod_cmd));
+            Assert.Equal("Duplicado", Banco.Valor("select identificador_cmd from comanda where cod_cmd = ?0", caixa.getComandaAtual().Cod_cmd));
             caixa.setInicializa();
         }
 

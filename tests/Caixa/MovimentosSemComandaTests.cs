@@ -28,12 +28,12 @@ namespace Tests.Caixa
 
         static int Movimento(int tipo)
         {
-            return Convert.ToInt32(Banco.Valor("select max(cod_mov) from movimento where cod_tipo_mov = " + tipo));
+            return Convert.ToInt32(Banco.Valor("select max(cod_mov) from movimento where cod_tipo_mov = ?0", tipo));
         }
 
-        static decimal Decimal(string sql)
+        static decimal Decimal(string sql, params object[] valores)
         {
-            return Convert.ToDecimal(Banco.Valor(sql));
+            return Convert.ToDecimal(Banco.Valor(sql, valores));
         }
 
         static void Finaliza(ControlerCaixa caixa, string valor)
@@ -118,8 +118,8 @@ namespace Tests.Caixa
             caixa.setSangria(25m);
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
             int mov = Movimento(7);
-            Assert.Equal(-25m, Decimal("select valor_movimento from movimento where cod_mov = " + mov));
-            Assert.Equal(-25m, Decimal("select valor from movimento_moeda where cod_mov = " + mov));
+            Assert.Equal(-25m, Decimal("select valor_movimento from movimento where cod_mov = ?0", mov));
+            Assert.Equal(-25m, Decimal("select valor from movimento_moeda where cod_mov = ?0", mov));
             Assert.Null(caixa.getComandaAtual());
         }
 
@@ -132,8 +132,8 @@ namespace Tests.Caixa
             caixa.setClassificacaoConta(0, "Gas");
             Finaliza(caixa, "3000");
             int mov = Movimento(8);
-            Assert.Equal("Geral Gas", Banco.Valor("select desc_mov from movimento where cod_mov = " + mov));
-            Assert.Equal(-30m, Decimal("select valor_movimento from movimento where cod_mov = " + mov));
+            Assert.Equal("Geral Gas", Banco.Valor("select desc_mov from movimento where cod_mov = ?0", mov));
+            Assert.Equal(-30m, Decimal("select valor_movimento from movimento where cod_mov = ?0", mov));
             Assert.Equal(30m, Decimal("select valor_total_conta from conta where desc_conta = 'Geral Gas' order by cod_conta desc limit 1"));
         }
 
@@ -145,14 +145,14 @@ namespace Tests.Caixa
             caixa.setVale(c.Cod_cli);
             Finaliza(caixa, "2000");
             int vale = Movimento(6);
-            Assert.Equal(-20m, Decimal("select valor1 from movimento where cod_mov = " + vale));
+            Assert.Equal(-20m, Decimal("select valor1 from movimento where cod_mov = ?0", vale));
 
             caixa.setRecebimentoCorrentista(c.Cod_cli);
             Assert.Equal(20m, caixa.getTotalConta());
             Finaliza(caixa, "2000");
             int recebimento = Movimento(3);
-            Assert.Equal(c.Cod_cli, Convert.ToInt32(Banco.Valor("select cod_cli from movimento where cod_mov = " + recebimento)));
-            Assert.Equal(0m, Decimal("select valor1 from movimento where cod_mov = " + recebimento));
+            Assert.Equal(c.Cod_cli, Convert.ToInt32(Banco.Valor("select cod_cli from movimento where cod_mov = ?0", recebimento)));
+            Assert.Equal(0m, Decimal("select valor1 from movimento where cod_mov = ?0", recebimento));
         }
 
         [Fact]
@@ -168,7 +168,7 @@ namespace Tests.Caixa
             Assert.Equal(35m, caixa.getTotalConta());
             Finaliza(caixa, "3500");
             int mov = Movimento(12);
-            Assert.Equal(mov, Convert.ToInt32(Banco.Valor("select pagamento_t from titulo where cod_t = " + t.Cod_t)));
+            Assert.Equal(mov, Convert.ToInt32(Banco.Valor("select pagamento_t from titulo where cod_t = ?0", t.Cod_t)));
         }
 
         [Fact]
@@ -178,8 +178,8 @@ namespace Tests.Caixa
             caixa.setPagamentoEntregador(15m, pdvDAO.retornaEntregador(3));
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
             int mov = Movimento(8);
-            Assert.Equal("Entregador Administrador", Banco.Valor("select desc_mov from movimento where cod_mov = " + mov));
-            Assert.Equal(-15m, Decimal("select valor from movimento_moeda where cod_mov = " + mov));
+            Assert.Equal("Entregador Administrador", Banco.Valor("select desc_mov from movimento where cod_mov = ?0", mov));
+            Assert.Equal(-15m, Decimal("select valor from movimento_moeda where cod_mov = ?0", mov));
             Assert.Null(caixa.getComandaAtual());
         }
     }

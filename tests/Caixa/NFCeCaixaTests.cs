@@ -51,14 +51,14 @@ namespace Tests.Caixa
             caixa.setDigitacao("2*331");
             Assert.Equal(26.00m, caixa.getTotalConta());
             caixa.setPagamento(caixa.getMoedaF9(), "3000");
-            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = " + comanda));
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = ?0", comanda));
             caixa.setFinalizaConta(ControlerCaixa.finalizaConta.CupomFiscal, caixa.getCPFCliente());
             return nsp;
         }
 
         internal static object Nfce(int nsp, string coluna)
         {
-            return Banco.Valor("select " + coluna + " from nfce where num_seq_ped = " + nsp + " order by id desc limit 1");
+            return Banco.Valor("select " + coluna + " from nfce where num_seq_ped = ?0 order by id desc limit 1", nsp);
         }
 
         static string UltimoPdf(DateTime desde)
@@ -118,7 +118,7 @@ namespace Tests.Caixa
             Assert.True(imagens.Split('\n').Count(l => l.Trim().Length > 0) > 2, imagens);
 
             // the sale cancelled at the POS (paid orders, the movement, cancel): its NFC-e too
-            int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
+            int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = ?0", nsp));
             pdvDAO.retornaComanda(908, true);
             // the cancellation's tab, empty (a cancellation of another test leaves its return there)
             global::AcessoBD.clsAcessoDados.executar("update comanda set num_seq_ped = null where cod_cmd = 908");

@@ -48,7 +48,7 @@ namespace Tests.Caixa
 
             // the sale cancelled at the POS cancels it in the cloud
             caixa = NFCeCaixaTests.Caixa(obs);
-            int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
+            int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = ?0", nsp));
             global::AcessoBD.pdvDAO.retornaComanda(908, true);
             // the cancellation's tab, empty (a cancellation of another test leaves its return there)
             global::AcessoBD.clsAcessoDados.executar("update comanda set num_seq_ped = null where cod_cmd = 908");

@@ -134,7 +134,7 @@ namespace Tests.Caixa
             Assert.Contains("Negada pelo autorizador", caixa.getErro());
             Assert.Equal(0m, caixa.getTotalPago());
             int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 160"));
-            Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from sitef where num_seq_ped = " + nsp)));
+            Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from sitef where num_seq_ped = ?0", nsp)));
 
             // R$ 20,13 in 3 instalments approved: the transaction is stored pending
             caixa.setDigitacao("351");
@@ -142,7 +142,7 @@ namespace Tests.Caixa
             caixa.setPagamento(Credito(), string.Empty);
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
             Assert.Equal(ControlerPDV.Fase.PagamentoCompleto, caixa.getFaseAtual());
-            var transacao = sitef.retornaSitefList(clsAcessoDados.executar("select s.*, m.* from sitef s left join moeda m on s.cod_moeda = m.cod_moeda where num_seq_ped = " + nsp)).Single();
+            var transacao = sitef.retornaSitefList(Banco.Tabela("select s.*, m.* from sitef s left join moeda m on s.cod_moeda = m.cod_moeda where num_seq_ped = ?0", nsp)).Single();
             Assert.Equal(20.13m, transacao.Valor);
             Assert.Equal(0, transacao.Finaliza_sitef_interativo);
             Assert.Equal("CREDITO PARCELADO 3X", transacao.Descritivo_modalidade);
@@ -152,9 +152,9 @@ namespace Tests.Caixa
             // printed and the store's filed
             DateTime inicio = DateTime.Now.AddSeconds(-1);
             caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, caixa.getCPFCliente());
-            Assert.Equal(1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where id = " + transacao.Id)));
+            Assert.Equal(1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where id = ?0", transacao.Id)));
             Assert.Contains("CONFIRMADA nsu=" + transacao.Nsu_host, Diario());
-            Assert.Equal(20.13m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where num_seq_ped = " + nsp)));
+            Assert.Equal(20.13m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where num_seq_ped = ?0", nsp)));
             string slip = PerifericosTests.ProximoPdf(inicio);
             Assert.Contains("VIA CLIENTE", slip);
             Assert.Contains("NSU: " + transacao.Nsu_host, slip);
@@ -175,13 +175,13 @@ namespace Tests.Caixa
             caixa.setPagamento(Credito(), string.Empty);
             var pagamento = caixa.getItens().OfType<movimento_moeda>().Single(m => m.ObjMoeda.Cod_moeda == 2);
             int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 161"));
-            string nsu = Banco.Valor("select nsu_host from sitef where num_seq_ped = " + nsp).ToString();
+            string nsu = Banco.Valor("select nsu_host from sitef where num_seq_ped = ?0", nsp).ToString();
 
             // Deletar on the card payment, the undo confirmed: the host undoes it, the row is
             // marked undone and the payment leaves the tab
             caixa.setDeletaItem(pagamento);
             Assert.Contains("DESFEITA nsu=" + nsu, Diario());
-            Assert.Equal(-1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where num_seq_ped = " + nsp)));
+            Assert.Equal(-1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where num_seq_ped = ?0", nsp)));
             Assert.Contains(ControllerSiTef.MSG_ESTORNO, obs.mensagens);
             Assert.Equal(0m, caixa.getTotalPago());
         }
@@ -261,17 +261,17 @@ namespace Tests.Caixa
             caixa.setPagamento(Credito(), string.Empty);
             Assert.Contains("TRANSACAO NEGADA", caixa.getErro());
             Assert.Equal(0m, caixa.getTotalPago());
-            Assert.Equal(-1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where num_seq_ped = " + nsp)));
+            Assert.Equal(-1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where num_seq_ped = ?0", nsp)));
 
             caixa.setDigitacao("354");
             caixa.setPagamento(Credito(), string.Empty);
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
             Assert.Equal(ControlerPDV.Fase.PagamentoCompleto, caixa.getFaseAtual());
-            string finalizacao = Banco.Valor("select nsu_host from sitef where num_seq_ped = " + nsp + " and finaliza_sitef_interativo = 0").ToString();
+            string finalizacao = Banco.Valor("select nsu_host from sitef where num_seq_ped = ?0 and finaliza_sitef_interativo = 0", nsp).ToString();
 
             DateTime inicio = DateTime.Now.AddSeconds(-1);
             caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, caixa.getCPFCliente());
-            Assert.Equal(1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where nsu_host = '" + finalizacao + "'")));
+            Assert.Equal(1, Convert.ToInt32(Banco.Valor("select finaliza_sitef_interativo from sitef where nsu_host = ?0", finalizacao)));
             Assert.Contains("CONFIRMADA", File.ReadAllLines("/tmp/tefgp/gerenciador.log").Last(l => l.Contains("finalizacao=" + finalizacao)));
             string slip = PerifericosTests.ProximoPdf(inicio);
             Assert.Contains("VIA CLIENTE", slip);

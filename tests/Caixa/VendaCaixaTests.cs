@@ -95,11 +95,11 @@ namespace Tests.Caixa
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
             Assert.Equal(ControlerPDV.Fase.Comanda, caixa.getFaseAtual());
 
-            int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
-            Assert.Equal(25.10m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where cod_mov = " + mov)));
-            Assert.Equal(30.00m, Convert.ToDecimal(Banco.Valor("select valor from movimento_moeda where cod_mov = " + mov + " and valor > 0")));
-            Assert.Equal(-4.90m, Convert.ToDecimal(Banco.Valor("select valor from movimento_moeda where cod_mov = " + mov + " and valor < 0")));
-            Assert.Equal(-1.90m, Convert.ToDecimal(Banco.Valor("select valor_alt_it from itens where num_seq_ped = " + nsp + " and cod_prod = 301")));
+            int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = ?0", nsp));
+            Assert.Equal(25.10m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where cod_mov = ?0", mov)));
+            Assert.Equal(30.00m, Convert.ToDecimal(Banco.Valor("select valor from movimento_moeda where cod_mov = ?0 and valor > 0", mov)));
+            Assert.Equal(-4.90m, Convert.ToDecimal(Banco.Valor("select valor from movimento_moeda where cod_mov = ?0 and valor < 0", mov)));
+            Assert.Equal(-1.90m, Convert.ToDecimal(Banco.Valor("select valor_alt_it from itens where num_seq_ped = ?0 and cod_prod = 301", nsp)));
 
             string texto = Tests.Perifericos.PerifericosTests.ProximoPdf(inicio);
             Assert.NotNull(texto);

@@ -45,7 +45,7 @@ namespace Tests.Caixa
 
         static int Pedido(int comanda)
         {
-            return Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = " + comanda));
+            return Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = ?0", comanda));
         }
 
         /// <summary>Paid in cash and closed (Fechar); the movement's number.</summary>
@@ -55,17 +55,17 @@ namespace Tests.Caixa
             caixa.setPagamento(caixa.getDinheiro(), valor);
             caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, caixa.getCPFCliente());
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
-            return Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
+            return Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = ?0", nsp));
         }
 
-        static decimal Decimal(string sql)
+        static decimal Decimal(string sql, params object[] valores)
         {
-            return Convert.ToDecimal(Banco.Valor(sql));
+            return Convert.ToDecimal(Banco.Valor(sql, valores));
         }
 
         static decimal Estoque(int produto)
         {
-            return Decimal("select estoque_prod from estoque where cod_prod = " + produto);
+            return Decimal("select estoque_prod from estoque where cod_prod = ?0", produto);
         }
 
         [Fact]
@@ -89,8 +89,8 @@ namespace Tests.Caixa
                     Assert.True(f.Confirma);
                 }
                 caixa.PedidosPagosRecarrega();
-                Assert.Equal(20m, Decimal("select sum(valor) from movimento_moeda where cod_moeda = 3 and cod_mov = " + mov));
-                Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from movimento_moeda where cod_moeda = 1 and cod_mov = " + mov)));
+                Assert.Equal(20m, Decimal("select sum(valor) from movimento_moeda where cod_moeda = 3 and cod_mov = ?0", mov));
+                Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from movimento_moeda where cod_moeda = 1 and cod_mov = ?0", mov)));
 
                 // The closing key on the paid order shown prints its receipt again.
                 DateTime inicio = DateTime.Now.AddSeconds(-1);
@@ -123,10 +123,10 @@ namespace Tests.Caixa
             caixa.setPedidosPagos(2, mov);
             caixa.setCancelaMovimento();
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
-            Assert.StartsWith("CANCELADO", Banco.Valor("select observacao from pedido where num_seq_ped = " + nsp).ToString());
+            Assert.StartsWith("CANCELADO", Banco.Valor("select observacao from pedido where num_seq_ped = ?0", nsp).ToString());
             int devolucao = Convert.ToInt32(Banco.Valor("select max(cod_mov) from movimento where cod_tipo_mov = 9"));
-            Assert.Equal(-90m, Decimal("select valor_movimento from movimento where cod_mov = " + devolucao));
-            Assert.Equal(-90m, Decimal("select sum(valor) from movimento_moeda where cod_moeda = 1 and cod_mov = " + devolucao));
+            Assert.Equal(-90m, Decimal("select valor_movimento from movimento where cod_mov = ?0", devolucao));
+            Assert.Equal(-90m, Decimal("select sum(valor) from movimento_moeda where cod_moeda = 1 and cod_mov = ?0", devolucao));
             Assert.Equal(0m, Estoque(96403));
 
             // Cancelled once only.
@@ -148,9 +148,9 @@ namespace Tests.Caixa
                 Assert.True(Janela.Espera(() => Configuracao.nuvemDados != null, 30));
                 int nsp = Pedido(752);
                 caixa.setPagamento(caixa.getMoedas().Single(m => m.Cod_moeda == 4), "");
-                string cobranca = "select pedido_id from movimento_pix where num_seq_ped = " + nsp;
-                Assert.True(Janela.Espera(() => clsAcessoDados.executar(cobranca).Rows.Count > 0, 30));
-                int id = Convert.ToInt32(Banco.Valor(cobranca));
+                string cobranca = "select pedido_id from movimento_pix where num_seq_ped = ?0";
+                Assert.True(Janela.Espera(() => Banco.Tabela(cobranca, nsp).Rows.Count > 0, 30));
+                int id = Convert.ToInt32(Banco.Valor(cobranca, nsp));
                 var nuvem = Nuvem.Get("admin/dados/Pix").Single(p => (int)p["id"] == id);
                 Assert.Equal(loja, (int)nuvem["lojaId"]);
                 Assert.Equal(10m, (decimal)nuvem["valor"]);
@@ -161,11 +161,11 @@ namespace Tests.Caixa
 
                 // The customer pays; the status loop sees it and the sale closes.
                 Nuvem.Admin("admin/pix/" + id + "/pagar", new { });
-                Assert.True(Janela.Espera(() => Banco.Valor("select status from movimento_pix where num_seq_ped = " + nsp).ToString() == "approved", 60));
+                Assert.True(Janela.Espera(() => Banco.Valor("select status from movimento_pix where num_seq_ped = ?0", nsp).ToString() == "approved", 60));
                 caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, "");
                 Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
-                int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = " + nsp));
-                Assert.Equal(10m, Decimal("select sum(valor) from movimento_moeda where cod_moeda = 4 and cod_mov = " + mov));
+                int mov = Convert.ToInt32(Banco.Valor("select cod_mov from movimento where num_seq_ped = ?0", nsp));
+                Assert.Equal(10m, Decimal("select sum(valor) from movimento_moeda where cod_moeda = 4 and cod_mov = ?0", mov));
             }
             finally
             {
@@ -195,12 +195,12 @@ namespace Tests.Caixa
             // Closing asks a supervisor: given up, refused; authorised, saved.
             caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, "");
             Assert.Equal("Limite de crédito ultrapassado!\r\nOperação cancelada!", caixa.getErro());
-            Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from titulo where cod_cli = " + c.Cod_cli)));
+            Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from titulo where cod_cli = ?0", c.Cod_cli)));
             obs.autoriza = clienteDAO.retornaCliente("3");
             caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar, "");
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
-            Assert.Equal(10, Convert.ToInt32(Banco.Valor("select cod_tipo_mov from movimento where num_seq_ped = " + nsp)));
-            Assert.Equal("15.0000 15.0000", Banco.Valor("select group_concat(vlr_bruto_t order by dt_vencimento_t separator ' ') from titulo where cod_cli = " + c.Cod_cli + " and documento_t = " + nsp));
+            Assert.Equal(10, Convert.ToInt32(Banco.Valor("select cod_tipo_mov from movimento where num_seq_ped = ?0", nsp)));
+            Assert.Equal("15.0000 15.0000", Banco.Valor("select group_concat(vlr_bruto_t order by dt_vencimento_t separator ' ') from titulo where cod_cli = ?0 and documento_t = ?1", c.Cod_cli, nsp));
         }
 
         [Fact]
@@ -214,8 +214,8 @@ namespace Tests.Caixa
             caixa.setDigitacao("96402");
             Assert.Equal(10m, caixa.getTotalConta());
             int mov = Fecha(caixa, 754, "");
-            Assert.Equal(10m, Decimal("select valor_movimento from movimento where cod_mov = " + mov));
-            Assert.Equal(10m, Decimal("select sum(valor) from movimento_moeda where cod_mov = " + mov));
+            Assert.Equal(10m, Decimal("select valor_movimento from movimento where cod_mov = ?0", mov));
+            Assert.Equal(10m, Decimal("select sum(valor) from movimento_moeda where cod_mov = ?0", mov));
             Assert.Equal(1m, Estoque(96401));
             Assert.Equal(-1m, Estoque(96402));
         }
@@ -229,8 +229,8 @@ namespace Tests.Caixa
             int nsp = Pedido(755);
             caixa.setPerda();
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
-            Assert.Equal(5, Convert.ToInt32(Banco.Valor("select cod_tipo_mov from movimento where num_seq_ped = " + nsp)));
-            Assert.Equal(36m, Math.Abs(Decimal("select valor_movimento from movimento where num_seq_ped = " + nsp)));
+            Assert.Equal(5, Convert.ToInt32(Banco.Valor("select cod_tipo_mov from movimento where num_seq_ped = ?0", nsp)));
+            Assert.Equal(36m, Math.Abs(Decimal("select valor_movimento from movimento where num_seq_ped = ?0", nsp)));
             Assert.Equal(-2m, Estoque(96404));
             Assert.Equal(DBNull.Value, Banco.Valor("select num_seq_ped from comanda where cod_cmd = 755"));
         }

@@ -112,18 +112,18 @@ namespace Tests.Integrador
                 pedido().Confirma();
                 Assert.True(Janela.Espera(() => pedido().order.pedidoIntegrador.Num_seq_ped > 0, 30));
                 int nsp = pedido().order.pedidoIntegrador.Num_seq_ped;
-                Assert.Equal(2m, Convert.ToDecimal(Banco.Valor("select sum(qtd_it) from itens where cod_prod = 100 and num_seq_ped = " + nsp)));
-                Assert.Equal(25m, Convert.ToDecimal(Banco.Valor("select sum(mm.valor) from movimento_moeda mm join movimento m on m.cod_mov = mm.cod_mov where m.num_seq_ped = " + nsp)));
+                Assert.Equal(2m, Convert.ToDecimal(Banco.Valor("select sum(qtd_it) from itens where cod_prod = 100 and num_seq_ped = ?0", nsp)));
+                Assert.Equal(25m, Convert.ToDecimal(Banco.Valor("select sum(mm.valor) from movimento_moeda mm join movimento m on m.cod_mov = mm.cod_mov where m.num_seq_ped = ?0", nsp)));
                 Assert.True(Janela.Espera(() => new[] { "CONFIRMED", "PREPARATION_STARTED" }.Contains((string)((JArray)Nuvem.Get("admin/dados/Pedido_ifood?loja=" + lojaId))[0]["situacao"]), 30));
 
                 // the customer cancels on the platform
                 Nuvem.Admin("admin/ifood/eventos", new { correlationId = id, code = "CANCELLED" });
                 Assert.True(Janela.Espera(() => pedido().order.pedidoIntegrador.Cancelado, 70));
-                Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select cancelado from pedido_integrador where num_seq_ped = " + nsp)));
+                Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select cancelado from pedido_integrador where num_seq_ped = ?0", nsp)));
                 // the cancellation's movement is written after the order is marked cancelled
-                string cancelamento = "select valor_movimento from movimento where cod_tipo_mov = 9 and desc_mov = 'Cancelamento pedido " + nsp + "'";
-                Assert.True(Janela.Espera(() => clsAcessoDados.executar(cancelamento).Rows.Count > 0, 30));
-                Assert.Equal(-25m, Convert.ToDecimal(Banco.Valor(cancelamento)));
+                string cancelamento = "select valor_movimento from movimento where cod_tipo_mov = 9 and desc_mov = ?0";
+                Assert.True(Janela.Espera(() => Banco.Tabela(cancelamento, "Cancelamento pedido " + nsp).Rows.Count > 0, 30));
+                Assert.Equal(-25m, Convert.ToDecimal(Banco.Valor(cancelamento, "Cancelamento pedido " + nsp)));
             }
             finally
             {

@@ -123,8 +123,8 @@ namespace Tests.Integrador
                     () => { Tests.Janela.Controle<CheckBox>(f, c => c.Text == "Confirmar automaticamente").Checked = true; segundo = PedidoApp(lojaId, "Carla Dias"); return true; },
                     () => new[] { "CONFIRMED", "PREPARATION_STARTED" }.Contains(Situacao(lojaId, segundo)));
                 int nsp = pedido.pedidoIntegrador.Num_seq_ped;
-                Assert.Equal(2m, Convert.ToDecimal(Banco.Valor("select sum(qtd_it) from itens where cod_prod = 620 and num_seq_ped = " + nsp)));
-                Assert.Equal(36m, Convert.ToDecimal(Banco.Valor("select sum(mm.valor) from movimento_moeda mm join movimento m on m.cod_mov = mm.cod_mov where m.num_seq_ped = " + nsp)));
+                Assert.Equal(2m, Convert.ToDecimal(Banco.Valor("select sum(qtd_it) from itens where cod_prod = 620 and num_seq_ped = ?0", nsp)));
+                Assert.Equal(36m, Convert.ToDecimal(Banco.Valor("select sum(mm.valor) from movimento_moeda mm join movimento m on m.cod_mov = mm.cod_mov where m.num_seq_ped = ?0", nsp)));
             }
             finally
             {

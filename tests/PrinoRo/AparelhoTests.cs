@@ -69,7 +69,7 @@ namespace Tests.PrinoRo
                 // the juice is deleted: tab 600's statement is empty
                 extrato = Comando(app, "DELETAR|3|600|[" + suco + "]");
                 Assert.Empty(extrato["pedido"]["pedidoItems"]);
-                Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select deleta_it from itens where id = " + suco)));
+                Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select deleta_it from itens where id = ?0", suco)));
             }
             finally
             {
@@ -138,9 +138,9 @@ namespace Tests.PrinoRo
                 DateTime inicio = DateTime.Now.AddSeconds(-1);
                 var r = Comando(app, "CXFECHAR|" + abertura + "|15,00|1|25,00");
                 Assert.Equal(JTokenType.Null, r["caixa"].Type);
-                Assert.Equal(1, Convert.ToInt32(Banco.Valor("select stt_cx from caixas where num_abt_cx = " + abertura)));
-                Assert.Equal(25m, Convert.ToDecimal(Banco.Valor("select valor_informado from caixas_informado where cod_moeda = 1 and num_abt_cx = " + abertura)));
-                Assert.Equal(25m, Convert.ToDecimal(Banco.Valor("select valor_contabilizado from caixas_contabilizado where cod_moeda = 1 and num_abt_cx = " + abertura)));
+                Assert.Equal(1, Convert.ToInt32(Banco.Valor("select stt_cx from caixas where num_abt_cx = ?0", abertura)));
+                Assert.Equal(25m, Convert.ToDecimal(Banco.Valor("select valor_informado from caixas_informado where cod_moeda = 1 and num_abt_cx = ?0", abertura)));
+                Assert.Equal(25m, Convert.ToDecimal(Banco.Valor("select valor_contabilizado from caixas_contabilizado where cod_moeda = 1 and num_abt_cx = ?0", abertura)));
                 string texto = PerifericosTests.ProximoPdf(inicio);
                 Assert.Contains("Troco Prox. CX", texto);
                 Assert.Contains("15,00", texto);

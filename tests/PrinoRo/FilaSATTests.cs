@@ -50,7 +50,7 @@ namespace Tests.PrinoRo
                     Assert.StartsWith("{\"retorno\": \"ok\"", r);
                     Assert.DoesNotContain("fila do SAT", r);
 
-                    var cfe = sat_cfe.retornaSAT_CFe(clsAcessoDados.executar("select * from sat_cfe where cancelamento = 0 and num_seq_ped = " + nsp).Rows[0]);
+                    var cfe = sat_cfe.retornaSAT_CFe(Banco.Tabela("select * from sat_cfe where cancelamento = 0 and num_seq_ped = ?0", nsp).Rows[0]);
                     Assert.Equal("12.00", cfe.ValorTotalCFe);
                     Assert.False(File.Exists(Path.Combine(pasta, nsp + ".txt")));
                     Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from sat_fila")));

@@ -38,17 +38,17 @@ namespace Tests.PrinoRo
                 string r = app.Comando(new APIConexao("10.0.0.5", "CXABRIR|3|75,50|" + ID));
                 Assert.StartsWith("{\"retorno\": \"ok\"", r);
                 int abertura = Convert.ToInt32(Banco.Valor("select max(num_abt_cx) from caixas where cod_func = 3 and num_cx is null and stt_cx = 0"));
-                Assert.Equal(75.50m, Convert.ToDecimal(Banco.Valor("select vlr_ini_cx from caixas where num_abt_cx = " + abertura)));
+                Assert.Equal(75.50m, Convert.ToDecimal(Banco.Valor("select vlr_ini_cx from caixas where num_abt_cx = ?0", abertura)));
 
                 r = app.Comando(new APIConexao("10.0.0.5", "PEDIDO_V5|{\"uuid\":\"t-0001\",\"comanda\":130,\"identificador\":\"Mesa 7\",\"vendedor\":3,\"caixa\":0,\"viagem\":false,\"items\":[{\"cadeira\":0,\"descricao\":\"\",\"produto\":100,\"produtoCombo\":0,\"quantidade\":3,\"tabela\":0,\"valor_unitario\":4,\"vinculados\":[],\"adicionais\":[],\"comandasDividir\":[]}]}|" + ID));
                 Assert.StartsWith("{\"retorno\": \"ok\"", r);
                 int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 130"));
-                Assert.Equal(3m, Convert.ToDecimal(Banco.Valor("select sum(qtd_it) from itens where cod_prod = 100 and num_seq_ped = " + nsp)));
-                Assert.Equal(12m, Convert.ToDecimal(Banco.Valor("select sum(total_final_it) from itens where num_seq_ped = " + nsp)));
+                Assert.Equal(3m, Convert.ToDecimal(Banco.Valor("select sum(qtd_it) from itens where cod_prod = 100 and num_seq_ped = ?0", nsp)));
+                Assert.Equal(12m, Convert.ToDecimal(Banco.Valor("select sum(total_final_it) from itens where num_seq_ped = ?0", nsp)));
 
                 r = app.Comando(new APIConexao("10.0.0.5", "PAGAMENTO|" + abertura + "|130|0|0|1!12,00|1||0|" + ID));
                 Assert.StartsWith("{\"retorno\": \"ok\"", r);
-                Assert.Equal(12m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where cod_tipo_mov = 1 and num_seq_ped = " + nsp)));
+                Assert.Equal(12m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where cod_tipo_mov = 1 and num_seq_ped = ?0", nsp)));
                 Assert.Equal(DBNull.Value, Banco.Valor("select num_seq_ped from comanda where cod_cmd = 130"));
             }
             finally

@@ -77,8 +77,8 @@ namespace Tests.Telas
             Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
             // the sale moved to a day no other test sells on, so the charts show it alone
             object pedido = Banco.Valor("select max(num_seq_ped) from itens where cod_prod = 96100");
-            clsAcessoDados.executar("update itens set dt_hr_it = '2020-02-10 12:00:00' where num_seq_ped = " + pedido);
-            clsAcessoDados.executar("update movimento set dt_hr_rec = '2020-02-10 12:00:00' where num_seq_ped = " + pedido);
+            Banco.Tabela("update itens set dt_hr_it = '2020-02-10 12:00:00' where num_seq_ped = ?0", pedido);
+            Banco.Tabela("update movimento set dt_hr_rec = '2020-02-10 12:00:00' where num_seq_ped = ?0", pedido);
             cliente fornecedor = RelatoriosTests.Cliente("FIN31 FORNECEDOR DO ALUGUEL");
             var conta = new conta { ObjFornecedor = fornecedor, Desc_conta = "FIN31 ALUGUEL", Numero_parcelas_conta = 1, Data_emissao_conta = new DateTime(2020, 2, 1) };
             conta.ObjItens.Add(new conta_itens("1", "ALUG", "45", "", "") { Data_vencimento_ci = new DateTime(2020, 2, 12) });
@@ -204,7 +204,7 @@ namespace Tests.Telas
             Assert.Equal(new[] { "1/3 True", "2/3 False", "1/1 False", "3/3 False" }, antes);
             Assert.Equal(new[] { "1/3 True", "2/3 True", "1/1 True", "3/3 True" }, depois);
             Assert.Contains(textos, t => t.StartsWith("Contas pagas com sucesso!"));
-            Assert.Equal(3L, Convert.ToInt64(Banco.Valor("select count(*) from conta_itens where cod_reserva = 1 and date(data_pagamento_ci) = curdate() and cod_conta = " + cod)));
+            Assert.Equal(3L, Convert.ToInt64(Banco.Valor("select count(*) from conta_itens where cod_reserva = 1 and date(data_pagamento_ci) = curdate() and cod_conta = ?0", cod)));
             Assert.Equal(-90m, Convert.ToDecimal(Banco.Valor("select sum(valor_mr) from movimento_reserva where cod_reserva = 1 and desc_mr = 'FIN31 FORNECEDOR DE ENERGIA NF640'")));
             Assert.Equal(-12m, Convert.ToDecimal(Banco.Valor("select valor_mr from movimento_reserva where cod_reserva = 1 and desc_mr = 'ALV640'")));
         }
@@ -289,7 +289,7 @@ namespace Tests.Telas
                 "1/3 Pago 50,0000, 2/3 Baixado 0,0000, 3/3 A_Receber 0,0000",
                 "1/3 A_Receber 0,0000, 2/3 Baixado 0,0000, 3/3 A_Receber 0,0000",
             }, passos);
-            Assert.Equal("FIN31 ACORDO", Banco.Valor("select motivo_baixa_t from titulo where descricao_t = '2/3' and cod_cli = " + c.Cod_cli));
+            Assert.Equal("FIN31 ACORDO", Banco.Valor("select motivo_baixa_t from titulo where descricao_t = '2/3' and cod_cli = ?0", c.Cod_cli));
             Assert.Contains(textos, t => t.StartsWith("Cancelamento do Recebimento realizado com Sucesso!"));
         }
     }

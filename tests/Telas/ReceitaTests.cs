@@ -13,7 +13,7 @@ namespace Tests.Telas
     {
         static decimal Estoque(long codigo)
         {
-            return Convert.ToDecimal(Banco.Valor("select estoque_prod from estoque where cod_prod = " + codigo));
+            return Convert.ToDecimal(Banco.Valor("select estoque_prod from estoque where cod_prod = ?0", codigo));
         }
 
         [Fact]

@@ -153,8 +153,8 @@ namespace Tests.Telas
             Assert.NotNull(comprovante);
             Assert.Contains("REIMPRESSAO", comprovante);
             Assert.Contains("-5,00", comprovante);
-            Assert.Equal(2, Convert.ToInt32(Banco.Valor("select stt_cx from caixas where num_abt_cx = " + abertura)));
-            Assert.Equal("FALTOU TROCO", Banco.Valor("select obs_cx from caixas where num_abt_cx = " + abertura));
+            Assert.Equal(2, Convert.ToInt32(Banco.Valor("select stt_cx from caixas where num_abt_cx = ?0", abertura)));
+            Assert.Equal("FALTOU TROCO", Banco.Valor("select obs_cx from caixas where num_abt_cx = ?0", abertura));
         }
 
         static pedidoIntegrador Pedido(pedidoIntegrador.Parceiro integrador, pedidoIntegrador.Parceiro origem, string referencia, DateTime data, decimal valor, decimal taxa, decimal descontoLoja)

@@ -97,8 +97,8 @@ namespace Tests.Telas
             var jul = new cliente { Nome_cli = "ANIVERSARIANTE DE JULHO", Cliente_cli = true, Ativo_cli = true };
             clienteDAO.Insert(fev);
             clienteDAO.Insert(jul);
-            clsAcessoDados.executar("update cliente set dt_nasci_cli = '1980-02-14' where cod_cli = " + fev.Cod_cli);
-            clsAcessoDados.executar("update cliente set dt_nasci_cli = '1975-07-02' where cod_cli = " + jul.Cod_cli);
+            Banco.Tabela("update cliente set dt_nasci_cli = '1980-02-14' where cod_cli = ?0", fev.Cod_cli);
+            Banco.Tabela("update cliente set dt_nasci_cli = '1975-07-02' where cod_cli = ?0", jul.Cod_cli);
             List<string> todos = null, filtrados = null;
             Retaguarda("admin", "admin",
                 f => Seleciona(f, "ndCliente"),
@@ -131,8 +131,8 @@ namespace Tests.Telas
         public void Lista_das_NFCe_pendentes()
         {
             int abertura = RelatoriosTests.Fechamento(504, RelatoriosTests.Cliente("CLIENTE DA NFCE"));
-            object nsp = Banco.Valor("select num_seq_ped from movimento where num_abt_cx = " + abertura);
-            clsAcessoDados.executar("insert into nfce (num_seq_ped, serie, numero, status, dhEmi) values (" + nsp + ", 1, 95001, 'Contingencia', now()), (" + nsp + ", 1, 95002, 'Autorizada', now())");
+            object nsp = Banco.Valor("select num_seq_ped from movimento where num_abt_cx = ?0", abertura);
+            Banco.Tabela("insert into nfce (num_seq_ped, serie, numero, status, dhEmi) values (?0, 1, 95001, 'Contingencia', now()), (?1, 1, 95002, 'Autorizada', now())", nsp, nsp);
             List<string> pendentes = null, autorizadas = null;
             Retaguarda("admin", "admin",
                 f => Seleciona(f, "Pendentes"),

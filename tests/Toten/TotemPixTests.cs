@@ -115,12 +115,12 @@ namespace Tests.Toten
                 Passo(() => Aberta<global::Caixa.frmPIX>() && cobranca() != null, () => Nuvem.Admin("admin/pix/" + cobranca()["id"] + "/pagar", new { })),
                 // the QR window closes on the payment, the sale is finished and the kiosk is free
                 Passo(() => !Aberta<global::Caixa.frmPIX>() && !Aberta<global::Toten.frmToten>() && !Aberta<ReportaUsuario>() && !Campo(f, "lblBloqueado").Visible
-                    && Convert.ToInt64(Banco.Valor("select count(*) from movimento where num_seq_ped = " + nsp)) > 0, () => { }));
+                    && Convert.ToInt64(Banco.Valor("select count(*) from movimento where num_seq_ped = ?0", nsp)) > 0, () => { }));
             // the next register's window is made for its own payments
             global::Caixa.frmPIX.getInstance(null).Dispose();
             Assert.Equal("approved", (string)cobranca()["status"]);
-            Assert.Equal(7.30m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where num_seq_ped = " + nsp)));
-            Assert.Equal(7.30m, Convert.ToDecimal(Banco.Valor("select sum(mm.valor) from movimento_moeda mm join movimento m on m.cod_mov = mm.cod_mov where mm.cod_moeda = 4 and m.num_seq_ped = " + nsp)));
+            Assert.Equal(7.30m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where num_seq_ped = ?0", nsp)));
+            Assert.Equal(7.30m, Convert.ToDecimal(Banco.Valor("select sum(mm.valor) from movimento_moeda mm join movimento m on m.cod_mov = mm.cod_mov where mm.cod_moeda = 4 and m.num_seq_ped = ?0", nsp)));
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace Tests.Toten
                 DateTime inicio = DateTime.Now.AddSeconds(-1);
                 totem.set_iCommand_Execute();
                 Assert.True(totem.erroEmpty(), totem.erroEmpty() ? "" : totem.getErro());
-                var cfe = sat_cfe.retornaSAT_CFe(clsAcessoDados.executar("select * from sat_cfe where num_seq_ped = " + nsp).Rows[0]);
+                var cfe = sat_cfe.retornaSAT_CFe(Banco.Tabela("select * from sat_cfe where num_seq_ped = ?0", nsp).Rows[0]);
                 Assert.Equal("5.00", cfe.ValorTotalCFe);
                 string texto = PerifericosTests.ProximoPdf(inicio);
                 Assert.Contains("CUPOM FISCAL ELETRONICO - SAT", texto);

@@ -56,17 +56,17 @@ namespace Tests.Toten
             Assert.Contains(ControlerPDV.Fase.PagamentoCompleto, obs.fases);
             Assert.True(totem.totemPodeFinalizar());
             int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 912"));
-            Assert.Equal("DEBITO A VISTA", Banco.Valor("select descritivo_modalidade from sitef where num_seq_ped = " + nsp));
+            Assert.Equal("DEBITO A VISTA", Banco.Valor("select descritivo_modalidade from sitef where num_seq_ped = ?0", nsp));
 
             // frmInicio.finaliza: the background work confirms the card, prints its slip and saves
             // the sale
             DateTime inicio = DateTime.Now.AddSeconds(-1);
             totem.set_iCommand_Execute();
             Assert.True(totem.erroEmpty(), totem.erroEmpty() ? "" : totem.getErro());
-            Assert.Equal("1", Banco.Valor("select group_concat(finaliza_sitef_interativo) from sitef where num_seq_ped = " + nsp).ToString());
-            string nsu = Banco.Valor("select nsu_host from sitef where num_seq_ped = " + nsp).ToString();
+            Assert.Equal("1", Banco.Valor("select group_concat(finaliza_sitef_interativo) from sitef where num_seq_ped = ?0", nsp).ToString());
+            string nsu = Banco.Valor("select nsu_host from sitef where num_seq_ped = ?0", nsp).ToString();
             Assert.Contains("CONFIRMADA nsu=" + nsu, File.ReadAllText("CliSiTef.log"));
-            Assert.Equal(6.40m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where num_seq_ped = " + nsp)));
+            Assert.Equal(6.40m, Convert.ToDecimal(Banco.Valor("select valor_movimento from movimento where num_seq_ped = ?0", nsp)));
             Assert.Contains("TRANSACAO AUTORIZADA COM SENHA", PerifericosTests.ProximoPdf(inicio));
         }
     }

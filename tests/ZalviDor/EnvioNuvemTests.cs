@@ -94,14 +94,14 @@ namespace Tests.ZalviDor
             Paga(caixa, 610);
             caixa.setCaixaFecha(0m, new List<Tuple<int, decimal>> { Tuple.Create(1, 60m) });
 
-            Envia(Vendas(d, false), () => Convert.ToInt32(Banco.Valor("select nuvemFechado from caixas where num_abt_cx = " + abertura)) == 1
-                && Banco.Valor("select nuvemId from itens where id = " + deletado) != DBNull.Value);
+            Envia(Vendas(d, false), () => Convert.ToInt32(Banco.Valor("select nuvemFechado from caixas where num_abt_cx = ?0", abertura)) == 1
+                && Banco.Valor("select nuvemId from itens where id = ?0", deletado) != DBNull.Value);
 
             var fechado = ((JArray)Nuvem.Get("admin/dados/Caixas?loja=" + d.Loja.id)).Single(c => (int)c["abertura"] == abertura);
             Assert.Equal(1, (int)fechado["status"]);
             Assert.Equal(60m, (decimal)fechado["valores"].Single(v => (int)v["moedaId"] == Convert.ToInt32(Banco.Valor("select nuvemId from moeda where cod_moeda = 1")))["valor_informado"]);
             var item = ((JArray)Nuvem.Get("admin/dados/Movimento_produto_deletados?loja=" + d.Loja.id)).Single(i => (string)i["descricao"] == "PAO DE QUEIJO");
-            Assert.Equal((int)item["id"], Convert.ToInt32(Banco.Valor("select nuvemId from itens where id = " + deletado)));
+            Assert.Equal((int)item["id"], Convert.ToInt32(Banco.Valor("select nuvemId from itens where id = ?0", deletado)));
         }
 
         [Fact]
@@ -126,7 +126,7 @@ namespace Tests.ZalviDor
 
                 // EnviaKDS
                 var kds = new List<sender> { new senderKDS(d.Token, d.Loja, d.Equipamento, Configuracao.nuvemInicio), new senderKDSDeletado(d.Token, d.Loja, d.Equipamento, Configuracao.nuvemInicio) };
-                Envia(kds, () => Banco.Valor("select enviado from kds where id = " + item) != DBNull.Value);
+                Envia(kds, () => Banco.Valor("select enviado from kds where id = ?0", item) != DBNull.Value);
                 var itemKds = ((JArray)Nuvem.Get("admin/dados/Kds?loja=" + d.Loja.id)).Single()["itens"][item.ToString()];
                 Assert.Equal("CALDO VERDE", (string)itemKds["descricao"]);
                 Assert.Equal(2m, (decimal)itemKds["qtd"]);
@@ -147,7 +147,7 @@ namespace Tests.ZalviDor
             pdvDAO.retornaComanda(613, true);
             var caixa = CaixaTests.AbreCaixa(61, new Observador());
             int mov1 = Paga(caixa, 613, "613");
-            Envia(Vendas(d, false), () => clsAcessoDados.executar("select nuvemId from movimento_nuvem where nuvemId > 0 and cod_mov = " + mov1).Rows.Count > 0);
+            Envia(Vendas(d, false), () => Banco.Tabela("select nuvemId from movimento_nuvem where nuvemId > 0 and cod_mov = ?0", mov1).Rows.Count > 0);
 
             // the PC's database is restored from an older backup: the cloud has a sale it lacks
             Nuvem.Admin("admin/dados/Movimentos", new { lojaId = d.Loja.id, equipamentoId = d.Equipamento.id, mov = mov1 + 1000, nsp = 1, valor_movimento = 3m, tipoMovimentoId = 1 });
@@ -157,7 +157,7 @@ namespace Tests.ZalviDor
             Assert.Contains("NUVEM MOV: " + (mov1 + 1000), erro.Message);
 
             // the resend (reiniciaBancoAtrasado) goes on from the last sale sent from here
-            Envia(Vendas(d, true), () => clsAcessoDados.executar("select nuvemId from movimento_nuvem where nuvemId > 0 and cod_mov = " + mov2).Rows.Count > 0);
+            Envia(Vendas(d, true), () => Banco.Tabela("select nuvemId from movimento_nuvem where nuvemId > 0 and cod_mov = ?0", mov2).Rows.Count > 0);
             Assert.Contains((JArray)Nuvem.Get("admin/dados/Movimentos?loja=" + d.Loja.id), m => (int)m["mov"] == mov2 && (decimal)m["valor_movimento"] == 3m);
         }
     }

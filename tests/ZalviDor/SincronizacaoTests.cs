@@ -35,7 +35,7 @@ namespace Tests.ZalviDor
             caixa.setDigitacao("2*100");
             caixa.setPagamento(caixa.getDinheiro(), "2500");
             caixa.setFinalizaConta(ControlerCaixa.finalizaConta.Fechar);
-            int mov = Convert.ToInt32(Banco.Valor("select max(cod_mov) from movimento where cod_cli = " + cliente.Cod_cli));
+            int mov = Convert.ToInt32(Banco.Valor("select max(cod_mov) from movimento where cod_cli = ?0", cliente.Cod_cli));
 
             // the senders as the timer builds and runs them
             DateTime ini = Configuracao.nuvemInicio;
@@ -44,7 +44,7 @@ namespace Tests.ZalviDor
             var moe = new senderMoeda(d.Token, d.Loja, ini);
             var cx = new senderCaixa(d.Token, d.Loja, d.Equipamento, ini, cli, moe);
             var lista = new List<sender> { new senderMovimento(d.Token, d.Loja, d.Equipamento, ini, cli, moe, cx, false), cli, end, moe, cx };
-            for (int n = 0; n < 20 && clsAcessoDados.executar("select nuvemId from movimento_nuvem where cod_mov = " + mov).Rows.Count == 0; n++)
+            for (int n = 0; n < 20 && Banco.Tabela("select nuvemId from movimento_nuvem where cod_mov = ?0", mov).Rows.Count == 0; n++)
             {
                 foreach (senderSequential s in lista.OfType<senderSequential>())
                     s.carregaUltimo().GetAwaiter().GetResult();
@@ -53,13 +53,13 @@ namespace Tests.ZalviDor
                         s.sendQuery().GetAwaiter().GetResult();
             }
 
-            var nuvemCliente = Banco.Valor("select nuvemIdCliente from cliente where cod_cli = " + cliente.Cod_cli);
+            var nuvemCliente = Banco.Valor("select nuvemIdCliente from cliente where cod_cli = ?0", cliente.Cod_cli);
             Assert.NotEqual(DBNull.Value, nuvemCliente);
             var movimentos = (JArray)Nuvem.Get("admin/dados/Movimentos?loja=" + d.Loja.id);
             var venda = movimentos.Single(m => (int)m["mov"] == mov);
             Assert.Equal(Convert.ToInt32(nuvemCliente), (int)venda["parceiroId"]);
             Assert.Equal(Convert.ToInt32(Banco.Valor("select nuvemId from moeda where cod_moeda = 1")), (int)venda["recebimentos"][0]["moedaId"]);
-            Assert.Equal((int)venda["id"], Convert.ToInt32(Banco.Valor("select nuvemId from movimento_nuvem where cod_mov = " + mov)));
+            Assert.Equal((int)venda["id"], Convert.ToInt32(Banco.Valor("select nuvemId from movimento_nuvem where cod_mov = ?0", mov)));
         }
 
         [Fact]
