@@ -161,6 +161,9 @@ namespace TelasComuns
             msgOperador = args.Operacao == sitef.operacoes.Gerencial ? "Aguarde, iniciando a operação..." : "Aguarde, iniciando o pagamento...";
             escondeEntrada();
             atualizaTexto();
+            // Mono's ShowDialog (the kiosk's frmToten, once a customer) also disables the hidden
+            // forms, this one kept from the last transaction: it takes the answers again.
+            Enabled = true;
             if (!Visible)
                 Show();
             Activate();
