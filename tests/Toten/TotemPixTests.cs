@@ -45,7 +45,7 @@ namespace Tests.Toten
             {
                 if (DateTime.Now > fim)
                 {
-                    visto = visto ?? string.Join(", ", Application.OpenForms.Cast<Form>().Where(x => x.Visible).Select(x => x.GetType().Name + (x is ReportaUsuario ? " " + Campo(x, "lblTitulo").Text + " " + Campo(x, "lblMensagem").Text : "")));
+                    visto = visto ?? string.Join(", ", Application.OpenForms.Cast<Form>().Where(x => x.Visible).Select(x => x.GetType().Name + (x.Enabled ? "" : " (desabilitada)") + (x is ReportaUsuario ? " " + Campo(x, "lblTitulo").Text + " " + Campo(x, "lblMensagem").Text : "")));
                     Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible).Reverse().ToList().ForEach(x => x.Close());
                 }
                 // the step runs after the tick: Mono ticks no timer inside its own tick
