@@ -203,9 +203,9 @@ namespace Tests.Caixa
             timer.Tick += (s, e) =>
             {
                 var f = Application.OpenForms.OfType<frmTEFIterativo>().FirstOrDefault(x => x.Visible);
-                var menu = f == null ? null : Janela.Controle<FlowLayoutPanel>(f);
                 if (f == null)
                     return;
+                var menu = Janela.Controle<FlowLayoutPanel>(f);
                 if (menu.Visible)
                 {
                     timer.Stop();

@@ -15,7 +15,7 @@ namespace Tests.Telas
     [Collection("Banco")]
     public class ListasTests
     {
-        static void Lista(string secao, params Action<global::Telas.frmRetaguarda, DataGridView>[] passos)
+        internal static void Lista(string secao, params Action<global::Telas.frmRetaguarda, DataGridView>[] passos)
         {
             // the store's own record complete, so the back office does not ask for it first
             clsAcessoDados.executar("update cliente set rg_cli = '111111111111', cep_cli = '01001000', cod_municipio_cli = '3550308', endereco_cli = 'RUA A', num_end_cli = '1', bairro_cli = 'CENTRO', cidade_cli = 'SAO PAULO', estado_cli = 'SP', razao_social_cli = 'LOJA TESTE LTDA' where cod_cli = 1");
@@ -81,7 +81,7 @@ namespace Tests.Telas
             Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select count(*) from centro_custo where nome = 'OBRAS'")));
         }
 
-        static void Incluir(DataGridView lista, string texto)
+        internal static void Incluir(DataGridView lista, string texto)
         {
             lista.CurrentCell = lista[1, lista.Rows.Count - 1];
             lista.EditingControl.Text = texto;
