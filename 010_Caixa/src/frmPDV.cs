@@ -1189,8 +1189,9 @@ namespace Caixa
         }
 
         /// <summary>
-        /// The bill split in that many ways: the check is printed divided by that many people (their
-        /// cover charge sold, as the identification's people are) and each share shown.
+        /// The bill split in that many ways: that many people given to the tab (their cover charge
+        /// sold, as the identification's people are), then the check printed divided by them and
+        /// each share shown.
         /// </summary>
         private void btnDivideConta_Click(object sender, EventArgs e)
         {
@@ -1202,7 +1203,8 @@ namespace Caixa
                 f.ShowDialog();
                 if (!f.Confirma || f.Numero <= 0)
                     return;
-                objPDV.setIdentificaF7(ControlerPDV.Impressao.ConferenciaDividida, null, f.Numero);
+                objPDV.setIdentificaF7(ControlerPDV.Impressao.NaoImprime, null, f.Numero);
+                objPDV.setIdentificaF7(ControlerPDV.Impressao.ConferenciaDividida);
                 mensagem("Divide conta", f.Numero + " x R$ " + objCaixa.getDivideConta(f.Numero), false);
             }
             carregaItens();

@@ -63,19 +63,20 @@ namespace Tests.Caixa
             Tests.Perifericos.PerifericosTests.ConfiguraImpressora();
             try
             {
-                var caixa = ComandaComSuco(151);
+                var caixa = ComandaComCouvert(151);
                 DateTime inicio = DateTime.Now.AddSeconds(-1);
-                // The tab typed again, then Funções → Divide Conta by 3.
+                // The tab typed again, then Funções → Divide Conta by 3: the cover of the 3 sold
+                // before the check (16,00 + 3 x 5,00).
                 var mensagens = MovimentosSemComandaTests.NaTela(caixa, f =>
                 {
                     caixa.setDigitacao("151");
                     Janela.Clicar(f, "Funções");
                     Janela.Clicar(f, "Divide Conta");
                 }, "3");
-                Assert.Contains("3 x R$ 5,33", mensagens);
+                Assert.Contains("3 x R$ 10,33", mensagens);
                 string texto = Tests.Perifericos.PerifericosTests.ProximoPdf(inicio);
                 Assert.Contains("NUMERO DE PESSOAS: 3", texto);
-                Assert.Contains("TOTAL POR PESSOA: 5,33", texto);
+                Assert.Contains("TOTAL POR PESSOA: 10,33", texto);
             }
             finally
             {
