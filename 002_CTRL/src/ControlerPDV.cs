@@ -1330,6 +1330,17 @@ namespace CTRL
                 }
 
                 caixaDAO.duplicaMovimento(comanda, numeroMaquina, objMov, objFuncVendedor);
+                if (identifica is null)
+                {
+                    // The copy on a delivery tab is its customer's delivery order (his address, else 1,
+                    // as mudaComanda and mudaCliente give a new one), so setComanda attaches him.
+                    pedido objPedido = pdvDAO.retornaComanda(comanda, false).ObjPedido;
+                    if (objPedido.Endereco == 0)
+                    {
+                        objPedido.Endereco = Math.Max(objCli.EnderecoSelecionado, 1);
+                        pdvDAO.atualizaEndereco(objPedido);
+                    }
+                }
                 this.setComanda(comanda, false, objCli, true, true, identifica);
             }
             catch (Exception ex)

@@ -149,6 +149,29 @@ namespace Tests.Caixa
             Assert.Equal(16m, caixa.getTotalConta());
             Assert.Equal("Duplicado", Banco.Valor("select identificador_cmd from comanda where cod_cmd = ?0", caixa.getComandaAtual().Cod_cmd));
             caixa.setInicializa();
+
+            // With delivery on, the walk-in sale with the customer taken for it (as frmPDV asks him)
+            // is that customer's delivery order on his delivery tab.
+            Configuracao.pdvDelivery = true;
+            Configuracao.soma_codigo_cliente = 5000;
+            try
+            {
+                var cli = new cliente { Nome_cli = "CLIENTE DA DUPLICADA", Tel_cli = "12988881234", Cliente_cli = true, Ativo_cli = true };
+                clienteDAO.Insert(cli);
+                caixa = CaixaTests.AbreCaixa(8, new Observador());
+                caixa.setDuplicarMovimento(pago.Cod_mov, cli);
+                Assert.Equal(5000 + cli.Cod_cli, caixa.getComandaAtual().Cod_cmd);
+                Assert.Equal(cli.Cod_cli, caixa.getComandaAtual().ObjCliente?.Cod_cli);
+                var delivery = Banco.Tabela("select c.cod_cli, p.delivery_ped from comanda c join pedido p on p.num_seq_ped = c.num_seq_ped where c.cod_cmd = ?0", 5000 + cli.Cod_cli).Rows[0];
+                Assert.Equal(cli.Cod_cli, Convert.ToInt32(delivery[0]));
+                Assert.Equal(1, Convert.ToInt32(delivery[1]));
+                caixa.setInicializa();
+            }
+            finally
+            {
+                Configuracao.pdvDelivery = false;
+                Configuracao.soma_codigo_cliente = 0;
+            }
         }
 
         [Fact]
