@@ -277,7 +277,7 @@ namespace iFood
                 // an unlinked product.
                 p.codigoWeltalor = CodigoPallas(p.externalCode, codigosProdutos);
 
-                if (p.codigoWeltalor == 0)
+                if (p.codigoWeltalor == 0 && p.name != iFood.TAXA_ADICIONAL)
                     ProdutoNaoVinculado = true;
 
                 foreach (var i in p.subItems)
