@@ -147,12 +147,27 @@ namespace Toten
         private void AddPagamento(LabelTop label, moeda moeda)
         {
             label.Tag = moeda;
-            label.Click += this.Pagamento_Click;
+            label.Click += this.lblPagamento_Click;
             label.Margin = new Padding(10, 0, 20, 0);
             label.Dock = DockStyle.Fill;
             tlpPagamento.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 33f));
             tlpPagamento.Controls.Add(label, idxColum, 0);
             idxColum++;
+        }
+
+        /// <summary>
+        /// The countdown stands still while the payment's prompts (CPF, TEF, PIX) are open: on
+        /// Windows their windows stop it through OnDeactivate, which Mono does not raise here. It
+        /// starts again from the full value if the sale left this window up, and the scan goes to
+        /// textBox1 again, not to the button pressed (nor does Mono raise Activated when they close).
+        /// </summary>
+        private void lblPagamento_Click(object sender, EventArgs e)
+        {
+            objTimer.Enabled = false;
+            Pagamento_Click(sender, e);
+            timerCount = TIMER_INITIAL;
+            objTimer.Enabled = Visible;
+            textBox1.Focus();
         }
 
         public void setControlsVisible(bool visible) {
@@ -234,8 +249,9 @@ namespace Toten
         /// <summary>
         /// Mono raises no Deactivate when the modal frmToten is hidden, and neither Shown nor
         /// Activated when it is shown again: the countdown would run on behind the start screen and
-        /// the next customer would get what was left of it, over the last customer's list. Each show
-        /// reloads the list and restarts the countdown; Hide stops it.
+        /// the next customer would get what was left of it, over the last customer's list, with the
+        /// focus on the payment button the last customer pressed. Each show reloads the list,
+        /// restarts the countdown and gives the scan to textBox1; Hide stops it.
         /// </summary>
         protected override void SetVisibleCore(bool value)
         {
@@ -246,6 +262,7 @@ namespace Toten
             timerCount = TIMER_INITIAL;
             carregaComanda();
             setTimerTick();
+            textBox1.Focus();
         }
 
         /// <summary>

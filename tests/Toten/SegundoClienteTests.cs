@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using AcessoBD;
@@ -7,6 +9,8 @@ using BLL;
 using BrightIdeasSoftware;
 using CTRL;
 using CustomControls;
+using TelasComuns;
+using Tests.Caixa;
 using Tests.CTRL;
 using Tests.Perifericos;
 using Xunit;
@@ -110,6 +114,64 @@ namespace Tests.Toten
 
             Assert.Equal(new[] { "PAO TESTE TOTEM" }, itens);
             Assert.True(int.Parse(contagem.Substring(6)) >= 59, contagem);
+        }
+
+        /// <summary>
+        /// The kiosk (frmInicio) with the SAT on, so that Débito asks the CPF: the first customer
+        /// touches Débito (a click through the X server, which gives the button the focus), answers
+        /// Sem CPF and the sale is finished; the next customer's two scans, typed through the X
+        /// server as the reader types them, sell both products and start no payment.
+        /// </summary>
+        [Fact]
+        public void Depois_do_CPF_o_proximo_cliente_vende_os_dois_produtos()
+        {
+            try
+            {
+                VendaCaixaTests.CaixaNaFilaPDF();
+                SATTests.Parametros(true, false, SATTests.ATIVACAO, "");
+                clsAcessoDados.executar("update moeda set sitef_funcao = '2' where cod_moeda = 3");
+                CaixaTests.Produto(96602, "ACAI TESTE TOTEM", 9.00m);
+                CaixaTests.Produto(96603, "GRANOLA TESTE TOTEM", 4.50m);
+                Configuracao.num_cx = 88;
+                Configuracao.cmd_cx = 852;
+                pdvDAO.retornaComanda(852, true);
+                var f = new global::Toten.frmInicio();
+                Func<global::Toten.frmToten> tela = () => Application.OpenForms.OfType<global::Toten.frmToten>().FirstOrDefault(x => x.Visible);
+                Func<long> itens = () => Convert.ToInt64(Banco.Valor("select count(*) from itens i join comanda c on c.num_seq_ped = i.num_seq_ped where c.cod_cmd = 852"));
+                Action<string> leitor = codigo => Process.Start("bash", "-c \"xdotool type --delay 20 " + codigo + " && xdotool key Return\"");
+                int nsp = 0;
+                bool pagamento = true;
+                TotemPixTests.Passos(f,
+                    TotemPixTests.Passo(() => TotemPixTests.Aberta<ReportaUsuario>(), () => Application.OpenForms.OfType<ReportaUsuario>().First(x => x.Visible).Close()),
+                    TotemPixTests.Passo(() => TotemPixTests.Campo(f, "textBox").Visible && !TotemPixTests.Aberta<ReportaUsuario>(), () => leitor("96602")),
+                    TotemPixTests.Passo(() => tela() != null, () =>
+                    {
+                        nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 852"));
+                        var debito = TotemPixTests.Campo(tela(), "lblDebito");
+                        Point p = debito.PointToScreen(new Point(debito.Width / 2, debito.Height / 2));
+                        Process.Start("xdotool", "mousemove " + p.X + " " + p.Y + " click 1");
+                    }),
+                    TotemPixTests.Passo(() => TotemPixTests.Aberta<frmTEFIterativo>(), () => Janela.Clicar(Application.OpenForms.OfType<frmTEFIterativo>().First(x => x.Visible), "Sem CPF")),
+                    // the sale finished and the start screen back: the next customer
+                    TotemPixTests.Passo(() => tela() == null && !TotemPixTests.Aberta<ReportaUsuario>()
+                        && Convert.ToInt64(Banco.Valor("select count(*) from movimento where num_seq_ped = ?0", nsp)) > 0, () => leitor("96602")),
+                    TotemPixTests.Passo(() => tela() != null && itens() == 1, () => leitor("96603")),
+                    TotemPixTests.Passo(() => itens() == 2 || TotemPixTests.Aberta<frmTEFIterativo>(), () =>
+                    {
+                        pagamento = TotemPixTests.Aberta<frmTEFIterativo>();
+                        if (pagamento)
+                            Janela.Clicar(Application.OpenForms.OfType<frmTEFIterativo>().First(x => x.Visible), "Cancelar");
+                        tela().Hide();
+                    }));
+                Assert.False(pagamento);
+                Assert.Equal(2L, itens());
+            }
+            finally
+            {
+                Configuracao.cmd_cx = 0;
+                clsAcessoDados.executar("update moeda set sitef_funcao = '' where cod_moeda = 3");
+                SATTests.Limpa();
+            }
         }
     }
 }

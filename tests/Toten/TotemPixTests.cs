@@ -24,7 +24,7 @@ namespace Tests.Toten
             Configuracao.Carregar();
         }
 
-        static Control Campo(object dono, string nome)
+        internal static Control Campo(object dono, string nome)
         {
             return (Control)Janela.Campo(dono, nome);
         }
@@ -34,7 +34,7 @@ namespace Tests.Toten
         /// before is done; the modal windows left open when the time is over are closed, so that
         /// no step can block the runner.
         /// </summary>
-        static void Passos(Form f, params Tuple<Func<bool>, Action>[] passos)
+        internal static void Passos(Form f, params Tuple<Func<bool>, Action>[] passos)
         {
             var fila = new Queue<Tuple<Func<bool>, Action>>(passos);
             var fim = DateTime.Now.AddSeconds(150);
@@ -68,12 +68,12 @@ namespace Tests.Toten
             Assert.True(fila.Count == 0, "passos por fazer: " + fila.Count + " (feitos em" + tempos + "); janelas: " + visto);
         }
 
-        static Tuple<Func<bool>, Action> Passo(Func<bool> quando, Action faz)
+        internal static Tuple<Func<bool>, Action> Passo(Func<bool> quando, Action faz)
         {
             return Tuple.Create(quando, faz);
         }
 
-        static bool Aberta<T>() where T : Form
+        internal static bool Aberta<T>() where T : Form
         {
             return Application.OpenForms.OfType<T>().Any(x => x.Visible);
         }

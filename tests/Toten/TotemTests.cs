@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using AcessoBD;
 using BLL;
 using CTRL;
 using CustomControls;
+using TelasComuns;
 using Tests.CTRL;
 using Tests.Perifericos;
 using Xunit;
@@ -119,6 +122,40 @@ namespace Tests.Toten
             Assert.False(totem.possuiItens());
             Assert.Equal(ControlerPDV.Fase.Produto, obs.fases[obs.fases.Count - 1]);
             Assert.Equal(0L, Convert.ToInt64(Banco.Valor("select count(*) from itens i join comanda c on c.num_seq_ped = i.num_seq_ped where c.cod_cmd = 909")));
+        }
+
+        /// <summary>
+        /// frmToten's countdown stands still while a payment's prompt is open (frmInicio's payment
+        /// handler asks the CPF through frmTEFIterativo.CPF, then the card), so that it cannot end
+        /// in Sair under a card transaction; the prompt answered, it starts over from the full count.
+        /// </summary>
+        [Fact]
+        public void Contagem_parada_enquanto_o_pagamento_pergunta()
+        {
+            clsAcessoDados.executar("update moeda set sitef_funcao = '2' where cod_moeda = 3");
+            CaixaTests.Produto(7891000100134, "CHOCOLATE", 5.60m);
+            var totem = Totem(13, 913, new ObservadorTotem());
+            totem.set_iCommand_Execute();
+            totem.setDigitacao("7891000100134");
+            var tela = new global::Toten.frmToten(true, totem, (s, e) => frmTEFIterativo.CPF());
+            var lidas = new List<string>();
+            Action sair = () => lidas.Add(((Control)Janela.Campo(tela, "lblSair")).Text);
+            // Débito touched after the tick (Mono ticks no timer inside its own tick); the countdown
+            // read twice 3 s apart under the CPF prompt, then after Cancelar
+            var passos = new Queue<Action>(new Action[] {
+                () => tela.BeginInvoke((Action)((Button)Janela.Campo(tela, "lblDebito")).PerformClick),
+                sair, () => { }, sair,
+                () => Janela.Clicar(Application.OpenForms.OfType<frmTEFIterativo>().First(f => f.Visible), "Cancelar"),
+                () => { sair(); tela.Hide(); } });
+            var relogio = new Timer { Interval = 1500 };
+            relogio.Tick += (s, e) => { if (passos.Count > 0) passos.Dequeue()(); };
+            relogio.Start();
+            tela.ShowDialog();
+            relogio.Stop();
+            tela.Dispose();
+
+            Assert.Equal(lidas[0], lidas[1]);
+            Assert.True(int.Parse(lidas[2].Substring(6)) >= 58, lidas[2]);
         }
     }
 }
