@@ -466,8 +466,9 @@ namespace TelasComuns
         }
 
         /// <summary>
-        /// Esc cancels and Enter answers Ok. The keys come here through KeyPreview, also while
-        /// aguardaResposta's Application.DoEvents loop waits, where Mono never calls ProcessCmdKey.
+        /// Esc cancels and Enter answers Ok, or without Ok the button that has the focus (a menu
+        /// option, Sim or Não). The keys come here through KeyPreview, also while aguardaResposta's
+        /// Application.DoEvents loop waits, where Mono never calls ProcessCmdKey.
         /// </summary>
         protected override void OnKeyDown(KeyEventArgs e)
         {
@@ -476,6 +477,8 @@ namespace TelasComuns
                 btnCancelar.PerformClick();
             else if (e.KeyData == Keys.Enter && btnOk.Visible)
                 btnOk.PerformClick();
+            else if (e.KeyData == Keys.Enter && ActiveControl is IButtonControl focado)
+                focado.PerformClick();
             else
                 return;
             e.Handled = e.SuppressKeyPress = true;

@@ -195,21 +195,30 @@ namespace Tests.Caixa
             pdvDAO.retornaComanda(163, true);
             caixa.setDigitacao("163");
             caixa.setDigitacao("355");
-            // the card number answered by Enter through the X server, as the operator does; the
-            // expiry, code and menu as Responder answers them, each once its question is shown
+            // the card number and the menu (A Vista, its first option, has the focus) answered by
+            // Enter through the X server, as the operator does; the expiry and code as Responder
+            // answers them, each once its question is shown
             var respostas = new Queue<string>(new[] { CARTAO, "1230", "123" });
             string pergunta = null;
+            int menuVisto = 0;
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 var f = Application.OpenForms.OfType<frmTEFIterativo>().FirstOrDefault(x => x.Visible);
                 if (f == null)
+                {
+                    if (menuVisto > 0)
+                        timer.Stop();
                     return;
+                }
                 var menu = Janela.Controle<FlowLayoutPanel>(f);
                 if (menu.Visible)
                 {
-                    timer.Stop();
-                    ((Button)menu.Controls.Cast<Control>().First(b => (string)((ButtonPDV)b).Valor == "1")).PerformClick();
+                    if (menuVisto++ == 0)
+                        Process.Start("xdotool", "mousemove " + (f.Left + 100) + " " + (f.Top + 100) + " key Return");
+                    // Enter did nothing: cancelled, so that the test ends
+                    else if (menuVisto == 30)
+                        Janela.Clicar(f, "Cancelar");
                 }
                 else if (respostas.Count > 0 && ((Label)Janela.Campo(f, "lblMensagem")).Text != pergunta)
                 {
