@@ -1749,6 +1749,9 @@ namespace Telas
 
 		private void dtgrdLista_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
 		{
+			// Mono's grid begins an edit on a typed key whatever its EditMode: the lists not edited
+			// inline (EditProgrammatically) refuse it, as on Windows, so typing saves nothing there.
+			e.Cancel = !this.CADASTRA_DGV;
 			// Keeps the value before editing, so CellEndEdit can skip saves that change nothing.
 			this.descricao_anterior = Convert.ToString(this.dtgrdLista.CurrentCell.Value);
 		}

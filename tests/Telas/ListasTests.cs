@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using AcessoBD;
@@ -102,6 +104,41 @@ namespace Tests.Telas
             });
             Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select count(*) from reserva where desc_reserva = 'COFRE LOJA'")));
             Assert.Equal("Nº de Registros: 2", registros);
+        }
+
+        [Fact]
+        public void Texto_digitado_e_Enter_na_ultima_linha_de_Clientes_nada_grava()
+        {
+            clienteDAO.Insert(new global::BLL.cliente { Nome_cli = "CLIENTE DA ULTIMA LINHA", Cliente_cli = true, Ativo_cli = true });
+            object codigo = null, nome = null;
+            bool cadastro = false;
+            // Enter passes to the grid's new row, which opens a blank record
+            Janela.Responder<global::Telas.frmCliente>(c =>
+            {
+                cadastro = true;
+                c.Close();
+            });
+            Lista("ndCliente", (x, lista) =>
+            {
+                // the last customer's name clicked and XX typed, through the X server
+                DataGridViewRow linha = lista.Rows[lista.Rows.Count - 2];
+                codigo = linha.Cells[0].Value;
+                nome = linha.Cells[1].Value;
+                Rectangle celula = lista.GetCellDisplayRectangle(1, linha.Index, false);
+                Point centro = lista.PointToScreen(new Point(celula.X + celula.Width / 2, celula.Y + celula.Height / 2));
+                Process.Start("xdotool", "mousemove " + centro.X + " " + centro.Y + " click 1 key X X").WaitForExit();
+            }, (x, lista) =>
+            {
+                // Enter from a short step, so the form's own loop takes it as a user's key (the
+                // keys Application.DoEvents passes never reach the grid's ProcessDialogKey)
+                Process.Start("xdotool", "key Return");
+            }, (x, lista) => Janela.Espera(() =>
+            {
+                Application.DoEvents();
+                return cadastro;
+            }, 15));
+            Assert.Equal(nome, Banco.Valor("select nome_cli from cliente where cod_cli = ?0", codigo));
+            Assert.True(cadastro);
         }
 
         [Fact]
