@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -67,6 +69,22 @@ namespace Tests
                     return filho;
             }
             return null;
+        }
+
+        /// <summary>
+        /// A pointer's click through the X server at that point of the control (its middle by
+        /// default), then the keys given, as a user's: the focus goes where the click lands.
+        /// </summary>
+        public static Process Tocar(Control c, Point? ponto = null, string teclas = null)
+        {
+            Point p = c.PointToScreen(ponto ?? new Point(c.Width / 2, c.Height / 2));
+            return Process.Start("xdotool", "mousemove " + p.X + " " + p.Y + " click 1" + (teclas == null ? "" : " key " + teclas));
+        }
+
+        /// <summary>The text typed through the X server and Enter, as a barcode reader does, after espera seconds.</summary>
+        public static void Ler(string texto, int espera = 0)
+        {
+            Process.Start("bash", "-c \"sleep " + espera + " && xdotool type --delay 20 '" + texto + "' && xdotool key Return\"");
         }
 
         /// <summary>A field of a form, private ones too, by its name.</summary>

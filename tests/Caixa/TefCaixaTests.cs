@@ -201,6 +201,7 @@ namespace Tests.Caixa
             var respostas = new Queue<string>(new[] { CARTAO, "1230", "123" });
             string pergunta = null;
             int menuVisto = 0;
+            Action<Form> enter = f => Process.Start("xdotool", "mousemove " + (f.Left + 100) + " " + (f.Top + 100) + " key Return");
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
@@ -215,7 +216,7 @@ namespace Tests.Caixa
                 if (menu.Visible)
                 {
                     if (menuVisto++ == 0)
-                        Process.Start("xdotool", "mousemove " + (f.Left + 100) + " " + (f.Top + 100) + " key Return");
+                        enter(f);
                     // Enter did nothing: cancelled, so that the test ends
                     else if (menuVisto == 30)
                         Janela.Clicar(f, "Cancelar");
@@ -225,7 +226,7 @@ namespace Tests.Caixa
                     pergunta = ((Label)Janela.Campo(f, "lblMensagem")).Text;
                     Janela.Controle<TextBox>(f).Text = respostas.Dequeue();
                     if (respostas.Count == 2)
-                        Process.Start("xdotool", "mousemove " + (f.Left + 100) + " " + (f.Top + 100) + " key Return");
+                        enter(f);
                     else
                         Janela.Clicar(f, "Ok");
                 }

@@ -125,8 +125,7 @@ namespace Tests.Telas
                 codigo = linha.Cells[0].Value;
                 nome = linha.Cells[1].Value;
                 Rectangle celula = lista.GetCellDisplayRectangle(1, linha.Index, false);
-                Point centro = lista.PointToScreen(new Point(celula.X + celula.Width / 2, celula.Y + celula.Height / 2));
-                Process.Start("xdotool", "mousemove " + centro.X + " " + centro.Y + " click 1 key X X").WaitForExit();
+                Janela.Tocar(lista, new Point(celula.X + celula.Width / 2, celula.Y + celula.Height / 2), "X X").WaitForExit();
             }, (x, lista) =>
             {
                 // Enter from a short step, so the form's own loop takes it as a user's key (the

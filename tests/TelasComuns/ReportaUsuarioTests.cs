@@ -1,5 +1,3 @@
-using System.Diagnostics;
-using System.Drawing;
 using System.Windows.Forms;
 using CustomControls;
 using TelasComuns;
@@ -19,9 +17,7 @@ namespace Tests.TelasComuns
         {
             Janela.Responder<ReportaUsuario>(f => { }, f => { }, f =>
             {
-                ButtonPDV sim = Janela.Controle<ButtonPDV>(f, b => b.Text == "Sim");
-                Point centro = sim.PointToScreen(new Point(sim.Width / 2, sim.Height / 2));
-                Process.Start("xdotool", "mousemove " + centro.X + " " + centro.Y + " click 1");
+                Janela.Tocar(Janela.Controle<ButtonPDV>(f, b => b.Text == "Sim"));
             });
             Assert.Equal(DialogResult.Yes, ReportaUsuario.Show(string.Empty, "Aplica a tabela Tabela 2 para os itens existentes?", MessageBoxButtons.YesNo, MessageBoxIcon.Question, 15000));
         }

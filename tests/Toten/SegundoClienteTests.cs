@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using AcessoBD;
@@ -138,24 +136,21 @@ namespace Tests.Toten
                 var f = new global::Toten.frmInicio();
                 Func<global::Toten.frmToten> tela = () => Application.OpenForms.OfType<global::Toten.frmToten>().FirstOrDefault(x => x.Visible);
                 Func<long> itens = () => Convert.ToInt64(Banco.Valor("select count(*) from itens i join comanda c on c.num_seq_ped = i.num_seq_ped where c.cod_cmd = 852"));
-                Action<string> leitor = codigo => Process.Start("bash", "-c \"xdotool type --delay 20 " + codigo + " && xdotool key Return\"");
                 int nsp = 0;
                 bool pagamento = true;
                 TotemPixTests.Passos(f,
                     TotemPixTests.Passo(() => TotemPixTests.Aberta<ReportaUsuario>(), () => Application.OpenForms.OfType<ReportaUsuario>().First(x => x.Visible).Close()),
-                    TotemPixTests.Passo(() => TotemPixTests.Campo(f, "textBox").Visible && !TotemPixTests.Aberta<ReportaUsuario>(), () => leitor("96602")),
+                    TotemPixTests.Passo(() => TotemPixTests.Campo(f, "textBox").Visible && !TotemPixTests.Aberta<ReportaUsuario>(), () => Janela.Ler("96602")),
                     TotemPixTests.Passo(() => tela() != null, () =>
                     {
                         nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 852"));
-                        var debito = TotemPixTests.Campo(tela(), "lblDebito");
-                        Point p = debito.PointToScreen(new Point(debito.Width / 2, debito.Height / 2));
-                        Process.Start("xdotool", "mousemove " + p.X + " " + p.Y + " click 1");
+                        Janela.Tocar(TotemPixTests.Campo(tela(), "lblDebito"));
                     }),
                     TotemPixTests.Passo(() => TotemPixTests.Aberta<frmTEFIterativo>(), () => Janela.Clicar(Application.OpenForms.OfType<frmTEFIterativo>().First(x => x.Visible), "Sem CPF")),
                     // the sale finished and the start screen back: the next customer
                     TotemPixTests.Passo(() => tela() == null && !TotemPixTests.Aberta<ReportaUsuario>()
-                        && Convert.ToInt64(Banco.Valor("select count(*) from movimento where num_seq_ped = ?0", nsp)) > 0, () => leitor("96602")),
-                    TotemPixTests.Passo(() => tela() != null && itens() == 1, () => leitor("96603")),
+                        && Convert.ToInt64(Banco.Valor("select count(*) from movimento where num_seq_ped = ?0", nsp)) > 0, () => Janela.Ler("96602")),
+                    TotemPixTests.Passo(() => tela() != null && itens() == 1, () => Janela.Ler("96603")),
                     TotemPixTests.Passo(() => itens() == 2 || TotemPixTests.Aberta<frmTEFIterativo>(), () =>
                     {
                         pagamento = TotemPixTests.Aberta<frmTEFIterativo>();

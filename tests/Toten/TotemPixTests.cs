@@ -168,7 +168,7 @@ namespace Tests.Toten
                 {
                     Janela.Chama(f, "lblJuntar_Click", Campo(f, "lblJuntar"));
                     aviso = Application.OpenForms.OfType<ReportaUsuario>().Any(x => x.Visible);
-                    System.Diagnostics.Process.Start("bash", "-c \"sleep 1 && xdotool type --delay 20 '**822' && xdotool key Return\"");
+                    Janela.Ler("**822", 1);
                 }
                 if (passo > 2 && (totem.getTotalConta() == 23m || passo > 40))
                 {
