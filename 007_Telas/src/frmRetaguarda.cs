@@ -1411,6 +1411,15 @@ namespace Telas
 				// Mono's grid adds a record for its empty new row as soon as that row is entered,
 				// and in a list of one row that add breaks the grid's rows: the lists edited inline
 				// get an empty record of their own to type into instead.
+				// Once entered, that add outlives every new DataSource, which then shows no new row
+				// and takes the last record for it: it is ended from the new row, under a new
+				// binding context.
+				if (this.dtgrdLista.NewRowIndex >= 0)
+				{
+					if (this.dtgrdLista.CurrentCell == null || this.dtgrdLista.CurrentCell.RowIndex != this.dtgrdLista.NewRowIndex)
+						this.dtgrdLista.CurrentCell = this.dtgrdLista[0, this.dtgrdLista.NewRowIndex];
+					this.dtgrdLista.BindingContext = new BindingContext();
+				}
 				this.dtgrdLista.AllowUserToAddRows = !this.CADASTRA_DGV;
 				this.dtgrdLista.DataSource = null;
 				// When the Filtrado box is checked, the query runs with no row limit. Otherwise it

@@ -141,6 +141,34 @@ namespace Tests.Telas
         }
 
         [Fact]
+        public void Depois_da_linha_nova_a_lista_recarregada_mostra_todos_os_clientes()
+        {
+            clienteDAO.Insert(new global::BLL.cliente { Nome_cli = "CLIENTE DEPOIS DA LINHA NOVA", Cliente_cli = true, Ativo_cli = true });
+            string[] antes = null, depois = null;
+            string registros = null;
+            bool ultimaNova = false;
+            Func<DataGridView, string[]> nomes = l => l.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => Convert.ToString(r.Cells[1].Value)).ToArray();
+            // the new row's blank record closed, and the list reloaded
+            Janela.Responder<global::Telas.frmCliente>(c => c.Close());
+            Lista("ndCliente", (x, lista) =>
+            {
+                antes = nomes(lista);
+                // the new row entered (Mono's grid adds its record then), then double-clicked
+                lista.CurrentCell = lista[1, lista.NewRowIndex];
+                Janela.Chama(x, "dtgrdLista_DoubleClick", lista);
+            }, (x, lista) =>
+            {
+                depois = nomes(lista);
+                ultimaNova = lista.Rows[lista.Rows.Count - 1].IsNewRow;
+                registros = ((ToolStripStatusLabel)Janela.Campo(x, "lblNumReg")).Text;
+            });
+            Assert.Contains("CLIENTE DEPOIS DA LINHA NOVA", antes);
+            Assert.Equal(antes, depois);
+            Assert.True(ultimaNova);
+            Assert.Equal("Nº de Registros: " + antes.Length, registros);
+        }
+
+        [Fact]
         public void Estado_do_banco_novo_aberto_e_gravado()
         {
             Assert.Equal(27L, Convert.ToInt64(Banco.Valor("select count(*) from estado")));
