@@ -11,6 +11,7 @@ namespace Toten
         private frmToten objFrmTotem;
         private string cpf;
         private bool totemLancaProdutos;
+        private bool inicializado;
         private System.ComponentModel.IContainer components;
         private TextBox textBox;
         private LabelScan btnScan;
@@ -81,8 +82,6 @@ namespace Toten
             // Set after frmToten is built, so the constructor's 14.25 applies while it builds and
             // 15.75 applies from here on.
             TelasComuns.decorationItem.FontSize = 15.75f;
-
-            this.objController.setInicializa();
 
             // Starts in the blocked state; only a successful status check in callback_Status
             // unlocks the screen.
@@ -416,6 +415,15 @@ namespace Toten
                 TelasComuns.ReportaUsuario.Show("Totem em operação!", this.objController.getMensagem(), 
                     MessageBoxButtons.OK, MessageBoxIcon.None, 3000);
                 this.textBox.Focus();
+
+                // The kiosk's tab, with a basket left on it, opens once the first self-test has
+                // found the register, so every sale is in its session; after this callback, so
+                // that a sale runs outside the self-test's dialog.
+                if (!this.inicializado)
+                {
+                    this.inicializado = true;
+                    this.BeginInvoke(new Action(this.objController.setInicializa));
+                }
             }
             else
             {

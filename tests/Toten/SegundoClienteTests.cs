@@ -160,12 +160,58 @@ namespace Tests.Toten
                     }));
                 Assert.False(pagamento);
                 Assert.Equal(2L, itens());
+                // the first sale of the start is in the session the self-test opened
+                Assert.Equal(Banco.Valor("select max(num_abt_cx) from caixas where num_cx = 88"), Banco.Valor("select num_abt_cx from movimento where num_seq_ped = ?0", nsp));
             }
             finally
             {
                 Configuracao.cmd_cx = 0;
                 clsAcessoDados.executar("update moeda set sitef_funcao = '' where cod_moeda = 3");
                 SATTests.Limpa();
+            }
+        }
+
+        /// <summary>
+        /// A kiosk that stopped while a customer was buying, started again: the basket left on its
+        /// cash tab is shown once the self-test has put the kiosk in operation; paid, the sale is
+        /// finished once, in the register's session, and the next customer's scan sells.
+        /// </summary>
+        [Fact]
+        public void Cesta_deixada_na_comanda_aparece_depois_do_autoteste_e_e_paga_uma_vez()
+        {
+            try
+            {
+                VendaCaixaTests.CaixaNaFilaPDF();
+                clsAcessoDados.executar("update moeda set sitef_funcao = '2' where cod_moeda = 3");
+                CaixaTests.Produto(96604, "MATE TESTE TOTEM", 3.00m);
+                var anterior = TotemTests.Totem(89, 853, new ObservadorTotem());
+                anterior.set_iCommand_Execute();
+                anterior.setDigitacao("2*96604");
+                int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 853"));
+                object ultimo = Banco.Valor("select coalesce(max(cod_mov), 0) from movimento");
+                var f = new global::Toten.frmInicio();
+                Func<global::Toten.frmToten> tela = () => Application.OpenForms.OfType<global::Toten.frmToten>().FirstOrDefault(x => x.Visible);
+                bool emOperacaoNaCesta = false;
+                TotemPixTests.Passos(f,
+                    TotemPixTests.Passo(() => TotemPixTests.Aberta<ReportaUsuario>(), () => Application.OpenForms.OfType<ReportaUsuario>().First(x => x.Visible).Close()),
+                    TotemPixTests.Passo(() => tela() != null, () =>
+                    {
+                        // the self-test done: the start screen in operation (its scan box shown)
+                        emOperacaoNaCesta = TotemPixTests.Campo(f, "textBox").Visible;
+                        Janela.Tocar(TotemPixTests.Campo(tela(), "lblDebito"));
+                    }),
+                    // the sale finished and the start screen back: the next customer's scan sells
+                    TotemPixTests.Passo(() => tela() == null && !TotemPixTests.Aberta<ReportaUsuario>()
+                        && Convert.ToInt64(Banco.Valor("select count(*) from movimento where num_seq_ped = ?0", nsp)) > 0, () => Janela.Ler("96604")),
+                    TotemPixTests.Passo(() => tela() != null, () => tela().Hide()));
+                Assert.True(emOperacaoNaCesta);
+                Assert.Equal(1L, Convert.ToInt64(Banco.Valor("select count(*) from movimento where cod_mov > ?0", ultimo)));
+                Assert.Equal(Banco.Valor("select max(num_abt_cx) from caixas where num_cx = 89"), Banco.Valor("select num_abt_cx from movimento where num_seq_ped = ?0", nsp));
+            }
+            finally
+            {
+                Configuracao.cmd_cx = 0;
+                clsAcessoDados.executar("update moeda set sitef_funcao = '' where cod_moeda = 3");
             }
         }
     }
