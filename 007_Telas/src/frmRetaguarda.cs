@@ -1412,9 +1412,11 @@ namespace Telas
 				// and in a list of one row that add breaks the grid's rows: the lists edited inline
 				// get an empty record of their own to type into instead.
 				// Once entered, that add outlives every new DataSource, which then shows no new row
-				// and takes the last record for it: it is ended from the new row, under a new
-				// binding context.
-				if (this.dtgrdLista.NewRowIndex >= 0)
+				// and takes the last record for it: while the list holds the add (a record pending
+				// or added), it is ended from the new row, under a new binding context.
+				DataTable anterior = this.dtgrdLista.DataSource as DataTable;
+				if (this.dtgrdLista.NewRowIndex >= 0 && anterior != null && (anterior.GetChanges(DataRowState.Added) != null
+					|| (anterior.DefaultView.Count > 0 && anterior.DefaultView[anterior.DefaultView.Count - 1].IsNew)))
 				{
 					if (this.dtgrdLista.CurrentCell == null || this.dtgrdLista.CurrentCell.RowIndex != this.dtgrdLista.NewRowIndex)
 						this.dtgrdLista.CurrentCell = this.dtgrdLista[0, this.dtgrdLista.NewRowIndex];
