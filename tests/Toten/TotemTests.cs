@@ -36,7 +36,7 @@ namespace Tests.Toten
             clsAcessoDados.executar("update moeda set sitef_funcao = '' where cod_moeda in (2, 3)");
         }
 
-        /// <summary>The kiosk as frmInicio_Load starts it, in market mode (cash tab cmd).</summary>
+        /// <summary>The kiosk controller of frmInicio, in market mode (cash tab cmd), its tab opened.</summary>
         public static ControlerTotem Totem(int caixa, int cmd, ObservadorTotem obs)
         {
             PerifericosTests.ConfiguraImpressora();
