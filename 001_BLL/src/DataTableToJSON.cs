@@ -35,11 +35,11 @@ namespace BLL
                 for (int j = 0; j < table.Columns.Count; j++)
                 {
                     appendCell(table.Rows[i][j], table.Columns[j], JSONString);
-                    if (j == table.Columns.Count - 1)
+                    if (j == table.Columns.Count - 1 && JSONString[JSONString.Length - 1] == ',')
                     {
                         // Drops the trailing comma left by the last cell. If that cell was DBNull,
                         // nothing was appended, so the removed character is the previous cell's
-                        // comma, or the opening brace when every cell was DBNull.
+                        // comma; when every cell was DBNull, nothing is removed.
                         JSONString.Length--;
                     }
                 }
@@ -77,7 +77,10 @@ namespace BLL
             else
             {
                 // With no first child, this drops the trailing comma left by the last cell.
-                JSONString.Length--;
+                if (JSONString[JSONString.Length - 1] == ',')
+                {
+                    JSONString.Length--;
+                }
             }
             if (child2 != null && childModel2 != null)
             {
