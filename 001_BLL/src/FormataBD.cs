@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace BLL
 {
@@ -30,10 +31,10 @@ namespace BLL
 
         public static string Decimal(decimal d)
         {
-            // The thousands separator is removed, then the decimal comma becomes a point. This
-            // assumes a culture that uses a comma for decimals. Example: 1234.5 in pt-BR becomes
+            // The thousands separator is removed, then the decimal comma becomes a point. The
+            // pt-BR culture, which uses a comma for decimals, is used. Example: 1234.5 becomes
             // "1234.50".
-            return d.ToString("0.00#####").Replace(".", "").Replace(",", ".");
+            return d.ToString("0.00#####", new CultureInfo("pt-BR")).Replace(".", "").Replace(",", ".");
         }
 
         public static string Data(DateTime x)
