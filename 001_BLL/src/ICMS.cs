@@ -831,8 +831,8 @@ namespace BLL
 
             if (cst == "40" && zerarRJ)
             {
-                // For code 40 the relieved amount is set to the whole reduced base.
-                vICMSDeson = BaseRed;
+                // For code 40 the relieved amount is the tax on the reduced base.
+                vICMSDeson = getVICMS(false);
                 motDesICMS = "3";
             }
             else if (cst == "20" && pRedBC > 0 && zerarRJ)
