@@ -113,6 +113,8 @@ namespace RenviTia
             // Throws if any item has a null comandasDividir list. An empty list for every item
             // means no split, and then the order itself is returned unchanged.
             List<int> comandas = items.SelectMany(i => i.comandasDividir).Select(c => c.comanda).Distinct().ToList();
+            if (comandas.Count > 0 && !comandas.Contains(this.comanda) && items.Any(i => i.comandasDividir.Count == 0))
+                comandas.Add(this.comanda);
             List<Pedido> pedidos = new List<Pedido>();
             if (comandas.Count > 0)
                 foreach (int c in comandas)
@@ -120,9 +122,8 @@ namespace RenviTia
                     // The new orders carry only the tab and items. Payments, discount, cashier and
                     // the other flags stay on the original order.
                     Pedido pedido = new Pedido() { comanda = c, items = new List<Item>() };
-                    // Items with no split go only to the order's own tab. If this.comanda is not
-                    // among the split tabs, those unsplit items are left out of every returned
-                    // order.
+                    // Items with no split go only to the order's own tab, which is added to the
+                    // tab list when such items exist.
                     foreach (Item i in items.Where(i => i.comandasDividir.Any(d => d.comanda == c) || (i.comandasDividir.Count == 0 && c == this.comanda)).ToList())
                     {
                         Item item = i.Clone();
