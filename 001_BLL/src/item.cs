@@ -717,6 +717,7 @@ namespace BLL
 		{
 			naoSaiuComanda = true;
 			Lugar_mesa = cadeira;
+			this.objProduto = objProduto;
 			objFisco = objProduto.ObjFisco;
 			perguntas = objProduto.Perguntas;
 			desativado = !objProduto.Stt_prod;
@@ -726,6 +727,7 @@ namespace BLL
 			grade = objProduto.Grade_raiz_prod;
 			if (objVendedor != null)
 			{
+				this.objVendedor = objVendedor;
 				vendedor_cod = objVendedor.Cod_cli;
 				vendedor_nome = objVendedor.Nome_cli;
 			}
