@@ -202,6 +202,8 @@ namespace BLL
 
         public decimal getQtd()
         {
+            if (this.combo)
+                return objItens[0].getQtd();
             return objItens.Sum(x => x.getQtd());
         }
 
@@ -254,12 +256,13 @@ namespace BLL
         }
 
         /// <summary>
-        /// The clone wraps every part as itemComposicao, including the first, and does not copy the
+        /// The clone wraps every part as itemComposicao, including the first, and keeps the
         /// combo flag.
         /// </summary>
         public iItemControler getClone()
         {
             itemComposto objItemClone = new itemComposto();
+            objItemClone.combo = this.combo;
             foreach (item i in this.objItens)
             {
                 objItemClone.addComposicao(new itemComposicao(i));
