@@ -488,6 +488,7 @@ namespace BLL
             this.info_add_nfe = info_add_nfe;
             this.identificador_ie_dest_nfe = identificador_ie_dest_nfe;
             this.obsCont = obsCont;
+            this.vAproxTribZero = FormataBD.Boolean(vAproxTribZero);
             this.objTransp = objTransp;
             // The list is created first, and then the PagamentosPipe setter replaces it with the
             // payments parsed from the pipe text.
@@ -649,12 +650,12 @@ namespace BLL
         }
 
         /// <summary>
-        /// The total is products plus freight, minus discount, plus other charges, ICMS-ST, FCP-ST,
-        /// IPI and returned IPI. Insurance is not included in this sum.
+        /// The total is products plus freight and insurance, minus discount, plus other charges, ICMS-ST, FCP-ST,
+        /// IPI and returned IPI.
         /// </summary>
         public decimal getTotalNFe()
         { 
-            return getTotalvProd() + Frete_nfe - Desconto_nfe + Outras_despesas_nfe + getTotalvICMSST() + getTotalvFCPST() + getTotalvIPI() + getTotalvIPIDevol();
+            return getTotalvProd() + Frete_nfe + Seguro_nfe - Desconto_nfe + Outras_despesas_nfe + getTotalvICMSST() + getTotalvFCPST() + getTotalvIPI() + getTotalvIPIDevol();
         }
         
         public decimal getTotal_vBCIBSCBS()
