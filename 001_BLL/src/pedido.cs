@@ -536,8 +536,9 @@ namespace BLL
             // The original adjustment is shared in proportion to this seat's share of the gross.
             // With a 100.00 order, a -10.00 discount and a 30.00 seat the seat gets "D$" -3.00.
             // The rounded shares need not add back to the original, and a zero original gross
-            // divides by zero.
-            setAlteracaoTotal(pedidoOriginal.Tipo_alt_ped, Math.Round((Total_bruto_ped / pedidoOriginal.Total_bruto_ped) * pedidoOriginal.valor_alt_ped, 2));
+            // gives no share.
+            if (pedidoOriginal.Total_bruto_ped != 0)
+                setAlteracaoTotal(pedidoOriginal.Tipo_alt_ped, Math.Round((Total_bruto_ped / pedidoOriginal.Total_bruto_ped) * pedidoOriginal.valor_alt_ped, 2));
             Servico_ped = pedidoOriginal.Servico_ped;
         }
 
