@@ -1732,8 +1732,8 @@ namespace BLL
 		/// <returns></returns>
 		public string getCFOP(bool interestadual)
 		{
-			if (interestadual) return objFisco.Cfop_estadual;
-			else return objFisco.Cfop_federal;
+			if (interestadual) return objFisco.Cfop_federal;
+			else return objFisco.Cfop_estadual;
 		}
 
 		public string getGradeNumero()
