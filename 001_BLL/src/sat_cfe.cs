@@ -308,6 +308,11 @@ namespace BLL
             return sat_numero.GetHashCode() ^ cfe_numero.GetHashCode();
         }
 
+        public override int GetHashCode()
+        {
+            return sat_numero.GetHashCode() ^ cfe_numero.GetHashCode();
+        }
+
         public bool Equals(sat_cfe y)
         {
             return sat_numero == y.sat_numero && cfe_numero == y.cfe_numero;
