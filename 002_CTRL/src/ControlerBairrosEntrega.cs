@@ -191,13 +191,13 @@ namespace CTRL
 
         public void addBairro(string bairro, decimal valor)
         {
-            // The stored value is relative to valorPadrao, so adding precoBase back gives the
-            // entered fee. For example, with a default of 5, entering 8 stores 3, and 3 + 5 = 8.
-            valor = valor - valorPadrao;
+            // The stored value is relative to precoBase (the delivery product's price, or 0 with the
+            // cloud fee), so adding precoBase back gives the entered fee. For example, with a
+            // default of 5, entering 8 stores 3, and 3 + 5 = 8.
+            valor = valor - precoBase;
             AcessoBD.bairrosDAO.saveBairro(bairro,valor);
-            // The key is added as given, not normalized, and Add throws if the neighbourhood is
-            // already present.
-            objValorEntrega.Add(bairro, valor);
+            // The key is normalized, and an existing entry for the neighbourhood is replaced.
+            objValorEntrega[getBairroNormalizado(bairro)] = valor;
         }
     }
 }
