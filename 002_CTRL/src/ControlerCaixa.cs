@@ -2362,12 +2362,11 @@ namespace CTRL
                     decimal somaCCC = objMovimento.ObjListMovimentoMoeda.Where(mm => mm.ObjMoeda.Correntista()).Sum(mm => mm.Valor);
                     decimal doLimite = objCliente.Limite_dia - somaCCC;
 
-                    // With a daily limit, the charge is set to whatever remains of the limit,
-                    // replacing the typed value. Example: limit 50 with 20 already charged gives a
-                    // payment of 30.
+                    // With a daily limit, the charge is capped at whatever remains of the limit.
+                    // Example: limit 50 with 20 already charged caps the payment at 30.
                     if (somaCCC < objCliente.Limite_dia)
                     {
-                        pagamento.Valor = objCliente.Limite_dia - somaCCC;
+                        pagamento.Valor = Math.Min(pagamento.Valor, objCliente.Limite_dia - somaCCC);
                     }
                     else
                     {
