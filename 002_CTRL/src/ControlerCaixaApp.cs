@@ -136,7 +136,7 @@ namespace CTRL
                case "CLIENTE_PESQUISA": return this.cmdClientePesquisa(c.Dados[1]);
                case "CLIENTE_IDENTIFICA":
                   {
-                     string func = c.Dados.Length > 5 ? c.Dados[4] : null;
+                     string func = c.Dados.Length > 4 ? c.Dados[4] : null;
                      return this.cmdClienteIdentifica(c.Dados[1], c.Dados[2], c.Dados[3], func);
                   }
                case "PEDIDO_V5": return this.cmdVendeItensV5(c.Dados[1]);
