@@ -1654,8 +1654,8 @@ namespace CTRL
                texto.Substring(0, prefixoComanda.Length) == prefixoComanda &&
                texto.Substring(prefixoComanda.Length).Length < 8)
             { 
-                this.comandaConfereDigito(ref texto);
                 texto = texto.Remove(0, prefixoComanda.Length);
+                this.comandaConfereDigito(ref texto);
                 return true;
             }
 
@@ -2336,7 +2336,7 @@ namespace CTRL
             if (this.exibeTabelasPreco)
                 this.setTabelaPreco(0, false);
             else if(objCliente == null)
-                this.tabelaPreco = this.tabelaPrecoManual;
+                this.setTabelaPreco(this.tabelaPrecoManual, false);
             else
                 setTabelaPreco(objCliente.Tabela_preco_cli, false);
 
