@@ -194,8 +194,8 @@ namespace CTRL
         private string getStringFromBase64(string stringBase64)
         {
             byte[] bytes = Convert.FromBase64String(stringBase64);
-            // Decoded as ASCII, so any non-ASCII byte in the payload turns into '?'.
-            return Encoding.ASCII.GetString(bytes);
+            // Decoded as UTF-8, the encoding of the documents the device returns.
+            return Encoding.UTF8.GetString(bytes);
         }
 
         private void salvaArquivo(string arquivo, string path)
@@ -239,13 +239,19 @@ namespace CTRL
             Thread.Sleep(1000);
             if (File.Exists(path))
             {
-                using (StreamReader sr = new StreamReader(path))
+                try
                 {
-                    trataRetornoSAT(sr.ReadToEnd(), objMovimento);
+                    using (StreamReader sr = new StreamReader(path))
+                    {
+                        trataRetornoSAT(sr.ReadToEnd(), objMovimento);
+                    }
                 }
-                // Deleted only after it's processed; if trataRetornoSAT throws, the file stays for
-                // the next attempt.
-                File.Delete(path);
+                finally
+                {
+                    // Deleted once it's been read, even if trataRetornoSAT throws, so a later
+                    // attempt waits for its own reply.
+                    File.Delete(path);
+                }
                 return true;
             }
             return false;
