@@ -126,17 +126,22 @@ namespace CTRL
         public string get_iCommand_FilePath() { return string.Empty; }
 
         /// <summary>
-        /// The flag is reset without try/finally, so an exception thrown here leaves it set.
+        /// The flag is reset in a finally block, so it is cleared even if an exception is thrown here.
         /// </summary>
         public void set_iCommand_Execute()
         {
             executandoAsync = true;
-            if (totemBloqueado)
-                totemStatus();
-            else
-                finalizaTotem();
-
-            executandoAsync = false;
+            try
+            {
+                if (totemBloqueado)
+                    totemStatus();
+                else
+                    finalizaTotem();
+            }
+            finally
+            {
+                executandoAsync = false;
+            }
         }
 #endregion
         public string getBloqueadoMensagem()
