@@ -202,7 +202,7 @@ namespace CTRL
                 parms.KeyNumber = (key.CspKeyContainerInfo.KeyNumber == KeyNumber.Exchange) ? 1 : 2;
                 parms.KeyContainerName = key.CspKeyContainerInfo.KeyContainerName;
                 parms.KeyPassword = pwd;
-                parms.Flags = CspProviderFlags.UseDefaultKeyContainer | CspProviderFlags.NoPrompt;
+                parms.Flags = CspProviderFlags.NoPrompt;
 
                 return new RSACryptoServiceProvider(parms);
             }
