@@ -246,10 +246,14 @@ namespace CTRL
                 string s = String.Empty;
                 while ((s = sr.ReadLine()) != null)
                 {
-                    // Expects one "=" per line after " = " is collapsed. A line without "=" makes
-                    // items[1] throw, and a value containing "=" is cut at the second "=".
-                    var items = s.Replace(" = ", "=").Split('=');
-                    respose.Add(new KeyValuePair<string, string>(items[0], items[1]));
+                    // Expects "key = value" per line, split at the first "=". A line without "="
+                    // is skipped, and a value containing "=" is kept whole.
+                    var items = s.Split(new[] { '=' }, 2);
+                    if (items.Length < 2)
+                    {
+                        continue;
+                    }
+                    respose.Add(new KeyValuePair<string, string>(items[0].TrimEnd(' '), items[1].StartsWith(" ") ? items[1].Substring(1) : items[1]));
                 }
             }
             // The response file is deleted once parsed, so each response can be read only once.
