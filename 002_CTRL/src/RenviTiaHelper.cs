@@ -372,13 +372,13 @@ namespace CTRL
                     foreach (item ii in i.getItens())
                     {
                         int key = ii.Impressora_it;
-                        // One ticket is made per distinct printer. Each ticket is given every item
-                        // that has any printer set, not only the items for that printer.
+                        // One ticket is made per distinct printer. Each ticket is given only the
+                        // items for that printer.
                         if (key > 0 && !disp.Contains(key))
                         {
                             disp.Add(key);
                             var itensProducao = iItemsProducao
-                                .Where(ic => ic.getItens().Any(a => a.Impressora_it > 0)).ToList();
+                                .Where(ic => ic.getItens().Any(a => a.Impressora_it == key)).ToList();
 
                             if (itensProducao.Count > 0)
                                 lsID.Add(ImpressaoDoc.getProducao(Perifericos.Impressora.getImpressora(key), comanda.ObjCliente, comanda.ObjPedido, itensProducao, false, null));
@@ -412,7 +412,7 @@ namespace CTRL
                         {
                             disp.Add(key);
                             var itensProducao = iItemsProducao
-                                .Where(ic => ic.getItens().Any(a => a.Impressora_it > 0)).ToList();
+                                .Where(ic => ic.getItens().Any(a => a.Impressora_it == key)).ToList();
 
                             if (itensProducao.Count > 0)
                                 lsID.Add(ImpressaoDoc.getProducao(Perifericos.Impressora.getImpressora(key), comanda.ObjCliente, comanda.ObjPedido, itensProducao, true, funcionario.Nome_cli));
