@@ -20,30 +20,37 @@ namespace Integrador
         }
 
         /// <summary>
-        /// Async void: an exception in Login or polling ends the loop and is not observed by any
-        /// caller.
+        /// Async void: an exception in Login or polling ends the loop; it is logged, as no caller
+        /// observes it.
         /// </summary>
         private async void Loop()
         {
-            // Each controller logs in and runs one polling and status pass before its timers
-            // start, so the list is filled right away.
-            foreach (var c in controllers)
+            try
             {
-                await c.Login();
-                c.PollingTimer_Elapsed(null, null);
-                c.MerchantTimer_Elapsed(null, null);
-                c.IniciaTimers();
-                c.CarregaUltimosPedidos();
-            }
-            // Controllers are polled in turn, so a slow one delays the others.
-            while (true)
-            {
+                // Each controller logs in and runs one polling and status pass before its timers
+                // start, so the list is filled right away.
                 foreach (var c in controllers)
                 {
-                    await c.ProcessaEventsLoop();
-                    await c.ProcessaEventosLoja();
+                    await c.Login();
+                    c.PollingTimer_Elapsed(null, null);
+                    c.MerchantTimer_Elapsed(null, null);
+                    c.IniciaTimers();
+                    c.CarregaUltimosPedidos();
                 }
-                await Task.Delay(1000);
+                // Controllers are polled in turn, so a slow one delays the others.
+                while (true)
+                {
+                    foreach (var c in controllers)
+                    {
+                        await c.ProcessaEventsLoop();
+                        await c.ProcessaEventosLoja();
+                    }
+                    await Task.Delay(1000);
+                }
+            }
+            catch (Exception ex)
+            {
+                BLL.Log.Append("LOG Integrador", "integradores.txt", ex);
             }
         }
     }
