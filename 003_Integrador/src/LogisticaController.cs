@@ -33,7 +33,14 @@ namespace Integrador
         {
             while (true)
             {
-                Despacha();
+                try
+                {
+                    Despacha();
+                }
+                catch (Exception)
+                {
+                    // A failed pass is retried on the next iteration.
+                }
                 await Task.Delay(intervaloLoopSegundos * 1000);
             }
         }
