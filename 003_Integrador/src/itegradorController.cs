@@ -46,6 +46,7 @@ namespace Integrador
         private bool confirmaAutomatico = false;
         private List<long> codigosProdutos;
         private Exception exception;
+        private int buscandoEventos = 0;
 
         private ControlerCaixa caixa;
 
@@ -124,7 +125,7 @@ namespace Integrador
 
         public async void PollingTimer_Elapsed(object sender, ElapsedEventArgs eea)
         {
-
+            bool buscaAdquirida = false;
             try
             {
                 // After more than 20 consecutive web errors polling stops. Only a successful call
@@ -142,6 +143,11 @@ namespace Integrador
                 {
                     return;
                 }
+                if (System.Threading.Interlocked.CompareExchange(ref buscandoEventos, 1, 0) != 0)
+                {
+                    return;
+                }
+                buscaAdquirida = true;
                 loop = 0;
                 statusUpdated = false;
                 List<iFood.Event> events = await api.ListaEventos();
@@ -191,7 +197,10 @@ namespace Integrador
             finally
             {
                 loop++;
-
+                if (buscaAdquirida)
+                {
+                    System.Threading.Interlocked.Exchange(ref buscandoEventos, 0);
+                }
             }
         }
 
@@ -866,9 +875,9 @@ namespace Integrador
                     if (api.Parceiro == pedidoIntegrador.Parceiro.WELTALOR) //se for weltalor 
                     {
                         // Weltalor customers are matched by phone stored with a space after the
-                        // area code, e.g. "11987654321" becomes "11 987654321". This needs a phone
-                        // of at least two characters.
-                        cli = pedidoIntegradorDAO.retornaClienteTelefone(c.phone.Insert(2, " ")); //pesquisa pelo telefone cadastrado 
+                        // area code, e.g. "11987654321" becomes "11 987654321". A phone shorter
+                        // than two characters is not looked up.
+                        cli = c.phone != null && c.phone.Length >= 2 ? pedidoIntegradorDAO.retornaClienteTelefone(c.phone.Insert(2, " ")) : null; //pesquisa pelo telefone cadastrado 
                     } else
                     {
                         cli = pedidoIntegradorDAO.retornaClienteNCarteira(portalId);
@@ -895,7 +904,7 @@ namespace Integrador
                         };
                         if (api.Parceiro == pedidoIntegrador.Parceiro.WELTALOR)
                         {
-                            cli.Tel_cli = c.phone.Insert(2, " ");
+                            cli.Tel_cli = c.phone != null && c.phone.Length >= 2 ? c.phone.Insert(2, " ") : c.phone;
                         }
                         else
                         {
