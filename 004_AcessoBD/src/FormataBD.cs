@@ -57,7 +57,7 @@ namespace AcessoBD
             if (string.IsNullOrEmpty(s))
                 return "null";
             else
-                return "'" + s.Replace("'", string.Empty) + "'";
+                return "'" + MySqlHelper.EscapeString(s) + "'";
         }
 
         public static string Boolean(bool b)
