@@ -76,22 +76,29 @@ namespace AcessoBD
             var last = getLast();
             DateTime dt;
             List<string> files = new List<string>();
-            // The order of Directory.GetFiles is not guaranteed. Dates sort correctly only when
-            // the file system happens to return names in order.
+            // The order of Directory.GetFiles is not guaranteed, so the selected files are sorted
+            // by the date in their names before they run.
             foreach (var file in Directory.GetFiles(dir))
             {
                 var filename = Path.GetFileName(file);
                 if (filename.Length > 10 && DateTime.TryParse(filename.Substring(0, 10), out dt) && dt > last)
                     files.Add(file);
             }
-            CarregaMigracoesArquivos(files);
+            files.Sort((a, b) =>
+            {
+                int c = DateTime.Parse(Path.GetFileName(a).Substring(0, 10)).CompareTo(DateTime.Parse(Path.GetFileName(b).Substring(0, 10)));
+                return c != 0 ? c : string.CompareOrdinal(a, b);
+            });
+            CarregaMigracoesArquivos(files, true);
         }
 
         /// <summary>
-        /// A failing script is logged, but the loop moves on to the next file. onErro fires for
-        /// every file, with ex set to null on success.
+        /// A failing script is logged. In the dated run (paraNoErro) it stops the loop, so the stored
+        /// date stays before it and it runs again, with the later files, on the next run; a forced
+        /// run goes on to the next file. onErro fires for every file attempted, with ex set to null
+        /// on success.
         /// </summary>
-        public void CarregaMigracoesArquivos(List<string> arquivos)
+        public void CarregaMigracoesArquivos(List<string> arquivos, bool paraNoErro = false)
         {
             foreach (var file in arquivos)
             {
@@ -113,6 +120,8 @@ namespace AcessoBD
                 {
                     ex = ex2;
                     BLL.Log.Append("LOG", "Migracoes.txt", ex2.Message);
+                    if (paraNoErro)
+                        break;
                 }
                 finally
                 {
@@ -127,11 +136,20 @@ namespace AcessoBD
             using (StreamReader sr = new StreamReader(path, true))
             {
                 string line;
+                bool emComentario = false;
                 while ((line = sr.ReadLine()) != null)
                 {
+                    if (emComentario)
+                    {
+                        if (line.Contains("*/"))
+                            emComentario = false;
+                        continue;
+                    }
                     if (line.Length > 1)
                     {
                         string prefix = line.Substring(0, 2);
+                        if (prefix == "/*" && line.IndexOf("*/", 2) < 0)
+                            emComentario = true;
                         if (prefix == "--" || prefix == "/*")
                             continue;
                     }
