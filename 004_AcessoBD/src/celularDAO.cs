@@ -162,7 +162,7 @@ namespace AcessoBD
             movimento mov = new movimento(Convert.ToInt32(abt), String.Empty);
             pedido objPed = com.ObjPedido;
             objPed.Servico_ped = (servico == "1");
-            objPed.setAlteracaoTotal("D$", Convert.ToDecimal(desconto));
+            objPed.setAlteracaoTotal("D$", Convert.ToDecimal(desconto, culture));
         }
 
         public static bool caixaAberturaInvalida(int abertura)
