@@ -678,7 +678,7 @@ namespace AcessoBD
                         {
                             // A target ending in .sql is treated as a file path. Anything else is
                             // treated as a directory, which is created if needed.
-                            if (path_target.Length > 4 && path_target.Substring(path_target.Length - 4) != ".sql")
+                            if (path_target.Length <= 4 || path_target.Substring(path_target.Length - 4) != ".sql")
                             {
                                 if (!Directory.Exists(path_target))
                                     Directory.CreateDirectory(path_target);
