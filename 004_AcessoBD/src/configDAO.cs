@@ -41,9 +41,9 @@ namespace AcessoBD
         }
         public static string getConfigSistema(int cod_param, MySqlConnection conn)
         {
-            // No machine filter, so when both global and per-machine rows exist, the row returned
-            // is whichever the server yields first.
-            DataTable tab = clsAcessoDados.executarCon("SELECT IFNULL(desc_param, '') FROM parametros WHERE cod_param = " + cod_param.ToString(), conn);
+            // No machine filter, but when both global and per-machine rows exist, the global row
+            // (NULL numero) is ordered first.
+            DataTable tab = clsAcessoDados.executarCon("SELECT IFNULL(desc_param, '') FROM parametros WHERE cod_param = " + cod_param.ToString() + " ORDER BY numero IS NULL DESC", conn);
 
             if (tab.Rows.Count > 0)
                 return tab.Rows[0][0].ToString();
