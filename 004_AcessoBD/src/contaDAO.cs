@@ -222,7 +222,7 @@ namespace AcessoBD
         public static List<dadosRelat1> PagasDataCentroCusto(DateTime ini, DateTime fim, List<selecionado> selecionados)
         {
             return dadosRelat1.List(clsAcessoDados.executar("SELECT ci.data_pagamento_ci as s1, f.nome_cli as s2, r.desc_reserva as s3, c.desc_conta as s4, ci.numero_ci as s5, ci.numero_parcela_ci as i1, c.numero_parcelas_conta as i2, ci.valor_ci as f1, ce.nome as s6, co.desc_cc as s7 FROM conta c LEFT JOIN cliente f ON c.cod_forn = f.cod_cli INNER JOIN conta_itens ci ON ci.cod_conta = c.cod_conta LEFT JOIN reserva r on ci.cod_reserva = r.cod_reserva LEFT JOIN centro_custo ce ON c.id_centro_custo = ce.id LEFT JOIN conta_classificacao co ON c.cod_cc = co.cod_cc WHERE ci.data_pagamento_ci BETWEEN '" + FormataBD.Data(ini) + "' and '" + FormataBD.Data(fim) + "'" +
-                FormataBD.IdIn("ci.cod_reserva", selecionados)));
+                FormataBD.IdIn("c.id_centro_custo", selecionados)));
         }
 
         public static List<dadosRelat1> PagasDataClassificacao(DateTime ini, DateTime fim, List<selecionado> selecionados)
