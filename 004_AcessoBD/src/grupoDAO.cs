@@ -75,7 +75,7 @@ namespace AcessoBD
         public static void Insert(grupo objGrupo)
         {
             MySqlCommand cmd = new MySqlCommand();
-            cmd.CommandText = "insert into grupo values(null, '" + FormataBD.Escapa(objGrupo.Path) + "', '" + FormataBD.Escapa(objGrupo.Nome) + "', " + FormataBD.Boolean(objGrupo.Android) + ", " + FormataBD.Boolean(objGrupo.Categoria) + ", " + FormataBD.Boolean(objGrupo.Rodizio) + ", null, '" + FormataBD.Escapa(objGrupo.Remove_prod) + "', '" + FormataBD.Escapa(objGrupo.Grupos_add) + "', '" + FormataBD.Escapa(objGrupo.Cor) + "', " + objGrupo.Ordem.ToString() + ", ?Image)";
+            cmd.CommandText = "insert into grupo values(null, '" + FormataBD.Escapa(objGrupo.Path) + "', '" + FormataBD.Escapa(objGrupo.Nome) + "', " + FormataBD.Boolean(objGrupo.Android) + ", " + FormataBD.Boolean(objGrupo.Categoria) + ", " + FormataBD.Boolean(objGrupo.Rodizio) + ", " + FormataBD.Codigo(objGrupo.ObjProdAncora) + ", '" + FormataBD.Escapa(objGrupo.Remove_prod) + "', '" + FormataBD.Escapa(objGrupo.Grupos_add) + "', '" + FormataBD.Escapa(objGrupo.Cor) + "', " + objGrupo.Ordem.ToString() + ", ?Image)";
             cmd.Parameters.AddWithValue("?Image", objGrupo.Foto);
             clsAcessoDados.executaStoredProcedure(cmd);
         }
