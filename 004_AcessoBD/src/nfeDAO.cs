@@ -43,12 +43,12 @@ namespace AcessoBD
 
         public override bool Delete(string numero_nfe)
         {
-            if (Convert.ToInt32(clsAcessoDados.executar("SELECT COUNT(l.id) FROM nfe_lotes l WHERE l.nnf = " + numero_nfe + " AND l.mod = '55'").Rows[0][0]) > 0)
+            if (Convert.ToInt32(clsAcessoDados.executar("SELECT COUNT(l.id) FROM nfe_lotes l WHERE l.nnf = '" + texto(numero_nfe) + "' AND l.mod = '55'").Rows[0][0]) > 0)
             {
                 return false;
             }
 
-            clsAcessoDados.TransactionExecute(new string[] { "delete from nota_fiscal_eletronica_itens where cod_nfe = (select cod_nfe from nota_fiscal_eletronica where numero_nfe = " + numero_nfe + " and situacao_nfe = 'Digitacao')", "delete from nota_fiscal_eletronica where numero_nfe = " + numero_nfe + " and situacao_nfe = 'Digitacao'" });
+            clsAcessoDados.TransactionExecute(new string[] { "delete from nota_fiscal_eletronica_itens where cod_nfe = (select cod_nfe from nota_fiscal_eletronica where numero_nfe = '" + texto(numero_nfe) + "' and situacao_nfe = 'Digitacao')", "delete from nota_fiscal_eletronica where numero_nfe = '" + texto(numero_nfe) + "' and situacao_nfe = 'Digitacao'" });
 
             return true;
         }
@@ -60,7 +60,7 @@ namespace AcessoBD
 
         public static nfe retornaNFe(string cod)
         {
-            nfe objNFe = nfe.retornaNFe(clsAcessoDados.executar("select nfe.*, dest.* from nota_fiscal_eletronica nfe left join cliente dest on nfe.cod_cli = dest.cod_cli where numero_nfe = " + cod).Rows[0]);
+            nfe objNFe = nfe.retornaNFe(clsAcessoDados.executar("select nfe.*, dest.* from nota_fiscal_eletronica nfe left join cliente dest on nfe.cod_cli = dest.cod_cli where numero_nfe = '" + texto(cod) + "'").Rows[0]);
 
             objNFe.ObjItems = retornaItens(objNFe.Cod_nfe);
 
