@@ -49,15 +49,15 @@ namespace AcessoBD
 
         public static int orcamentoContato(string cod_mov, string observacao, cliente objFunc)
         {
-            return Convert.ToInt32(clsAcessoDados.executar("DELETE FROM orcamento_contato WHERE cod_mov = " + cod_mov + ";" +
-                "INSERT INTO orcamento_contato VALUES(0, " + cod_mov + ", " +
+            return Convert.ToInt32(clsAcessoDados.executar("DELETE FROM orcamento_contato WHERE cod_mov = '" + MySqlHelper.EscapeString(cod_mov) + "';" +
+                "INSERT INTO orcamento_contato VALUES(0, '" + MySqlHelper.EscapeString(cod_mov) + "', " +
                 FormataBD.Codigo(objFunc) + ", NOW(), '" + MySqlHelper.EscapeString(observacao ?? "") + "');" +
                 "SELECT LAST_INSERT_ID();").Rows[0][0].ToString());
         }
 
         public static void orcamentoContatoCancela(string cod_mov)
         {
-            clsAcessoDados.executar("DELETE FROM orcamento_contato WHERE cod_mov = " + cod_mov);
+            clsAcessoDados.executar("DELETE FROM orcamento_contato WHERE cod_mov = '" + MySqlHelper.EscapeString(cod_mov) + "'");
         }
     }
 }
