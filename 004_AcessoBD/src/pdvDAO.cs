@@ -726,7 +726,7 @@ namespace AcessoBD
 
                 lstString.Add("UPDATE pedido SET " +
                     "total_bruto_ped = " + FormataBD.Decimal(pedido.Total_bruto_ped) + ", " +
-                    "total_alt_ped = " + FormataBD.Decimal(pedido.Total_bruto_ped) +
+                    "total_alt_ped = " + FormataBD.Decimal(pedido.Total_alt_ped) +
                     " WHERE num_seq_ped = " + pedido.Num_seq_ped + ";");
 
                 // All statements run in one transaction, so items and order totals change together
