@@ -159,14 +159,17 @@ namespace AcessoBD
         {
             // Builds a work table with one row per recipe product. Recipes are processed in
             // recipe-code order, and each new cost is written back to the table.
-            foreach(DataRow item in clsAcessoDados.executar(@"DROP TABLE IF EXISTS analisaReceitaTemp; CREATE TABLE analisaReceitaTemp SELECT p.cod_prod, r.cod_receita, cast(0 as double) as novo, true as pendente FROM produto p INNER JOIN receita r ON p.cod_prod = r.cod_prod ORDER BY r.cod_receita;SELECT * FROM analisaReceitaTemp;").Rows)
+            foreach(DataRow item in clsAcessoDados.executar(@"DROP TABLE IF EXISTS analisaReceitaTemp; CREATE TABLE analisaReceitaTemp SELECT p.cod_prod, r.cod_receita, cast(null as double) as novo, true as pendente FROM produto p INNER JOIN receita r ON p.cod_prod = r.cod_prod ORDER BY r.cod_receita;SELECT * FROM analisaReceitaTemp;").Rows)
             {
                 int receita = (int) item["cod_receita"];
                 // A unit cost is the sum of ingredient cost divided by package size (at least 1)
                 // times quantity, divided by the recipe yield. Example: cost 10, package 5,
                 // quantity 2, yield 4 gives 10/5*2/4 = 1. A row already recalculated uses its new
                 // cost; an ingredient that is not a recipe falls back to its cost price.
-                decimal novo = Convert.ToDecimal(clsAcessoDados.executar("SELECT SUM(IFNULL(t.novo, p.preco_cst_prod) / GREATEST(1, p.tam_emb_prod) * ri.qtd_prod_receita_itens) / r.qtd_receita as novo FROM produto p INNER JOIN receita_itens ri ON ri.cod_prod = p.cod_prod INNER JOIN receita r ON r.cod_receita = ri.cod_receita LEFT JOIN analisaReceitaTemp t ON t.cod_prod = p.cod_prod WHERE ri.cod_receita = " + receita).Rows[0][0]);
+                object valor = clsAcessoDados.executar("SELECT SUM(IFNULL(t.novo, p.preco_cst_prod) / GREATEST(1, p.tam_emb_prod) * ri.qtd_prod_receita_itens) / r.qtd_receita as novo FROM produto p INNER JOIN receita_itens ri ON ri.cod_prod = p.cod_prod INNER JOIN receita r ON r.cod_receita = ri.cod_receita LEFT JOIN analisaReceitaTemp t ON t.cod_prod = p.cod_prod WHERE ri.cod_receita = " + receita).Rows[0][0];
+                if (valor == DBNull.Value)
+                    continue;
+                decimal novo = Convert.ToDecimal(valor);
                 clsAcessoDados.executar("UPDATE analisaReceitaTemp SET pendente = false, novo = ROUND(" + FormataBD.Decimal(novo) + ", 4) WHERE cod_receita = " + receita);
             }
 
