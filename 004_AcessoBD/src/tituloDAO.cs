@@ -216,9 +216,9 @@ namespace AcessoBD
 
         public static List<cliente> clientesAdimplentes()
         {
-            // Active customers that have no open title (no currency, no write-off) due after
+            // Active customers that have no open title (no currency, no write-off) due before
             // today.
-            return cliente.retornaClientes(clsAcessoDados.executar("SELECT * FROM cliente WHERE cod_cli NOT IN(SELECT DISTINCT(cod_cli) FROM titulo WHERE DATE(dt_vencimento_t) > DATE(NOW()) AND cod_moeda IS NULL AND dt_baixa_t IS NULL) AND ativo_cli = 1;"));
+            return cliente.retornaClientes(clsAcessoDados.executar("SELECT * FROM cliente WHERE cod_cli NOT IN(SELECT DISTINCT(cod_cli) FROM titulo WHERE DATE(dt_vencimento_t) < DATE(NOW()) AND cod_moeda IS NULL AND dt_baixa_t IS NULL) AND ativo_cli = 1;"));
         }
 
         public static List<cliente> clientesInadimplentes()
