@@ -106,9 +106,9 @@ namespace ZalnoNo
             }
             string url = Properties.Settings.Default.url;
             // Accepts only https addresses whose host ends in vendor.example, with any number of
-            // subdomains. Without a trailing anchor, a longer host that starts with this text
-            // would also match.
-            Regex regex = new Regex(@"^https:\/\/([a-zA-Z\d-]+\.){0,}vendor\.example");
+            // subdomains. The host must end right after this text (a port may follow), so a longer
+            // host that starts with it does not match.
+            Regex regex = new Regex(@"^https:\/\/([a-zA-Z\d-]+\.){0,}vendor\.example(:\d+)?(?=[\/?#]|$)");
             if(string.IsNullOrEmpty(url)||regex.Matches(url).Count==0)
             {
                 MessageBox.Show("URL inválida:\n\n"+url,"URL inválida",MessageBoxButton.OK,MessageBoxImage.Stop);
@@ -128,11 +128,11 @@ namespace ZalnoNo
                 // Errors are reported and logged but do not stop startup.
                 posNativeInterface.testImpTEF();
                 posNativeInterface.WebView=WebView;
-                this.WebView.Source=new Uri(url);
                 // The object is exposed under this name, and the next script copies it onto window
                 // so the page can call it as window.posNativeInterface.
                 this.WebView.CoreWebView2.AddHostObjectToScript("posNativeInterface",posNativeInterface);
-                await this.WebView.ExecuteScriptAsync("window.posNativeInterface = chrome.webview.hostObjects.posNativeInterface");
+                await this.WebView.CoreWebView2.AddScriptToExecuteOnDocumentCreatedAsync("window.posNativeInterface = chrome.webview.hostObjects.posNativeInterface");
+                this.WebView.Source=new Uri(url);
                 this.WebView.CoreWebView2.Settings.IsPinchZoomEnabled=false;
                 this.WebView.CoreWebView2.Settings.IsZoomControlEnabled=false;
                 this.WebView.ZoomFactor=1;
@@ -204,10 +204,17 @@ namespace ZalnoNo
                 if(ex==null)
                 {
                     // The payment is saved before printing and before notifying the page, so a
-                    // print failure cannot prevent the save. If saving fails for good, the
-                    // exception escapes this async void method and the page never receives a
-                    // success or failure call.
-                    await saveTransacao(transacao);
+                    // print failure cannot prevent the save. If saving fails for good, the error
+                    // is logged and the receipt and success call still go ahead, since the card
+                    // was already charged.
+                    try
+                    {
+                        await saveTransacao(transacao);
+                    }
+                    catch(Exception saveEx)
+                    {
+                        BLL.Log.Append("LOG","kiosk.txt",saveEx,"Erro ao salvar transacao sitef na nuvem");
+                    }
                     await imprimirTEFPedido(transacao);
                     await WebView.ExecuteScriptAsync("window.tef_onPaymentSuccess()");
                 }
