@@ -22,7 +22,7 @@ namespace ZalviDor
 
             foreach (System.Data.DataRow row in data.Rows)
             {
-                BLL.moeda moeda = moedas.Find(m => m.NuvemId.ToString() == row["id"].ToString() || m.Cod_moeda.ToString() == row["id"].ToString());
+                BLL.moeda moeda = moedas.Find(m => m.NuvemId.ToString() == row["id"].ToString()) ?? moedas.Find(m => m.Cod_moeda.ToString() == row["id"].ToString());
                 if (moeda != null)
                 {
                     row["cod_moeda"] = moeda.Cod_moeda;
