@@ -40,8 +40,8 @@ namespace ZalviDor
                 row["slct_emb_prod"] = false;
                 row["dt_cad_prod"] = Convert.ToDateTime(row["createdAt"]).ToLocalTime();
                 row["dt_alt_prod"] = Convert.ToDateTime(row["updatedAt"]).ToLocalTime();
-                row["promocao_de"] = Convert.ToDateTime(row["promocao_de"]).ToLocalTime();
-                row["promocao_ate"] = Convert.ToDateTime(row["promocao_ate"]).ToLocalTime();
+                if (row["promocao_de"] != DBNull.Value) row["promocao_de"] = Convert.ToDateTime(row["promocao_de"]).ToLocalTime();
+                if (row["promocao_ate"] != DBNull.Value) row["promocao_ate"] = Convert.ToDateTime(row["promocao_ate"]).ToLocalTime();
                 row["ncmId"] = Convert.ToInt32(row["ncmId"]);
 
                 util.setCellIfNull(0, row, "dias_vld_prod");
