@@ -187,7 +187,7 @@ namespace ZalviDor
             }
             catch (Exception ex)
             {
-                throw new Exception("Erro ao autualizar o nuvem id do fornecedor 1", ex);
+                sender.LogError(0, "ATUALIZA NUVEM ID", new Exception("Erro ao autualizar o nuvem id do fornecedor 1", ex), string.Empty);
             }
         }
 
@@ -364,8 +364,16 @@ namespace ZalviDor
             {
                 if ((w.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
                 {
-                    Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
-                    token.id = t1.id;
+                    try
+                    {
+                        Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
+                        token.id = t1.id;
+                    }
+                    catch (Exception ex)
+                    {
+                        cmdErroCount++;
+                        exCmdAberta = ex;
+                    }
                 }
                 else
                 {
@@ -446,8 +454,16 @@ namespace ZalviDor
             {
                 if ((w.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
                 {
-                    Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
-                    token.id = t1.id;
+                    try
+                    {
+                        Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
+                        token.id = t1.id;
+                    }
+                    catch (Exception ex)
+                    {
+                        countExVendas++;
+                        exVendas = ex;
+                    }
                 }
                 else
                 {
