@@ -373,10 +373,13 @@ namespace Telas
             // Days up to 31 are accepted and 32 or more are flagged. An empty field leaves any
             // previous error in place.
             if (txtDiaPgto.Text != string.Empty)
-                if (Convert.ToInt32(txtDiaPgto.Text) > 31)
+            {
+                int dia;
+                if (!Int32.TryParse(txtDiaPgto.Text, out dia) || dia > 31)
                     errorProvider.SetError(txtDiaPgto, "O campo Dia de Pagamento precisa ser menor que 31!");
                 else
                     errorProvider.SetError(txtDiaPgto, string.Empty);
+            }
         }
 
         private void btnGravar_Click(object sender, EventArgs e)
