@@ -655,6 +655,7 @@ namespace Telas
                 }
 
                 // Only the first video input device found is used.
+                CloseVideoSource();
                 videoSource = new VideoCaptureDevice(videoDevices[0].MonikerString);
 
                 videoSource.NewFrame += new NewFrameEventHandler(video_NewFrame);
@@ -677,8 +678,33 @@ namespace Telas
         /// </summary>
         private void video_NewFrame(object sender, NewFrameEventArgs eventArgs)
         {
+            // A frame that arrives once the form has closed is dropped.
+            if (!this.IsHandleCreated)
+                return;
             Bitmap Foto = (Bitmap)(eventArgs.Frame.Clone());
-            pictureFoto.BackgroundImage = Foto;
+            try
+            {
+                this.BeginInvoke((MethodInvoker)delegate
+                {
+                    Image anterior = pictureFoto.BackgroundImage;
+                    pictureFoto.BackgroundImage = Foto;
+                    if (anterior != null)
+                        anterior.Dispose();
+                });
+            }
+            catch (InvalidOperationException)
+            {
+                Foto.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The camera is released with the form, however the form was closed.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            CloseVideoSource();
+            base.OnFormClosed(e);
         }
 
         private void CloseVideoSource()
