@@ -40,6 +40,8 @@ namespace Telas
         public frmConferenciaCaixa()
         {
             InitializeComponent();
+            foreach (DataGridViewColumn coluna in dataGrid.Columns)
+                coluna.SortMode = DataGridViewColumnSortMode.NotSortable;
         }
 
         #region Events
