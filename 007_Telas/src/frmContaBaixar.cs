@@ -73,7 +73,7 @@ public class frmContaBaixar : FormCustom
   private void btnBaixar_Click(object sender, EventArgs e)
   {
     // Pagar does nothing until an origin is chosen and the user answers Yes.
-    if (this.cbOrigem.SelectedIndex <= -1 || MessageBox.Show("Tem certeza que deseja pagar esta conta?", "Aviso", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+    if (this.cbOrigem.SelectedIndex <= -1 || this.cbOrigem.Text == "Caixa" && this.cbCaixas.SelectedIndex <= -1 || MessageBox.Show("Tem certeza que deseja pagar esta conta?", "Aviso", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
       return;
     int num = 0;
     // Only the "Caixa" origin passes an opened register id (num_abt_cx); reserves pass 0.
@@ -84,6 +84,7 @@ public class frmContaBaixar : FormCustom
     // baixaItem runs.
     this.objConta.ObjItens[this.i].Numero_ci = this.txtDoc.Text;
     this.objConta.ObjItens[this.i].Data_pagamento_ci = this.dtPagamento.Value;
+    this.txtValor_Leave(sender, e);
     contaDAO.baixaItem(false, this.objConta, this.objConta.ObjItens[this.i], num);
     this.Close();
   }
