@@ -10,6 +10,7 @@ namespace Telas {
     public partial class frmEntradaNotaFiscalQtd : CustomControls.FormCustom {
         public static bool continua = false;
         List<int> codigosEmb = new List<int>();
+        List<NFeEntradaItem> itensGravados = new List<NFeEntradaItem>();
         public List<int> CodigosEmb { get => codigosEmb; set => codigosEmb = value; }
         cliente objForn;
         List<NFeEntradaItem> objList, objListAll;
@@ -70,6 +71,7 @@ namespace Telas {
                 // Only products being registered automatically follow the toolbar group; linked
                 // products keep their own group.
                 if (getItem(row.Index).CadastroAutomatico) {
+                    getItem(row.Index).ObjProduto.ObjGrupo = grupos.Find(g => g.Id.ToString() == grp.Id.ToString());
                     row.Cells[colGrupo.Index].Value = grp.Id;
                 }
             }
@@ -198,10 +200,10 @@ namespace Telas {
             try {
                 dtgItens.EndEdit();
 
-                List<NFeEntradaItem> lEdit = (from i in objList where true select i).ToList();
+                List<NFeEntradaItem> lEdit = (from i in objList where !itensGravados.Contains(i) select i).ToList();
 
                 //Id automatico
-                long[] idList = produtoDAO.proximoCodigo(lEdit.Count, true);
+                long[] idList = lEdit.Count > 0 ? produtoDAO.proximoCodigo(lEdit.Count, true) : new long[0];
                 int cont = 0;
 
                 while (lEdit.Count > 0) {
@@ -230,6 +232,7 @@ namespace Telas {
                     if (!item.Cadastrado) {
                         codigosEmb.Add(embalagemCompraDAO.Insert(item, objForn));
                     }
+                    itensGravados.Add(item);
                     lEdit.RemoveAt(0);
                     cont++;
                 }
