@@ -67,15 +67,22 @@ namespace Telas
         private void btnGravar_Click(object sender, EventArgs e)
         {
             decimal vl;
-            // Text that does not parse, including an empty box, is stored as 0 without warning.
+            // Text that does not parse, including an empty box, is refused with a warning and nothing is saved.
             // Parsing follows the current culture.
-            decimal.TryParse(txtInter.Text, out vl);
+            if (!decimal.TryParse(txtInter.Text, out vl))
+            {
+                MessageBox.Show("Alíquota interestadual inválida.", "Aviso", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
             objEstado.Icms_interestadual = vl;
 
-            decimal.TryParse(txtIntra.Text, out vl);
+            if (!decimal.TryParse(txtIntra.Text, out vl))
+            {
+                MessageBox.Show("Alíquota interna inválida.", "Aviso", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
             objEstado.Icms_interno = vl;
-            // Redisplays the parsed values, so text that failed to parse already shows as zero
-            // before the save is attempted.
+            // Redisplays the parsed values before the save is attempted.
             exibe();
 
             try
