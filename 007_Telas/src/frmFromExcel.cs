@@ -118,14 +118,16 @@ namespace Telas
             {
                 try
                 {
+                    dtgCSV.Rows.Clear();
+                    dtgCSV.Columns.Clear();
                     String ext = Path.GetExtension(file.FileName);
                     if (ext == ".xls" || ext == ".xlsx")
                     {
                         var dt = ExportToExcel.ConvertExcelToDataTable(file.FileName);
 
                         int oldCount = dtgCSV.Columns.Count;
-                        // The grid only gains columns and never loses them, so loading a second
-                        // file keeps any wider layout from before.
+                        // The grid is cleared before each load, so columns are added up to the
+                        // width of the new file.
                         for (int i = 0; i < dt.Columns.Count - oldCount; i++)
                         {
                             dtgCSV.Columns.Add(dtgCSV.Columns.Count.ToString(), dtgCSV.Columns.Count.ToString());
@@ -255,7 +257,7 @@ namespace Telas
             StringBuilder s = new StringBuilder();
             // Builds a list such as "(10, 25)" from column 0 of the data rows. Values that do not
             // parse as Int64 are skipped. The last two characters are removed to drop the final ",
-            // ", which assumes at least one code was appended.
+            // ". When no code was appended, the list holds NULL so that it still parses.
             s.Append("(");
             long numCod;
             for (int i = 1; i < dtgCSV.Rows.Count; i++)
@@ -264,7 +266,11 @@ namespace Telas
                     s.Append(numCod.ToString() + ", ");
             }
 
-            s = s.Remove(s.Length - 2, 2).Append(")");
+            if (s.Length > 1)
+                s = s.Remove(s.Length - 2, 2);
+            else
+                s.Append("NULL");
+            s = s.Append(")");
             return s.ToString();
         }
 
