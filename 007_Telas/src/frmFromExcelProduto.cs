@@ -55,6 +55,7 @@ namespace Telas
             { "CFOP Federal", -1},
             { "NCM", -1},
             { "CEST", -1},
+            { "Materia Prima", -1},
         }, new string[] { "Planilha padrão", "Migra Produto" })
         {
             // Defaults for supplier, packaging, group and NCM are loaded once; if any lookup
@@ -318,6 +319,7 @@ namespace Telas
                         Id = Convert.ToInt32(getValueFromModel(5, l))
                     };
                 }
+                objProduto.Materia_prima_prod = BLL.util.Boolean(getValueFromModel(40, l));
 
                 // Tax normalization uses the ECF code from the sheet; when the sheet left it empty
                 // it is derived afterwards from the ICMS CST, with "01" for any other or empty
@@ -426,7 +428,7 @@ namespace Telas
                 " --", // Localizacao vai em branco pois não é utilizado
                 "Select Emb",
                 " --", //FornecedorPadrao vai em branco pois não e utilizado
-                "Impressora", "Sit Trib", "Unidade", "Status", "Balanca", "Paga Servico", "Materia Prima", "NCM", "Estoque", "Ingredientes"
+                "Impressora", "ST ECF", "Unidade", "Status", "Balanca", "Paga Servico", "Materia Prima", "NCM", "Estoque", "Ingredientes"
             };
         }
 
