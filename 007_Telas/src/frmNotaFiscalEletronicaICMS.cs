@@ -35,6 +35,8 @@ namespace Telas
             // exactly as stored.
             onLoad = false;
             txtVIPIDevol.Text = objItem.VIPIDevol.ToString("0.00");
+            txtVBCSTRet.Text = objIcms.VBCSTRet.ToString("0.00");
+            txtVICMSSTRet.Text = objIcms.VICMSSTRet.ToString("0.00");
             txtPedidoCompra.Text = objItem.PedidoCompra;
             txtPedidoCompraItem.Text = objItem.PedidoCompraItem.ToString();
         }
