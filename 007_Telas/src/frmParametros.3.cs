@@ -105,7 +105,7 @@ namespace Telas
                 if (saldo != valor_saldo)
                 {
                     decimal dif = saldo - valor_saldo;
-                    decimal div = dif /valor_movimento;
+                    decimal div = valor_movimento != 0 ? dif /valor_movimento : 0;
                     erro = true;
                     i.SubItems[5].Text = string.Format("{0} x{1}", dif, div);
                     saldo = valor_saldo;
