@@ -334,14 +334,14 @@ namespace Telas
                 {
                     // Sale price is cost marked up by the margin percentage: cost 10.00 with
                     // margin 25 gives 10.00 * 1.25 = 12.50. Both fields are parsed with
-                    // Convert.ToDecimal, so non-numeric text throws a FormatException that is not
-                    // caught here.
+                    // Convert.ToDecimal, so non-numeric text throws a FormatException that is
+                    // caught and ignored below.
                     objVenda.Text = (Convert.ToDecimal(this.txtCusto.Text) * (Convert.ToDecimal(objMargem.Text) / 100 + 1)).ToString(N2);
                 }
                 else
                     objMargem.Text = (Convert.ToDecimal(objVenda.Text) / Convert.ToDecimal(this.txtCusto.Text) * 100 - 100).ToString(N2);
             }
-            catch (DivideByZeroException)
+            catch (Exception ex) when (ex is DivideByZeroException || ex is FormatException)
             {
             }
         }
