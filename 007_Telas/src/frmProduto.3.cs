@@ -600,7 +600,7 @@ namespace Telas
 
         private void refreshTotalCombo()
         {
-            if (ckbCombo.Checked)
+            if (ckbCombo.Checked && objProduto != null)
             {
                 // While the product is a combo, its sale price is forced to the combo's minimum
                 // price. This is why txtVenda1 is disabled in combo mode.
