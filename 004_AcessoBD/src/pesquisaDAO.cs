@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace AcessoBD
 {
 	/// <summary>
@@ -210,6 +212,31 @@ namespace AcessoBD
 		public static System.Data.DataTable NFe_CFOP(System.DateTime inicio, System.DateTime fim)
 		{
 			return clsAcessoDados.executar("SELECT DATE(n.dt_emissao_nfe) as str1, MIN(n.numero_nfe) as 'int1', MAX(n.numero_nfe) as 'int2', " + "IF(n.identificador_operacao_nfe = 1 OR i.cfop_federal = '', i.cfop_estadual, i.cfop_federal) as str2, " + "SUM((i.valor_total_nfei - i.desconto_nfei + i.frete_nfei + i.outro_nfei) * if(n.finalidade_nfe = 4, -1, 1)) as flt1 " + "FROM nota_fiscal_eletronica n INNER JOIN nota_fiscal_eletronica_itens i on n.cod_nfe = i.cod_nfe " + "WHERE n.situacao_nfe = 'Autorizada' AND DATE(n.dt_emissao_nfe) BETWEEN '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "' GROUP BY 1, 4");
+		}
+		/// <summary>
+		/// Payment summary per day of the authorised NF-e, from the payments each one keeps
+		/// (tPag;vPag;xPag, as nfe.PagamentosPipe), one row per fiscal payment code. Purpose 4
+		/// documents count negative.
+		/// </summary>
+		public static System.Data.DataTable NFe_Moeda(System.DateTime inicio, System.DateTime fim)
+		{
+			MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand("SELECT DATE(n.dt_emissao_nfe) AS dia, n.numero_nfe, n.finalidade_nfe, n.pagamentos " +
+				"FROM nota_fiscal_eletronica n WHERE n.situacao_nfe = 'Autorizada' AND DATE(n.dt_emissao_nfe) BETWEEN ?Inicio AND ?Fim");
+			cmd.Parameters.AddWithValue("?Inicio", inicio.Date);
+			cmd.Parameters.AddWithValue("?Fim", fim.Date);
+			var dias = from System.Data.DataRow n in clsAcessoDados.executar(cmd).Rows
+					   from s in BLL.util.getDataArray(n["pagamentos"].ToString())
+					   group new { numero = System.Convert.ToInt32(n["numero_nfe"]), valor = new BLL.nfePagamento(s[0], s[1], string.Empty).VPag * (n["finalidade_nfe"].ToString() == "4" ? -1 : 1) }
+					   by new { dia = System.Convert.ToDateTime(n["dia"]), tPag = s[0] };
+			System.Data.DataTable tab = new System.Data.DataTable();
+			tab.Columns.Add("str1", typeof(System.DateTime));
+			tab.Columns.Add("int1", typeof(int));
+			tab.Columns.Add("int2", typeof(int));
+			tab.Columns.Add("str2", typeof(string));
+			tab.Columns.Add("flt1", typeof(decimal));
+			foreach (var g in dias)
+				tab.Rows.Add(g.Key.dia, g.Min(p => p.numero), g.Max(p => p.numero), g.Key.tPag, g.Sum(p => p.valor));
+			return tab;
 		}
 		/// <summary>
 		/// Payment-method summary per day. Tab (type 2) and credit (type 10) sales add a

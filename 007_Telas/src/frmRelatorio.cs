@@ -745,7 +745,7 @@ namespace Telas
                     setRelat("Telas.relatFiscal.rdlc",
                         Extension.DataTableToList<dadosRelat1>(pesquisaDAO.NFCe_Moeda(dtInicial.Value, dtFinal.Value)),
                         Extension.DataTableToList<dadosRelat1>(pesquisaDAO.SAT_Moeda(dtInicial.Value, dtFinal.Value)),
-                        Extension.DataTableToList<dadosRelat1>(pesquisaDAO.NFe_CFOP(dtInicial.Value, dtFinal.Value)),
+                        Extension.DataTableToList<dadosRelat1>(pesquisaDAO.NFe_Moeda(dtInicial.Value, dtFinal.Value)),
                         new List<ReportParameter>()
                         {
                             new ReportParameter("periodo", " de " + dtInicial.Value.ToString("dd/MM/yyyy") + " até " + dtFinal.Value.ToString("dd/MM/yyyy"))
