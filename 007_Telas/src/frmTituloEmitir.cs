@@ -499,9 +499,14 @@ namespace Telas
 			Task.Factory.StartNew(delegate
 			{
 				ObjBoleto.EnviaEmails("Extrato correntista", txtCorpoEmail.Text, false);
-			}).ContinueWith(delegate
+			}).ContinueWith(delegate(Task t)
 			{
 				TelasComuns.ReportaUsuario.CloseWait();
+				if (t.IsFaulted)
+				{
+					MessageBoxHelper.Show(t.Exception.GetBaseException());
+					return;
+				}
 				TelasComuns.ReportaUsuario.ShowAviso(ObjBoleto.ObjEmail.Resultado);
 			}, TaskScheduler.FromCurrentSynchronizationContext());
 		}
