@@ -98,9 +98,16 @@ namespace PrinoRo
                     }
                 }
 
-                objFila = AcessoBD.satFilaDAO.getFilaCFe();
-                this.updateQueue(objFila);
-                this.objImpressao.AddRange(objFila);
+                try
+                {
+                    objFila = AcessoBD.satFilaDAO.getFilaCFe();
+                    this.updateQueue(objFila);
+                    this.objImpressao.AddRange(objFila);
+                }
+                catch (Exception)
+                {
+                    // The queue is read again on the next pass.
+                }
 
                 System.Threading.Thread.Sleep(500);
             }
