@@ -67,7 +67,7 @@ namespace Toten
 
             if (this.highlightAlphaBottom > 0)
             {                
-                this.highlightAlphaBottom -= 5;
+                this.highlightAlphaBottom = Math.Max(0, this.highlightAlphaBottom - 5);
                 scheduleTimerAgain = true;            
             }            
 
