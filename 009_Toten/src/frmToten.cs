@@ -492,6 +492,7 @@ namespace Toten
 
         private void textBox1_KeyDown(object sender, KeyEventArgs e)
         {
+            timerCount = TIMER_INITIAL;
             if (e.KeyCode == Keys.Enter)
             {                
                 string barras = textBox1.Text;
