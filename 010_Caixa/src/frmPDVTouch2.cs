@@ -456,20 +456,21 @@ namespace Caixa
 
             if (indexClick < 0)
             {
-                // Only reached with a negative index, which no call here passes; it then depends
-                // on objLastProduto having been set by a product click, and on some top-level
-                // group listing that product's group id among its Subgrupos.
+                // Reached with a negative index, which btnConfirma passes when the last product's
+                // group is not a top-level one; it then depends on objLastProduto having been set
+                // by a product click, and on some top-level group listing that product's group id
+                // among its Subgrupos.
                 GrupoTouch objGrupo = objList.Where(g => g.ObjGrupo.Subgrupos.Contains(objLastProduto.ObjGrupo.ObjGrupo.Id.ToString())).FirstOrDefault();
                 objLastProduto.ObjGrupo = objLastProduto.ObjGrupo;
                 // The index is looked up in listGrupos, not in objList; if no group matches,
-                // FirstOrDefault gives null, IndexOf returns -1, and the check below will not stop
-                // a -1 index.
+                // FirstOrDefault gives null, IndexOf returns -1, and the check below then skips
+                // the click.
                 indexClick = listGrupos.IndexOf(objGrupo);
             }
             // Clicking the chosen category button redraws the product panel for it, so the
             // products always follow the category list that was just built. With an empty list and
             // index 0 nothing is clicked and the old products stay.
-            if (listBtnCategorias.Count > indexClick)
+            if (indexClick >= 0 && listBtnCategorias.Count > indexClick)
             {
                 listBtnCategorias[indexClick].PerformClick();
             }
