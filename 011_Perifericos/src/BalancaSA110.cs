@@ -44,9 +44,9 @@ namespace Perifericos
 		{
 			// Frame is 0x01, six ASCII digits defaulting to '0', then 0x03.
 			char[] a = new char[] { (char)1, (char)48, (char)48, (char)48, (char)48, (char)48, (char)48, (char)3 };
-			// No fixed format is used: 12.5 fills only three digits, giving 0x01 "000125" 0x03.
+			// A fixed two-decimal format is used: 12.5 gives 0x01 "001250" 0x03.
 			// Separators are skipped.
-			String precoKgString = precoKg.ToString();
+			String precoKgString = precoKg.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
 			int i = 6;
 
 			for (int j = precoKgString.Length - 1; i >= 0 && j >= 0; j--)
