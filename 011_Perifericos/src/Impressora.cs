@@ -101,6 +101,12 @@ namespace Perifericos
         /// </summary>
         private static object monitor = new object();
 
+        /// <summary>
+        /// Indexes of the printers whose replicas are being printed on the current chain, guarded
+        /// by monitor.
+        /// </summary>
+        private static HashSet<int> emReplica = new HashSet<int>();
+
         public void imprimirCupom(Comprovante comprovante)
         {
             // Replica prints re-enter imprimirCupom under this same lock; C# locks are re-entrant
@@ -111,11 +117,19 @@ namespace Perifericos
                 if (replica != null)
                 {
                     // Skips zero, negative and self indexes so a printer does not print to itself.
-                    // Two printers that list each other would recurse without end.
-                    replica.Where(r => r > 0 && r != indexImpressora).ToList()
-                    .ForEach(r =>
-                        // Reimprimindo o comprovante na impressora indicada em 'replica'
-                        getImpressora(r).imprimirCupom(comprovante));
+                    // Printers already replicating on this chain are skipped, so mutual replicas end.
+                    emReplica.Add(indexImpressora);
+                    try
+                    {
+                        replica.Where(r => r > 0 && r != indexImpressora && !emReplica.Contains(r)).ToList()
+                        .ForEach(r =>
+                            // Reimprimindo o comprovante na impressora indicada em 'replica'
+                            getImpressora(r).imprimirCupom(comprovante));
+                    }
+                    finally
+                    {
+                        emReplica.Remove(indexImpressora);
+                    }
                 }
 
                 if (primeiroComando)
