@@ -24,8 +24,8 @@ namespace Perifericos {
             this.cmdAcionaGuilhotina = intToString(29, 86, 0);
             this.cmdNegritoAtiva = intToString(27, 69, 1);
             this.cmdNegritoDesativa = intToString(27, 69, 0);
-            this.cmdCondensadoAtiva = intToString(27, 33, 0);
-            this.cmdCondensadoDesativa = intToString(27, 33, 1);
+            this.cmdCondensadoAtiva = intToString(27, 33, 1);
+            this.cmdCondensadoDesativa = intToString(27, 33, 0);
             this.cmdExpandidoAtiva = intToString(29, 33, 17);
             // Leaving expanded mode also sends the condensed-off command, so both modes end
             // together.
