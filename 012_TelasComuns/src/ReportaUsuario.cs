@@ -113,9 +113,9 @@ namespace TelasComuns
         /// </summary>
         public static void ShowRunBackGroundWork(List<iCommand> objCommands, RunWorkerCompletedEventHandler callback)
         {
-            createInstance();
-            if (objForm.getBackgroundWorkStill())
+            if ((objForm == null) || objForm.getBackgroundWorkStill())
             {
+                createInstance();
                 objForm.setInicializa(MessageBoxButtons.OK, MessageBoxIcon.Asterisk, false);
                 objForm.setBackGroundWork(objCommands, callback);
             }
