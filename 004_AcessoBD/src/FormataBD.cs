@@ -78,7 +78,7 @@ namespace AcessoBD
 
         public static string Decimal(decimal d)
         {
-            return d.ToString("0.00#####").Replace(".", "").Replace(",", ".");
+            return d.ToString("0.00#####", new System.Globalization.CultureInfo("pt-BR")).Replace(".", "").Replace(",", ".");
         }
 
         public static string Decimal(string d)
