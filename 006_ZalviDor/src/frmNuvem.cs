@@ -409,8 +409,16 @@ namespace ZalviDor
             {
                 if ((w.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
                 {
-                    Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
-                    token.id = t1.id;
+                    try
+                    {
+                        Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
+                        token.id = t1.id;
+                    }
+                    catch (Exception ex)
+                    {
+                        kdsErroCount++;
+                        exKDS = ex;
+                    }
                 }
                 else
                 {
@@ -509,8 +517,15 @@ namespace ZalviDor
                 // retried on a later pass.
                 if ((w.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
                 {
-                    Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
-                    token.id = t1.id;
+                    try
+                    {
+                        Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
+                        token.id = t1.id;
+                    }
+                    catch (Exception ex)
+                    {
+                        exMenu = ex;
+                    }
                 }
                 else
                     exMenu = w;
