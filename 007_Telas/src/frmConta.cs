@@ -72,6 +72,8 @@ namespace Telas
         public frmConta()
         {
             InitializeComponent();
+            foreach (DataGridViewColumn coluna in dtgParcelas.Columns)
+                coluna.SortMode = DataGridViewColumnSortMode.NotSortable;
             List<conta_classificacao> classificacoes = contaDAO.retornaClassificacoes();
             classificacoes.Insert(0, new conta_classificacao("0", string.Empty));
             cbClassificacao.DataSource = classificacoes;

@@ -596,6 +596,7 @@ namespace Telas
             coluna.HeaderText = titulo;
             coluna.Width = largura;
             coluna.ReadOnly = somenteLeitura;
+            coluna.SortMode = DataGridViewColumnSortMode.NotSortable;
         }
     }
 }
