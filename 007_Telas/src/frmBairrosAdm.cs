@@ -18,7 +18,8 @@ namespace Telas
     /// saves it; several districts (e.g. the same one typed in different ways) can be merged into
     /// one name, which renames them in the customers too. Fees are shown and typed in full, as in
     /// frmClienteBairroNovo: the table keeps them relative to the delivery product's price
-    /// (ControlerBairrosEntrega.ValorPadrao), the fee of a district without a row.
+    /// (ControlerBairrosEntrega.ValorPadrao), the fee of a district without a row, or whole with
+    /// the cloud fee.
     /// </summary>
     public class frmBairrosAdm : FormCustom
     {
@@ -57,8 +58,9 @@ namespace Telas
         {
             try
             {
-                valorPadrao = ControlerBairrosEntrega.getControlerBairros().ValorPadrao;
-                lblPadrao.Text = "Taxa padrão (produto de entrega): " + valorPadrao.ToString("0.00");
+                decimal taxaPadrao = ControlerBairrosEntrega.getControlerBairros().ValorPadrao;
+                valorPadrao = Configuracao.pdvTaxaEntregaNuvem ? 0M : taxaPadrao;
+                lblPadrao.Text = "Taxa padrão (produto de entrega): " + taxaPadrao.ToString("0.00");
                 carrega();
             }
             catch (Exception ex)
