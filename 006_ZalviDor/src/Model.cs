@@ -122,7 +122,7 @@ namespace ZalviDor
                             break;
                         default:
                             values.Append("'");
-                            values.Append(data.ToString().Replace("'", "").Replace("\\", "\\\\"));
+                            values.Append(MySql.Data.MySqlClient.MySqlHelper.EscapeString(data.ToString()));
                             values.Append("'");
                             break;
                     }
