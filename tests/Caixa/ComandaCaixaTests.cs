@@ -86,6 +86,33 @@ namespace Tests.Caixa
         }
 
         [Fact]
+        public void Comanda_lida_com_prefixo_e_digito_verificador()
+        {
+            string prefixo = Configuracao.comanda_prefixo;
+            bool digito = Configuracao.comanda_digito_verificador, invisivel = Configuracao.comanda_digito_invisivel;
+            // Cards read "C" + tab + check digit, the digit kept as part of the tab's number: tab
+            // 71 has digit 0, so the card C710 opens tab 710.
+            Configuracao.comanda_prefixo = "C";
+            Configuracao.comanda_digito_verificador = true;
+            Configuracao.comanda_digito_invisivel = false;
+            try
+            {
+                pdvDAO.retornaComanda(710, true);
+                var caixa = CaixaTests.AbreCaixa(70, new Observador());
+                caixa.setDigitacao("C710");
+                Assert.True(caixa.erroEmpty(), caixa.erroEmpty() ? "" : caixa.getErro());
+                Assert.Equal(710, caixa.getComandaAtual()?.Cod_cmd);
+                caixa.setInicializa();
+            }
+            finally
+            {
+                Configuracao.comanda_prefixo = prefixo;
+                Configuracao.comanda_digito_verificador = digito;
+                Configuracao.comanda_digito_invisivel = invisivel;
+            }
+        }
+
+        [Fact]
         public void Descontos_e_taxa_de_servico_na_tela_e_no_cupom()
         {
             CaixaTests.Produto(96302, "CMD31 PICANHA", 40m);

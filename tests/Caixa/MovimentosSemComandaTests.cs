@@ -156,6 +156,26 @@ namespace Tests.Caixa
         }
 
         [Fact]
+        public void Correntista_com_limite_diario_marca_o_valor_digitado()
+        {
+            cliente c = Correntista("CORRENTISTA COM LIMITE");
+            Banco.Tabela("update cliente set limite_dia = 50 where cod_cli = ?0", c.Cod_cli);
+            CaixaTests.Produto(96800, "MOV31 ALMOCO", 40m);
+            pdvDAO.retornaComanda(808, true);
+            var caixa = CaixaTests.AbreCaixa(8, new Observador());
+            caixa.setComanda("808");
+            caixa.setDigitacao("96800");
+            caixa.setCliente(c);
+            int nsp = Convert.ToInt32(Banco.Valor("select num_seq_ped from comanda where cod_cmd = 808"));
+            // "1000" typed, Movimentos → Correntista, "Deseja utilizar o correntista?" Sim:
+            // R$ 10,00 on the account, under the 50,00 of the day.
+            caixa.setPagamentoCorrentista("1000");
+            Assert.Equal(10m, caixa.getTotalPago());
+            Finaliza(caixa, "3000");
+            Assert.Equal(10m, Decimal("select valor_movimento from movimento where num_seq_ped = ?0", nsp));
+        }
+
+        [Fact]
         public void Recebimento_de_crediario()
         {
             cliente c = Correntista("CLIENTE DO CREDIARIO");
