@@ -86,6 +86,37 @@ namespace Tests.Perifericos
         }
 
         [Fact]
+        public void Impressoras_replicas_uma_da_outra_imprimem_uma_vez_cada()
+        {
+            // printers 1 and 2 on the PDF queue, each listing the other in 'replica'
+            var impressoras = (Dictionary<int, object>)Configuracao.dicImpressoras;
+            object antes1 = impressoras.ContainsKey(1) ? impressoras[1] : null, antes2 = impressoras.ContainsKey(2) ? impressoras[2] : null;
+            try
+            {
+                ConfiguraImpressora();
+                impressoras[1] = Configuracao.getParamsImpressora("PDF 1 PDF  48 0 Lucida_Console 8,25 2 1 0 64 0 0");
+                impressoras[2] = Configuracao.getParamsImpressora("PDF 1 PDF  48 0 Lucida_Console 8,25 1 1 0 64 0 0");
+                var p = new pedido { Cmd_ped = 44 };
+                p.setAddItem(Item("101", "X-BURGUER REPLICADO", "1", "19,90"));
+                var m = new movimento(7, "CAIXA 1");
+                m.ObjListMovimentoMoeda.Add(new movimento_moeda(new moeda("1", "DINHEIRO", "01"), 19.90m));
+
+                DateTime inicio = DateTime.Now.AddSeconds(-1);
+                Impressora.getImpressora().caixaImprimeComprovantes(p, m, false, false);
+
+                // one receipt from printer 2 (the replica) and one from printer 1
+                string texto = ProximoPdf(inicio);
+                Assert.NotNull(texto);
+                Assert.Equal(2, texto.Split(new[] { "X-BURGUER REPLICADO" }, StringSplitOptions.None).Length - 1);
+            }
+            finally
+            {
+                if (antes1 == null) impressoras.Remove(1); else impressoras[1] = antes1;
+                if (antes2 == null) impressoras.Remove(2); else impressoras[2] = antes2;
+            }
+        }
+
+        [Fact]
         public void Sem_impressora_configurada_a_impressao_recusa()
         {
             bool antes = Configuracao.caixa_impressora_cupom;

@@ -78,6 +78,35 @@ namespace Tests.PrinoRo
         }
 
         [Fact]
+        public void Pedido_com_item_dividido_e_item_sem_divisao()
+        {
+            CaixaTests.Produto(606, "CAFE EXPRESSO", 5m);
+            CaixaTests.Produto(607, "PAO DE QUEIJO", 4m);
+            pdvDAO.retornaComanda(606, true);
+            pdvDAO.retornaComanda(607, true);
+            try
+            {
+                var app = Aparelho();
+                // the coffee is split to tab 607 only; the cheese bread is not split, so it stays on the order's tab 606
+                // (the kitchen tickets are printed by the PC's cashier: imprimeProducaoCaixa)
+                Comando(app, "PEDIDO_V5|{\"uuid\":\"" + Guid.NewGuid() + "\",\"comanda\":606,\"identificador\":\"\",\"vendedor\":3,\"caixa\":0,\"viagem\":false,\"imprimeProducaoCaixa\":true,\"items\":["
+                    + "{\"cadeira\":0,\"descricao\":\"\",\"produto\":606,\"produtoCombo\":0,\"quantidade\":1,\"tabela\":0,\"valor_unitario\":5,\"vinculados\":[],\"adicionais\":[],\"comandasDividir\":[{\"comanda\":607}]},"
+                    + "{\"cadeira\":0,\"descricao\":\"\",\"produto\":607,\"produtoCombo\":0,\"quantidade\":2,\"tabela\":0,\"valor_unitario\":4,\"vinculados\":[],\"adicionais\":[],\"comandasDividir\":[]}]}");
+
+                var extrato = Comando(app, "EXTRATO|606");
+                Assert.Null(Item(extrato, 606));
+                Assert.Equal(2m, (decimal)Item(extrato, 607)["quantidade"]);
+                extrato = Comando(app, "EXTRATO|607");
+                Assert.Null(Item(extrato, 607));
+                Assert.Equal(1m, (decimal)Item(extrato, 606)["quantidade"]);
+            }
+            finally
+            {
+                Configuracao.Carregar();
+            }
+        }
+
+        [Fact]
         public void Cliente_identificado_na_comanda()
         {
             pdvDAO.retornaComanda(603, true);
