@@ -28,6 +28,13 @@ namespace Tests.Toten
     [Collection("Banco")]
     public class TotemTests : IDisposable
     {
+        /// <summary>The list's fonts, as frmInicio sets them before its frmToten is made.</summary>
+        public TotemTests()
+        {
+            decorationItem.FontSize = 15.75f;
+            decorationPagamento.FontSize = 20.25f;
+        }
+
         /// <summary>The other tests' registers open no cash tab and have no turnstile.</summary>
         public void Dispose()
         {
@@ -156,6 +163,42 @@ namespace Tests.Toten
 
             Assert.Equal(lidas[0], lidas[1]);
             Assert.True(int.Parse(lidas[2].Substring(6)) >= 58, lidas[2]);
+        }
+
+        /// <summary>
+        /// A customer scanning at frmToten touches nothing on the screen: the reader's keys in the
+        /// scan box start the idle countdown over, so that a countdown near its end does not end
+        /// in Sair, which deletes the cash tab with the items scanned.
+        /// </summary>
+        [Fact]
+        public void Leitura_no_totem_reinicia_a_contagem()
+        {
+            CaixaTests.Produto(7891000100165, "PIPOCA", 2.30m);
+            var totem = Totem(14, 914, new ObservadorTotem());
+            totem.set_iCommand_Execute();
+            totem.setDigitacao("7891000100165");
+            var tela = new global::Toten.frmToten(true, totem, (s, e) => { });
+            string lida = null;
+            // the countdown 3 s from its end, then a scan typed through the X server as the reader
+            // types it; read after the scan, the window hidden once the former end has passed
+            var passos = new Queue<Action>(new Action[] {
+                () =>
+                {
+                    typeof(global::Toten.frmToten).GetField("timerCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(tela, 3);
+                    Janela.Ler("7891000100165");
+                },
+                () => lida = ((Control)Janela.Campo(tela, "lblSair")).Text,
+                () => { }, () => { }, () => { },
+                tela.Hide });
+            var relogio = new Timer { Interval = 1500 };
+            relogio.Tick += (s, e) => { if (passos.Count > 0) passos.Dequeue()(); };
+            relogio.Start();
+            tela.ShowDialog();
+            relogio.Stop();
+            tela.Dispose();
+
+            Assert.True(int.Parse(lida.Substring(6)) >= 57, lida);
+            Assert.Equal(2m, Convert.ToDecimal(Banco.Valor("select coalesce(sum(i.qtd_it), 0) from itens i join comanda c on c.num_seq_ped = i.num_seq_ped where c.cod_cmd = 914")));
         }
     }
 }
