@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.ZalnoNo
 {
     /// <summary>
-    /// What the kiosk's page bridge (005_ZalnoNo MainWindow.PosNativeInterface, a WPF program that
+    /// What the kiosk's page bridge (ZalnoNo MainWindow.PosNativeInterface, a WPF program that
     /// cannot run here) calls in the other parts, called the way the bridge calls it: the app
     /// order fetched from the cloud and printed, free text printed, a card payment recorded.
     /// </summary>

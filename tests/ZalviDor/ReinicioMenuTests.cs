@@ -51,7 +51,7 @@ namespace Tests.ZalviDor
         public void Reiniciar_sincronizacao_dos_produtos_puxa_o_menu_desde_o_inicio()
         {
             string email = Nuvem.Email("menu31j"), senha = "segredo";
-            string exe = Path.GetFullPath("../../006_ZalviDor/bin/Debug/ZalviDor.exe");
+            string exe = Path.GetFullPath("../../ZalviDor/bin/Debug/ZalviDor.exe");
             string login = configDAO.getConfigSistema(15), progresso = configDAO.getConfigSistema(configDAO.ChaveConfig.UltimoEventoEnviadoNuvem);
             Process primeira = null;
             try
