@@ -137,8 +137,8 @@ namespace Tests.Telas
 
         /// <summary>
         /// Contas → Incluir: a bill of R$ 90,00 in three instalments, the first paid from the safe
-        /// through frmContaBaixar; back in the list the other two, and a bill of a description
-        /// without a supplier, are selected and paid by Pagamento Rápido.
+        /// through frmContaBaixar with R$ 25,00 typed in its value; back in the list the other two,
+        /// and a bill of a description without a supplier, are selected and paid by Pagamento Rápido.
         /// </summary>
         [Fact]
         public void Conta_paga_pela_baixa_e_pelo_pagamento_rapido()
@@ -173,6 +173,8 @@ namespace Tests.Telas
                         {
                             var origem = (ComboBox)Campo(b, "cbOrigem");
                             origem.SelectedIndex = origem.FindStringExact("Cofre Interno");
+                            // R$ 25,00 typed and Pagar clicked at once: the tool strip takes no focus, the box is not left
+                            Campo(b, "txtValor").Text = "25,00";
                             Janela.FecharMensagens(1, textos, true);
                             Janela.Chama(b, "btnBaixar_Click");
                         });
@@ -205,7 +207,8 @@ namespace Tests.Telas
             Assert.Equal(new[] { "1/3 True", "2/3 True", "1/1 True", "3/3 True" }, depois);
             Assert.Contains(textos, t => t.StartsWith("Contas pagas com sucesso!"));
             Assert.Equal(3L, Convert.ToInt64(Banco.Valor("select count(*) from conta_itens where cod_reserva = 1 and date(data_pagamento_ci) = curdate() and cod_conta = ?0", cod)));
-            Assert.Equal(-90m, Convert.ToDecimal(Banco.Valor("select sum(valor_mr) from movimento_reserva where cod_reserva = 1 and desc_mr = 'FIN31 FORNECEDOR DE ENERGIA NF640'")));
+            // the first paid by the R$ 25,00 typed, the other two by their R$ 30,00
+            Assert.Equal(-85m, Convert.ToDecimal(Banco.Valor("select sum(valor_mr) from movimento_reserva where cod_reserva = 1 and desc_mr = 'FIN31 FORNECEDOR DE ENERGIA NF640'")));
             Assert.Equal(-12m, Convert.ToDecimal(Banco.Valor("select valor_mr from movimento_reserva where cod_reserva = 1 and desc_mr = 'ALV640'")));
         }
 
