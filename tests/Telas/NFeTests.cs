@@ -55,6 +55,7 @@ namespace Tests.Telas
                         Campo(x, "txtProduto").Text = "401";
                         Campo(x, "txtQtd").Text = "1";
                         x.AdicionaItem();
+                        Campo(x, "txtSeguro").Text = "5,00";
                         x.Transmite();
                         objNFe = (nfe)Janela.Campo(x, "objNFe");
                         Assert.Equal(NFeStatus.Autorizada, objNFe.Status);
@@ -79,7 +80,8 @@ namespace Tests.Telas
             string pathProc = ControlerNF.getPathProcNFe(string.Empty);
             var proc = new System.Xml.XmlDocument();
             proc.Load(objNFe.getPathProcNFe(pathProc).Replace('\\', '/'));
-            Assert.Equal("72.50", ControlerNF.getValueNode(proc, "vNF"));
+            // products 72,50 plus insurance 5,00
+            Assert.Equal("77.50", ControlerNF.getValueNode(proc, "vNF"));
             Assert.Equal(2, proc.GetElementsByTagName("det").Count);
             Assert.Equal(objNFe.ObjIdent.NProt, ControlerNF.getValueNode(proc, "nProt"));
             Assert.True(System.IO.File.Exists(objNFe.getPathProcCancelamento(pathProc).Replace('\\', '/')));
