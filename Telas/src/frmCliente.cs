@@ -678,9 +678,6 @@ namespace Telas
         /// </summary>
         private void video_NewFrame(object sender, NewFrameEventArgs eventArgs)
         {
-            // A frame that arrives once the form has closed is dropped.
-            if (!this.IsHandleCreated)
-                return;
             Bitmap Foto = (Bitmap)(eventArgs.Frame.Clone());
             try
             {
@@ -694,6 +691,7 @@ namespace Telas
             }
             catch (InvalidOperationException)
             {
+                // A frame that arrives once the form has closed is dropped.
                 Foto.Dispose();
             }
         }

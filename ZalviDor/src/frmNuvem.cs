@@ -344,6 +344,24 @@ namespace ZalviDor
             Invoke(new Action(() => RefreshTela()));
         }
 
+        /// <summary>
+        /// Logs in again after an unauthorised answer, into the token the senders share. A failed
+        /// login is returned, for the step to count as its error; null once the token is new.
+        /// </summary>
+        private async Task<Exception> renovaToken()
+        {
+            try
+            {
+                Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
+                token.id = t1.id;
+                return null;
+            }
+            catch (Exception ex)
+            {
+                return ex;
+            }
+        }
+
         private async Task EnviaCMDAbertas()
         {
             // Open tabs run every pass, and stop after more than five consecutive errors.
@@ -364,12 +382,8 @@ namespace ZalviDor
             {
                 if ((w.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
                 {
-                    try
-                    {
-                        Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
-                        token.id = t1.id;
-                    }
-                    catch (Exception ex)
+                    Exception ex = await renovaToken();
+                    if (ex != null)
                     {
                         cmdErroCount++;
                         exCmdAberta = ex;
@@ -409,12 +423,8 @@ namespace ZalviDor
             {
                 if ((w.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
                 {
-                    try
-                    {
-                        Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
-                        token.id = t1.id;
-                    }
-                    catch (Exception ex)
+                    Exception ex = await renovaToken();
+                    if (ex != null)
                     {
                         kdsErroCount++;
                         exKDS = ex;
@@ -462,12 +472,8 @@ namespace ZalviDor
             {
                 if ((w.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
                 {
-                    try
-                    {
-                        Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
-                        token.id = t1.id;
-                    }
-                    catch (Exception ex)
+                    Exception ex = await renovaToken();
+                    if (ex != null)
                     {
                         countExVendas++;
                         exVendas = ex;
@@ -512,17 +518,13 @@ namespace ZalviDor
             }
             catch (WebException w)
             {
-                // On a 401 the token is refreshed in place and no error is recorded. The senders
-                // share this same Token object, so they pick up the new id, and the work is
-                // retried on a later pass.
+                // On a 401 the token is refreshed in place and no error is recorded unless the
+                // login fails. The senders share this same Token object, so they pick up the new
+                // id, and the work is retried on a later pass.
                 if ((w.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
                 {
-                    try
-                    {
-                        Token t1 = await api.Login(Configuracao.nuvemEmail, Configuracao.nuvemSenha);
-                        token.id = t1.id;
-                    }
-                    catch (Exception ex)
+                    Exception ex = await renovaToken();
+                    if (ex != null)
                     {
                         exMenu = ex;
                     }
