@@ -53,7 +53,8 @@ namespace Telas
 
         private void createSubDivision(TreeNode node, string[] sub)
 		{
-			// A null list adds no subdivisions, but the consultations node can still be added.
+			// A null list adds no subdivisions, and the consultations node neither: it is added
+			// only when "Unimed" is among them (isVELRANOR).
 			if (sub == null)
 			{
 				return;
@@ -1058,6 +1059,7 @@ namespace Telas
 				{
 					"desc_tipo_mov"
 				};
+				this.privilegio = privilegiosIndex.MOV_movimentos;
 				break;
 			case "Centro de Custo":
 				this.objFormFiltro = null;

@@ -147,7 +147,8 @@ namespace Tests.Telas
 
         /// <summary>
         /// An employee who may enter the back office and the invoices, but not the bills, the
-        /// calendar nor the statistics, logs in: the menu has only what is left.
+        /// calendar nor the statistics, logs in: the menu has only what is left. Deleting
+        /// movements after the invoices asks for the movements' right, not the invoices'.
         /// </summary>
         [Fact]
         public void Funcionario_entra_com_o_menu_dos_seus_privilegios()
@@ -160,13 +161,24 @@ namespace Tests.Telas
                 clienteDAO.Insert(new cliente { Cod_cli = 510, Nome_cli = "MARTA DO ESCRITORIO", Funcionario = true, Ativo_cli = true, Usuario_cli = "marta", Senha_cli = "510", Privilegio_cli = new string(privilegio) });
             }
             List<string> menu = null;
-            string func = null;
+            string func = null, autorizacao = null;
             Retaguarda("marta", "510", f =>
             {
                 func = ((ToolStripItem)Janela.Campo(f, "lblFunc")).Text;
                 menu = Todos(((TreeView)Janela.Campo(f, "treeMenu")).Nodes).Select(n => n.Name).ToList();
                 return true;
+            },
+            f => Seleciona(f, "Entrada NFe"),
+            f => Seleciona(f, "Movimentos"),
+            f =>
+            {
+                // the administrator authorises; the confirmation is answered No
+                Janela.Responder<frmLogin>(x => { autorizacao = x.Text; LoginTests.Digitar(x, "admin", "admin"); });
+                Janela.FecharMensagens(1);
+                Janela.Chama(f, "btnExcluir_Click");
+                return true;
             });
+            Assert.Equal("Autorização", autorizacao);
             Assert.Equal("Func: 510 - MARTA DO ESCRITORIO", func);
             Assert.Contains("ndCliente", menu);
             Assert.Contains("ndNotasFiscais", menu);
