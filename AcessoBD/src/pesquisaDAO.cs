@@ -80,28 +80,25 @@ namespace AcessoBD
 			// Types 6 and 2 are labelled 'Marcado' and types 3 and 13 'Quitado'. Amounts are made
 			// absolute except for type 3, which keeps its sign.
 			System.Data.DataTable dataTable = clsAcessoDados.executar("SELECT op, SUM(valor) FROM (SELECT IF(m.cod_tipo_mov = 6, 'Marcado', 'Quitado') as op, IF(m.cod_tipo_mov = 3, mm.valor, ABS(mm.valor)) as valor FROM movimento m LEFT JOIN movimento_moeda mm on m.cod_mov = mm.cod_mov WHERE m.cod_tipo_mov IN (3, 6) AND DATE(m.dt_hr_rec) BETWEEN '" + FormataBD.Data(inicio) + "' AND '" + FormataBD.Data(fim) + "' UNION ALL SELECT IF(m.cod_tipo_mov = 2, 'Marcado', 'Quitado') as op, ABS(m.valor_movimento) as valor FROM movimento m WHERE m.cod_tipo_mov IN (2, 13) AND DATE(m.dt_hr_rec) BETWEEN '" + FormataBD.Data(inicio) + "' AND '" + FormataBD.Data(fim) + "') AS temp GROUP BY 1");
-			// Rows are read by position, not by label. Row 0 is taken as 'Marcado' and row 1 as
-			// 'Quitado', so this depends on the grouped order. When only one label has data, that
-			// value goes to marcado.
-			if (dataTable.Rows.Count > 0)
+			// Rows are read by label, so a range with only one of them leaves the other at zero.
+			foreach (System.Data.DataRow row in dataTable.Rows)
 			{
-				decimal.TryParse(dataTable.Rows[0][1].ToString(), out marcado);
-			}
-			if (dataTable.Rows.Count > 1)
-			{
-				decimal.TryParse(dataTable.Rows[1][1].ToString(), out quitado);
+				if (row[0].ToString() == "Marcado")
+					decimal.TryParse(row[1].ToString(), out marcado);
+				else
+					decimal.TryParse(row[1].ToString(), out quitado);
 			}
 			// The balance comes from each customer's latest tab movement, the highest cod_mov with
-			// a date up to the fixed cutoff in the query. It does not use inicio or fim.
-			dataTable = clsAcessoDados.executar("SELECT IF(m.valor1 > 0, 'saldoPositivo', 'saldoNegativo'), SUM(m.valor1) FROM movimento m INNER JOIN( SELECT MAX(cod_mov) as mov FROM movimento WHERE cod_tipo_mov IN(2, 3, 6, 13) AND DATE(dt_hr_rec) <= '2017-11-01' GROUP BY cod_cli) t ON m.cod_mov = t.mov");
-			// Positional reads again: row 0 goes to saldoNegativo and row 1 to saldoPositivo.
-			if (dataTable.Rows.Count > 0)
+			// a date up to the end of the range (valor1 is the balance after it).
+			MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand("SELECT IF(m.valor1 > 0, 'saldoPositivo', 'saldoNegativo'), SUM(m.valor1) FROM movimento m INNER JOIN( SELECT MAX(cod_mov) as mov FROM movimento WHERE cod_tipo_mov IN(2, 3, 6, 13) AND DATE(dt_hr_rec) <= ?Fim GROUP BY cod_cli) t ON m.cod_mov = t.mov GROUP BY 1");
+			cmd.Parameters.AddWithValue("?Fim", fim.Date);
+			dataTable = clsAcessoDados.executar(cmd);
+			foreach (System.Data.DataRow row in dataTable.Rows)
 			{
-				decimal.TryParse(dataTable.Rows[0][1].ToString(), out saldoNegativo);
-			}
-			if (dataTable.Rows.Count > 1)
-			{
-				decimal.TryParse(dataTable.Rows[1][1].ToString(), out saldoPositivo);
+				if (row[0].ToString() == "saldoNegativo")
+					decimal.TryParse(row[1].ToString(), out saldoNegativo);
+				else
+					decimal.TryParse(row[1].ToString(), out saldoPositivo);
 			}
 		}
 		/// <summary>
@@ -245,11 +242,11 @@ namespace AcessoBD
 		/// </summary>
 		public static System.Data.DataTable NFCe_Moeda(System.DateTime inicio, System.DateTime fim)
 		{
-			return clsAcessoDados.executar("SELECT DATE(dt) AS str1, MIN(num) AS 'int1', MAX(num) AS 'int2', des str2, SUM(vlr) AS flt1 FROM " + "(SELECT s.dhEmi AS dt, s.numero AS num, IF(m.cod_tipo_mov = 2, 'Correntista', 'Crediario') AS des, IF(m.cod_tipo_mov = 2, m.valor_movimento, m.valor_movimento - m.valor1) AS vlr FROM nfce s" + " INNER JOIN pedido p ON s.num_seq_ped = p.num_seq_ped INNER JOIN movimento m ON p.num_seq_ped = m.num_seq_ped " + "LEFT JOIN movimento_moeda mm ON m.cod_mov = mm.cod_mov WHERE m.cod_tipo_mov IN (2 , 10) AND s.status " + "IN ('Autorizada' , 'Offline') AND DATE(s.dhEmi) BETWEEN '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "' UNION ALL " + "SELECT s.dhEmi, s.numero, mo.desc_moeda, mm.valor FROM nfce s INNER JOIN pedido p ON s.num_seq_ped = p.num_seq_ped " + "INNER JOIN movimento m ON p.num_seq_ped = m.num_seq_ped INNER JOIN movimento_moeda mm ON m.cod_mov = mm.cod_mov " + "INNER JOIN moeda mo ON mm.cod_moeda = mo.cod_moeda WHERE m.cod_tipo_mov IN (1 , 2, 10) AND s.status " + "IN ('Autorizada' , 'Offline') AND DATE(s.dhEmi) BETWEEN '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "' UNION ALL select DATE(s.dhEmi), s.numero, 'TROCA', " + "sum(i.total_final_it) * -1 from nfce s inner join pedido p ON s.num_seq_ped = p.num_seq_ped inner " + "join movimento m on p.num_seq_ped = m.num_seq_ped inner join itens i ON p.num_seq_ped = i.num_seq_ped where " + "i.deleta_it = 0 and i.qtd_it < 0 and s.status in ('Autorizada', 'Offline') and DATE(s.dhEmi) between '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "') AS temp GROUP BY 1, 4");
+			return clsAcessoDados.executar("SELECT DATE(dt) AS str1, MIN(num) AS 'int1', MAX(num) AS 'int2', des str2, SUM(vlr) AS flt1 FROM " + "(SELECT s.dhEmi AS dt, s.numero AS num, IF(m.cod_tipo_mov = 2, 'Correntista', 'Crediario') AS des, IF(m.cod_tipo_mov = 2, m.valor_movimento, m.valor_movimento - m.valor1) AS vlr FROM nfce s" + " INNER JOIN pedido p ON s.num_seq_ped = p.num_seq_ped INNER JOIN movimento m ON p.num_seq_ped = m.num_seq_ped " + "WHERE m.cod_tipo_mov IN (2 , 10) AND s.status " + "IN ('Autorizada' , 'Offline') AND DATE(s.dhEmi) BETWEEN '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "' UNION ALL " + "SELECT s.dhEmi, s.numero, mo.desc_moeda, mm.valor FROM nfce s INNER JOIN pedido p ON s.num_seq_ped = p.num_seq_ped " + "INNER JOIN movimento m ON p.num_seq_ped = m.num_seq_ped INNER JOIN movimento_moeda mm ON m.cod_mov = mm.cod_mov " + "INNER JOIN moeda mo ON mm.cod_moeda = mo.cod_moeda WHERE m.cod_tipo_mov IN (1 , 2, 10) AND s.status " + "IN ('Autorizada' , 'Offline') AND DATE(s.dhEmi) BETWEEN '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "' UNION ALL select DATE(s.dhEmi), s.numero, 'TROCA', " + "sum(i.total_final_it) * -1 from nfce s inner join pedido p ON s.num_seq_ped = p.num_seq_ped inner " + "join movimento m on p.num_seq_ped = m.num_seq_ped inner join itens i ON p.num_seq_ped = i.num_seq_ped where " + "i.deleta_it = 0 and i.qtd_it < 0 and s.status in ('Autorizada', 'Offline') and DATE(s.dhEmi) between '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "' GROUP BY 1, 2) AS temp GROUP BY 1, 4");
 		}
 		public static System.Data.DataTable SAT_Moeda(System.DateTime inicio, System.DateTime fim)
 		{
-			return clsAcessoDados.executar("SELECT DATE(dt) AS str1, MIN(num) AS 'int1', MAX(num) AS 'int2', des str2, SUM(vlr) AS flt1 FROM " + "(SELECT s.data_emissao AS dt, s.cfe_numero AS num, IF(m.cod_tipo_mov = 2, 'Correntista', 'Crediario') AS des, IF(m.cod_tipo_mov = 2, m.valor_movimento, m.valor_movimento - m.valor1) AS vlr FROM sat_cfe s" + " INNER JOIN pedido p ON s.num_seq_ped = p.num_seq_ped INNER JOIN movimento m ON p.num_seq_ped = m.num_seq_ped " + "LEFT JOIN movimento_moeda mm ON m.cod_mov = mm.cod_mov WHERE m.cod_tipo_mov IN (2 , 10) AND s.cancelamento = 0 AND s.cancelado = 0 AND DATE(s.data_emissao) BETWEEN '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "' UNION ALL " + "SELECT s.data_emissao, s.cfe_numero, mo.desc_moeda, mm.valor FROM sat_cfe s INNER JOIN pedido p ON s.num_seq_ped = p.num_seq_ped " + "INNER JOIN movimento m ON p.num_seq_ped = m.num_seq_ped INNER JOIN movimento_moeda mm ON m.cod_mov = mm.cod_mov " + "INNER JOIN moeda mo ON mm.cod_moeda = mo.cod_moeda WHERE m.cod_tipo_mov IN (1 , 2, 10) AND s.cancelamento = 0 AND s.cancelado = 0 AND DATE(s.data_emissao) BETWEEN '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "' UNION ALL select DATE(s.data_emissao), s.cfe_numero, 'TROCA', " + "sum(i.total_final_it) * -1 from sat_cfe s inner join pedido p ON s.num_seq_ped = p.num_seq_ped inner " + "join movimento m on p.num_seq_ped = m.num_seq_ped inner join itens i ON p.num_seq_ped = i.num_seq_ped where " + "i.deleta_it = 0 and i.qtd_it < 0 and s.cancelamento = 0 and s.cancelado = 0 and DATE(IFNULL(s.data_emissao, m.dt_hr_rec)) between '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "') AS temp GROUP BY 1, 4");
+			return clsAcessoDados.executar("SELECT DATE(dt) AS str1, MIN(num) AS 'int1', MAX(num) AS 'int2', des str2, SUM(vlr) AS flt1 FROM " + "(SELECT s.data_emissao AS dt, s.cfe_numero AS num, IF(m.cod_tipo_mov = 2, 'Correntista', 'Crediario') AS des, IF(m.cod_tipo_mov = 2, m.valor_movimento, m.valor_movimento - m.valor1) AS vlr FROM sat_cfe s" + " INNER JOIN pedido p ON s.num_seq_ped = p.num_seq_ped INNER JOIN movimento m ON p.num_seq_ped = m.num_seq_ped " + "WHERE m.cod_tipo_mov IN (2 , 10) AND s.cancelamento = 0 AND s.cancelado = 0 AND DATE(s.data_emissao) BETWEEN '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "' UNION ALL " + "SELECT s.data_emissao, s.cfe_numero, mo.desc_moeda, mm.valor FROM sat_cfe s INNER JOIN pedido p ON s.num_seq_ped = p.num_seq_ped " + "INNER JOIN movimento m ON p.num_seq_ped = m.num_seq_ped INNER JOIN movimento_moeda mm ON m.cod_mov = mm.cod_mov " + "INNER JOIN moeda mo ON mm.cod_moeda = mo.cod_moeda WHERE m.cod_tipo_mov IN (1 , 2, 10) AND s.cancelamento = 0 AND s.cancelado = 0 AND DATE(s.data_emissao) BETWEEN '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "' UNION ALL select DATE(s.data_emissao), s.cfe_numero, 'TROCA', " + "sum(i.total_final_it) * -1 from sat_cfe s inner join pedido p ON s.num_seq_ped = p.num_seq_ped inner " + "join movimento m on p.num_seq_ped = m.num_seq_ped inner join itens i ON p.num_seq_ped = i.num_seq_ped where " + "i.deleta_it = 0 and i.qtd_it < 0 and s.cancelamento = 0 and s.cancelado = 0 and DATE(IFNULL(s.data_emissao, m.dt_hr_rec)) between '" + FormataBD.Data(inicio) + "' and '" + FormataBD.Data(fim) + "' GROUP BY 1, 2) AS temp GROUP BY 1, 4");
 		}
 		public static System.Data.DataTable NFe_Data(System.DateTime inicio, System.DateTime fim)
 		{

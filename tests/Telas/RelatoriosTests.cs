@@ -170,6 +170,51 @@ namespace Tests.Telas
         }
 
         /// <summary>
+        /// The tab balance of the financial report in a month of payments only: they are settled,
+        /// nothing marked, and each customer's balance at the month's end is on its side.
+        /// </summary>
+        [Fact]
+        public void Balanco_dos_correntistas_num_mes_so_de_pagamentos()
+        {
+            cliente a = Cliente("CORRENTISTA DEVEDOR"), b = Cliente("CORRENTISTA COM CREDITO");
+            DateTime abril = new DateTime(2012, 4, 20);
+            Action<cliente, int, DateTime, decimal, decimal> movimento = (c, tipo, data, valor, saldo) =>
+            {
+                Banco.Tabela("insert into movimento (cod_tipo_mov, cod_cli, valor_movimento, valor1, dt_hr_rec) values (?0, ?1, ?2, ?3, ?4)", tipo, c.Cod_cli, valor, saldo, data);
+                Banco.Tabela("insert into movimento_moeda (cod_mov, cod_moeda, valor) select max(cod_mov), 1, ?0 from movimento", valor);
+            };
+            movimento(a, 2, abril, 30m, -30m);
+            movimento(a, 3, abril.AddDays(21), 10m, -20m);
+            movimento(b, 3, abril.AddDays(22), 20m, 20m);
+            movimento(b, 2, abril.AddDays(50), 50m, -30m);
+            pesquisaDAO.balancoCorrentista(new DateTime(2012, 5, 1), new DateTime(2012, 5, 31), out decimal marcado, out decimal quitado, out decimal negativo, out decimal positivo);
+            Assert.Equal(new[] { 0m, 30m, -20m, 20m }, new[] { marcado, quitado, negativo, positivo });
+        }
+
+        /// <summary>
+        /// The fiscal summary by currency of two days' NFC-e and CF-e: a credit sale paid in part
+        /// with two currencies counts its financed part once, and each day's return makes that
+        /// day's TROCA row.
+        /// </summary>
+        [Fact]
+        public void Resumo_fiscal_por_moeda_com_crediario_e_trocas_em_dois_dias()
+        {
+            DateTime dia = new DateTime(2011, 3, 1);
+            foreach (var (ped, data, tipo, valor, pago, numero) in new[] { (97001, dia, 10, 100m, 40m, 701), (97002, dia.AddDays(1), 1, 20m, 0m, 702) })
+            {
+                Banco.Tabela("insert into pedido (num_seq_ped, dt_ped) values (?0, ?1)", ped, data);
+                Banco.Tabela("insert into movimento (cod_mov, cod_tipo_mov, num_seq_ped, valor_movimento, valor1, dt_hr_rec) values (?0, ?1, ?0, ?2, ?3, ?4)", ped, tipo, valor, pago, data);
+                Banco.Tabela("insert into nfce (num_seq_ped, numero, status, dhEmi) values (?0, ?1, 'Autorizada', ?2)", ped, numero, data.AddHours(10));
+                Banco.Tabela("insert into sat_cfe (num_seq_ped, cfe_numero, data_emissao) values (?0, ?1, ?2)", ped, numero, data.AddHours(10));
+                Banco.Tabela("insert into itens (num_seq_ped, qtd_it, total_final_it) values (?0, -1, -5)", ped);
+            }
+            Banco.Tabela("insert into movimento_moeda (cod_mov, cod_moeda, valor) values (97001, 1, 25), (97001, 2, 15), (97002, 1, 20)");
+            var esperado = new[] { "1 Cartao de Credito 15.00", "1 Crediario 60.00", "1 Dinheiro 25.00", "1 TROCA 5.00", "2 Dinheiro 20.00", "2 TROCA 5.00" };
+            foreach (var tabela in new[] { pesquisaDAO.NFCe_Moeda(dia, dia.AddDays(1)), pesquisaDAO.SAT_Moeda(dia, dia.AddDays(1)) })
+                Assert.Equal(esperado, tabela.Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToDateTime(r["str1"]).Day + " " + r["str2"] + " " + Convert.ToDecimal(r["flt1"]).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).OrderBy(l => l, StringComparer.Ordinal));
+        }
+
+        /// <summary>
         /// The integrator's reports of a day: 44 (iFood commission) lists its orders, a cancelled
         /// one marked; 46 (the store's own app) lists its live orders only.
         /// </summary>
