@@ -329,20 +329,26 @@ namespace Telas
                         // Replaces the client's title list with only the titles that can be
                         // issued, because frmTituloEmitir and ControlerBoletoNet read
                         // objCliente.ObjTitulos. PesquisaExibeTitulos below reloads the full list
-                        // afterward.
+                        // afterward, also when issuing fails.
                         objCliente.ObjTitulos = ltEmitir;
-                        if (formEmitir)
+                        try
                         {
-                            frmTituloEmitir frm = new frmTituloEmitir(objCliente);
-                            frm.ShowDialog();
+                            if (formEmitir)
+                            {
+                                frmTituloEmitir frm = new frmTituloEmitir(objCliente);
+                                frm.ShowDialog();
+                            }
+                            else
+                            {
+                                CTRL.ControlerBoletoNet c = new CTRL.ControlerBoletoNet(AcessoBD.cedenteDAO.getFirst());
+                                c.addCliente(objCliente);
+                                c.SavePDF(false);
+                            }
                         }
-                        else
+                        finally
                         {
-                            CTRL.ControlerBoletoNet c = new CTRL.ControlerBoletoNet(AcessoBD.cedenteDAO.getFirst());
-                            c.addCliente(objCliente);
-                            c.SavePDF(false);
+                            PesquisaExibeTitulos();
                         }
-                        PesquisaExibeTitulos();
                     }
                     else
                         MessageBox.Show("Todos os Títulos selecionados já estão emitidos!", "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -391,9 +397,9 @@ namespace Telas
         //Unimed
         private void unimedCarregaConsultas(bool carregaContador)
         {
-            // Loads only once, while the grid is visible and unbound. Because DataSource is never
-            // cleared here, later calls with a new counter return without reloading.
-            if (dtgUnimedConsultas.Visible && dtgUnimedConsultas.DataSource == null && objCliente != null)
+            // The tab loads the grid once, while it is visible and unbound; the page buttons
+            // (carregaContador false) reload it with the new counter.
+            if (dtgUnimedConsultas.Visible && (dtgUnimedConsultas.DataSource == null || !carregaContador) && objCliente != null)
             {
                 if (carregaContador)
                     unimed_contador = AcessoBD.consultaUnimedDAO.getContador();
