@@ -257,7 +257,14 @@ namespace CTRL
                     try
                     {
                         List<BLL.item> auxA = itensProducao.SelectMany(i => i.getItensAll()).ToList();
-                        List<BLL.item> auxB = comandas[0].ObjPedido.ObjItensC.SelectMany(i => i.getItensAll()).ToList();
+                        // Each order item is paired with its copy in the first tab that holds it
+                        // (getPedidos' rule), at its place among that tab's items.
+                        Func<Item, comanda, bool> naComanda = (it, c) => it.comandasDividir.Any(d => d.comanda == c.Cod_cmd) || (it.comandasDividir.Count == 0 && c.Cod_cmd == pedido.comanda);
+                        List<BLL.item> auxB = pedido.items.SelectMany((it, k) =>
+                        {
+                            comanda c = comandas.First(t => naComanda(it, t));
+                            return c.ObjPedido.ObjItensC[pedido.items.Take(k).Count(o => naComanda(o, c))].getItensAll();
+                        }).ToList();
 
                         //Sequência e ID
                         for (int i = 0; i < auxA.Count; i++)

@@ -88,8 +88,8 @@ namespace Tests.PrinoRo
             {
                 var app = Aparelho();
                 // the coffee is split to tab 607 only; the cheese bread is not split, so it stays on the order's tab 606
-                // (the kitchen tickets are printed by the PC's cashier: imprimeProducaoCaixa)
-                Comando(app, "PEDIDO_V5|{\"uuid\":\"" + Guid.NewGuid() + "\",\"comanda\":606,\"identificador\":\"\",\"vendedor\":3,\"caixa\":0,\"viagem\":false,\"imprimeProducaoCaixa\":true,\"items\":["
+                // (the kitchen tickets, printed here, take each item's copy in its tab)
+                Comando(app, "PEDIDO_V5|{\"uuid\":\"" + Guid.NewGuid() + "\",\"comanda\":606,\"identificador\":\"\",\"vendedor\":3,\"caixa\":0,\"viagem\":false,\"items\":["
                     + "{\"cadeira\":0,\"descricao\":\"\",\"produto\":606,\"produtoCombo\":0,\"quantidade\":1,\"tabela\":0,\"valor_unitario\":5,\"vinculados\":[],\"adicionais\":[],\"comandasDividir\":[{\"comanda\":607}]},"
                     + "{\"cadeira\":0,\"descricao\":\"\",\"produto\":607,\"produtoCombo\":0,\"quantidade\":2,\"tabela\":0,\"valor_unitario\":4,\"vinculados\":[],\"adicionais\":[],\"comandasDividir\":[]}]}");
 
