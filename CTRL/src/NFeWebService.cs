@@ -666,10 +666,9 @@ namespace CTRL
             if (ControlerNF.isNFCe())
             {
                 // For consumer receipts the QR code text is unescaped and wrapped in CDATA after
-                // serialization, because the writer escapes '&' in the URL as "&amp;". The replace
-                // runs over the whole envelope, so every "&amp;" anywhere in the message becomes a
-                // bare '&'; only the CDATA section keeps the QR code text well formed.
-                xmlString = xmlString.Replace("&amp;", "&").Replace("<qrCode>", "<qrCode><![CDATA[").Replace("</qrCode>", "]]></qrCode>");
+                // serialization, because the writer escapes '&' in the URL as "&amp;". Only the QR
+                // code's "&amp;" is unescaped; an '&' elsewhere (a name, a product) stays escaped.
+                xmlString = System.Text.RegularExpressions.Regex.Replace(xmlString, "<qrCode>(.*?)</qrCode>", m => "<qrCode><![CDATA[" + m.Groups[1].Value.Replace("&amp;", "&") + "]]></qrCode>", System.Text.RegularExpressions.RegexOptions.Singleline);
             }
             XmlDocument XmlDoc = RequestWebService(ws_NfeAutorizacao, xmlString, action);
 

@@ -92,7 +92,7 @@ namespace Tests.Caixa
             Fiscal.Loja(true);
             Assert.True(Configuracao.nfce);
             CaixaTests.Produto(330, "AGUA MINERAL", 4.00m);
-            CaixaTests.Produto(331, "SANDUICHE NATURAL", 11.00m);
+            CaixaTests.Produto(331, "SANDUICHE & SUCO", 11.00m);
             var obs = new Observador();
             var caixa = Caixa(obs);
 

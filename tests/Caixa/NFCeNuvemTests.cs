@@ -31,7 +31,7 @@ namespace Tests.Caixa
             Nuvem.NovaConta(Nuvem.Email("nfce"), "nfce123");
             Assert.True(Configuracao.caixa_nfce_nuvem);
             CaixaTests.Produto(330, "AGUA MINERAL", 4.00m);
-            CaixaTests.Produto(331, "SANDUICHE NATURAL", 11.00m);
+            CaixaTests.Produto(331, "SANDUICHE & SUCO", 11.00m);
             var obs = new Observador();
             var caixa = NFCeCaixaTests.Caixa(obs);
             Assert.IsType<ControlerNFCeNuvem>(caixa.ObjNFCe);
