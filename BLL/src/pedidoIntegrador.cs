@@ -145,7 +145,8 @@ namespace BLL
             try
             {
                 // If the earlier parse failed partway, order may already be set. Later calls then
-                // return early without filling the display fields.
+                // return early without filling the display fields. An order without customer or
+                // address (a counter or table order) leaves those fields empty.
                 if (order != null)
                     return;
 
@@ -163,15 +164,15 @@ namespace BLL
                         this.order.json = this.json;
 
                         this.tipo = tipoPedido(_order);
-                        this.nome = util.getStringNoEmoj(_order.customer.name);
-                        this.telefone = util.getStringNoEmoj(_order.customer.phone);
-                        this.endereco = util.getStringNoEmoj(_order.deliveryAddress.streetName);
-                        this.numero = util.getStringNoEmoj(_order.deliveryAddress.streetNumber);
+                        this.nome = util.getStringNoEmoj(_order.customer?.name);
+                        this.telefone = util.getStringNoEmoj(_order.customer?.phone);
+                        this.endereco = util.getStringNoEmoj(_order.deliveryAddress?.streetName);
+                        this.numero = util.getStringNoEmoj(_order.deliveryAddress?.streetNumber);
                         // Joins complement and reference with a space, then trims and cuts to 100
                         // characters. "Apto 3" plus "" gives "Apto 3".
-                        this.complemento = util.getStringNoEmoj(_order.deliveryAddress.complement + " " + _order.deliveryAddress.reference).Trim().SubstringWeltalor(0, 100);
-                        this.bairro = util.getStringNoEmoj(_order.deliveryAddress.neighborhood);
-                        this.cidade = util.getStringNoEmoj(_order.deliveryAddress.city);
+                        this.complemento = util.getStringNoEmoj(_order.deliveryAddress?.complement + " " + _order.deliveryAddress?.reference).Trim().SubstringWeltalor(0, 100);
+                        this.bairro = util.getStringNoEmoj(_order.deliveryAddress?.neighborhood);
+                        this.cidade = util.getStringNoEmoj(_order.deliveryAddress?.city);
 
                         // Events are filled into the already built order. evento was normalized to
                         // an array in the constructor.
@@ -181,8 +182,8 @@ namespace BLL
             }
             catch (Exception err)
             {
-                // Any failure, such as a missing customer or address, is logged to a file named
-                // after referencia together with the raw JSON and events.
+                // Any failure, such as JSON that does not parse, is logged to a file named after
+                // referencia together with the raw JSON and events.
                 Log.Append("LOG", referencia + ".txt", err, this.json + "\r\n" + this.evento);
             }
         }

@@ -83,6 +83,20 @@ namespace Tests.Integrador
             }
         }
 
+        /// <summary>
+        /// A table order of the store's app, kept without customer nor address: its events are
+        /// read all the same, and it shows no address.
+        /// </summary>
+        [Fact]
+        public void Pedido_sem_cliente_nem_endereco_guarda_os_eventos()
+        {
+            string app = ((int)global::BLL.pedidoIntegrador.Parceiro.WELTALOR).ToString();
+            var p = new global::BLL.pedidoIntegrador("1", "0", app, app, "9001", "9001", "", "10", "0", "0", "0",
+                "{\"shortReference\":\"9001\",\"customer\":null,\"deliveryAddress\":null,\"items\":[]}", "{\"code\":\"CONFIRMED\",\"createdAt\":\"2026-01-01T12:00:00Z\"}", "0", "0", "0", "10", "");
+            Assert.Equal("CONFIRMED", Assert.Single(p.Order.events).code);
+            Assert.True(string.IsNullOrEmpty(p.endereco));
+        }
+
         [Fact]
         public void Pedido_do_iFood_vira_comanda_e_cancelamento_cancela()
         {
