@@ -77,9 +77,17 @@ namespace PrinoRo
 
         void AppceptCallback(IAsyncResult ar)
         {
-            Socket clientSocket = serverSocket.EndAccept(ar);
-            byte[] clientBuffer = new byte[buffer.Length];
-            clientSocket.BeginReceive(clientBuffer, 0, clientBuffer.Length, SocketFlags.None, ReceiveCallback, Tuple.Create(clientSocket, clientBuffer));
+            // A connection that fails here (reset right after the accept) is dropped; the next
+            // accept is scheduled either way.
+            try
+            {
+                Socket clientSocket = serverSocket.EndAccept(ar);
+                byte[] clientBuffer = new byte[buffer.Length];
+                clientSocket.BeginReceive(clientBuffer, 0, clientBuffer.Length, SocketFlags.None, ReceiveCallback, Tuple.Create(clientSocket, clientBuffer));
+            }
+            catch (SocketException)
+            {
+            }
             serverSocket.BeginAccept(AppceptCallback, null);
         }
 
@@ -182,16 +190,31 @@ namespace PrinoRo
         {
             Socket socket = (Socket)ar.AsyncState;
 
-            socket.EndSend(ar);
-            // Mono's Disconnect swaps the descriptor without a shutdown, so the device would wait
-            // for the end of the reply; the shutdown ends the connection on every runtime.
-            socket.Shutdown(SocketShutdown.Both);
-            socket.BeginDisconnect(true, DisconnectCallback, socket);
+            // A device that left before the reply was sent only closes its connection.
+            try
+            {
+                socket.EndSend(ar);
+                // Mono's Disconnect swaps the descriptor without a shutdown, so the device would
+                // wait for the end of the reply; the shutdown ends the connection on every runtime.
+                socket.Shutdown(SocketShutdown.Both);
+                socket.BeginDisconnect(true, DisconnectCallback, socket);
+            }
+            catch (SocketException)
+            {
+                socket.Close();
+            }
         }
 
         void DisconnectCallback(IAsyncResult ar)
         {
-            ((Socket)ar.AsyncState).EndDisconnect(ar);
+            try
+            {
+                ((Socket)ar.AsyncState).EndDisconnect(ar);
+            }
+            catch (SocketException)
+            {
+                ((Socket)ar.AsyncState).Close();
+            }
         }
 
     }

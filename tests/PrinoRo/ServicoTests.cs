@@ -57,6 +57,34 @@ namespace Tests.PrinoRo
             }
         }
 
+        /// <summary>
+        /// The handhelds' server on its port: a device that drops its connection (a reset) before
+        /// the answer leaves it serving the next one (the answer refuses the unlicensed device).
+        /// </summary>
+        [Fact]
+        public void Servidor_do_aparelho_segue_depois_de_conexao_derrubada()
+        {
+            var tipo = typeof(global::PrinoRo.frmWeltalorServico).Assembly.GetType("PrinoRo.ServidorWeltalorDeBolso");
+            var servidor = Activator.CreateInstance(tipo, true);
+            tipo.GetMethod("Start").Invoke(servidor, null);
+            byte[] comando = Encoding.Default.GetBytes("CXSTATUS|3|" + ID);
+            // the device drops the connection while its command waits for another's to finish
+            object processando = Janela.Campo(servidor, "lockProcessamento");
+            lock (processando)
+                using (var c = new TcpClient("127.0.0.1", 11000))
+                {
+                    c.Client.Send(comando);
+                    Thread.Sleep(500);
+                    c.LingerState = new LingerOption(true, 0);
+                }
+            Thread.Sleep(1000);
+            using (var c = new TcpClient("127.0.0.1", 11000))
+            {
+                c.Client.Send(comando);
+                Assert.Contains("retorno", new StreamReader(c.GetStream(), Encoding.Default).ReadToEnd());
+            }
+        }
+
         [Fact]
         public void Outro_PC_pergunta_o_id_deste()
         {
