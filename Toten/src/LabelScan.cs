@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace Toten
 {
     /// <summary>
-    /// Adds a red rounded bar that pulses below the caption once the pointer enters.
+    /// Adds a red rounded bar that pulses below the caption while the pointer is over it.
     /// </summary>
     class LabelScan : LabelTop
     {
@@ -104,6 +104,14 @@ namespace Toten
             this.animateResumeNormalTimer.Stop();
             this.animateButtonHighlightedTimer.Start();
             base.OnMouseEnter(e);
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            // The pulse stops and the bar fades out.
+            this.animateButtonHighlightedTimer.Stop();
+            this.animateResumeNormalTimer.Start();
+            base.OnMouseLeave(e);
         }
     }
 }
