@@ -114,14 +114,16 @@ namespace AcessoBD
                 conn = new MySqlConnection(banco.getConnection(null));
                 conn.Open();
                 var banco_cnpj = "sispallas" + cnpj;
-                // Creating the user fails when it already exists, and that error is ignored. The
-                // GRANT that follows still runs every time.
+                // The store's other PCs connect to this server as root (USUARIO_BD/SENHA_BD of
+                // Weltalor.ini, the same password by default); they grant nothing, so the account
+                // gets no grant option. Creating the user fails when it already exists, and that
+                // error is ignored. The GRANT that follows still runs every time.
                 try
                 {
                     executar("CREATE USER 'root'@'%' IDENTIFIED BY '<ROOT_PASSWORD>'", conn);
                 }
                 catch { }
-                executar("GRANT ALL PRIVILEGES ON *.* TO 'root'@'%' WITH GRANT OPTION", conn);
+                executar("GRANT ALL PRIVILEGES ON *.* TO 'root'@'%'", conn);
                 var all = executar("show databases", conn);
                 foreach (DataRow row in all.Rows)
                 {
