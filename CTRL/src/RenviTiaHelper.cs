@@ -259,11 +259,10 @@ namespace CTRL
                         List<BLL.item> auxA = itensProducao.SelectMany(i => i.getItensAll()).ToList();
                         // Each order item is paired with its copy in the first tab that holds it
                         // (getPedidos' rule), at its place among that tab's items.
-                        Func<Item, comanda, bool> naComanda = (it, c) => it.comandasDividir.Any(d => d.comanda == c.Cod_cmd) || (it.comandasDividir.Count == 0 && c.Cod_cmd == pedido.comanda);
                         List<BLL.item> auxB = pedido.items.SelectMany((it, k) =>
                         {
-                            comanda c = comandas.First(t => naComanda(it, t));
-                            return c.ObjPedido.ObjItensC[pedido.items.Take(k).Count(o => naComanda(o, c))].getItensAll();
+                            comanda c = comandas.First(t => pedido.naComanda(it, t.Cod_cmd));
+                            return c.ObjPedido.ObjItensC[pedido.items.Take(k).Count(o => pedido.naComanda(o, c.Cod_cmd))].getItensAll();
                         }).ToList();
 
                         //Sequência e ID

@@ -18,6 +18,21 @@ namespace Tests.Telas
             return (Control)Janela.Campo(f, nome);
         }
 
+        /// <summary>The customer's record opened by the administrator, the step run on it.</summary>
+        static void Ficha(int cliente, Action<global::Telas.frmCliente> passo)
+        {
+            Janela.Responder<frmLogin>(f => LoginTests.Digitar(f, "admin", "admin"));
+            Assert.True(frmLogin.logout(privilegiosIndex.Existe));
+            var clsParametros = typeof(global::Telas.frmCliente).Assembly.GetType("Telas.clsParametros");
+            clsParametros.GetProperty("Stt").SetValue(null, 1);
+            clsParametros.GetProperty("Codigo_pesquisado").SetValue(null, cliente.ToString());
+            using (var f = new global::Telas.frmCliente())
+            {
+                Janela.Responder<global::Telas.frmCliente>(x => { passo(x); x.Close(); });
+                f.ShowDialog();
+            }
+        }
+
         [Fact]
         public void Cliente_gravado_pela_tela()
         {
@@ -63,30 +78,20 @@ namespace Tests.Telas
         [Fact]
         public void Boleto_recusado_lista_de_novo_os_titulos()
         {
-            Janela.Responder<frmLogin>(f => LoginTests.Digitar(f, "admin", "admin"));
-            Assert.True(frmLogin.logout(privilegiosIndex.Existe));
             var c = RelatoriosTests.Cliente("CLIENTE SEM CPF");
             tituloDAO.InsereNTitulos(c.Cod_cli, null, DateTime.Today.AddDays(10), 80m, 2, 0, global::BLL.titulo.tipoDocumento.FichaFinanceira, 0);
-            var clsParametros = typeof(global::Telas.frmCliente).Assembly.GetType("Telas.clsParametros");
-            clsParametros.GetProperty("Stt").SetValue(null, 1);
-            clsParametros.GetProperty("Codigo_pesquisado").SetValue(null, c.Cod_cli.ToString());
             var erros = new List<string>();
             int linhas = 0, titulos = 0;
-            using (var f = new global::Telas.frmCliente())
+            Ficha(c.Cod_cli, x =>
             {
-                Janela.Responder<global::Telas.frmCliente>(x =>
-                {
-                    ((TabControl)Campo(x, "tabControl1")).SelectedTab = (TabPage)Campo(x, "tabPageFinanceiro");
-                    var lista = (ListView)Campo(x, "lstTitulos");
-                    lista.Items[0].Selected = true;
-                    Janela.FecharMensagens(1, erros);
-                    Janela.Chama(x, "btnGerarPDF_Click");
-                    linhas = lista.Items.Count;
-                    titulos = ((global::BLL.cliente)Janela.Campo(x, "objCliente")).ObjTitulos.Count;
-                    x.Close();
-                });
-                f.ShowDialog();
-            }
+                ((TabControl)Campo(x, "tabControl1")).SelectedTab = (TabPage)Campo(x, "tabPageFinanceiro");
+                var lista = (ListView)Campo(x, "lstTitulos");
+                lista.Items[0].Selected = true;
+                Janela.FecharMensagens(1, erros);
+                Janela.Chama(x, "btnGerarPDF_Click");
+                linhas = lista.Items.Count;
+                titulos = ((global::BLL.cliente)Janela.Campo(x, "objCliente")).ObjTitulos.Count;
+            });
             Assert.NotEmpty(erros);
             Assert.Equal(new[] { 2, 2 }, new[] { linhas, titulos });
         }
@@ -98,31 +103,21 @@ namespace Tests.Telas
         [Fact]
         public void Consultas_Unimed_por_importacao()
         {
-            Janela.Responder<frmLogin>(f => LoginTests.Digitar(f, "admin", "admin"));
-            Assert.True(frmLogin.logout(privilegiosIndex.Existe));
             var c = new global::BLL.cliente { Nome_cli = "SOCIO DA UNIMED", Cliente_cli = true, Ativo_cli = true, Numero_carteira = "0865000012345" };
             clienteDAO.Insert(c);
             Banco.Tabela("insert into consultas_unimed (numero_carteira, data, nome_socio, nome_dependente, nome_medico, contador) values (?0, '2026-01-10', 'SOCIO', 'DEPENDENTE UM', 'DR A', 801), (?0, '2026-02-10', 'SOCIO', 'DEPENDENTE DOIS', 'DR B', 802)", c.Numero_carteira);
             Configuracao.clienteSubdivisao = new[] { "Unimed" };
-            var clsParametros = typeof(global::Telas.frmCliente).Assembly.GetType("Telas.clsParametros");
-            clsParametros.GetProperty("Stt").SetValue(null, 1);
-            clsParametros.GetProperty("Codigo_pesquisado").SetValue(null, c.Cod_cli.ToString());
             var dependentes = new List<string>();
             try
             {
-                using (var f = new global::Telas.frmCliente())
+                Ficha(c.Cod_cli, x =>
                 {
-                    Janela.Responder<global::Telas.frmCliente>(x =>
-                    {
-                        var grade = (DataGridView)Campo(x, "dtgUnimedConsultas");
-                        ((TabControl)Campo(x, "tabControl1")).SelectedTab = (TabPage)Campo(x, "tabPageMaisInfo");
-                        dependentes.Add(Convert.ToString(grade.Rows[0].Cells["Nome Dependente"].Value));
-                        Janela.Chama(x, "btnUnimedAnterior_Click");
-                        dependentes.Add(Convert.ToString(grade.Rows[0].Cells["Nome Dependente"].Value));
-                        x.Close();
-                    });
-                    f.ShowDialog();
-                }
+                    var grade = (DataGridView)Campo(x, "dtgUnimedConsultas");
+                    ((TabControl)Campo(x, "tabControl1")).SelectedTab = (TabPage)Campo(x, "tabPageMaisInfo");
+                    dependentes.Add(Convert.ToString(grade.Rows[0].Cells["Nome Dependente"].Value));
+                    Janela.Chama(x, "btnUnimedAnterior_Click");
+                    dependentes.Add(Convert.ToString(grade.Rows[0].Cells["Nome Dependente"].Value));
+                });
             }
             finally
             {

@@ -108,6 +108,14 @@ namespace RenviTia
             // removed and the list sorted, so the same products always give the same list.
             return codigos.Where(i => i > 0).Distinct().OrderBy(i => i).Select(i => i.ToString()).ToList();
         }
+        /// <summary>
+        /// Whether the item goes to tab c when the order is split: a tab it is divided into, or
+        /// the order's own tab for an item not divided.
+        /// </summary>
+        public bool naComanda(Item i, int c)
+        {
+            return i.comandasDividir.Any(d => d.comanda == c) || (i.comandasDividir.Count == 0 && c == this.comanda);
+        }
         public List<Pedido> getPedidos()
         {
             // Throws if any item has a null comandasDividir list. An empty list for every item
@@ -124,7 +132,7 @@ namespace RenviTia
                     Pedido pedido = new Pedido() { comanda = c, items = new List<Item>() };
                     // Items with no split go only to the order's own tab, which is added to the
                     // tab list when such items exist.
-                    foreach (Item i in items.Where(i => i.comandasDividir.Any(d => d.comanda == c) || (i.comandasDividir.Count == 0 && c == this.comanda)).ToList())
+                    foreach (Item i in items.Where(i => naComanda(i, c)).ToList())
                     {
                         Item item = i.Clone();
                         if (i.comandasDividir.Count > 0)
